@@ -1,0 +1,65 @@
+using ValteMex.Logging;
+using ValteMex.Orion.Core.SharedCredentials;
+
+namespace ValteMex.Orion.Pollers.Framework
+{
+    /// <summary>
+    /// Represents base class for common plugins stuff
+    /// </summary>
+    public abstract class InventoryBase : IInventory
+    {
+        /// <summary>
+        /// Static, so every derived inventory type writes through this one logger.
+        /// </summary>
+        protected static readonly Log log = new Log();
+
+        /// <summary>
+        /// Derived classes must check the CancelPending value frequently while
+        /// performing inventory and return the result immediately (according to the list
+        /// of inventory types it possess).
+        /// </summary>
+        private volatile bool cancelPending;
+
+        /// <summary>
+        /// Creates the instance of <see cref="InventoryResultBase"/> needed for <see cref="IInventory.DoInventory"/> return.
+        /// </summary>
+        /// <returns>An object the object of type based on derived classes.</returns>
+        protected abstract InventoryResultBase CreateResultInstance();
+
+        /// <summary>
+        /// Starts the inventory.
+        /// </summary>
+        /// <param name="globalSettings">Global settings</param>
+        /// <param name="nodeSettings">Settings specified by node instance</param>
+        /// <param name="inventorySettings">Inventory settings</param>
+        /// <param name="credentials">Credentials</param>
+        public abstract InventoryResultBase DoInventory(
+            GlobalSettingsBase globalSettings,
+            SettingsBase nodeSettings,
+            InventorySettingsBase inventorySettings,
+            Credential credentials
+            );
+
+        /// <summary>
+        /// If true is returned, inventory is cancelled.
+        /// </summary>
+        public bool CancelPending
+        {
+            // The field is volatile, so a Cancel call from another thread is seen by the running
+            // inventory without locking.
+            get { return cancelPending; }
+            // The setter is private and only Cancel uses it, so once cancelled an instance stays
+            // cancelled.
+            private set { cancelPending = value; }
+        }
+
+        /// <summary>
+        /// Sets the <see cref="CancelPending"/> to true.
+        /// </summary>
+        public virtual void Cancel()
+        {
+            // Overrides must call base.Cancel(), or derived loops never see the flag set.
+            CancelPending = true;
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Runtime.Serialization;
+using System.ServiceModel;
+
+namespace ValteMex.NTM.JobSchedulingService.Contract
+{
+	[DataContract(Name = "ScheduledJobRemoteResult", Namespace = "http://www.contracts.example/NTM/DataContract/2012/03")]
+    public class ScheduledJobRemoteResult : ScheduledJobResultBase
+	{
+		[DataMember(Name = "JobId")]
+		public Guid JobId { get; set; }
+
+		[DataMember(Name = "Endpoint")]
+		public EndpointAddress Endpoint { get; set; }
+
+		[DataMember(Name = "FilePath")]
+		public string FilePath { get; set; }
+
+		[DataMember(Name = "Password")]
+		public string Password { get; set; }
+
+        /// <summary>
+        /// One factory shared by all instances and created on first use, since building a
+        /// ChannelFactory is costly.
+        /// </summary>
+        private static readonly Lazy<ChannelFactory<IStreamedDataService>> Factory = new Lazy<ChannelFactory<IStreamedDataService>>(() => 
+            new ChannelFactory<IStreamedDataService>(new NetTcpBinding()));
+
+		public override Stream GetJobResults()
+		{
+
+            // The channel is never closed or aborted here; it stays open while the returned stream
+            // is read.
+            var client = Factory.Value.CreateChannel(Endpoint);
+		    if (client != null)
+		    {
+                return client.GetStreamedData(JobId, FilePath);
+		    }
+
+            throw new CommunicationException("proxy is null");
+		}
+	}
+}

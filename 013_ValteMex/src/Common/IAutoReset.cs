@@ -1,0 +1,13 @@
+namespace ValteMex.Common
+{
+	/// <summary>
+	/// IAutoReset interface.
+	/// </summary>
+	public interface IAutoReset
+	{
+		/// <summary>
+		/// Reset AutoReset in consumer.
+		/// </summary>
+		void Reset();
+	}
+}

@@ -1,0 +1,10 @@
+namespace ValteMex.ConfigurationWizard.Common
+{
+    /// <summary>
+    /// License step run with access to the wizard host.
+    /// </summary>
+    public interface IMigrateLicensesTask
+    {
+        void Execute(IOrionConfigHost host);
+    }
+}

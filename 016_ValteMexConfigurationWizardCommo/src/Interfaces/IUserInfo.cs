@@ -1,0 +1,3 @@
+namespace ValteMex.ConfigurationWizard.Common.Interfaces
+{
+}

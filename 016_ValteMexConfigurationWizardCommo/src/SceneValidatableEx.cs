@@ -1,0 +1,5 @@
+using ValteMex.ConfigurationWizard.Common.WinAuthentication;
+
+namespace ValteMex.ConfigurationWizard.Common
+{
+}

@@ -1,0 +1,6 @@
+using ValteMex.ConfigurationWizard.Common.WinAuthentication;
+using System.Windows.Forms;
+
+namespace ValteMex.ConfigurationWizard.Common.WinAuthentication
+{
+}

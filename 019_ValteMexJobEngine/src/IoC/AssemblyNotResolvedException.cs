@@ -1,0 +1,48 @@
+using System;
+using System.Runtime.Serialization;
+using System.Security.Permissions;
+
+namespace ValteMex.JobEngine.IoC
+{
+    /// <summary>
+    /// An exception thrown when an assembly cannot be resolved.
+    /// </summary>
+    [Serializable]
+    public class AssemblyNotResolvedException : Exception
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="AssemblyNotResolvedException"/> class.
+        /// </summary>
+        /// <param name="message">The message.</param>
+        public AssemblyNotResolvedException(string message)
+            : base(message)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="AssemblyNotResolvedException"/> class.
+        /// </summary>
+        /// <param name="message">The message.</param>
+        /// <param name="innerException">The inner exception.</param>
+        public AssemblyNotResolvedException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="AssemblyNotResolvedException"/> class.
+        /// </summary>
+        /// <param name="info">The <see cref="SerializationInfo"/> that holds the serialized object data about the exception being thrown.</param>
+        /// <param name="context">The <see cref="StreamingContext"/> that contains contextual information about the source or destination.</param>
+        /// <exception cref="System.ArgumentNullException">
+        /// The <paramref name="info"/> parameter is null.
+        /// </exception>
+        /// <exception cref="System.Runtime.Serialization.SerializationException">
+        /// The class name is null or <see cref="P:System.Exception.HResult"/> is zero (0).
+        /// </exception>
+        protected AssemblyNotResolvedException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using ValteMex.Orion.Pollers.Framework;
+
+namespace ValteMex.Orion.Core.Pollers.Cpu
+{
+	/// <summary>
+	/// KnownType lets DataContract serialization send these derived results where the base type is
+	/// declared.
+	/// </summary>
+	[System.Serializable]
+	[System.Runtime.Serialization.DataContract(Name = "CpuPollerResultBase", Namespace = "http://schemas.valtemex.com/2008/Orion")]
+	[System.Runtime.Serialization.KnownType(typeof(MultiCoreCpuLoadResult))]
+    [System.Runtime.Serialization.KnownType(typeof(RawCountersCpuResult))]
+	public class CpuPollerResultBase : PollerResultBase
+	{
+	}
+}

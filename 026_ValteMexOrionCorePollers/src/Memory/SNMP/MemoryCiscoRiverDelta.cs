@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using ValteMex.Orion.Pollers.Framework.SNMP;
+
+namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
+{
+	/// <summary>
+	/// Sums total and used across table rows; a failing used walk still yields Success.
+	/// </summary>
+	public class MemoryCiscoRiverDelta : MemoryPollerBase
+	{
+		public const string PollerType = "N.Memory.SNMP.CiscoRiverDelta";
+
+	    public override Pollers.Framework.PollerDescription Description
+	    {
+	        get { return new Pollers.Framework.PollerDescription() {PollerType = PollerType, ResultType = typeof(BasicMemoryResult).Name}; }
+	    }
+
+	    protected override Pollers.Framework.PollerResultBase CreateResultInstance()
+	    {
+	        return new BasicMemoryResult();
+	    }
+
+	    protected override Pollers.Framework.PollerResultBase DoPoll()
+		{
+			this.LogPoll();
+
+            decimal totalMemoryInKB = 0;
+
+		    // Errors from the total walk propagate; only the used walk is guarded.
+		    foreach (var oid in GetSubTree("1.3.6.1.4.1.4981.1.20.1.1.1.4."))
+		    {
+                totalMemoryInKB += oid.NumberValue;
+		    }
+
+            decimal usedMemoryInKB = 0;
+            // A response error leaves used at whatever had summed so far, possibly zero; other
+            // exceptions are logged and likewise swallowed.
+            try
+            {
+                foreach (var oid in GetSubTree("1.3.6.1.4.1.4981.1.20.1.1.1.5."))
+                {
+                    usedMemoryInKB += oid.NumberValue;
+                }
+            }
+            catch (SnmpResponseException)
+            {
+            }
+            catch (Exception rex)
+            {
+                log.Error(rex);
+            }
+            return new BasicMemoryResult() { Outcome = Pollers.Framework.ResultState.Success, TotalMemory = (double)totalMemoryInKB, UsedMemory = (double)usedMemoryInKB };
+		}
+
+        protected override Pollers.Framework.InventoryPollerResult DoInventory()
+        {
+            try
+            {
+                var oids = this.GetNextOids(new List<string>() { "1.3.6.1.4.1.4981.1.20.1.1.1.4." });
+                if (oids.Count == 1 && oids[0].OID.StartsWith("1.3.6.1.4.1.4981.1.20.1.1.1.4.", StringComparison.OrdinalIgnoreCase))
+                {
+                    return Pollers.Framework.InventoryPollerResult.SupportedResult;
+                }
+                return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+
+            }
+            catch (Pollers.Framework.SNMP.SnmpResponseException ex)
+            {
+                if (ex.ErrorNumber == 31002)   // noSuchName
+                {
+                    return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                }
+                throw;   // other errors, like noResponse, need to be reported as normal exceptions
+            }
+        }
+	}
+}

@@ -1,0 +1,18 @@
+using ValteMex.Orion.Discovery.Job.Discovery;
+
+namespace ValteMex.Orion.Discovery.Job
+{
+	/// <summary>
+	/// ILicenseValidator implementation that performs no license check
+	/// during a discovery job.
+	/// </summary>
+	public class LicenseValidator : ValteMex.JobEngine.ILicenseValidator
+	{
+		/// <summary>
+		/// Intentionally empty, so license verification never fails a discovery job.
+		/// </summary>
+		public void VerifyLicense()
+		{
+		}
+	}
+}

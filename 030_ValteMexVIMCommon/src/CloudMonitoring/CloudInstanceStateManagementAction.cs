@@ -1,0 +1,11 @@
+namespace ValteMex.VIM.Common.CloudMonitoring
+{
+    public enum CloudInstanceStateManagementAction
+    {
+        Start,
+        Stop,
+        ForceStop,
+        Reboot,
+        Terminate,
+    }
+}

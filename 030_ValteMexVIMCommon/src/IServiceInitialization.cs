@@ -1,0 +1,7 @@
+namespace ValteMex.VIM.Common
+{
+    public interface IServiceInitialization
+    {
+        void Initialize(IServiceProvider serviceProvider);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValteMex.VIM.Common
+{
+    public interface IServiceProvider
+    {
+        T GetService<T>();
+    }
+}

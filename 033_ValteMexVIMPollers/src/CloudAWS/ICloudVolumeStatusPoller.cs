@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+using ValteMex.CloudMonitoring.Aws;
+using ValteMex.CloudMonitoring.Shared.AwsRegions;
+using ValteMex.VIM.Common.Models.CloudMonitoring;
+
+namespace ValteMex.VIM.Pollers.CloudAWS
+{
+	public interface ICloudVolumeStatusPoller
+	{
+		IEnumerable<CloudVolumeStatus> PollVolumeStatus(AwsClientSettings awsClientSettings, AwsRegion region, IEnumerable<string> volumeIds);
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Globalization;
+using System.Reflection;
+
+namespace ValteMex
+{
+    internal class BuildInfo
+    {
+        public static readonly string ApplicationName = "VIM";
+        /// <summary>
+        /// Parsed with RoundtripKind, so the trailing Z keeps the value in UTC instead of
+        /// converting it to local time.
+        /// </summary>
+        public static readonly DateTime BuildTime = DateTime.Parse("2017-02-24T15:04:55.2957008Z", null, DateTimeStyles.RoundtripKind);
+        public static readonly System.Version Version = Assembly.GetExecutingAssembly().GetName().Version;
+    }
+}
