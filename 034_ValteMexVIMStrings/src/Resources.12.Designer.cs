@@ -19,12 +19,6 @@ namespace ValteMex.VIM.Strings {
             }
         }
         
-        internal static string XMLDATA_YL0_5 {
-            get {
-                return ResourceManager.GetString("XMLDATA_YL0_5", resourceCulture);
-            }
-        }
-        
         internal static string XMLDATA_YL0_50 {
             get {
                 return ResourceManager.GetString("XMLDATA_YL0_50", resourceCulture);
@@ -58,30 +52,6 @@ namespace ValteMex.VIM.Strings {
         internal static string XMLDATA_YL0_55 {
             get {
                 return ResourceManager.GetString("XMLDATA_YL0_55", resourceCulture);
-            }
-        }
-        
-        internal static string XMLDATA_YL0_6 {
-            get {
-                return ResourceManager.GetString("XMLDATA_YL0_6", resourceCulture);
-            }
-        }
-        
-        internal static string XMLDATA_YL0_7 {
-            get {
-                return ResourceManager.GetString("XMLDATA_YL0_7", resourceCulture);
-            }
-        }
-        
-        internal static string XMLDATA_YL0_8 {
-            get {
-                return ResourceManager.GetString("XMLDATA_YL0_8", resourceCulture);
-            }
-        }
-        
-        internal static string XMLDATA_YL0_9 {
-            get {
-                return ResourceManager.GetString("XMLDATA_YL0_9", resourceCulture);
             }
         }
     }

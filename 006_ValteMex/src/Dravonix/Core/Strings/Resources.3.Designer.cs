@@ -1,4 +1,4 @@
-namespace ValteMex.Dravonix.Core.Strings {
+namespace ValteMex.Orion.Core.Strings {
     public partial class Resources {
 
         public static string Property_Name_LastSync {

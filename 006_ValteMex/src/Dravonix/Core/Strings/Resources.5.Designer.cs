@@ -1,4 +1,4 @@
-namespace ValteMex.Dravonix.Core.Strings {
+namespace ValteMex.Orion.Core.Strings {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace ValteMex.Dravonix.Core.Strings {
+namespace ValteMex.Orion.Core.Strings {
     
     
     public partial class Resources {
