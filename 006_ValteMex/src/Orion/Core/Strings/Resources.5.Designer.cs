@@ -259,6 +259,12 @@ namespace ValteMex.Orion.Core.Strings {
             }
         }
         
+        public static string CWLIBCODE_TM0_129 {
+            get {
+                return ResourceManager.GetString("CWLIBCODE_TM0_129", resourceCulture);
+            }
+        }
+        
         public static string CWLIBCODE_TM0_13 {
             get {
                 return ResourceManager.GetString("CWLIBCODE_TM0_13", resourceCulture);
