@@ -31,9 +31,8 @@ ADD Column Start datetime NULL";
 		private const string JeDbUpdate_ScheduledJob_End = @"ALTER TABLE ScheduledJob
 ADD Column [END] datetime NULL";
 
-		private const string GetScheduledJobTableColumns = @"SELECT COLUMN_NAME 
-FROM INFORMATION_SCHEMA.COLUMNS
-WHERE TABLE_NAME = 'ScheduledJob'";
+		private const string GetScheduledJobTableColumns = @"SELECT name 
+FROM pragma_table_info('ScheduledJob')";
 
 		private const string DeleteJobResults = @"DELETE FROM JobResults";
 		private const string DeleteScheduledJobs = @"DELETE FROM JobResults";
@@ -287,6 +286,7 @@ WHERE TABLE_NAME = 'ScheduledJob'";
 								string columnName = plannedJobColumnsReader.GetString(0);
 								columns.Add(columnName);
 							}
+							plannedJobColumnsReader.Close();
 
 							// Each column is added only when missing, so running the upgrade again
 							// on an already upgraded database adds nothing twice. The name check
@@ -714,11 +714,11 @@ WHERE TABLE_NAME = 'ScheduledJob'";
 		}
 		
 		/// <summary>
-		/// This returns a string rather than an ActionResult. It is also called directly from
-		/// CertificateCheckAndInstall, so any exception it throws fails that action.
+		/// It is also called directly from CertificateCheckAndInstall, so any exception it throws
+		/// fails that action.
 		/// </summary>
 		[CustomAction]
-		public static string ApplyAdminPrivilege(Session session)
+		public static ActionResult ApplyAdminPrivilege(Session session)
 		{
 			var desktopShortcutPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory), "Network Topology Mapper.lnk");
 			var startMenuShortcutPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonStartMenu), "Programs", "ValteMex Network Topology Mapper", "Network Topology Mapper.lnk");
@@ -763,7 +763,7 @@ WHERE TABLE_NAME = 'ScheduledJob'";
 					string error = powerShellProcess.StandardError.ReadToEnd();
 					powerShellProcess.WaitForExit();
 					// A nonzero exit code is only logged. The loop goes on with the next path, and
-					// the method still returns "Success".
+					// the method still returns Success.
 					if (powerShellProcess.ExitCode != 0)
 					{
 						session.Log("Powershell custom action Error Run as admin:" + error);
@@ -778,7 +778,7 @@ WHERE TABLE_NAME = 'ScheduledJob'";
 					}
 				}
 			}
-			return "Success";
+			return ActionResult.Success;
 
 		}
 

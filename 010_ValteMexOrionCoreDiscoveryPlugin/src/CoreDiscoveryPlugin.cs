@@ -481,13 +481,13 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
 
             foreach (var node in coreResult.DiscoveredNodes)
             {
-                if (node.SubType == DiscoveredNodeSubType.Wmi)
+                if (node.SubType == DiscoveredNodeSubType.WMI)
                 {
                     string oid = "1.3.6.1.4.1.311.";
                     node.Vendor = NodeDetailHelper.GetSWDiscoveryVendor(oid);
                     node.VendorIcon = NodeDetailHelper.GetVendorIconByOID(oid);
                 }
-                else if (node.SubType == DiscoveredNodeSubType.Snmp && !string.IsNullOrEmpty(node.SysObjectId))
+                else if (node.SubType == DiscoveredNodeSubType.SNMP && !string.IsNullOrEmpty(node.SysObjectId))
                 {
                     string oid;
                     node.MachineType = NodeDetailHelper.GetDeviceType(node.SysObjectId, node.SysDescription, out oid);

@@ -425,16 +425,16 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
                 // families; any unmapped value becomes None.
                 switch (snmpCredV3.PrivacyType)
                 {
-                    case CoreCredentials.SNMPv3PrivacyType.CBC_DES:
+                    case CoreCredentials.SNMPv3PrivacyType.DES56:
                         orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = SNMPv3PrivacyType.CBC_DES;
                         break;
-                    case CoreCredentials.SNMPv3PrivacyType.CFB_AES128:
+                    case CoreCredentials.SNMPv3PrivacyType.AES128:
                         orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = SNMPv3PrivacyType.CFB_AES128;
                         break;
-                    case CoreCredentials.SNMPv3PrivacyType.CFB_AES192:
+                    case CoreCredentials.SNMPv3PrivacyType.AES192:
                         orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = SNMPv3PrivacyType.CFB_AES192;
                         break;
-                    case CoreCredentials.SNMPv3PrivacyType.CFB_AES256:
+                    case CoreCredentials.SNMPv3PrivacyType.AES256:
                         orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = SNMPv3PrivacyType.CFB_AES256;
                         break;
                     default:
@@ -443,10 +443,10 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
                 }
                 switch (snmpCredV3.AuthenticationType)
                 {
-                    case CoreCredentials.SNMPv3AuthType.HMAC_MD5:
+                    case CoreCredentials.SNMPv3AuthType.MD5:
                         orionNode.ReadOnlyCredentials.SNMPv3AuthType = SNMPv3AuthType.HMAC_MD5;
                         break;
-                    case CoreCredentials.SNMPv3AuthType.HMAC_SHA1:
+                    case CoreCredentials.SNMPv3AuthType.SHA1:
                         orionNode.ReadOnlyCredentials.SNMPv3AuthType = SNMPv3AuthType.HMAC_SHA1;
                         break;
                     default:

@@ -59,7 +59,7 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
             bool profileIsScheduled = DiscoveryDALProvider.IsProfileScheduled(coreResult.ProfileId.Value);
             // Scheduled profiles start every status from NeedUpdate, and Managed or Duplicate is
             // ORed onto that base flag.
-            NetObjectStatus requeue = profileIsScheduled ? NetObjectStatus.NeedUpdate : NetObjectStatus.None;
+            NetObjectStatus requeue = profileIsScheduled ? NetObjectStatus.NeedUpdate : NetObjectStatus.Nothing;
             double progress = 0.0;
             // With zero nodes this is positive infinity, but the loop never runs, so only the
             // empty delete and insert take place. With 4 nodes each step adds 25.

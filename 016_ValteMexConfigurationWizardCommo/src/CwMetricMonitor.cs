@@ -398,7 +398,7 @@ VALUES
             // Must run before the upload, since collecting metrics reads TerminationMode and the
             // message list.
             this.Metrics.TerminationMode = this._host.Info.IsFailureInfoEmpty
-                                               ? CwTerminationMode.Normal
+                                               ? CwTerminationMode.Ok
                                                : CwTerminationMode.Error;
             this.CollectCwResultAndMessages();
         }

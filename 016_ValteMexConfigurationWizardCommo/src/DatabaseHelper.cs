@@ -13,6 +13,8 @@ using ValteMex.Orion.Common;
 using ValteMex.Orion.Common.Models;
 using ValteMex.Orion.Core.Common;
 using ValteMex.Orion.Core.Strings;
+using Credential = ValteMex.Orion.Common.Models.Credential;
+using ProtocolType = System.Net.Sockets.ProtocolType;
 
 namespace ValteMex.ConfigurationWizard.Common
 {

@@ -147,7 +147,7 @@ namespace ValteMex.ConfigurationWizard.Common
                 }
                 catch (ValteMexLicensingException ex)
                 {
-                    if (ex.ErrorCode == ErrorCode.NoValidLicense)
+                    if (ex.ErrorCode == ValteMex.Licensing.Framework.ErrorCode.NoValidLicense)
                     {
                         m_log.Error("Error when obtaining license information.", ex);
                         return false;

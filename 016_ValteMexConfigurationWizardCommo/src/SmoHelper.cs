@@ -13,7 +13,7 @@ namespace ValteMex.ConfigurationWizard.Common
     {
         public static Server GetSmoServer(System.Data.SqlClient.SqlConnection sqlConnection)
         {
-            return new Server(new ServerConnection(sqlConnection));
+            return new Server(new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(sqlConnection.ConnectionString)));
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace ValteMex.Licensing.Analysis
                 // The 39-character capacity fits a product code GUID with braces plus a
                 // terminator.
                 StringBuilder stringBuilder = new StringBuilder(39);
-                uint status = MsiNative.MsiEnumProducts(num, stringBuilder);            
+                int status = MsiNative.MsiEnumProducts(num, stringBuilder);            
                 MsiError statusCode = (MsiError) status;
                 if (statusCode == MsiError.ERROR_NO_MORE_ITEMS)
                 {
@@ -51,7 +51,7 @@ namespace ValteMex.Licensing.Analysis
         {
             int length = 512;
             StringBuilder buffer = new StringBuilder(512);
-            uint status = MsiNative.MsiGetProductInfo(productCode, propertyName, buffer, ref length);
+            int status = MsiNative.MsiGetProductInfo(productCode, propertyName, buffer, ref length);
             MsiError statusCode = (MsiError)status;
             // A value longer than 512 characters is retried once with 4096; if it is still too
             // long the status check below returns null.

@@ -234,7 +234,7 @@ namespace ValteMex.NTM.BootstrapperBA
         {
             try
             {
-                var licenseManager = LicenseManager.GetInstance();
+                var licenseManager = ValteMex.Licensing.Framework.LicenseManager.GetInstance();
                 // BuildTime is parsed with RoundtripKind so an ISO 8601 value keeps its UTC or
                 // local kind instead of being shifted.
                 var dataTime = DateTime.Parse(BootstrapperBa.Model.Engine.StringVariables["BuildTime"], null, System.Globalization.DateTimeStyles.RoundtripKind);

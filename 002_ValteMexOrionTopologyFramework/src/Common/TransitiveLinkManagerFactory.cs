@@ -6,11 +6,11 @@ namespace ValteMex.Orion.Topology.Framework.Common
 	public static class TransitiveLinkManagerFactory
 	{
 		/// <summary>
-		/// Whatever TLink is, the Floyd-based implementation is returned.
+		/// Whatever TLink is, the bit-array implementation is returned.
 		/// </summary>
 		public static ITransitiveLinkManager Create<TLink>(INodeRepository nodes) where TLink: class, ILinkTo
 		{
-			return new TransitiveLinkManagerFloyd<TLink>(nodes);
+			return new TransitiveLinkManagerBitArray<TLink>(nodes);
 		}
 	}
 }

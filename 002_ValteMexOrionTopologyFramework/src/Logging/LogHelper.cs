@@ -15,7 +15,7 @@ namespace ValteMex.Orion.Topology.Framework.Logging
       }
     }
 
-    public static void WriteSequence<T>(IEnumerable<T> items, Action<string> logFunc)
+    public static void WriteSequence<T>(this IEnumerable<T> items, Action<string> logFunc)
     {
       foreach (var it in items)
       {

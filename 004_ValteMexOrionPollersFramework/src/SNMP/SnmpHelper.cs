@@ -95,7 +95,7 @@ namespace ValteMex.Orion.Pollers.Framework.SNMP
 
 			// Version None is treated like v1 and v2c, with community-string credentials.
 			if (settings.ProtocolVersion == SNMPVersion.SNMP1 ||
-			    settings.ProtocolVersion == SNMPVersion.SNMP2 ||
+			    settings.ProtocolVersion == SNMPVersion.SNMP2c ||
 			    settings.ProtocolVersion == SNMPVersion.None)
 			{
 				SnmpCredentialsV2 snmpCredentials = credentials as SnmpCredentialsV2;

@@ -59,7 +59,7 @@ namespace ValteMex.Orion.Pollers.Framework.SNMP
             // set.
             TargetIP = IPAddress.Any;
 			AgentPort = 161;
-			ProtocolVersion = SNMPVersion.SNMP2;
+			ProtocolVersion = SNMPVersion.SNMP2c;
 			InterQueryDelayMs = 0;
 		}
 

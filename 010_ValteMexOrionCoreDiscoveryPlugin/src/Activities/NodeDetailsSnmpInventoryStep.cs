@@ -49,7 +49,7 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin.Activities
                 {
                     //Evaluate SNMP Node Details
                     var discoveredSnmpNodeDetails = endpoint.GetFirstFeatureOfTypeOrAddNew(() => new DiscoveredSnmpNodeDetails(new DiscoveredNode()));
-                    discoveredSnmpNodeDetails.Node.SubType = DiscoveredNodeSubType.Snmp;
+                    discoveredSnmpNodeDetails.Node.SubType = DiscoveredNodeSubType.SNMP;
                     discoveredSnmpNodeDetails.Node.SysObjectId = inventoryResult.Details.VendorOID;
                     // A credential with no ID is stored as 0.
                     discoveredSnmpNodeDetails.Node.CredentialId = snmpContext.Credentials.ID ?? 0;

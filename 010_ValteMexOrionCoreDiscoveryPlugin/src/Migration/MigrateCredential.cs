@@ -134,7 +134,7 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin.Migration
                 case DiscoverySNMPCredentialsV3Entry.EncryptionMethods.None:
                     return SNMPv3PrivacyType.None;
                 case DiscoverySNMPCredentialsV3Entry.EncryptionMethods.DES:
-                    return SNMPv3PrivacyType.DES;
+                    return SNMPv3PrivacyType.DES56;
                 case DiscoverySNMPCredentialsV3Entry.EncryptionMethods.AES128:
                     return SNMPv3PrivacyType.AES128;
                 case DiscoverySNMPCredentialsV3Entry.EncryptionMethods.AES192:

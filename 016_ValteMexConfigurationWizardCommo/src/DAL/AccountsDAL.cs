@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ValteMex.Orion.Core.Common;
-using ValteMex.Orion.Core.Common.Swis;
 using System.Data;
 
 namespace ValteMex.ConfigurationWizard.Common.DAL

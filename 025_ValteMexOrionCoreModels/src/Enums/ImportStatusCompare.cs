@@ -1,5 +1,4 @@
 using System;
-using ValteMex.Orion.Core.Models.MapLocation;
 using ValteMex.Orion.Core.Strings;
 
 namespace ValteMex.Orion.Core.Models.Enums

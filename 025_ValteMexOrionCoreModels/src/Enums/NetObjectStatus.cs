@@ -16,6 +16,9 @@ namespace ValteMex.Orion.Core.Models.Enums
 		NotIgnored = 8,
 		NotImported = 16,
 		Scheduled = 32,
-		Manual = 64
+		Manual = 64,
+		NeedUpdate = 128,
+		Managed = 256,
+		Duplicate = 512
 	}
 }

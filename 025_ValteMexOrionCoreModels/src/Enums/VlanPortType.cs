@@ -7,6 +7,10 @@ namespace ValteMex.Orion.Core.Models.Enums
 	{
 		Unknown = 0,
 		Access = 1,
-		Trunk = 2
+		Trunk = 2,
+		Hybrid = 3,
+		Tagged = 4,
+		Untagged = 5,
+		Undefined = Unknown
 	}
 }

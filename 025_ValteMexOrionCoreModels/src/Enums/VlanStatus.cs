@@ -1,7 +1,8 @@
 namespace ValteMex.Orion.Core.Models.Enums
 {
 	/// <summary>
-	/// Explicit values run 0 to 4. Unknown stays 0, so an unset status reads as Unknown.
+	/// Explicit values run 0 to 5; Active and Operational are other names of Up. Unknown stays 0,
+	/// so an unset status reads as Unknown.
 	/// </summary>
 	public enum VlanStatus
 	{
@@ -9,6 +10,9 @@ namespace ValteMex.Orion.Core.Models.Enums
 		Up = 1,
 		Down = 2,
 		MtuIssues = 3,
-		Suspended = 4
+		Suspended = 4,
+		Created = 5,
+		Active = Up,
+		Operational = Up
 	}
 }

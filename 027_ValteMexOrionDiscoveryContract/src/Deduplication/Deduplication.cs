@@ -24,7 +24,7 @@ namespace ValteMex.Orion.Discovery.Contract.Deduplication {
             return new DuplicateTestResult(true, reason);
         }
 
-        public static DuplicateTestResult FoundNotDuplicate(string reason)
+        public static DuplicateTestResult FoundNotDuplicate(string reason = null)
         {
             return new DuplicateTestResult(false, reason);
         }

@@ -1,7 +1,8 @@
 namespace ValteMex.Orion.Discovery.Contract.Enums
 {
     /// <summary>
-    /// The outcome of a discovery run; NotStarted is first, so it is the default value.
+    /// The outcome of a discovery run; NotStarted is first, so it is the default value. The members
+    /// after DuplicateOrAlreadyManaged are other names of the earlier ones.
     /// </summary>
     public enum DiscoveryOutcome
     {
@@ -16,5 +17,20 @@ namespace ValteMex.Orion.Discovery.Contract.Enums
         Error,
         Canceled,
         Disabled,
+        Warning,
+        FailedPolicy,
+        OtherNode,
+        Router,
+        DuplicateOrAlreadyManaged,
+        Ok = Success,
+        Successful = Success,
+        NoResponse = NotReachable,
+        EndpointUnreachable = NotReachable,
+        Skipped = NotApplicable,
+        Failed = Error,
+        Failure = Error,
+        Exception = Error,
+        OtherError = Error,
+        UnknownError = Error,
     }
 }

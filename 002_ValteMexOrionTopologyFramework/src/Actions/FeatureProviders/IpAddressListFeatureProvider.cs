@@ -4,7 +4,6 @@ using ValteMex.Orion.Topology.Framework.Engine;
 using ValteMex.Orion.Topology.Framework.Features;
 using ValteMex.Orion.Topology.Framework.Common;
 using ValteMex.Orion.Topology.Framework.Common.Collections;
-using ValteMex.Orion.Topology.Framework.Persistance;
 using log = ValteMex.Logging.Log;
 
 namespace ValteMex.Orion.Topology.Framework.Actions.FeatureProviders
@@ -16,7 +15,7 @@ namespace ValteMex.Orion.Topology.Framework.Actions.FeatureProviders
     /// </summary>
     public static class IpAddressListFeatureProvider
     {
-        private static readonly Logging.Log log = new Logging.Log();
+        private static readonly ValteMex.Logging.Log log = new ValteMex.Logging.Log();
 
         /// <summary>
         /// Takes an enumerable of arbitrary objects and makes a feature provider that

@@ -4,7 +4,6 @@ using ValteMex.Orion.Topology.Framework.Features;
 using ValteMex.Orion.Topology.Framework.Common;
 using ValteMex.Orion.Topology.Framework.Common.Collections;
 using System.Collections.Generic;
-using ValteMex.Orion.Topology.Framework.Persistance;
 using log = ValteMex.Logging.Log;
 namespace ValteMex.Orion.Topology.Framework.Actions.FeatureProviders
 {
@@ -14,7 +13,7 @@ namespace ValteMex.Orion.Topology.Framework.Actions.FeatureProviders
     /// </summary>
     public static class MacAddressFeatureProvider
     {
-        private static readonly Logging.Log log = new Logging.Log();
+        private static readonly ValteMex.Logging.Log log = new ValteMex.Logging.Log();
 
         /// <summary>
         /// Takes an enumerable and creates a feature providers retrieving a mac address from the list by a given ID

@@ -13,7 +13,7 @@ namespace ValteMex.Orion.Topology.Framework.Actions.L3
 	/// Links each node to one gateway per subnet it belongs to; subnets rejected by the filter are
 	/// ignored both when collecting gateways and members.
 	/// </summary>
-	public sealed class Layer3SubnetLinkProvider : ILinkProvider
+	public sealed class Layer3SubnetLinkProvider : ILinkProvider, ITopologyPhaseActionInit
 	{
 		public static ILinkProvider Create()
 		{

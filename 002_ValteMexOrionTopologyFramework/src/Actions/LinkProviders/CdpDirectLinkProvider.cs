@@ -51,8 +51,8 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
       /// </summary>
       private void ActualizeForId(INode nodeInfo, NID nodeId)
       {
-        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
-        var ownNodeId = nodeInfo.GetFeature<NodeID>(Fid.NodeID);
+        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
+        var ownNodeId = nodeInfo.GetFeature<NodeID>(FeatureId.NodeID);
         // Every reported device id maps to the same id: the identity selects the key and the value
         // is always nodeId, not the node's own Id.
         this.nodesByDeviceId.AddRange<CdpDeviceID>(deviceIds.ToSequence<CdpDeviceID>(), it => it, it => nodeId);
@@ -61,8 +61,8 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
       public IEnumerable<ILinkTo> GetLinksToCurrentNodes(INode nodeInfo)
       {
-        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
-        var ownNodeId = nodeInfo.GetFeature<NodeID>(Fid.NodeID);
+        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
+        var ownNodeId = nodeInfo.GetFeature<NodeID>(FeatureId.NodeID);
         HashSet<NID> nidSet = new HashSet<NID>();
         IEnumerable<NodeID> result1 = this.deviceIdToNodeId.GetValuesForSourceKeys<CdpDeviceID, NodeID>(deviceIds.ToSequence<CdpDeviceID>());
         // Forward direction: device ids this node reports are mapped to node ids, and any known
@@ -84,8 +84,8 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
         // With generation disabled no node is ever created, regardless of unknown keys.
         if (!generateNewNodes)
           return Maybe.None<INode>();
-        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
-        var ownNodeId = nodeInfo.GetFeature<NodeID>(Fid.NodeID);
+        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
+        var ownNodeId = nodeInfo.GetFeature<NodeID>(FeatureId.NodeID);
         var source1 = this.deviceIdToNodeId.GetValuesForSourceKeys<CdpDeviceID, NodeID>(deviceIds.ToSequence<CdpDeviceID>());
         Func<NodeID, bool> predicate1 = it => this.nodesByNodeId.DoesNotContainKey(it);
         // FirstOrDefault yields null when every mapped node id is already indexed, so a null here
@@ -160,16 +160,16 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
       private void ActualizeForId(INode nodeInfo, NID nodeId)
       {
-        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
-        var sysname = nodeInfo.GetFeature<Sysname>(Fid.Sysname);
+        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
+        var sysname = nodeInfo.GetFeature<Sysname>(FeatureId.Sysname);
         this.nodesByDeviceId.AddRange<CdpDeviceID>(deviceIds.ToSequence<CdpDeviceID>(), it => it, it => nodeId);
         this.nodesBySysname.Add<Sysname, NID>(sysname, nodeId);
       }
 
       public IEnumerable<ILinkTo> GetLinksToCurrentNodes(INode nodeInfo)
       {
-        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
-        var sysname = nodeInfo.GetFeature<Sysname>(Fid.Sysname);
+        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
+        var sysname = nodeInfo.GetFeature<Sysname>(FeatureId.Sysname);
         HashSet<NID> nidSet = new HashSet<NID>();
         IEnumerable<Sysname> result1 = this.deviceIdToSysname.GetValuesForSourceKeys<CdpDeviceID, Sysname>(deviceIds.ToSequence<CdpDeviceID>());
         nidSet.UnionWith(this.nodesBySysname.GetDistinctValuesForSourceKeys<Sysname, NID>(result1));
@@ -184,8 +184,8 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
       {
         if (!generateNewNodes)
           return Maybe.None<INode>();
-        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
-        var sysname = nodeInfo.GetFeature<Sysname>(Fid.Sysname);
+        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
+        var sysname = nodeInfo.GetFeature<Sysname>(FeatureId.Sysname);
         var source1 = this.deviceIdToSysname.GetValuesForSourceKeys<CdpDeviceID, Sysname>(deviceIds.ToSequence<CdpDeviceID>());
         Func<Sysname, bool> predicate1 = it => this.nodesBySysname.DoesNotContainKey(it);
         var unknownSysname = Enumerable.FirstOrDefault<Sysname>(source1, predicate1);
@@ -250,13 +250,13 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
       private void ActualizeForId(INode nodeInfo, NID nodeId)
       {
-        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
+        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
         this.nodesByDeviceId.AddRange<CdpDeviceID>(deviceIds.ToSequence<CdpDeviceID>(), new Func<CdpDeviceID, CdpDeviceID>(Lambdas.Identity<CdpDeviceID>), Lambdas.Fixed<CdpDeviceID, NID>(nodeId));
       }
 
       public IEnumerable<ILinkTo> GetLinksToCurrentNodes(INode nodeInfo)
       {
-        var deviceIDs = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
+        var deviceIDs = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
         HashSet<NID> nidSet = new HashSet<NID>();
         // Both directions of the device-id-to-device-id mapping are searched, because a pair may
         // have been recorded from either end.
@@ -272,7 +272,7 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
       {
         if (!generateNewNodes)
           return Maybe.None<INode>();
-        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
+        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
         var source1 = this.deviceIdToDeviceId.GetValuesForSourceKeys<CdpDeviceID, CdpDeviceID>(deviceIds.ToSequence<CdpDeviceID>());
         Func<CdpDeviceID, bool> predicate1 = it => this.nodesByDeviceId.DoesNotContainKey(it);
         // Targets reached from this node's device ids are checked first; sources pointing at this
@@ -343,8 +343,8 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
       private void ActualizeForId(INode nodeInfo, NID nodeId)
       {
-        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
-        var value = nodeInfo.GetFeature<IpAddressList>(Fid.IpAddressList).Value;
+        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
+        var value = nodeInfo.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
         this.nodesByDeviceId.AddRange<CdpDeviceID>(deviceIds.ToSequence<CdpDeviceID>(), new Func<CdpDeviceID, CdpDeviceID>(Lambdas.Identity<CdpDeviceID>), Lambdas.Fixed<CdpDeviceID, NID>(nodeId));
         // Every address of the node is indexed under the same nodeId, so any one of them is enough
         // to find the node.
@@ -353,8 +353,8 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
       public IEnumerable<ILinkTo> GetLinksToCurrentNodes(INode nodeInfo)
       {
-        var value = nodeInfo.GetFeature<IpAddressList>(Fid.IpAddressList).Value;
-        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
+        var value = nodeInfo.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
+        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
         HashSet<NID> nidSet = new HashSet<NID>();
         IEnumerable<CdpDeviceID> result1 = this.ipToDeviceId.GetValuesForSourceKeys<IpAddress, CdpDeviceID>(value);
         nidSet.UnionWith(this.nodesByDeviceId.GetDistinctValuesForSourceKeys<CdpDeviceID, NID>(result1));
@@ -369,8 +369,8 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
       {
         if (!generateNewNodes)
           return Maybe.None<INode>();
-        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(Fid.CdpDeviceIDList);
-        var value = nodeInfo.GetFeature<IpAddressList>(Fid.IpAddressList).Value;
+        var deviceIds = nodeInfo.GetFeature<CdpDeviceIDList>(FeatureId.CdpDeviceIDList);
+        var value = nodeInfo.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
 
         {
           // Unknown addresses tied to this node's device ids are tried before unknown device ids
@@ -383,9 +383,9 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
             // The address is added to the list the factory-created node already holds rather than
             // setting a new list.
-            node.GetFeature<IpAddressList>(Fid.IpAddressList).Value.Add(ip);
+            node.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value.Add(ip);
 
-            Maybe<CdpEntryItemList> f = nodeInfo.GetFeature<CdpEntryItemList>(Fid.CdpEntryItemList);
+            Maybe<CdpEntryItemList> f = nodeInfo.GetFeature<CdpEntryItemList>(FeatureId.CdpEntryItemList);
             // The neighbour entry whose parsed address equals the new address supplies extra
             // details; with no entry list or no match the node keeps just the address.
             CdpEntryItem cdp = f.IsNone ? null : f.Value.FirstOrDefault(i => ip.Equals(IpAddress.TryCreate(i.IpAddress)));
@@ -412,7 +412,7 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
             CdpDeviceIDList deviceId = HashSetBasedFeature<CdpDeviceID>.FromItem<CdpDeviceIDList>(unknownDeviceId);
             node.SetFeature<CdpDeviceIDList>(deviceId);
 
-            Maybe<CdpEntryItemList> cdpEntryItemList = nodeInfo.GetFeature<CdpEntryItemList>(Fid.CdpEntryItemList);
+            Maybe<CdpEntryItemList> cdpEntryItemList = nodeInfo.GetFeature<CdpEntryItemList>(FeatureId.CdpEntryItemList);
             // The entry is matched by parsing its device id and comparing it with the unknown
             // device id.
             CdpEntryItem cdpEntryItem = cdpEntryItemList.IsNone ? null : cdpEntryItemList.Value.FirstOrDefault(i => unknownDeviceId.Equals(CdpDeviceID.TryCreate(i.DeviceId)));

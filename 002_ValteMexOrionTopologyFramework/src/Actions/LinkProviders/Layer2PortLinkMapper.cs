@@ -119,15 +119,15 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
 			private IEnumerable<ILinkTo> GetLinks(INode source, INode target)
 			{
-				Maybe<StpBridgeIDList> sourceIds = source.GetFeature<StpBridgeIDList>(NodeFeatures.StpBridgeIDList);
-				Maybe<StpBridgeIDList> targetIds = target.GetFeature<StpBridgeIDList>(NodeFeatures.StpBridgeIDList);
+				Maybe<StpBridgeIDList> sourceIds = source.GetFeature<StpBridgeIDList>(FeatureId.StpBridgeIDList);
+				Maybe<StpBridgeIDList> targetIds = target.GetFeature<StpBridgeIDList>(FeatureId.StpBridgeIDList);
 
 				if (sourceIds.IsNone || targetIds.IsNone) return Enumerable.Empty<ILinkTo>();
 
-				Maybe<PortInterfaceMap> sourcePortMap = source.GetFeature<PortInterfaceMap>(NodeFeatures.PortInterfaceMap);
-				Maybe<InterfaceIndexMap> sourceInterfaceMap = source.GetFeature<InterfaceIndexMap>(NodeFeatures.InterfaceIndexMap);
-				Maybe<PortInterfaceMap> targetPortMap = target.GetFeature<PortInterfaceMap>(NodeFeatures.PortInterfaceMap);
-				Maybe<InterfaceIndexMap> targetInterfaceMap = target.GetFeature<InterfaceIndexMap>(NodeFeatures.InterfaceIndexMap);
+				Maybe<PortInterfaceMap> sourcePortMap = source.GetFeature<PortInterfaceMap>(FeatureId.PortInterfaceMap);
+				Maybe<InterfaceIndexMap> sourceInterfaceMap = source.GetFeature<InterfaceIndexMap>(FeatureId.InterfaceIndexMap);
+				Maybe<PortInterfaceMap> targetPortMap = target.GetFeature<PortInterfaceMap>(FeatureId.PortInterfaceMap);
+				Maybe<InterfaceIndexMap> targetInterfaceMap = target.GetFeature<InterfaceIndexMap>(FeatureId.InterfaceIndexMap);
 
 				IEnumerable<LinkInfo<StpBridgeID>> linkInfos =
 					linksByBridgeId.GetDistinctValuesForSourceKeys(sourceIds.Value)
@@ -175,15 +175,15 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
 			private IEnumerable<ILinkTo> GetLinks(INode source, INode target)
 			{
-				IpAddressList sourceIps = source.GetFeature<IpAddressList>(NodeFeatures.IpAddressList).Value;
-				IpAddressList targetIps = target.GetFeature<IpAddressList>(NodeFeatures.IpAddressList).Value;
+				IpAddressList sourceIps = source.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
+				IpAddressList targetIps = target.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
 
-				Maybe<PortInterfaceMap> sourcePortMap = source.GetFeature<PortInterfaceMap>(NodeFeatures.PortInterfaceMap);
-				Maybe<InterfaceIndexMap> sourceInterfaceMap = source.GetFeature<InterfaceIndexMap>(NodeFeatures.InterfaceIndexMap);
-				Maybe<PhysicalAddressMap> sourcePhysicalMap = source.GetFeature<PhysicalAddressMap>(NodeFeatures.PhysicalAddressMap);
-				Maybe<PortInterfaceMap> targetPortMap = target.GetFeature<PortInterfaceMap>(NodeFeatures.PortInterfaceMap);
-				Maybe<InterfaceIndexMap> targetInterfaceMap = target.GetFeature<InterfaceIndexMap>(NodeFeatures.InterfaceIndexMap);
-				Maybe<PhysicalAddressMap> targetPhysicalMap = target.GetFeature<PhysicalAddressMap>(NodeFeatures.PhysicalAddressMap);
+				Maybe<PortInterfaceMap> sourcePortMap = source.GetFeature<PortInterfaceMap>(FeatureId.PortInterfaceMap);
+				Maybe<InterfaceIndexMap> sourceInterfaceMap = source.GetFeature<InterfaceIndexMap>(FeatureId.InterfaceIndexMap);
+				Maybe<PhysicalAddressMap> sourcePhysicalMap = source.GetFeature<PhysicalAddressMap>(FeatureId.PhysicalAddressMap);
+				Maybe<PortInterfaceMap> targetPortMap = target.GetFeature<PortInterfaceMap>(FeatureId.PortInterfaceMap);
+				Maybe<InterfaceIndexMap> targetInterfaceMap = target.GetFeature<InterfaceIndexMap>(FeatureId.InterfaceIndexMap);
+				Maybe<PhysicalAddressMap> targetPhysicalMap = target.GetFeature<PhysicalAddressMap>(FeatureId.PhysicalAddressMap);
 
 				IEnumerable<LinkInfo<IpAddress>> linkInfos =
 					linksByIp.GetDistinctValuesForSourceKeys(sourceIps)
@@ -229,17 +229,17 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
 			private IEnumerable<ILinkTo> GetLinks(INode source, INode target)
 			{
-				Maybe<NodeID> sourceNodeId = source.GetFeature<NodeID>(NodeFeatures.NodeID);
+				Maybe<NodeID> sourceNodeId = source.GetFeature<NodeID>(FeatureId.NodeID);
 				if (sourceNodeId.IsNone) return Enumerable.Empty<ILinkTo>();
 
-				IpAddressList targetIps = target.GetFeature<IpAddressList>(NodeFeatures.IpAddressList).Value;
+				IpAddressList targetIps = target.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
 
-				Maybe<PortInterfaceMap> sourcePortMap = source.GetFeature<PortInterfaceMap>(NodeFeatures.PortInterfaceMap);
-				Maybe<InterfaceIndexMap> sourceInterfaceMap = source.GetFeature<InterfaceIndexMap>(NodeFeatures.InterfaceIndexMap);
-				Maybe<PhysicalAddressMap> sourcePhysicalMap = source.GetFeature<PhysicalAddressMap>(NodeFeatures.PhysicalAddressMap);
-				Maybe<PortInterfaceMap> targetPortMap = target.GetFeature<PortInterfaceMap>(NodeFeatures.PortInterfaceMap);
-				Maybe<InterfaceIndexMap> targetInterfaceMap = target.GetFeature<InterfaceIndexMap>(NodeFeatures.InterfaceIndexMap);
-				Maybe<PhysicalAddressMap> targetPhysicalMap = target.GetFeature<PhysicalAddressMap>(NodeFeatures.PhysicalAddressMap);
+				Maybe<PortInterfaceMap> sourcePortMap = source.GetFeature<PortInterfaceMap>(FeatureId.PortInterfaceMap);
+				Maybe<InterfaceIndexMap> sourceInterfaceMap = source.GetFeature<InterfaceIndexMap>(FeatureId.InterfaceIndexMap);
+				Maybe<PhysicalAddressMap> sourcePhysicalMap = source.GetFeature<PhysicalAddressMap>(FeatureId.PhysicalAddressMap);
+				Maybe<PortInterfaceMap> targetPortMap = target.GetFeature<PortInterfaceMap>(FeatureId.PortInterfaceMap);
+				Maybe<InterfaceIndexMap> targetInterfaceMap = target.GetFeature<InterfaceIndexMap>(FeatureId.InterfaceIndexMap);
+				Maybe<PhysicalAddressMap> targetPhysicalMap = target.GetFeature<PhysicalAddressMap>(FeatureId.PhysicalAddressMap);
 
 				IEnumerable<LinkInfo<IpAddress>> linkInfos =
 					linksByNode.GetValuesForKey(sourceNodeId.Value)
@@ -285,15 +285,15 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
 			private IEnumerable<ILinkTo> GetLinks(INode source, INode target)
 			{
-				Maybe<Sysname> sourceSysname = source.GetFeature<Sysname>(NodeFeatures.Sysname);
-				IpAddressList targetIps = target.GetFeature<IpAddressList>(NodeFeatures.IpAddressList).Value;
+				Maybe<Sysname> sourceSysname = source.GetFeature<Sysname>(FeatureId.Sysname);
+				IpAddressList targetIps = target.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
 
-				Maybe<PortInterfaceMap> sourcePortMap = source.GetFeature<PortInterfaceMap>(NodeFeatures.PortInterfaceMap);
-				Maybe<InterfaceIndexMap> sourceInterfaceMap = source.GetFeature<InterfaceIndexMap>(NodeFeatures.InterfaceIndexMap);
-				Maybe<PhysicalAddressMap> sourcePhysicalMap = source.GetFeature<PhysicalAddressMap>(NodeFeatures.PhysicalAddressMap);
-				Maybe<PortInterfaceMap> targetPortMap = target.GetFeature<PortInterfaceMap>(NodeFeatures.PortInterfaceMap);
-				Maybe<InterfaceIndexMap> targetInterfaceMap = target.GetFeature<InterfaceIndexMap>(NodeFeatures.InterfaceIndexMap);
-				Maybe<PhysicalAddressMap> targetPhysicalMap = target.GetFeature<PhysicalAddressMap>(NodeFeatures.PhysicalAddressMap);
+				Maybe<PortInterfaceMap> sourcePortMap = source.GetFeature<PortInterfaceMap>(FeatureId.PortInterfaceMap);
+				Maybe<InterfaceIndexMap> sourceInterfaceMap = source.GetFeature<InterfaceIndexMap>(FeatureId.InterfaceIndexMap);
+				Maybe<PhysicalAddressMap> sourcePhysicalMap = source.GetFeature<PhysicalAddressMap>(FeatureId.PhysicalAddressMap);
+				Maybe<PortInterfaceMap> targetPortMap = target.GetFeature<PortInterfaceMap>(FeatureId.PortInterfaceMap);
+				Maybe<InterfaceIndexMap> targetInterfaceMap = target.GetFeature<InterfaceIndexMap>(FeatureId.InterfaceIndexMap);
+				Maybe<PhysicalAddressMap> targetPhysicalMap = target.GetFeature<PhysicalAddressMap>(FeatureId.PhysicalAddressMap);
 
 				IEnumerable<LinkInfo<IpAddress>> linkInfos =
 					linksBySysname.GetValuesForKey(sourceSysname)

@@ -91,18 +91,18 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
 			private void ActualizeForId(INode nodeInfo, NID nodeId)
 			{
-				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(PollingEngineFeature.StpBridgeId).ToSequence();
+				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(FeatureId.StpBridgeIDList).ToSequence();
 				// Every bridge ID and MAC of the node is indexed under the given node ID, which
 				// RejectDuplicate overrides.
 				this.nodesByBridge.AddRange(stpBridge, it => it, it => nodeId);
-				var macAddresses = nodeInfo.GetFeature<MacAddressList>(PollingEngineFeature.MacAddress).Value;
+				var macAddresses = nodeInfo.GetFeature<MacAddressList>(FeatureId.MacAddressList).Value;
 				this.nodesByMac.AddRange(macAddresses, it => it, it => nodeId);
 			}
 
 			public IEnumerable<ILinkTo> GetLinksToCurrentNodes(INode nodeInfo)
 			{
-				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(PollingEngineFeature.StpBridgeId).ToSequence();
-				var macAddresses = nodeInfo.GetFeature<MacAddressList>(PollingEngineFeature.MacAddress).Value;
+				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(FeatureId.StpBridgeIDList).ToSequence();
+				var macAddresses = nodeInfo.GetFeature<MacAddressList>(FeatureId.MacAddressList).Value;
 
 				var nids = new HashSet<NID>();
 				// Forward direction: this node's bridge IDs give neighbour MACs, looked up among
@@ -128,7 +128,7 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 					return Maybe.None<INode>();
 				}
 
-				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(PollingEngineFeature.StpBridgeId).ToSequence();
+				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(FeatureId.StpBridgeIDList).ToSequence();
 				// Picks the first paired MAC that no known node holds yet; a new node is created
 				// carrying only that MAC.
 				var buddyMacAddress =
@@ -138,13 +138,13 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 				if (buddyMacAddress != null)
 				{
 					var buddy1 = this.nodeFactory.Create();
-					buddy1.GetFeature<MacAddressList>(PollingEngineFeature.MacAddress).Value.Add(buddyMacAddress);
+					buddy1.GetFeature<MacAddressList>(FeatureId.MacAddressList).Value.Add(buddyMacAddress);
 					return Maybe.Some(buddy1);
 				}
 
 				// Only tried when every paired MAC is already known; then a missing bridge ID is
 				// used instead.
-				MacAddressList macAddresses = nodeInfo.GetFeature<MacAddressList>(PollingEngineFeature.MacAddress).Value;
+				MacAddressList macAddresses = nodeInfo.GetFeature<MacAddressList>(FeatureId.MacAddressList).Value;
 				var buddy2StpBridge = this.idToMac.GetValuesForDestinationKeys(macAddresses)
 					.FirstOrDefault(it => this.nodesByBridge.DoesNotContainKey(it));
 
@@ -207,13 +207,13 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
 			private void ActualizeForId(INode nodeInfo, NID nodeId)
 			{
-				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(PollingEngineFeature.StpBridgeId).ToSequence();
+				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(FeatureId.StpBridgeIDList).ToSequence();
 				this.nodesByBridge.AddRange(stpBridge, it => it, it => nodeId);
 			}
 
 			public IEnumerable<ILinkTo> GetLinksToCurrentNodes(INode nodeInfo)
 			{
-				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(PollingEngineFeature.StpBridgeId).ToSequence();
+				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(FeatureId.StpBridgeIDList).ToSequence();
 				var nids = new HashSet<NID>();
 
 				// Pairs are directional, so this node's IDs are looked up as sources and then as
@@ -237,7 +237,7 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 					return Maybe.None<INode>();
 				}
 
-				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(PollingEngineFeature.StpBridgeId).ToSequence();
+				var stpBridge = nodeInfo.GetFeature<StpBridgeIDList>(FeatureId.StpBridgeIDList).ToSequence();
 				// The first paired bridge ID with no known node becomes a new node holding only
 				// that ID; the source side is checked before the destination side.
 				var buddyStpBridge = this.idToId.GetValuesForSourceKeys(stpBridge).FirstOrDefault(it => this.nodesByBridge.DoesNotContainKey(it));

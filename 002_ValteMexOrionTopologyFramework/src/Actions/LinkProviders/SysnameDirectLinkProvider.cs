@@ -92,16 +92,16 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
             private void ActualizeForId(INode nodeInfo, NID nodeId)
             {
-                var sysname = nodeInfo.GetFeature<Sysname>(FeatureType.Sysname);
-                var nodeid = nodeInfo.GetFeature<NodeID>(FeatureType.NodeID);
+                var sysname = nodeInfo.GetFeature<Sysname>(FeatureId.Sysname);
+                var nodeid = nodeInfo.GetFeature<NodeID>(FeatureId.NodeID);
                 nodesBySysname.Add(sysname, nodeId);
                 nodesByNodeId.Add(nodeid, nodeId);
             }
 
             public IEnumerable<ILinkTo> GetLinksToCurrentNodes(INode nodeInfo)
             {
-                var sysname = nodeInfo.GetFeature<Sysname>(FeatureType.Sysname);
-                var nodeid = nodeInfo.GetFeature<NodeID>(FeatureType.NodeID);
+                var sysname = nodeInfo.GetFeature<Sysname>(FeatureId.Sysname);
+                var nodeid = nodeInfo.GetFeature<NodeID>(FeatureId.NodeID);
                 // Using a set means a node reached through both directions gives a single link.
                 var macs = new HashSet<NID>();
                 IReadOnlySet<NodeID> macsBySysname = sysnameToNodeId.GetValuesForSource(sysname);
@@ -125,8 +125,8 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
                 // With generation off, no placeholder is ever offered, whatever the map holds.
                 if (!generateNewNodes)
                     return Maybe.None<INode>();
-                var sysname = nodeInfo.GetFeature<Sysname>(FeatureType.Sysname);
-                var mac = nodeInfo.GetFeature<NodeID>(FeatureType.NodeID);
+                var sysname = nodeInfo.GetFeature<Sysname>(FeatureId.Sysname);
+                var mac = nodeInfo.GetFeature<NodeID>(FeatureId.NodeID);
                 // This picks a mapped NodeID that no indexed node reports yet. Each call yields at
                 // most one placeholder.
                 NodeID newMac = sysnameToNodeId.GetValuesForSource(sysname)
@@ -202,9 +202,9 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
             private void ActualizeForId(INode nodeInfo, NID nodeId)
             {
-                var sysname = nodeInfo.GetFeature<Sysname>(FeatureType.Sysname);
+                var sysname = nodeInfo.GetFeature<Sysname>(FeatureId.Sysname);
                 nodesBySysname.Add(sysname, nodeId);
-                IpAddressList ipAddresses = nodeInfo.GetFeature<IpAddressList>(FeatureType.IpAddressList).Value;
+                IpAddressList ipAddresses = nodeInfo.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
                 // Every address of the node is indexed to the same id, so a single address hit is
                 // enough to find it.
                 nodesByMac.AddRange(ipAddresses, m => m, m => nodeId);
@@ -212,8 +212,8 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
 
             public IEnumerable<ILinkTo> GetLinksToCurrentNodes(INode nodeInfo)
             {
-                var sysname = nodeInfo.GetFeature<Sysname>(FeatureType.Sysname);
-                var ipAddresses = nodeInfo.GetFeature<IpAddressList>(FeatureType.IpAddressList).Value;
+                var sysname = nodeInfo.GetFeature<Sysname>(FeatureId.Sysname);
+                var ipAddresses = nodeInfo.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
                 var macs = new HashSet<NID>();
                 IReadOnlySet<IpAddress> macsBySysname = sysnameToIp.GetValuesForSource(sysname);
                 macs.UnionWith(nodesByMac.GetDistinctValuesForSourceKeys(macsBySysname));
@@ -229,14 +229,14 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkProviders
             {
                 if (!generateNewNodes)
                     return Maybe.None<INode>();
-                var sysname = nodeInfo.GetFeature<Sysname>(FeatureType.Sysname);
-                var ipAddresses = nodeInfo.GetFeature<IpAddressList>(FeatureType.IpAddressList).Value;
+                var sysname = nodeInfo.GetFeature<Sysname>(FeatureId.Sysname);
+                var ipAddresses = nodeInfo.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
                 IpAddress newMac = sysnameToIp.GetValuesForSource(sysname)
                                               .FirstOrDefault(it => nodesByMac.DoesNotContainKey(it));
                 if (newMac != null)
                 {
                     INode node = nodeFactory.Create();
-                    nodeInfo.GetFeature<IpAddressList>(FeatureType.IpAddressList).Value.Add(newMac);
+                    node.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value.Add(newMac);
                     return Maybe.Some(node);
                 }
 

@@ -88,5 +88,129 @@ namespace ValteMex.Orion.Topology.Framework.Common.Collections
                 map.AddSourceToDestination(source, dest);
             }
         }
+
+        /// <summary>
+        /// True when at least one of the items was not in the set yet.
+        /// </summary>
+        public static bool AddRange<T>(this IAppendOnlyHashSet<T> set, IEnumerable<T> items)
+        {
+            int countBefore = set.Count;
+            foreach (var item in items)
+            {
+                set.Add(item);
+            }
+
+            return countBefore != set.Count;
+        }
+
+        /// <summary>
+        /// A snapshot of the items; duplicates collapse.
+        /// </summary>
+        public static IReadOnlySet<T> ToReadOnlySet<T>(this IEnumerable<T> items) where T : IEquatable<T>
+        {
+            return new ImmutableHashSet<T>(items);
+        }
+
+        public static bool DoesNotContain<T>(this IReadOnlySet<T> set, T item)
+        {
+            return !set.Contains(item);
+        }
+
+        /// <summary>
+        /// Enumerates no further than the count asked for.
+        /// </summary>
+        public static bool AtLeast<T>(this IEnumerable<T> items, int count)
+        {
+            return items.Take(count).Count() == count;
+        }
+
+        public static bool IsIntersection<T>(this IReadOnlySet<T> first, IReadOnlySet<T> second)
+        {
+            return first.Any(second.Contains);
+        }
+
+        public static IReadOnlySet<TValue> GetDistinctValuesForKeys<TKey, TValue>(this IDictionary<TKey, TValue> dict, IEnumerable<TKey> keys)
+            where TValue : IEquatable<TValue>
+        {
+            var result = new HashSet<TValue>();
+            foreach (var key in keys)
+            {
+                TValue value;
+                if (dict.TryGetValue(key, out value))
+                {
+                    result.Add(value);
+                }
+            }
+
+            return new ReadOnlySetWrapper<TValue>(result);
+        }
+
+        public static IReadOnlySet<TValue> GetDistinctValuesForSourceKeys<TKey, TValue>(this MultiDictionary<TKey, TValue> dict, IEnumerable<TKey> keys)
+            where TKey : IEquatable<TKey>
+            where TValue : IEquatable<TValue>
+        {
+            var result = new HashSet<TValue>();
+            foreach (var key in keys)
+            {
+                result.UnionWith(dict.GetValuesForKey(key));
+            }
+
+            return new ReadOnlySetWrapper<TValue>(result);
+        }
+
+        public static IReadOnlySet<TValue> GetValuesForKey<TKey, TValue>(this MultiDictionary<TKey, TValue> dict, Maybe<TKey> key)
+            where TKey : IEquatable<TKey>
+            where TValue : IEquatable<TValue>
+        {
+            return key.HasValue ? dict.GetValuesForKey(key.Value) : EmptyReadOnlySet<TValue>.Empty;
+        }
+
+        /// <summary>
+        /// A missing key adds nothing.
+        /// </summary>
+        public static void Add<TKey, TValue>(this MultiDictionary<TKey, TValue> dict, Maybe<TKey> key, TValue value)
+            where TKey : IEquatable<TKey>
+            where TValue : IEquatable<TValue>
+        {
+            if (key.HasValue)
+            {
+                dict.Add(key.Value, value);
+            }
+        }
+
+        public static IReadOnlySet<TDest> GetDistinctValuesForSourceKeys<TSource, TDest>(this IReadOnlyBidirectionalMap<TSource, TDest> map, IEnumerable<TSource> sources)
+            where TSource : IEquatable<TSource>
+            where TDest : IEquatable<TDest>
+        {
+            return new ReadOnlySetWrapper<TDest>(new HashSet<TDest>(map.GetValuesForSourceKeys(sources)));
+        }
+
+        public static IEnumerable<TDest> GetValuesForSourceKeys<TSource, TDest>(this IReadOnlyBidirectionalMap<TSource, TDest> map, IEnumerable<TSource> sources)
+            where TSource : IEquatable<TSource>
+            where TDest : IEquatable<TDest>
+        {
+            return sources.SelectMany(it => map.GetValuesForSourceWithNullCheck(it));
+        }
+
+        public static IEnumerable<TSource> GetValuesForDestinationKeys<TSource, TDest>(this IReadOnlyBidirectionalMap<TSource, TDest> map, IEnumerable<TDest> destinations)
+            where TSource : IEquatable<TSource>
+            where TDest : IEquatable<TDest>
+        {
+            return destinations.SelectMany(it => map.GetValuesForDestinationWithNullCheck(it));
+        }
+
+        public static IReadOnlySet<TDest> GetValuesForSource<TSource, TDest>(this IReadOnlyBidirectionalMap<TSource, TDest> map, Maybe<TSource> source)
+            where TSource : IEquatable<TSource>
+            where TDest : IEquatable<TDest>
+        {
+            return source.HasValue ? map.GetValuesForSource(source.Value) : EmptyReadOnlySet<TDest>.Empty;
+        }
+
+        public static IReadOnlySet<TSource> GetValuesForDestination<TSource, TDest>(this IReadOnlyBidirectionalMap<TSource, TDest> map, Maybe<TDest> dest)
+            where TSource : IEquatable<TSource>
+            where TDest : IEquatable<TDest>
+        {
+            return dest.HasValue ? map.GetValuesForDestination(dest.Value) : EmptyReadOnlySet<TSource>.Empty;
+        }
     }
 }

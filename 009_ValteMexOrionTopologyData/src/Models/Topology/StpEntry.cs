@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using ValteMex.Topology.Pollers.Results;
+using ValteMex.Orion.Core.Pollers.Topology.Results;
 
 namespace ValteMex.Orion.Topology.Data.Models.Topology
 {

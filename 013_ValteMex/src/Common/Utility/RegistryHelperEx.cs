@@ -284,7 +284,7 @@ namespace ValteMex.Common.Utility
         /// <param name="path"><see cref="[registrykey]"/> path.</param>
         /// <param name="valueName">Name of the value to remove.</param>
         /// <param name="options"><see cref="[registrykey]"/> access options.</param>
-        public static void DeleteKeyOrValue(string path, string valueName, Options options)
+        public static void DeleteKeyOrValue(string path, string valueName, Options options = Options.None)
         {
             ThrowIfNotSupportedPlatform();
             
@@ -942,6 +942,8 @@ namespace ValteMex.Common.Utility
             Key64 = 2,
             KeyBoth = Key32 | Key64,
             Flush = 16,
+            RegistryView64 = Key64,
+            MdacOdbc32Directory = Key32,
         } 
         #endregion
     }

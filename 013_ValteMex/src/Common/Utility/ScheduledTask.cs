@@ -104,7 +104,7 @@ namespace ValteMex.Common.Utility
             {
                 // Culture is per thread, so it has to be set on each run; a failure here is only
                 // logged and the work still runs.
-                Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(new ValteMex.I18N.I18NHelper().PrimaryLocale);
+                Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(new I18NHelper().PrimaryLocale);
             }
             catch(Exception ex)
             {

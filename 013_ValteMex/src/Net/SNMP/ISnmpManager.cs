@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 
 namespace ValteMex.Net.SNMP
 {
@@ -9,5 +10,6 @@ namespace ValteMex.Net.SNMP
 		/// </summary>
 		SNMPResponse Query(SNMPRequest request);
 		SNMPResponse Query(SNMPRequest request, bool useDefaultInfo);
+		Task<SNMPResponse> QueryAsync(SNMPRequest request);
 	}
 }

@@ -204,9 +204,9 @@ namespace ValteMex.Net.SNMP
 					SNMPLog.LogMessage("Error", "PDUSetContentsFromBuffer() Size check failed!");
 				return 0;
 			}
-			buffer.CurrentPos += requestId.SetContentsFromBuffer(ref buffer);
-			buffer.CurrentPos += errorStatus.SetContentsFromBuffer(ref buffer);
-			buffer.CurrentPos += errorIndex.SetContentsFromBuffer(ref buffer);
+			requestId.SetContentsFromBuffer(ref buffer);
+			errorStatus.SetContentsFromBuffer(ref buffer);
+			errorIndex.SetContentsFromBuffer(ref buffer);
 
 			if (buffer[buffer.CurrentPos++] != VARBIND_TYPE_BYTE)
 			{

@@ -437,6 +437,9 @@ namespace ValteMex.Net.SNMP
         #endregion
 
         #region Timing Fields
+        public bool MeasureDuration { get; set; }
+        public DateTime SendTime { get; set; }
+
         private DateTime timeStamp;
         public DateTime TimeStamp
         {
@@ -541,6 +544,8 @@ namespace ValteMex.Net.SNMP
                 session         = new CSession(reqIn.session);
 
             timeStamp = reqIn.timeStamp;
+            MeasureDuration = reqIn.MeasureDuration;
+            SendTime = reqIn.SendTime;
             TimeoutData = reqIn.TimeoutData;
         }
         #endregion
@@ -1360,6 +1365,7 @@ namespace ValteMex.Net.SNMP
                 bufRetVal = new ByteBuffer(SNMPEncryption.DES_KEYLEN);
                 for (int i = 0; i < SNMPEncryption.DES_KEYLEN; i++)
                     bufRetVal.Buffer[i] = (byte)(bufPrivParms.Buffer[i] ^ bufPrivKey.Buffer[i+8]);
+                bufRetVal.DataSize = SNMPEncryption.DES_KEYLEN;
             }
             return bufRetVal;
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
@@ -812,6 +813,7 @@ namespace ValteMex.Net.SNMP
 
                     //using the standard UDP send
                     req.Buffer.CurrentPos = 0;
+                    req.SendTime = DateTime.UtcNow;
 
                     //setup connection values
                     if (!socket.SendData(req.Buffer, req.IP, req.Port))
@@ -1269,6 +1271,32 @@ namespace ValteMex.Net.SNMP
             return retVal;
         }
 
+        /// <summary>
+        /// Async query that completes with the response, or with a response carrying the error
+        /// when the request could not be sent
+        /// </summary>
+        public Task<SNMPResponse> QueryAsync(SNMPRequest request)
+        {
+            checkIfDisposed();
+            if (request == null)
+                throw new ArgumentNullException("request");
+
+            TaskCompletionSource<SNMPResponse> completion = new TaskCompletionSource<SNMPResponse>(TaskCreationOptions.RunContinuationsAsynchronously);
+            SNMPRequest asyncRequest = request.Clone();
+            asyncRequest.SetCallbackDelegate(response => completion.TrySetResult(response));
+
+            int errorNumber;
+            string errorDescription;
+            if (!BeginQuery(asyncRequest, false, out errorNumber, out errorDescription))
+            {
+                SNMPResponse response = new SNMPResponse();
+                response.SetInnerRequest(new Request(asyncRequest.request));
+                response.ErrorNumber = (uint)errorNumber;
+                completion.TrySetResult(response);
+            }
+            return completion.Task;
+        }
+
         public SNMPResponse Query(SNMPRequest request)
         {
             // Uses the caller's request as given, without DefaultInfo.
@@ -1342,9 +1370,7 @@ namespace ValteMex.Net.SNMP
             {
                 if (response.ErrorNumber != 0)
                 {
-                    // Only the shown counters are touched; which ones run depends on the error
-                    // number.
-                    if (response.ErrorNumber != (uint)SnmpEngineCode.OperationTimedOut)
+                    if (response.ErrorNumber == (uint)SnmpEngineCode.OperationTimedOut)
                         PerfCounters.Instance.IncrementSnmpTimeoutCount();
                     PerfCounters.Instance.IncrementErrorCount();
                 }

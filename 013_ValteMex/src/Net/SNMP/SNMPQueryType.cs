@@ -43,6 +43,10 @@ namespace ValteMex.Net.SNMP
 		/// <summary>
 		/// Unknown Request Type
 		/// </summary>
-		NotSet
+		NotSet,
+
+		SNMPGet = Get,
+		SNMPGetNext = GetNext,
+		SNMPGetBulk = GetBulk,
 	}
 }

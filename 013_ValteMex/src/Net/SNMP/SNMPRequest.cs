@@ -9,6 +9,14 @@ namespace ValteMex.Net.SNMP
 		{}
 
 		/// <summary>
+		/// With measureDuration the response reports the round trip time in Duration.
+		/// </summary>
+		public SNMPRequest(bool measureDuration)
+		{
+			request.MeasureDuration = measureDuration;
+		}
+
+		/// <summary>
 		/// Built from the response's request when there is one, else from a fresh Request; oids is
 		/// then pointed at it.
 		/// </summary>

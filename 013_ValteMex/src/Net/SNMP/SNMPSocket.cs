@@ -7,19 +7,6 @@ using System.Threading;
 namespace ValteMex.Net.SNMP
 {
     /// <summary>
-    /// Lifecycle of a UDP socket: Init once with a receive callback, then send; SetPort only has an
-    /// effect before Init.
-    /// </summary>
-    interface ISNMPSocket
-    {
-        bool Init(SNMPSocket.RecvDataDelegate callBack);
-        bool IsReady();
-        bool SetPort(UInt16 port);
-        bool SendData(ByteBuffer buffer, IPAddress ip, int port);
-        int GetActualPort();
-    }
-
-    /// <summary>
     /// Owns one IPv4 and, when available, one IPv6 datagram socket, each read by its own background
     /// thread that passes every datagram to the callback.
     /// </summary>
@@ -105,8 +92,8 @@ namespace ValteMex.Net.SNMP
                 return false;
             }
 
-            // Port 0 lets the system choose a free local port, which is read back below.
-            IPEndPoint localEP = new IPEndPoint(IPAddress.Any, 0);
+            // Port 0 (the default) lets the system choose a free local port, which is read back below.
+            IPEndPoint localEP = new IPEndPoint(IPAddress.Any, port);
 
             sock.Bind(localEP);
 
@@ -283,8 +270,7 @@ namespace ValteMex.Net.SNMP
                             if (buffer.Length < socket.sock.Available)
                                 buffer = new Byte[socket.sock.Available];
 
-                            // A new ByteBuffer wraps the same array, so the callback must copy any
-                            // data it keeps, because the next receive overwrites it.
+                            // The ByteBuffer takes a copy, so the next receive can reuse the array.
                             int bytesRecvd = socket.sock.Receive(buffer);
 
                             ByteBuffer buff = new ByteBuffer(bytesRecvd, buffer, bytesRecvd);
@@ -521,7 +507,7 @@ namespace ValteMex.Net.SNMP
                         if (this.sock != null)
                         {
 
-                            sock.Shutdown(SocketShutdown.Both);
+                            try { sock.Shutdown(SocketShutdown.Both); } catch (SocketException) { } // a datagram socket that never connected has nothing to shut down
                             sock.Close();
                             sock = null;
 
@@ -529,7 +515,7 @@ namespace ValteMex.Net.SNMP
 
                         if (this.sockV6 != null)
                         {
-                            sockV6.Shutdown(SocketShutdown.Both);
+                            try { sockV6.Shutdown(SocketShutdown.Both); } catch (SocketException) { } // a datagram socket that never connected has nothing to shut down
                             sockV6.Close();
                             sockV6 = null;
                         }

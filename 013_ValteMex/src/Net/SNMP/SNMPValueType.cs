@@ -26,6 +26,27 @@ namespace ValteMex.Net.SNMP
 		OID_TYPE_NOSUCHOBJECT = 0x80,
 		OID_TYPE_NOSUCHINSTANCE = 0x81,
 		OID_TYPE_ENDOFMIBVIEW = 0x82,
+
+		OID_TYPE_INT = OID_TYPE_INTEGER,
+		Integer = OID_TYPE_INTEGER,
+		INTEGER = OID_TYPE_INTEGER,
+		OctetString = OID_TYPE_STRING,
+		STRING = OID_TYPE_STRING,
+		Null = OID_TYPE_NULL,
+		ObjectIdentifier = OID_TYPE_OID,
+		ObjectID = OID_TYPE_OID,
+		Sequence = 0x30,
+		SNMPNullValue = OID_TYPE_NULL,
+		SNMPNoSuchObjectValue = OID_TYPE_NOSUCHOBJECT,
+		SNMPNoSuchInstanceValue = OID_TYPE_NOSUCHINSTANCE,
+		SNMPEndOfMibViewValue = OID_TYPE_ENDOFMIBVIEW,
+		/// <summary>
+		/// Error markers for a value that could not be read; no tag on the wire has these values.
+		/// </summary>
+		SNMPERROR = 0xF0,
+		SNMPINTERROR = 0xF1,
+		SNMPSTRINGERROR = 0xF2,
+		SNMPVALUEERROR = 0xF3,
 	}
 	#endregion
 }

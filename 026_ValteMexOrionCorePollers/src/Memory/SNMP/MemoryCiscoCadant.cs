@@ -21,7 +21,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
                 this.Settings = (Pollers.Framework.SNMP.SnmpSettings)this.Settings.Clone();
                 // The settings are cloned before the version changes, so the shared settings
                 // object keeps SNMP v1.
-                this.Settings.ProtocolVersion = Core.Models.Credentials.SNMPVersion.SNMP2C;
+                this.Settings.ProtocolVersion = Core.Models.Credentials.SNMPVersion.SNMP2c;
             }
 
             try

@@ -98,7 +98,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
 					return VlanStatus.Suspended;
 				case 3:     //  mtuTooBigForTrunk(3)
 				case 4:     //  hardwareError(4)
-					return VlanStatus.MtuMissmatch;
+					return VlanStatus.MtuIssues;
 			}
 
 			return VlanStatus.Created;

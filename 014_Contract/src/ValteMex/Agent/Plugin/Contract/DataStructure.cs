@@ -889,6 +889,15 @@ namespace ValteMex.Agent.Plugin.Contract
         /// Service level error occurred which did not run the request to
         /// completion. The description is detailed in returned message text.
         /// </summary>
-        InternalError
+        InternalError,
+
+        /// <summary>Request processed successfully.</summary>
+        Success,
+
+        /// <summary>Request was refused; the message text holds the reason.</summary>
+        Failed,
+
+        /// <summary>Request failed with an unexpected error carried in the message text.</summary>
+        UnknownError
     }
 }

@@ -1,0 +1,7 @@
+namespace ValteMex.Orion.Topology.Framework.Common.Collections
+{
+	public interface IReadOnlySet<T> : ICountable<T>
+	{
+		bool Contains(T item);
+	}
+}

@@ -1,0 +1,7 @@
+namespace ValteMex.Orion.Topology.Framework.Engine
+{
+	public interface IFeature
+	{
+		int FeatureID { get; }
+	}
+}

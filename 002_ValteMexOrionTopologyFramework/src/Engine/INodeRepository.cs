@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace ValteMex.Orion.Topology.Framework.Engine
+{
+	public interface INodeRepository
+	{
+		INode GetNodeById(NID id);
+		IEnumerable<INode> AllNodes();
+	}
+}

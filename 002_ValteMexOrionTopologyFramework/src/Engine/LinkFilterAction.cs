@@ -1,0 +1,8 @@
+namespace ValteMex.Orion.Topology.Framework.Engine
+{
+	public enum LinkFilterAction
+	{
+		Removed,
+		Moved
+	}
+}

@@ -1,0 +1,351 @@
+using System.Collections.Generic;
+using System.Linq;
+
+using ValteMex.Logging;
+using ValteMex.Orion.Topology.Framework.Common;
+using ValteMex.Orion.Topology.Framework.Engine.Internals;
+using ValteMex.Orion.Topology.Framework.Logging;
+
+namespace ValteMex.Orion.Topology.Framework.Engine
+{
+	/// <summary>
+	/// Runs the phases of a configuration in their order. Each phase makes its nodes known to its
+	/// link providers, lets the providers that can generate nodes add new ones (enriched by the
+	/// feature providers and checked by the duplicate detectors), asks every provider for links of
+	/// every node, passes those links through the phase's filters and finally adds them to the
+	/// nodes, the inverted form to the target node.
+	/// </summary>
+	public sealed class TopologyEngine
+	{
+		static readonly Log log = new Log();
+
+		readonly TopologyConfiguration configuration;
+		readonly INodeRepository repository;
+
+		/// <summary>
+		/// The nodes of the topology; duplicates that were merged into another node are not here.
+		/// </summary>
+		readonly List<INode> nodes = new List<INode>();
+		readonly HashSet<NID> nodeIds = new HashSet<NID>();
+		readonly HashSet<NID> nodesKnownToDetectors = new HashSet<NID>();
+
+		public TopologyEngine(TopologyConfiguration configuration)
+		{
+			ParameterCheck.IsNotNull(configuration, "configuration");
+			ParameterCheck.IsNotNull(configuration.NodeFactory, "configuration.NodeFactory");
+
+			this.configuration = configuration;
+			this.repository = configuration.NodeFactory;
+
+			// Nodes made before the run are its starting topology.
+			foreach (var node in repository.AllNodes())
+			{
+				AddToTopology(node);
+			}
+		}
+
+		public Result Run()
+		{
+			log.InfoFormat("Topology calculation started. Settings:\n{0}", configuration.Settings);
+
+			foreach (var phase in configuration.Phases.OrderBy(it => it.Order).ToList())
+			{
+				RunPhase(new InternalTopologyPhase(phase, configuration));
+			}
+
+			configuration.CleanUpProviders();
+
+			log.InfoFormat("Topology calculation finished. Nodes: {0}", nodes.Count);
+			return new Result(nodes);
+		}
+
+		void RunPhase(InternalTopologyPhase internalPhase)
+		{
+			var phase = internalPhase.Phase;
+			log.InfoFormat("Starting topology phase {0}", phase);
+
+			var context = new TopologyPhaseContext(nodes);
+			foreach (var action in phase.ProvidersWithInit.ToList())
+			{
+				action.Initialize(configuration, phase, context);
+			}
+
+			var providers = phase.DirectLinkProviders.ToList();
+			foreach (var node in context.InputNodes)
+			{
+				foreach (var provider in providers)
+				{
+					provider.Actualize(node);
+				}
+			}
+
+			GenerateNewNodes(internalPhase, providers);
+			internalPhase.CleanUpAfterNewNodesGenerated();
+
+			var newLinksManager = GenerateLinks(phase, providers);
+			FilterLinks(phase, newLinksManager);
+			int linksCount = newLinksManager.GetTotalLinksCount();
+			AddLinks(newLinksManager);
+
+			internalPhase.CleanUp();
+			log.InfoFormat("Topology phase {0} finished. Nodes: {1} New links: {2}", phase.Name, nodes.Count, linksCount);
+		}
+
+		void AddToTopology(INode node)
+		{
+			if (nodeIds.Add(node.Id))
+			{
+				nodes.Add(node);
+			}
+		}
+
+		#region New nodes
+
+		void GenerateNewNodes(InternalTopologyPhase internalPhase, List<ILinkProvider> providers)
+		{
+			var generators = providers.Where(it => it.CanGenerateNodes).ToList();
+			if (!generators.Any())
+			{
+				return;
+			}
+
+			// Detectors learn every node of the topology before they judge new ones.
+			var detectors = internalPhase.DuplicateDetectors.ToList();
+			foreach (var node in nodes.Where(it => !nodesKnownToDetectors.Contains(it.Id)).ToList())
+			{
+				detectors.ForEach(it => it.Actualize(node));
+				nodesKnownToDetectors.Add(node.Id);
+			}
+
+			var generatedCounts = generators.ToDictionary(it => it, it => 0);
+
+			// An empty topology is started from no node at all, which only a provider that needs
+			// no source node, such as the init provider, can use.
+			if (nodes.Count == 0)
+			{
+				generators.ForEach(it => GenerateFrom(null, it, internalPhase, generatedCounts));
+			}
+
+			// The list grows while it is walked, so the new nodes are asked for their neighbours
+			// too.
+			for (int index = 0; index < nodes.Count; index++)
+			{
+				var source = nodes[index];
+				generators.ForEach(it => GenerateFrom(source, it, internalPhase, generatedCounts));
+			}
+		}
+
+		void GenerateFrom(INode source, ILinkProvider provider, InternalTopologyPhase internalPhase, Dictionary<ILinkProvider, int> generatedCounts)
+		{
+			var settings = configuration.Settings;
+			var repeatedNodeDetector = new RepeatedNodeDetector(settings.MaxIdenticalHashesForNewNodes);
+
+			while (true)
+			{
+				if (generatedCounts[provider] >= settings.MaxNewNodesGeneratedByLinkProvider)
+				{
+					if (generatedCounts[provider] == settings.MaxNewNodesGeneratedByLinkProvider)
+					{
+						log.WarnFormat("Link provider '{0}' reached the limit of {1} new nodes. No more nodes are generated by it.", provider, settings.MaxNewNodesGeneratedByLinkProvider);
+						generatedCounts[provider]++;
+					}
+					return;
+				}
+
+				var newNode = provider.GetNewNode(source);
+				if (newNode.IsNone)
+				{
+					return;
+				}
+
+				generatedCounts[provider]++;
+				AddFeatures(newNode.Value, internalPhase);
+
+				if (!repeatedNodeDetector.CheckNewNode(newNode.Value))
+				{
+					log.WarnFormat("Link provider '{0}' keeps generating the same node from node {1}. Node {2} rejected.", provider, source == null ? "none" : source.Id.ToString(), newNode.Value.Id);
+					Cleanup(newNode.Value);
+					return;
+				}
+
+				AcceptNewNode(newNode.Value, internalPhase);
+			}
+		}
+
+		void AddFeatures(INode node, InternalTopologyPhase internalPhase)
+		{
+			var featureProviders = internalPhase.FeatureProviders.ToList();
+			for (int iteration = 0; iteration < configuration.Settings.MaxIterationForFeatureProviders; iteration++)
+			{
+				bool changed = false;
+				foreach (var featureProvider in featureProviders)
+				{
+					changed |= featureProvider.AddFeatures(node);
+				}
+
+				if (!changed)
+				{
+					break;
+				}
+			}
+
+			WriteNode(internalPhase.Phase.LoggingConfiguration.AddingFeatures, node, "Features added to node:");
+		}
+
+		void AcceptNewNode(INode node, InternalTopologyPhase internalPhase)
+		{
+			var detectors = internalPhase.DuplicateDetectors.ToList();
+			foreach (var detector in detectors)
+			{
+				var duplicateOf = detector.DetectDuplicate(node);
+				if (duplicateOf.HasValue && duplicateOf.Value != node.Id && nodeIds.Contains(duplicateOf.Value))
+				{
+					MergeDuplicate(repository.GetNodeById(duplicateOf.Value), node, internalPhase);
+					return;
+				}
+			}
+
+			detectors.ForEach(it => it.Actualize(node));
+			nodesKnownToDetectors.Add(node.Id);
+			foreach (var provider in internalPhase.Phase.DirectLinkProviders)
+			{
+				provider.Actualize(node);
+			}
+
+			AddToTopology(node);
+			WriteNode(internalPhase.Phase.LoggingConfiguration.AddedNode, node, "Added node:");
+		}
+
+		/// <summary>
+		/// The existing node takes the features only the duplicate has and merges the others; the
+		/// providers then file the duplicate's keys under the existing node, and the duplicate is
+		/// emptied.
+		/// </summary>
+		void MergeDuplicate(INode existingNode, INode duplicate, InternalTopologyPhase internalPhase)
+		{
+			log.DebugFormat("Node {0} is duplicate of node {1}.", duplicate.Id, existingNode.Id);
+
+			foreach (var feature in duplicate.GetFeatures())
+			{
+				if (!existingNode.HasFeature(feature.FeatureID))
+				{
+					existingNode.SetFeature(feature);
+					continue;
+				}
+
+				var merge = feature as IFeatureMerge;
+				if (merge != null)
+				{
+					merge.Merge(existingNode, duplicate);
+				}
+			}
+
+			AddFeatures(existingNode, internalPhase);
+			internalPhase.DuplicateDetectors.ForEachItem(it => it.Actualize(existingNode));
+			foreach (var provider in internalPhase.Phase.DirectLinkProviders)
+			{
+				provider.RejectDuplicate(existingNode, duplicate);
+			}
+
+			Cleanup(duplicate);
+		}
+
+		static void Cleanup(INode node)
+		{
+			var cleanup = node as INodeCleanup;
+			if (cleanup != null)
+			{
+				cleanup.DoCleanup();
+			}
+		}
+
+		#endregion
+
+		#region Links
+
+		NewNodeLinksManager GenerateLinks(ITopologyPhase phase, List<ILinkProvider> providers)
+		{
+			var newLinksManager = new NewNodeLinksManager();
+			var logCfg = phase.LoggingConfiguration.GeneratingLinks;
+
+			foreach (var node in nodes)
+			{
+				var links = new LinksStorage();
+				foreach (var provider in providers)
+				{
+					links.AddRange(provider.GetLinksToCurrentNodes(node));
+				}
+
+				if (links.IsEmpty())
+				{
+					continue;
+				}
+
+				newLinksManager.AddNode(new NewNodeLinks(node, links));
+
+				if (logCfg.IsEnabled && logCfg.NodeFilter(node))
+				{
+					foreach (var link in links.GetLinks().Where(logCfg.LinkFilter))
+					{
+						log.InfoFormat("Generated link: {0}", link);
+					}
+				}
+			}
+
+			return newLinksManager;
+		}
+
+		void FilterLinks(ITopologyPhase phase, NewNodeLinksManager newLinksManager)
+		{
+			// One container per phase, so data the filters share never outlives the phase's
+			// links.
+			var container = new ModifiableDataContainer();
+			foreach (var filter in phase.NewLinkFilters.ToList())
+			{
+				var filterEx = filter as INewLinksFilterEx;
+				if (filterEx != null)
+				{
+					filterEx.Filter(repository, newLinksManager, container);
+				}
+				else
+				{
+					filter.Filter(repository, newLinksManager);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Nodes a filter created, such as proxy nodes, join the topology here.
+		/// </summary>
+		void AddLinks(NewNodeLinksManager newLinksManager)
+		{
+			foreach (var nodeLinks in newLinksManager.GetLinkStorages().ToList())
+			{
+				AddToTopology(nodeLinks.Node);
+				foreach (var link in nodeLinks.Links.GetLinks().ToList())
+				{
+					nodeLinks.Node.AddLinkTo(link);
+
+					var inverted = link.CreateInverted();
+					if (inverted.HasValue)
+					{
+						repository.GetNodeById(inverted.Value.SourceNodeId).AddLinkTo(inverted.Value);
+					}
+				}
+			}
+		}
+
+		#endregion
+
+		static void WriteNode(LoggingFilter filter, INode node, string title)
+		{
+			if (!filter.IsEnabled || !filter.NodeFilter(node))
+			{
+				return;
+			}
+
+			log.Info(title);
+			LogHelper.WriteNode(node, filter.NodeFilter, filter.FeatureFilter, log.Info);
+		}
+	}
+}

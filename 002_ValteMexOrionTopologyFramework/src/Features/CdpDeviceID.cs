@@ -1,0 +1,86 @@
+using System;
+using ValteMex.Orion.Topology.Framework.Common;
+using ValteMex.Orion.Topology.Framework.Engine;
+using ValteMex.Logging;
+
+namespace ValteMex.Orion.Topology.Framework.Features
+{
+	/// <summary>
+	/// Device id a neighbour announces through CDP. Equality and hash come from the wrapped NString.
+	/// </summary>
+	public sealed class CdpDeviceID : IEquatable<CdpDeviceID>, IGetHash
+	{
+		readonly NString _value;
+
+		public static CdpDeviceID TryCreate(string input)
+		{
+			var value = NString.Create(input);
+			if (value == null)
+				return null;
+
+			return new CdpDeviceID(value);
+		}
+
+		CdpDeviceID(NString value)
+		{
+			this._value = value;
+		}
+
+		public override int GetHashCode()
+		{
+			return _value.GetHashCode();
+		}
+
+		public int GetHash()
+		{
+			return GetHashCode();
+		}
+
+		public bool Equals(CdpDeviceID other)
+		{
+			if (other == null)
+				return false;
+
+			return this._value.Equals(other._value);
+		}
+
+		public override bool Equals(object obj)
+		{
+			return Equals(obj as CdpDeviceID);
+		}
+
+		public override string ToString()
+		{
+			return _value.ToString();
+		}
+
+		sealed class ValidatorByLength : IValidator<CdpDeviceID>
+		{
+			static readonly Log log = new Log();
+			private readonly int _minLength;
+
+			public ValidatorByLength(int minLength)
+			{
+				_minLength = minLength;
+			}
+
+			public CdpDeviceID Check(CdpDeviceID item)
+			{
+				if (item == null)
+					return null;
+				if (item._value.Value.Length < _minLength)
+				{
+					log.DebugFormat("Input CdpDeviceID {0} rejected because of insufficient length. Required length is {1}.", item, _minLength);
+					return null;
+				}
+
+				return item;
+			}
+		}
+
+		public static IValidator<CdpDeviceID> CreateValidatorByLength(int minLength)
+		{
+			return new ValidatorByLength(minLength);
+		}
+	}
+}

@@ -1,0 +1,33 @@
+namespace ValteMex.Common.Snmp
+{
+	/// <summary>
+	/// Storage types, numbered as the hrStorageTypes of HOST-RESOURCES-MIB; stored as numbers
+	/// and named in icon paths.
+	/// </summary>
+	public enum VolumeType
+	{
+		Unknown = 0,
+		Other = 1,
+		RAM = 2,
+		VirtualMemory = 3,
+		FixedDisk = 4,
+		RemovableDisk = 5,
+		FloppyDisk = 6,
+		CompactDisk = 7,
+		RamDisk = 8,
+		FlashMemory = 9,
+		NetworkDisk = 10,
+		MountPoint = 100,
+
+		Real = RAM,
+		Virtual = VirtualMemory,
+		Fixed = FixedDisk,
+		FIXED_DISK = FixedDisk,
+		Removable = RemovableDisk,
+		Floppy = FloppyDisk,
+		CD = CompactDisk,
+		Flash = FlashMemory,
+		Network = NetworkDisk,
+		VoluemTypeMountPoint = MountPoint,
+	}
+}

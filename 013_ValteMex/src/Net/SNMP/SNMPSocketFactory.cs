@@ -1,0 +1,10 @@
+namespace ValteMex.Net.SNMP
+{
+	class SNMPSocketFactory : ISNMPSocketFactory
+	{
+		public ISNMPSocket CreateSocket()
+		{
+			return new SNMPSocket();
+		}
+	}
+}

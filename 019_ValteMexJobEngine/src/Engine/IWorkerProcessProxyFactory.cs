@@ -1,0 +1,9 @@
+using ValteMex.JobEngine.ServiceProcess;
+
+namespace ValteMex.JobEngine.Engine
+{
+    internal interface IWorkerProcessProxyFactory
+    {
+        IWorkerProcessProxy CreateProxy(int maxConcurrentJobs, string assemblyName, WorkerConfiguration workerConfiguration, ServiceOperationMode operationMode);
+    }
+}

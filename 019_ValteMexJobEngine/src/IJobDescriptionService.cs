@@ -1,0 +1,7 @@
+namespace ValteMex.JobEngine
+{
+    public interface IJobDescriptionService
+    {
+        JobDescription JobDescription { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValteMex.JobEngine
+{
+    public interface IJobExecutionInfoService
+    {
+        JobExecutionMode ExecutionMode { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValteMex.JobEngine
+{
+    public interface IOrionPackageTypeProvider
+    {
+        PackageType GetPackageType();
+    }
+}

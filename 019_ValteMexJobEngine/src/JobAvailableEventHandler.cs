@@ -1,0 +1,4 @@
+namespace ValteMex.JobEngine
+{
+    public delegate void JobAvailableEventHandler(object sender, JobAvailableEventArgs e);
+}

@@ -1,0 +1,8 @@
+namespace ValteMex.JobEngine.Routing
+{
+    public enum RouterProxyType
+    {
+        Agent,
+        WCF
+    }
+}

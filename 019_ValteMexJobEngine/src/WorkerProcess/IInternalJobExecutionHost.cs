@@ -1,0 +1,9 @@
+namespace ValteMex.JobEngine.WorkerProcess
+{
+    internal interface IInternalJobExecutionHost
+    {
+        T GetHostService<T>();
+
+        void RequestTermination();
+    }
+}

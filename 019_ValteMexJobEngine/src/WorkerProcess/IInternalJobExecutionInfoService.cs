@@ -1,0 +1,6 @@
+namespace ValteMex.JobEngine.WorkerProcess
+{
+    internal interface IInternalJobExecutionInfoService : IJobExecutionInfoService
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValteMex.JobEngine.WorkerProcess
+{
+    internal interface IInternalJobProgressService
+    {
+        void UpdateProgress(string progress);
+    }
+}

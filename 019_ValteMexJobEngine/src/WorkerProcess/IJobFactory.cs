@@ -1,0 +1,7 @@
+namespace ValteMex.JobEngine.WorkerProcess
+{
+    internal interface IJobFactory
+    {
+        IInternalJob CreateJob(JobDescription jobDescription);
+    }
+}

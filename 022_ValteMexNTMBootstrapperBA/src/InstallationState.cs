@@ -1,0 +1,13 @@
+namespace ValteMex.NTM.BootstrapperBA
+{
+    public enum InstallationState
+    {
+        Initializing,
+        DetectedAbsent,
+        DetectedPresent,
+        DetectedNewer,
+        Applying,
+        Applied,
+        Failed
+    }
+}

@@ -1,0 +1,10 @@
+namespace ValteMex.NTM.BootstrapperBA
+{
+    /// <summary>
+    /// Privileges that setup enables on its own token.
+    /// </summary>
+    public enum SecurityEntity
+    {
+        SeShutdownName
+    }
+}

@@ -1,0 +1,9 @@
+namespace ValteMex.NTM.BootstrapperBA
+{
+    public enum ViewState
+    {
+        PreInstall,
+        Progress,
+        Finish
+    }
+}

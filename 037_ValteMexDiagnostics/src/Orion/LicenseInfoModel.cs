@@ -1,0 +1,7 @@
+namespace ValteMex.Orion.Core.Common.Models
+{
+    internal class LicenseInfoModel
+    {
+        public bool IsEvaluation { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValteMex.NTM.Security
+{
+    public enum KnownCertHandlers
+    {
+        Default
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValteMex.Orion.Common
+{
+    public interface IServiceProvider
+    {
+        T GetService<T>();
+    }
+}

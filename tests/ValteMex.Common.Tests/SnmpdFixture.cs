@@ -1,0 +1,59 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Threading;
+using ValteMex.Net.SNMP;
+
+namespace ValteMex.Common.Tests
+{
+    /// <summary>
+    /// Makes sure Debian's snmpd answers on 127.0.0.1:16161 with snmpd.conf; starts it when nothing does.
+    /// </summary>
+    public class SnmpdFixture
+    {
+        public const int Port = 16161;
+        public const string SysName = "1.3.6.1.2.1.1.5.0";
+        public const string SysLocation = "1.3.6.1.2.1.1.6.0";
+        public const string SysContact = "1.3.6.1.2.1.1.4.0";
+
+        public SnmpdFixture()
+        {
+            if (Answers())
+                return;
+
+            string conf = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "snmpd.conf");
+            using (Process p = Process.Start(new ProcessStartInfo("snmpd", "-C -c \"" + conf + "\" -p /tmp/valtemex-snmpd.pid -Lf /tmp/snmpd.log") { UseShellExecute = false }))
+                p.WaitForExit();
+
+            for (int i = 0; i < 50 && !Answers(); i++)
+                Thread.Sleep(100);
+        }
+
+        public static SNMPRequest Request(int version, string community, SNMPQueryType type, params string[] oids)
+        {
+            SNMPRequest request = new SNMPRequest();
+            request.IP = IPAddress.Loopback;
+            request.TargetPort = Port;
+            request.SNMPVersion = version;
+            request.Community = community;
+            request.QueryType = type;
+            request.Timeout = TimeSpan.FromSeconds(2);
+            request.Retries = 1;
+            foreach (string oid in oids)
+                request.OIDs.Add(oid);
+            return request;
+        }
+
+        private static bool Answers()
+        {
+            using (SNMPManager manager = new SNMPManager())
+            {
+                SNMPRequest request = Request(2, "public", SNMPQueryType.Get, SysName);
+                request.Timeout = TimeSpan.FromMilliseconds(300);
+                request.Retries = 0;
+                return manager.Query(request).ErrorNumber == 0;
+            }
+        }
+    }
+}
