@@ -33,6 +33,14 @@ namespace ValteMex.Orion.Pollers.Framework
         public abstract Task<PollerResultBase> DoPollAsync(GlobalSettingsBase globalSettings, SettingsBase nodeSettings, PollerSettingsBase pollerSettings, Credential credentials);
 
         /// <summary>
+        /// Blocking form of DoPollAsync for callers of IPoller.
+        /// </summary>
+        public PollerResultBase DoPoll(GlobalSettingsBase globalSettings, SettingsBase nodeSettings, PollerSettingsBase pollerSettings, Credential credentials)
+        {
+            return this.DoPollAsync(globalSettings, nodeSettings, pollerSettings, credentials).GetAwaiter().GetResult();
+        }
+
+        /// <summary>
         /// Only raises a flag; a running poll stops only if its own code checks CancelPending.
         /// </summary>
         public virtual void Cancel()

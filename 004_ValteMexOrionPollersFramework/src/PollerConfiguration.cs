@@ -33,7 +33,7 @@ namespace ValteMex.Orion.Pollers.Framework
 		[Obsolete("Start using Json format")]
 		public string ToXmlString()
 		{
-			return ContractSerializer.ToXmlString(this);
+			return SerializationHelper.ToXmlString(this);
 		}
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace ValteMex.Orion.Pollers.Framework
 		/// </summary>
 		public static PollerConfiguration FromXmlString(string xml)
 		{
-			return ContractSerializer.FromXmlString<PollerConfiguration>(xml);
+			return SerializationHelper.FromXmlString<PollerConfiguration>(xml);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using ValteMex.Orion.Core.SharedCredentials;
 
 namespace ValteMex.Orion.Pollers.Framework
 {
@@ -72,6 +73,23 @@ namespace ValteMex.Orion.Pollers.Framework
 					  inventorySettings.GetType().FullName,
 					  typeof(TInventorySettings).FullName));
 			return castedSettings;
+		}
+
+		/// <summary>
+		/// Same rules, for node credentials.
+		/// </summary>
+		public static TCredentials ValidateCredentials<TCredentials>(Credential credentials)
+			where TCredentials : Credential
+		{
+			if (credentials == null)
+				throw new ArgumentNullException("credentials");
+			var castedCredentials = credentials as TCredentials;
+			if (castedCredentials == null)
+				throw new InvalidCastException(
+					string.Format("Not supported credentials type {0} detected (requires {1})",
+					  credentials.GetType().FullName,
+					  typeof(TCredentials).FullName));
+			return castedCredentials;
 		}
 	}
 }

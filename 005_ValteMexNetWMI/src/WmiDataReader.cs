@@ -8,8 +8,8 @@ using System.Management;
 namespace ValteMex.Net.WMI
 {
   /// <summary>
-  /// A forward-only reader over a query result. Only name- and value-based accessors work; typed
-  /// getters throw.
+  /// A forward-only reader over a query result. Ordinals follow the properties of the current row;
+  /// typed getters convert its values.
   /// </summary>
   public class WmiDataReader : IDataReader, IDisposable, IDataRecord
   {
@@ -43,10 +43,10 @@ namespace ValteMex.Net.WMI
           this.searcher = new ManagementObjectSearcher(this.connection.Scope, this.request.ObjectQuery, this.request.EnumerationOptions);
           this.collection = this.searcher.Get();
           this.enumerator = this.collection.GetEnumerator();
-          // Both maps start empty and nothing here fills them. Until they are filled, FieldCount
+          // Both maps are filled from each row that Read moves to. Before the first row, FieldCount
           // is 0 and index lookups throw IndexOutOfRangeException.
           this.indexToNameMap = new Dictionary<int, string>();
-          this.nameToIndexMap = new Dictionary<string, int>();
+          this.nameToIndexMap = new Dictionary<string, int>((IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
         }
         WmiPerfCounters.Instance.IncrementExecutedQueryCount();
       }
@@ -71,7 +71,13 @@ namespace ValteMex.Net.WMI
 
     public DataTable GetSchemaTable()
     {
-      throw new NotImplementedException();
+      DataTable schemaTable = new DataTable("SchemaTable");
+      schemaTable.Columns.Add("ColumnName", typeof (string));
+      schemaTable.Columns.Add("ColumnOrdinal", typeof (int));
+      schemaTable.Columns.Add("DataType", typeof (Type));
+      for (int i = 0; i < this.FieldCount; ++i)
+        schemaTable.Rows.Add((object) this.GetName(i), (object) i, (object) this.GetFieldType(i));
+      return schemaTable;
     }
 
     public bool Read()
@@ -81,7 +87,12 @@ namespace ValteMex.Net.WMI
         // Advancing the enumerator may fetch more results, so its time is counted as query
         // execution time too.
         using (WmiPerfCounters.Instance.MeasureQueryExecutionTime())
-          return this.enumerator.MoveNext();
+        {
+          if (!this.enumerator.MoveNext())
+            return false;
+          this.FillFieldMaps();
+          return true;
+        }
       }
       catch (Exception ex)
       {
@@ -89,6 +100,17 @@ namespace ValteMex.Net.WMI
         if (exceptionBase != null)
           throw exceptionBase;
         throw;
+      }
+    }
+
+    private void FillFieldMaps()
+    {
+      this.indexToNameMap.Clear();
+      this.nameToIndexMap.Clear();
+      foreach (PropertyData property in this.enumerator.Current.Properties)
+      {
+        this.nameToIndexMap[property.Name] = this.indexToNameMap.Count;
+        this.indexToNameMap[this.indexToNameMap.Count] = property.Name;
       }
     }
 
@@ -135,90 +157,92 @@ namespace ValteMex.Net.WMI
 
     public void Close()
     {
-      throw new NotImplementedException();
+      this.Dispose();
     }
 
     public bool IsClosed
     {
       get
       {
-        throw new NotImplementedException();
+        return this.disposed;
       }
     }
 
     public bool NextResult()
     {
-      throw new NotImplementedException();
+      // A WMI query gives a single result set.
+      return false;
     }
 
     public bool GetBoolean(int i)
     {
-      throw new NotImplementedException();
+      return Convert.ToBoolean(this.GetValue(i));
     }
 
     public byte GetByte(int i)
     {
-      throw new NotImplementedException();
+      return Convert.ToByte(this.GetValue(i));
     }
 
     public long GetBytes(int i, long fieldOffset, byte[] buffer, int bufferoffset, int length)
     {
-      throw new NotImplementedException();
+      return WmiDataReader.CopyArray((Array) this.GetValue(i), fieldOffset, (Array) buffer, bufferoffset, length);
     }
 
     public char GetChar(int i)
     {
-      throw new NotImplementedException();
+      return Convert.ToChar(this.GetValue(i));
     }
 
     public long GetChars(int i, long fieldoffset, char[] buffer, int bufferoffset, int length)
     {
-      throw new NotImplementedException();
+      return WmiDataReader.CopyArray((Array) this.GetString(i).ToCharArray(), fieldoffset, (Array) buffer, bufferoffset, length);
     }
 
     public IDataReader GetData(int i)
     {
-      throw new NotImplementedException();
+      throw new NotSupportedException();
     }
 
     public DateTime GetDateTime(int i)
     {
-      throw new NotImplementedException();
+      // WMI gives dates as DMTF strings.
+      return ManagementDateTimeConverter.ToDateTime(this.GetString(i));
     }
 
     public Decimal GetDecimal(int i)
     {
-      throw new NotImplementedException();
+      return Convert.ToDecimal(this.GetValue(i));
     }
 
     public double GetDouble(int i)
     {
-      throw new NotImplementedException();
+      return Convert.ToDouble(this.GetValue(i));
     }
 
     public float GetFloat(int i)
     {
-      throw new NotImplementedException();
+      return Convert.ToSingle(this.GetValue(i));
     }
 
     public Guid GetGuid(int i)
     {
-      throw new NotImplementedException();
+      return new Guid(this.GetString(i));
     }
 
     public short GetInt16(int i)
     {
-      throw new NotImplementedException();
+      return Convert.ToInt16(this.GetValue(i));
     }
 
     public int GetInt32(int i)
     {
-      throw new NotImplementedException();
+      return Convert.ToInt32(this.GetValue(i));
     }
 
     public long GetInt64(int i)
     {
-      throw new NotImplementedException();
+      return Convert.ToInt64(this.GetValue(i));
     }
 
     public string GetString(int i)
@@ -228,7 +252,7 @@ namespace ValteMex.Net.WMI
 
     public bool IsDBNull(int i)
     {
-      throw new NotImplementedException();
+      return this.GetValue(i) == null;
     }
 
     public int FieldCount
@@ -249,7 +273,8 @@ namespace ValteMex.Net.WMI
 
     public Type GetFieldType(int i)
     {
-      throw new NotImplementedException();
+      object obj = this.GetValue(i);
+      return obj == null ? typeof (object) : obj.GetType();
     }
 
     public string GetName(int i)
@@ -301,6 +326,18 @@ namespace ValteMex.Net.WMI
       {
         return this.GetValue(i);
       }
+    }
+
+    /// <summary>
+    /// Copies part of a field's array into the buffer; a null buffer asks for the field's length.
+    /// </summary>
+    private static long CopyArray(Array source, long sourceOffset, Array buffer, int bufferOffset, int length)
+    {
+      if (buffer == null)
+        return (long) source.Length;
+      long count = Math.Max(0L, Math.Min((long) length, (long) source.Length - sourceOffset));
+      Array.Copy(source, sourceOffset, buffer, (long) bufferOffset, count);
+      return count;
     }
 
     private WmiExceptionBase TranslateToWmiException(Exception ex)

@@ -83,9 +83,9 @@ namespace ValteMex.Net.WMI
 
         private void SetupCounters()
         {
-            // One switch disables both categories together; with noExceptions false, a failure
-            // while reading it propagates out of the constructor.
-            var disabled = PerformanceCounters.IsDisabled("WMI", noExceptions: false);
+            // One switch disables both categories together; without a readable setting they stay
+            // enabled.
+            var disabled = PerformanceCounters.IsDisabled("WMI", defaultValue: false);
 
             aggregate =
                 new PerformanceCountersMultiProcess(PerfCounterCategoryAggregate,

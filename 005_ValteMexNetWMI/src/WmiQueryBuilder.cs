@@ -89,8 +89,8 @@ namespace ValteMex.Net.WMI
         }
 
         [Obsolete("Use method with AddCondition with TDataType parameter. Obsolete since Core 2018.4 (Quake) release.")]
-        public static void AddCondition(SelectQuery query, string condition,
-            WQLConditionType conditionType)
+        public static void AddCondition(this SelectQuery query, string condition,
+            WQLConditionType conditionType = WQLConditionType.And)
         {
             if (string.IsNullOrEmpty(condition))
             {

@@ -10,7 +10,7 @@ namespace ValteMex.Net.WMI
         /// Any failure, including a missing field, a null value or a wrong type, returns
         /// defaultValue and counts no error.
         /// </summary>
-        public static TDataType ReadValue<TDataType>(IDataReader reader, string filedName, TDataType defaultValue)
+        public static TDataType ReadValue<TDataType>(this IDataReader reader, string filedName, TDataType defaultValue)
             where TDataType : IConvertible
         {
             try
@@ -32,7 +32,7 @@ namespace ValteMex.Net.WMI
             }
         }
 
-        public static TDataType ReadValue<TDataType>(IDataReader reader, string filedName)
+        public static TDataType ReadValue<TDataType>(this IDataReader reader, string filedName)
             where TDataType : IConvertible
         {
             try
@@ -61,7 +61,7 @@ namespace ValteMex.Net.WMI
         /// A null field gives default(TDataType). Unlike ReadValue, this does no DateTime
         /// conversion.
         /// </summary>
-        public static TDataType ReadNullableValue<TDataType>(IDataReader reader, string filedName)
+        public static TDataType ReadNullableValue<TDataType>(this IDataReader reader, string filedName)
             where TDataType : IConvertible
         {
             try

@@ -172,7 +172,7 @@ namespace ValteMex.Orion.Topology.Calculation {
 		public CdpEntryItemList CreateCdpFeature(List<TopologyData.CdpEntry> entries) {
 			var result = new CdpEntryItemList();
 			foreach (var entry in entries) {
-				var cdp = CdpEntryItem.Create(entry);
+				var cdp = CdpEntryItem.Create(entry.IpAddress, entry.DeviceId, entry.DevicePort, entry.CacheVersion);
 				if (cdp != null) {
 					result.Add(cdp);
 				}

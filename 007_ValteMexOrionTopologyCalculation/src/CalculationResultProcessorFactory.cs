@@ -1,6 +1,6 @@
 using System;
 using ValteMex.Orion.Topology.Calculation.ResultProcessors;
-using ValteMex.Orion.Topology.Common.CodeStructures.ObjectTypeFactory;
+using ValteMex.Orion.Pollers.Framework;
 
 namespace ValteMex.Orion.Topology.Calculation
 {

@@ -1,7 +1,7 @@
 using System;
 using ValteMex.Logging;
 using ValteMex.Orion.Topology.Calculation.Deduplicators.Generators;
-using ValteMex.Orion.Topology.Common.CodeStructures.ObjectTypeFactory;
+using ValteMex.Orion.Pollers.Framework;
 
 namespace ValteMex.Orion.Topology.Calculation
 {

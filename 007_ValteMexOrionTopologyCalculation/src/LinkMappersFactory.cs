@@ -1,5 +1,5 @@
 using ValteMex.Orion.Topology.Calculation.LinkMappers.Generators;
-using ValteMex.Orion.Topology.Common.CodeStructures.ObjectTypeFactory;
+using ValteMex.Orion.Pollers.Framework;
 
 namespace ValteMex.Orion.Topology.Calculation
 {
@@ -21,12 +21,12 @@ namespace ValteMex.Orion.Topology.Calculation
 
         new public static ILinkMappersFactory GetInstance()
         {
-            return ObjectTypeFactoryBase<LinkMappersFactory>._GetInstance();
+            return ObjectTypeFactoryBase<LinkMappersFactory>._GetInstance() as ILinkMappersFactory;
         }
 
         public ILinkMapperGenerator Create(string description)
         {
-            return CreateObjectInstance(description);
+            return CreateObjectInstance(description) as ILinkMapperGenerator;
         }
 
         public System.Type GetTypeByDescription(string description)

@@ -1,5 +1,5 @@
 using ValteMex.Orion.Topology.Calculation.LinkProviders.Generators;
-using ValteMex.Orion.Topology.Common.CodeStructures.ObjectTypeFactory;
+using ValteMex.Orion.Pollers.Framework;
 
 namespace ValteMex.Orion.Topology.Calculation
 {

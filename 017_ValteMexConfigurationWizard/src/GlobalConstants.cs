@@ -1,8 +1,6 @@
 using System;
 using ValteMex;
 
-[assembly: System.Reflection.AssemblyKeyFile(@"..\..\OrionPublic.snk")]
-[assembly: System.Reflection.AssemblyKeyName("")]
 
 [assembly: System.Reflection.AssemblyVersion("2018.2.400.5228")]
 [assembly: System.Reflection.AssemblyFileVersion("2018.2.400.5228")]

@@ -17,7 +17,7 @@ namespace ValteMex.Orion.MacroProcessor
         internal static string AppDotVersion()
         {
             Version version = ValteMex.Orion.MacroProcessor.My.MyProject.Application.Info.Version;
-            return string.Format(ValteMex.Orion.MacroProcessor.Strings.Resources.MACROPARSERCODE_IBO_3, version.Major, version.Minor, version.Build);
+            return string.Format(ValteMex.Orion.Core.Strings.Resources.MACROPARSERCODE_IBO_3, version.Major, version.Minor, version.Build);
         }
 
         internal static string AppDotPath()
@@ -131,31 +131,31 @@ namespace ValteMex.Orion.MacroProcessor
             double num1 = Math.Abs(Value);
             if (num1 >= 1e+15)
             {
-                str = Microsoft.VisualBasic.Strings.Format(Value / Math.Pow((double)num, 5), "##0.0") + ValteMex.Orion.MacroProcessor.Strings.Resources.MACROPARSERCODE_IBO_8 + Unit;
+                str = Microsoft.VisualBasic.Strings.Format(Value / Math.Pow((double)num, 5), "##0.0") + ValteMex.Orion.Core.Strings.Resources.MACROPARSERCODE_IBO_8 + Unit;
             }
             else if (num1 >= 1e+12)
             {
-                str = Microsoft.VisualBasic.Strings.Format(Value / Math.Pow((double)num, 4), "##0.0") + ValteMex.Orion.MacroProcessor.Strings.Resources.MACROPARSERCODE_IBO_7 + Unit;
+                str = Microsoft.VisualBasic.Strings.Format(Value / Math.Pow((double)num, 4), "##0.0") + ValteMex.Orion.Core.Strings.Resources.MACROPARSERCODE_IBO_7 + Unit;
             }
             else if (num1 >= 1e+09)
             {
-                str = Microsoft.VisualBasic.Strings.Format(Value / Math.Pow((double)num, 3), "##0.0") + ValteMex.Orion.MacroProcessor.Strings.Resources.MACROPARSERCODE_IBO_6 + Unit;
+                str = Microsoft.VisualBasic.Strings.Format(Value / Math.Pow((double)num, 3), "##0.0") + ValteMex.Orion.Core.Strings.Resources.MACROPARSERCODE_IBO_6 + Unit;
             }
             else if (num1 > 9e+06)
             {
-                str = Microsoft.VisualBasic.Strings.Format(Value / Math.Pow((double)num, 2), "##0") + ValteMex.Orion.MacroProcessor.Strings.Resources.MACROPARSERCODE_IBO_5 + Unit;
+                str = Microsoft.VisualBasic.Strings.Format(Value / Math.Pow((double)num, 2), "##0") + ValteMex.Orion.Core.Strings.Resources.MACROPARSERCODE_IBO_5 + Unit;
             }
             else if (num1 >= 1e+06)
             {
-                str = Microsoft.VisualBasic.Strings.Format(Value / Math.Pow((double)num, 2), "##0.00") + ValteMex.Orion.MacroProcessor.Strings.Resources.MACROPARSERCODE_IBO_5 + Unit;
+                str = Microsoft.VisualBasic.Strings.Format(Value / Math.Pow((double)num, 2), "##0.00") + ValteMex.Orion.Core.Strings.Resources.MACROPARSERCODE_IBO_5 + Unit;
             }
             else if (num1 > 50000)
             {
-                str = Microsoft.VisualBasic.Strings.Format(Value / (double)num, "##0") + ValteMex.Orion.MacroProcessor.Strings.Resources.MACROPARSERCODE_IBO_4 + Unit;
+                str = Microsoft.VisualBasic.Strings.Format(Value / (double)num, "##0") + ValteMex.Orion.Core.Strings.Resources.MACROPARSERCODE_IBO_4 + Unit;
             }
             else if (num1 > 9600)
             {
-                str = Microsoft.VisualBasic.Strings.Format(Value / (double)num, "##0.0") + ValteMex.Orion.MacroProcessor.Strings.Resources.MACROPARSERCODE_IBO_4 + Unit;
+                str = Microsoft.VisualBasic.Strings.Format(Value / (double)num, "##0.0") + ValteMex.Orion.Core.Strings.Resources.MACROPARSERCODE_IBO_4 + Unit;
             }
             else
             {

@@ -45,7 +45,7 @@ namespace ValteMex.Diagnostics
         {
             string folder = Environment.ExpandEnvironmentVariables(path);
             if (!Path.IsPathRooted(folder) && RootDirectory != null)
-                folder = Path.Combine(RootDirectory.FullName, folder);
+                folder = Path.GetFullPath(Path.Combine(RootDirectory.FullName, folder));
 
             if (!Directory.Exists(folder))
             {

@@ -28,9 +28,9 @@ namespace ValteMex.Diagnostics
 
 		public RestApiCallTask(XmlNode node)
 		{
-			Description = GetAttribute(node, "Description");
-			OutputFile = GetAttribute(node, "OutputFile");
-			Uri = GetAttribute(node, "Uri");
+			Description = GetAttribute(node, "Description", false);
+			OutputFile = GetAttribute(node, "OutputFile", false);
+			Uri = GetAttribute(node, "Uri", false);
 			// Timeout is optional; when it is missing or not an integer, the
 			// DatabaseTimeoutSeconds app setting is tried, then 30 seconds.
 			var timeout = GetAttribute(node, "Timeout", true);

@@ -50,8 +50,8 @@ namespace ValteMex.Diagnostics
         /// </summary>
         public SwisQueryTask(XmlNode node)
         {
-            this._description = GetAttribute(node, "Description").Trim();
-            this.OutputFile = GetAttribute(node, "OutputFile").Trim();
+            this._description = GetAttribute(node, "Description", false).Trim();
+            this.OutputFile = GetAttribute(node, "OutputFile", false).Trim();
             this.Query = node.InnerText.Trim();
 
             string output = GetAttribute(node, "OutputKind", true).Trim();

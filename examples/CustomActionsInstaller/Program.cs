@@ -90,6 +90,11 @@ namespace CustomActionsInstaller
                 key.SetValue("Version", "1.0.0.0");
             }
 
+            string productDataFolder = Path.GetDirectoryName(ConfigsLocationHolder.DataFolderPath);
+            if (Directory.Exists(productDataFolder))
+            {
+                Directory.Delete(productDataFolder, true);
+            }
             Directory.CreateDirectory(ConfigsLocationHolder.DataFolderPath);
             Directory.CreateDirectory(ConfigsLocationHolder.OldCustomToolsFolder);
             File.WriteAllText(Path.Combine(ConfigsLocationHolder.OldCustomToolsFolder, "ping.cmd"), "ping %1");
@@ -99,7 +104,6 @@ namespace CustomActionsInstaller
             File.WriteAllText(Path.Combine(ConfigsLocationHolder.DataFolderPath, "Results1.db"), string.Empty);
 
             string store = Path.Combine(ConfigsLocationHolder.DataFolderPath, "JEv2Storage.db");
-            File.Delete(store);
             using (var connection = new SQLiteConnection("Data Source=" + store))
             {
                 connection.Open();

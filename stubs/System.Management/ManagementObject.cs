@@ -11,7 +11,7 @@ namespace System.Management
         private XElement instance;
 
         public ManagementObject(string path)
-            : this(null, new ManagementPath(path), null)
+            : this(null, new ManagementPath(path), (ObjectGetOptions)null)
         {
         }
 

@@ -6,6 +6,7 @@
 #include <dlfcn.h>
 #include <limits.h>
 #include <stdio.h>
+#include <stdlib.h>
 #include <string.h>
 
 /* A Linux process already writes to the terminal of the shell that started it: nothing to attach. */
@@ -85,4 +86,11 @@ int CloseHandle(void *handle)
 {
     (void)handle;
     return 1;
+}
+
+/* LocalFree: the blocks that these stand-ins hand out (such as CommandLineToArgvW's) come from malloc. */
+void *LocalFree(void *memory)
+{
+    free(memory);
+    return NULL;
 }

@@ -7,6 +7,17 @@ namespace ValteMex.Orion.Topology.Framework.Features
 	/// </summary>
 	public sealed class CdpEntryItem : IEquatable<CdpEntryItem>
 	{
+		/// <summary>
+		/// An entry naming neither an address nor a device id gives null.
+		/// </summary>
+		public static CdpEntryItem Create(string ipAddress, string deviceId, string devicePort, string cacheVersion)
+		{
+			if (string.IsNullOrEmpty(ipAddress) && string.IsNullOrEmpty(deviceId))
+				return null;
+
+			return new CdpEntryItem(ipAddress, deviceId, devicePort, cacheVersion);
+		}
+
 		public string IpAddress { get; private set; }
 		public string DeviceId { get; private set; }
 		public string DevicePort { get; private set; }

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
-using ValteMex.Common.Diagnostics.PerformanceCounters;
+using static ValteMex.Common.Diagnostics.PerformanceCounters;
 using ValteMex.Net.ICMP;
 
 namespace ValteMex.Orion.Pollers.Framework.ICMP
@@ -53,7 +53,7 @@ namespace ValteMex.Orion.Pollers.Framework.ICMP
 
 				PollerResultBase result = CreateResultInstance();
 				result.Outcome = ResultState.Failed;
-				result.Error = new ResultError(errorId: 1, message: e.Message);
+				result.Error = new ResultError(1, e.Message);
 				return result;
 			}
 		}

@@ -1,6 +1,6 @@
 using System;
 using System.Net;
-using ValteMex.Common.Diagnostics.PerformanceCounters;
+using static ValteMex.Common.Diagnostics.PerformanceCounters;
 
 namespace ValteMex.Orion.Pollers.Framework.ICMP
 {
@@ -49,7 +49,7 @@ namespace ValteMex.Orion.Pollers.Framework.ICMP
 
 				PollerResultBase result = CreateResultInstance();
 				result.Outcome = ResultState.Failed;
-				result.Error = new ResultError(errorId: 1, message: e.Message);
+				result.Error = new ResultError(1, e.Message);
 				return result;
 			}
 		}

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ValteMex.Net.SNMP;
 using ValteMex.Orion.Core.Common;
-using ValteMex.Orion.Core.Common.Inventory;
 using ValteMex.Orion.Core.Common.Models;
 using ValteMex.Orion.Core.Models.Credentials;
 using ValteMex.Orion.Core.SharedCredentials;

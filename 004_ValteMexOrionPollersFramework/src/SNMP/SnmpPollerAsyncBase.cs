@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ValteMex.Common.Diagnostics.PerformanceCounters;
+using static ValteMex.Common.Diagnostics.PerformanceCounters;
 using ValteMex.Net.SNMP;
 using ValteMex.Orion.Core.Common;
 using ValteMex.Orion.Core.Common.Models;
-using ValteMex.Orion.Core.Common.Poller;
 using ValteMex.Orion.Core.Models.Credentials;
 using ValteMex.Orion.Core.SharedCredentials;
 

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.Net;
 using ValteMex.Orion.Core.Models.Credentials;
 using ValteMex.Orion.Core.Common.Models;
-using ValteMex.Orion.Core.Models.Property;
 
 namespace ValteMex.Orion.Pollers.Framework.SNMP
 {
@@ -11,7 +10,7 @@ namespace ValteMex.Orion.Pollers.Framework.SNMP
 	/// SNMP specific node settings.
 	/// </summary>
 	[Serializable]
-	[DataContract(Name = "SnmpSettings", Namespace = "http://schemas.netmonitor.example/2008/Orion")]
+	[DataContract(Name = "SnmpSettings", Namespace = "http://schemas.valtemex.com/2008/Orion")]
 	public class SnmpSettings : SettingsBase
 	{
 		/// <summary>

@@ -1,5 +1,5 @@
 using System.Management;
-using ValteMex.Common.Diagnostics.PerformanceCounters;
+using static ValteMex.Common.Diagnostics.PerformanceCounters;
 using ValteMex.Net.WMI;
 using ValteMex.Orion.Core.SharedCredentials;
 using ValteMex.Orion.Core.SharedCredentials.Credentials;

@@ -10,6 +10,7 @@ using ValteMex.Orion.Topology.Common.Helpers;
 using ValteMex.Orion.Topology.Framework.Common;
 using ValteMex.Orion.Topology.Framework.Engine;
 using ValteMex.Orion.Topology.Framework.Features;
+using Subnet = ValteMex.Orion.Core.Models.Discovery.Subnet;
 
 namespace ValteMex.Orion.Topology.Calculation.Features
 {

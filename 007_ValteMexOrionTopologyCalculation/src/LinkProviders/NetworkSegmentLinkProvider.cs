@@ -24,7 +24,7 @@ namespace ValteMex.Orion.Topology.Calculation.LinkProviders
 
         public void Actualize(INode nodeInfo)
         {
-            var networkSegment = nodeInfo.GetFeature<NetworkSegment>(TopologyFeatureDefs.Network);
+            var networkSegment = nodeInfo.GetFeature<NetworkSegment>(NtmKnownTopologyFeatures.NetworkSegment);
             if (networkSegment.IsNone) return;
 
             // Adding a null entry first and then overwriting means a repeated Actualize keeps the
@@ -38,19 +38,19 @@ namespace ValteMex.Orion.Topology.Calculation.LinkProviders
             var links = new List<ILinkTo>();
             var nodes = factory.AllNodes();
 
-            var segment = nodeInfo.GetFeature<NetworkSegment>(TopologyFeatureDefs.Network);
+            var segment = nodeInfo.GetFeature<NetworkSegment>(NtmKnownTopologyFeatures.NetworkSegment);
             if (segment.IsNone) return links;
 
             // Nodes that carry a segment themselves are skipped, so segments are never linked to
             // each other.
-            links.AddRange(nodes.Where(n => n.GetFeature<NetworkSegment>(TopologyFeatureDefs.Network).IsNone && BelongsToSegment(segment.Value, n))
+            links.AddRange(nodes.Where(n => n.GetFeature<NetworkSegment>(NtmKnownTopologyFeatures.NetworkSegment).IsNone && BelongsToSegment(segment.Value, n))
                 .Select(node => new NetworkSegmentMembershipLink(nodeInfo.Id, node.Id)));
             return links;
         }
 
         private bool BelongsToSegment(NetworkSegment segment, INode node)
         {
-            var ipsOptional = node.GetFeature<IpAddressList>(TopologyFeatureDefs.IpAddress);
+            var ipsOptional = node.GetFeature<IpAddressList>(FeatureId.IpAddressList);
             if (ipsOptional.IsNone) return false;
 
             if (segment.Type == NetworkSegmentType.Subnet)

@@ -7,6 +7,7 @@ using ValteMex.Orion.Topology.Common;
 using ValteMex.Orion.Topology.Framework.Common;
 using ValteMex.Orion.Topology.Framework.Engine;
 using ValteMex.Orion.Topology.Framework.Features;
+using Subnet = ValteMex.Orion.Core.Models.Discovery.Subnet;
 
 namespace ValteMex.Orion.Topology.Calculation.LinkProviders
 {
@@ -54,7 +55,7 @@ namespace ValteMex.Orion.Topology.Calculation.LinkProviders
 
             public void Actualize(INode nodeInfo)
             {
-                var networkSegment = nodeInfo.GetFeature<NetworkSegment>(TopologyFeatureDefs.Network);
+                var networkSegment = nodeInfo.GetFeature<NetworkSegment>(NtmKnownTopologyFeatures.NetworkSegment);
                 if (networkSegment.IsNone) return;
 
                 // Removing the segment once its node exists stops GetNewNode from creating that

@@ -31,10 +31,10 @@ namespace ValteMex.Orion.Topology.Calculation.LinkProviders
         public void Actualize(INode nodeInfo)
         {
             // Reading .Value assumes the node has an IP address list.
-            var mips = nodeInfo.GetFeature<IpAddressList>(TopologyFeatureDefs.IpAddress).Value;
+            var mips = nodeInfo.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
             // Loopback and empty interface addresses are dropped so they cannot tie unrelated
             // nodes together.
-            var smips = nodeInfo.GetFeature<InterfaceAddressList>(TopologyFeatureDefs.InterfaceAddressList).ToSequence()
+            var smips = nodeInfo.GetFeature<InterfaceAddressList>(FeatureId.L3_AddressList).ToSequence()
                     .Where(it => !it.IP.IsLoopback() && !it.IP.IsEmpty()).Select(it => it.IP);
             foreach (var ip in mips.Concat(smips))
             {
@@ -50,7 +50,7 @@ namespace ValteMex.Orion.Topology.Calculation.LinkProviders
 
         public IEnumerable<ILinkTo> GetLinksToCurrentNodes(INode nodeInfo)
         {
-            var vd = nodeInfo.GetFeature<VirtualizationDevice>(TopologyFeatureDefs.Virtualization);
+            var vd = nodeInfo.GetFeature<VirtualizationDevice>(NtmKnownTopologyFeatures.VirtualizationDevice);
             if (vd.IsNone)
                 return Enumerable.Empty<ILinkTo>();
 
@@ -80,7 +80,7 @@ namespace ValteMex.Orion.Topology.Calculation.LinkProviders
         {
             // Only the main IP list of the duplicate is moved to the existing node; its interface
             // addresses stay as they were.
-            var ids = duplicate.GetFeature<IpAddressList>(TopologyFeatureDefs.IpAddress).Value;
+            var ids = duplicate.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value;
             foreach (var ipv4 in ids)
                 nodeByIpAddress[ipv4] = existingNode.Id;
         }

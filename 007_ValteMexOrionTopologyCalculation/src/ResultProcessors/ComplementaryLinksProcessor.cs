@@ -172,18 +172,16 @@ namespace ValteMex.Orion.Topology.Calculation.ResultProcessors
         private static ITopologyConnection InvertToplogyEdge(ITopologyConnection edge, ITopologyConnectionBuilder topologyConnectionBuilder)
         {
             return topologyConnectionBuilder.CreateTopologyEdge(
-                connectionType: Common.Enums.TopologyConnectionType.Default,
-                sourceNodeID: edge.MappedNodeID,
-                mappedNodeID: edge.SourceNodeID,
-                mappedInterfaceID: edge.MappedInterfaceID,
-                sourceInterfaceID: edge.SourceInterfaceID,
-                sourceVlanId: 0,
-                sourceInterfaceName: string.Empty,
-                mappedInterfaceName: string.Empty,
-                vlanMapInterface: string.Empty,
-                layerType: edge.LayerType,
-                isPhysical: false, // physical cannot be calculated
-                isMappedInterfaceConnected: false); // only connected are of interest in our calculation
+                type: Common.Enums.TopologyConnectionType.Default,
+                sourceNodeId: edge.MappedNodeID,
+                targetNodeId: edge.SourceNodeID,
+                sourceInterface: edge.MappedInterfaceID,
+                targetInterface: edge.SourceInterfaceID,
+                sourcePort: 0,
+                targetMac: string.Empty,
+                subnetCidr: string.Empty,
+                linkType: string.Empty,
+                layerType: edge.LayerType);
         }
     }
 }

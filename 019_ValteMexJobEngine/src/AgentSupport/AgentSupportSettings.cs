@@ -1,7 +1,6 @@
 using System.Configuration;
 
 using ValteMex.JobEngine.Configuration;
-using ValteMex.JobEngine.Properties;
 using ValteMex.JobEngine.ServiceProcess;
 
 namespace ValteMex.JobEngine.AgentSupport

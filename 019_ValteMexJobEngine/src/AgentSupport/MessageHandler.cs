@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using System.Xml;
 using ValteMex.Agent.Plugin.Contract;
 using ValteMex.JobEngine.Diagnostics;
-using ValteMex.JobEngine.History;
 using ValteMex.JobEngine.Routing;
 using ValteMex.JobEngine.Throttling;
 using ValteMex.Logging;

@@ -7,7 +7,7 @@ using ValteMex.AgentManagement.Messaging.Contract;
 using ValteMex.Agent.Plugin.Contract;
 using ValteMex.JobEngine.Serialization;
 using ValteMex.Logging;
-using ValteMex.Newtonsoft.Json;
+using Newtonsoft.Json;
 using ValteMex.Serialization.Json;
 
 namespace ValteMex.JobEngine.AgentSupport

@@ -1,5 +1,4 @@
 using System;
-using ValteMex.Agent.Plugin.Client;
 using ValteMex.Logging;
 using ValteMex.JobEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using ValteMex.JobEngine.Threading;
 using System.IO;
 using ValteMex.Logging;
 

@@ -5,9 +5,7 @@ using System.Runtime.InteropServices;
 using System.ServiceModel;
 using System.Threading;
 using ValteMex.Logging;
-using ValteMex.JobEngine.InfoService;
 using ValteMex.JobEngine.IO;
-using ValteMex.JobEngine.Contract;
 
 namespace ValteMex.JobEngine.Engine
 {

@@ -5,7 +5,6 @@ using Castle.MicroKernel.SubSystems.Configuration;
 using Castle.Windsor;
 using ValteMex.JobEngine.AgentSupport;
 using ValteMex.JobEngine.Configuration;
-using ValteMex.JobEngine.Extensibility.InProcessProxyExtension;
 using ValteMex.JobEngine.Routing;
 using ValteMex.JobEngine.Scheduling;
 using ValteMex.JobEngine.Throttling;

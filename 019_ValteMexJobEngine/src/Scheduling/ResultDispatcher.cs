@@ -4,7 +4,6 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml;
-using ValteMex.JobEngine.Contract;
 using ValteMex.Logging;
 
 namespace ValteMex.JobEngine.Scheduling

@@ -1,5 +1,4 @@
 using System;
-using ValteMex.JobEngine.Contract;
 
 namespace ValteMex.JobEngine.WorkerProcess
 {

@@ -4,7 +4,6 @@ using System.Reflection;
 using ValteMex.JobEngine.Configuration;
 using ValteMex.JobEngine.JobStates;
 using ValteMex.Logging;
-using ValteMex.JobEngine.Services;
 
 namespace ValteMex.JobEngine.WorkerProcess
 {

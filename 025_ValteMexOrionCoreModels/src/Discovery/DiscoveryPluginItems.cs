@@ -278,19 +278,15 @@ namespace ValteMex.Orion.Core.Models.Discovery
                                     .Select(a => (XNode)a.text))
                                 .ToList();
 
-                            if (incompatiblePluginItems.Count > 0)
+                            foreach (var item in incompatiblePluginItems)
                             {
-                                foreach (var item in incompatiblePluginItems)
-                                {
-                                    item.Remove();
-                                }
-
-                                // Items are read from the edited copy, not from the original
-                                // reader. If nothing was removed, control falls through to the
-                                // direct read below.
-                                this.pluginItems = serializedPluginItemsDoc.Root.CreateReader().FromXmlReader<List<T>>(knownTypes);
-                                continue;
+                                item.Remove();
                             }
+
+                            // Items are read from the edited copy, not from the original reader,
+                            // which has already passed over them.
+                            this.pluginItems = serializedPluginItemsDoc.Root.CreateReader().FromXmlReader<List<T>>(knownTypes);
+                            continue;
                         }
 
                         // we are confident all derived and IEnumerable types are listed in KnownTypes

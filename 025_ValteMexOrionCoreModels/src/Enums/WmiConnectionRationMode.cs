@@ -13,6 +13,10 @@ namespace ValteMex.Orion.Core.Models.Enums
 		[EnumMember]
 		PerProcess,
 		[EnumMember]
-		PerSystem
+		PerSystem,
+		[EnumMember]
+		Disabled,
+		[EnumMember]
+		Enabled
 	}
 }

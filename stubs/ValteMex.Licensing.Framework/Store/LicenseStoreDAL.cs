@@ -1,5 +1,6 @@
 // Stand-in for the licensing framework's store data access. The store's location, hashing, algorithms and
-// access rights work as plain .NET; the store's key is not here, so no store decrypts and no licence is listed.
+// access rights work as plain .NET; the store's key is not here, so no encrypted store content is read and no
+// licence is listed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,9 +53,15 @@ namespace ValteMex.Licensing.Framework.Store
             return true;
         }
 
+        /// <summary>
+        /// The store's key is not here: a store that holds encrypted content cannot be read.
+        /// </summary>
         public static void Decrypt(XmlDocument storeDocument, SymmetricAlgorithm algorithm)
         {
-            throw new CryptographicException("The license store key is not available");
+            if (storeDocument.GetElementsByTagName("EncryptedData", "http://www.w3.org/2001/04/xmlenc#").Count > 0)
+            {
+                throw new CryptographicException("The license store key is not available");
+            }
         }
 
         public static XmlElement GetStorageElement(XmlDocument storeDocument)

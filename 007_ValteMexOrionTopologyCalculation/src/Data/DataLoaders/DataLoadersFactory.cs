@@ -1,5 +1,5 @@
 using System;
-using ValteMex.Orion.Topology.Common.CodeStructures.ObjectTypeFactory;
+using ValteMex.Orion.Pollers.Framework;
 
 namespace ValteMex.Orion.Topology.Calculation.Data.DataLoaders
 {

@@ -17,15 +17,15 @@ namespace ValteMex.Orion.Topology.Calculation.FeatureProviders.Generators
         {
             CalculationHelper helper = new CalculationHelper();
             // The device ID is read as a MAC address, and only addresses that pass GetValidAddress
-            // become keys; both multiMac and multiNode are enabled here.
+            // become keys; both directions, IP to MAC and MAC to IP, are enabled here.
             return IpAddressListFeatureProvider.CreateByMac(
                 collections.GetCalculationData<CdpInfo>()
                     .SelectMany(it => it.Entries)
                     .Select(elem => new { IP = elem.IpAddress, MAC = elem.DeviceId }),
                 it => helper.GetValidAddress(helper.CreateMac(it.MAC)),
                 it => helper.CreateIP(it.IP),
-                multiMac: true,
-                multiNode: true);
+                allowIpToMac: true,
+                allowMacToIp: true);
         }
 
         public string Description => KnownFeatureProviders.IpAddressListFeatureProviderByCdp;

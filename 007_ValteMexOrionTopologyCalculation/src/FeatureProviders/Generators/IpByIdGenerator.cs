@@ -7,7 +7,6 @@ using ValteMex.Orion.Topology.Framework.Features;
 using ValteMex.Orion.Topology.Calculation.Models;
 using ValteMex.Orion.Topology.Framework.Actions.FeatureProviders;
 using ValteMex.Orion.Topology.Common.Models;
-using ValteMex.Orion.Topology.Calculation.Operations.Common;
 
 namespace ValteMex.Orion.Topology.Calculation.FeatureProviders.Generators
 {

@@ -40,8 +40,8 @@ namespace ValteMex.Orion.Topology.Calculation.FeatureProviders.Generators
 
                     it => helper.GetValidAddress(helper.CreateMac(it.MAC)),
                     it => helper.CreateIP(it.IP),
-                    multiMac: true,
-                    multiNode: false);
+                    allowIpToMac: true,
+                    allowMacToIp: false);
         }
 
         public string Description => KnownFeatureProviders.IpAddressListFeatureProviderByMac;

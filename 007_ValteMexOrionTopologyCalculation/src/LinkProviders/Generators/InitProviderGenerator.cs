@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using ValteMex.Orion.Topology.Common.Models;
-using ValteMex.Orion.Topology.Framework.Actions.ConnectionInfos;
 using ValteMex.Orion.Topology.Framework.Actions.LinkProviders;
 using ValteMex.Orion.Topology.Framework.Engine;
 

@@ -10,9 +10,6 @@ namespace ValteMex.JobEngine.AgentSupport.Routing
     using ValteMex.JobEngine.Routing;
     using ValteMex.JobEngine.Scheduling;
     using ValteMex.JobEngine.Throttling;
-    using ValteMex.JobEngine.Utils;
-    using ValteMex.JobEngine.WebSupport;
-    using ValteMex.JobManager.JobScheduling;
     using ValteMex.Logging;
 
     using System.Threading.Tasks;

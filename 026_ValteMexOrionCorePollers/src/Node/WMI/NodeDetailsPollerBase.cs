@@ -102,7 +102,7 @@ namespace ValteMex.Orion.Core.Pollers.Node.WMI
 					SelectQuery selectQuery = WmiQueryBuilder.GetSelectQuery(_class, columns);
 					if (pair.Key.Count() > 1 && !string.IsNullOrEmpty(pair.Key[1]))
 					{
-						WmiQueryBuilder.AddCondition(selectQuery, pair.Key[1], WmiQueryBuilder.WQLConditionType.CompareOperatorEqual);
+						WmiQueryBuilder.AddCondition(selectQuery, pair.Key[1], WmiQueryBuilder.WQLConditionType.And);
 					}
 					WmiRequest _wmiRequest = CreateWmiRequest(selectQuery);
 

@@ -161,7 +161,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
 		    SelectQuery query = LogicalDiskPerformanceDataHelper.GetLogicalDiskPerfDataQuery();
 			// Caption is inserted into the WQL text unescaped, so a caption holding a double quote
 			// would change the query.
-			query.AddCondition(String.Format("Name=\"{0}\"", pollerSettings.Caption), WmiQueryBuilder.WQLConditionType.Equals);
+			query.AddCondition(String.Format("Name=\"{0}\"", pollerSettings.Caption), WmiQueryBuilder.WQLConditionType.And);
 
 			log.DebugFormat("Mount point performance WMI query {0}", query.QueryString);
 			WmiRequest request = CreateWmiRequest(query);

@@ -42,7 +42,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
             if (!string.IsNullOrEmpty(volPollerSetting.Caption))
             {
                 var condition = $"Caption =\"{EscapeWqlString(volPollerSetting.Caption)}\"";
-                WmiQueryBuilder.AddCondition(query, condition, WmiQueryBuilder.WQLConditionType.AND);
+                WmiQueryBuilder.AddCondition(query, condition, WmiQueryBuilder.WQLConditionType.And);
             }
         }
 
@@ -51,7 +51,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
             if (!string.IsNullOrEmpty(volPollerSetting.VolumeName))
             {
                 var condition = $"VolumeName = \"{EscapeWqlString(volPollerSetting.VolumeName)}\"";
-                WmiQueryBuilder.AddCondition(query, condition, WmiQueryBuilder.WQLConditionType.AND);
+                WmiQueryBuilder.AddCondition(query, condition, WmiQueryBuilder.WQLConditionType.And);
             }
         }
 
@@ -60,7 +60,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
             if (!string.IsNullOrEmpty(volPollerSetting.VolumeSerialNumber))
             {
                 var condition = $"VolumeSerialNumber =\"{EscapeWqlString(volPollerSetting.VolumeSerialNumber)}\"";
-                WmiQueryBuilder.AddCondition(query, condition, WmiQueryBuilder.WQLConditionType.AND);
+                WmiQueryBuilder.AddCondition(query, condition, WmiQueryBuilder.WQLConditionType.And);
             }
         }
 

@@ -87,7 +87,7 @@ namespace ValteMex.VIM.Pollers.HyperV.WMI
                 hostResult.ManagedStatus = VimManagedStatus.Unknown;
                 hostResult.PollingMethod = HostPollingMethod.HyperV;
 
-                var request = CreateWmiRequest();
+                var request = CreateWmiRequest(null);
 
                 using (var connection = Manager.OpenConnection(request))
                 {
@@ -159,7 +159,7 @@ namespace ValteMex.VIM.Pollers.HyperV.WMI
             if (connection is null)
             {
                 disposeConnection = true;
-                var request = CreateWmiRequest();
+                var request = CreateWmiRequest(null);
                 connection = Manager.OpenConnection(request);
             }
 

@@ -1,0 +1,11 @@
+// Stands in for SQL Server Compact's ResultSetOptions.
+namespace System.Data.SqlServerCe
+{
+    [Flags]
+    public enum ResultSetOptions
+    {
+        None = 0,
+        Updatable = 1,
+        Scrollable = 2
+    }
+}
