@@ -4,6 +4,7 @@ using System.Net;
 using System.Threading.Tasks;
 
 using ValteMex.Logging;
+using ValteMex.Common.Net;
 using ValteMex.Orion.Common;
 
 namespace ValteMex.Orion.Pollers.Framework

@@ -13,7 +13,7 @@ namespace ValteMex.Orion.Pollers.Framework
 	{
 		public static IPollerFactory GetInstance()
 		{
-			return _GetInstance();
+			return (IPollerFactory)_GetInstance();
 		}
 
 

@@ -10,6 +10,10 @@ namespace ValteMex.ConfigurationWizard.Common
     [Serializable]
     public class ConfigurationException : LocalizedExceptionBase
     {
+        public ConfigurationException(string message) : base(message)
+        {
+        }
+
         public ConfigurationException(Func<string> messageFn) : base(messageFn)
         {
         }

@@ -18,6 +18,15 @@ namespace ValteMex.Net.WMI.Tests
             return new WmiRequest { TargetComputer = WmiRequest.LocalHostAddress, ObjectQuery = query };
         }
 
+        /// <summary>
+        /// This host by name: after a failed connection, WmiConnectionBuilder looks up the server of a target given
+        /// by address, which would ask a DNS server.
+        /// </summary>
+        private static WmiRequest FailingRequest(ObjectQuery query)
+        {
+            return new WmiRequest { TargetComputer = "localhost", ObjectQuery = query };
+        }
+
         private static List<string> Rows(ObjectQuery query, string field)
         {
             List<string> rows = new List<string>();
@@ -96,7 +105,7 @@ namespace ValteMex.Net.WMI.Tests
             invalid.RootNamespace = "root/cimv2";
             Assert.Throws<WmiInvalidNamespaceException>(() => new WmiManager().Query(invalid));
 
-            WmiRequest unknown = Request(query);
+            WmiRequest unknown = FailingRequest(query);
             unknown.RootNamespace = @"root\nosuch";
             WmiConnectionException exception = Assert.Throws<WmiConnectionException>(() => new WmiManager().Query(unknown));
             Assert.Equal(0x8004100Eu, exception.ErrorNumber);
@@ -105,7 +114,7 @@ namespace ValteMex.Net.WMI.Tests
         [Fact]
         public void Query_HostNotAnswering_ThrowsHostNotResponding()
         {
-            WmiRequest request = Request(WmiQueryBuilder.GetSelectQuery("Win32_OperatingSystem"));
+            WmiRequest request = FailingRequest(WmiQueryBuilder.GetSelectQuery("Win32_OperatingSystem"));
             request.Retries = 1;
             Environment.SetEnvironmentVariable("WMI_HOST_FILE", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "no-such-host.xml"));
             try

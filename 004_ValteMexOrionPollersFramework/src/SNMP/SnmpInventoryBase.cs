@@ -203,5 +203,43 @@ namespace ValteMex.Orion.Pollers.Framework.SNMP
 		}
 
 		#endregion
+
+		/// <summary>
+		/// Starts as Failed and becomes Success only if at least one poller reports support; with
+		/// detectAll false it stops at the first.
+		/// </summary>
+		public InventoryPollersResult DetectSupportedPollers<TInventory>(IEnumerable<TInventory> pollers, InventorySettingsBase inventorySettings, bool detectAll = false) where TInventory : IPoller, IInventory
+		{
+			InventoryPollersResult inventoryPollersResult = new InventoryPollersResult();
+			inventoryPollersResult.Outcome = ResultState.Failed;
+			foreach (TInventory poller in pollers)
+			{
+				try
+				{
+					InventoryPollerResult inventoryPollerResult = poller.DoInventory(this.Globals, this.Settings, inventorySettings, this.Credentials) as InventoryPollerResult;
+					if (inventoryPollerResult != null && inventoryPollerResult.Outcome == ResultState.Success && inventoryPollerResult.IsSupported)
+					{
+						inventoryPollersResult.PollerTypes.Add(poller.Description.PollerType);
+						if (!detectAll)
+						{
+							break;
+						}
+					}
+				}
+				catch (SnmpResponseException ex)
+				{
+					log.Debug(string.Format("Failed to detect '{0}' poller support due to SNMP exception", poller.Description.PollerType), ex);
+				}
+				catch (System.Exception ex)
+				{
+					log.Debug(string.Format("Failed to detect '{0}' poller support due unexpected exception", poller.Description.PollerType), ex);
+				}
+			}
+			if (inventoryPollersResult.PollerTypes.Count > 0)
+			{
+				inventoryPollersResult.Outcome = ResultState.Success;
+			}
+			return inventoryPollersResult;
+		}
 	}
 }

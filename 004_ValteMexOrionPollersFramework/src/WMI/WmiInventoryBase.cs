@@ -70,7 +70,7 @@ namespace ValteMex.Orion.Pollers.Framework.WMI
 		/// Starts as Failed and becomes Success only if at least one poller reports support; with
 		/// detectAll false it stops at the first.
 		/// </summary>
-		public InventoryPollersResult DetectSupportedPollers<TInventory>(IEnumerable<TInventory> pollers, InventorySettingsBase inventorySettings, bool detectAll) where TInventory : IPoller, IInventory
+		public InventoryPollersResult DetectSupportedPollers<TInventory>(IEnumerable<TInventory> pollers, InventorySettingsBase inventorySettings, bool detectAll = false) where TInventory : IPoller, IInventory
 		{
 			InventoryPollersResult inventoryPollersResult = new InventoryPollersResult();
 			inventoryPollersResult.Outcome = ResultState.Failed;

@@ -18,8 +18,10 @@ namespace ValteMex.JobEngine.Routing
     public class Router : IJobRouterEngine, IJobScheduler
     {
         private IJobSchedulerEngine scheduler;
-        private RouterTrackingStoreCache store;
-        private RouterProxyManager routerProxy;
+        private IRouterTrackingStoreCache store;
+        private IRouterProxyManager routerProxy;
+        private readonly IJobSchedulerEngineFactory schedulerFactory;
+        private readonly IRouterProxyManagerFactory routerProxyManagerFactory;
         private static readonly Log log = new Log();
 
         /// <summary>
@@ -28,21 +30,84 @@ namespace ValteMex.JobEngine.Routing
         /// </summary>
         private readonly string localRouterName = System.Environment.MachineName;
 
-        public Router()
+        public Router(IJobSchedulerEngineFactory schedulerFactory, IRouterProxyManagerFactory routerProxyManagerFactory, IRouterTrackingStoreCache store)
         {
-            store = new RouterTrackingStoreCache(new RouterDAL());
-            scheduler = JobSchedulerFactory.Make();
-            routerProxy = new RouterProxyManager(scheduler);
+            if (schedulerFactory == null) throw new ArgumentNullException("schedulerFactory");
+            if (routerProxyManagerFactory == null) throw new ArgumentNullException("routerProxyManagerFactory");
+            if (store == null) throw new ArgumentNullException("store");
+
+            this.schedulerFactory = schedulerFactory;
+            this.routerProxyManagerFactory = routerProxyManagerFactory;
+            this.store = store;
+        }
+
+        public IJobSchedulerInternal LocalScheduler
+        {
+            get { return scheduler; }
         }
 
         public void Shutdown()
         {
-            scheduler.Shutdown();
+            if (routerProxy != null)
+            {
+                routerProxy.Stop();
+            }
+            if (scheduler != null)
+            {
+                scheduler.ThrottleDataCalculationComplete -= OnThrottleDataCalculationComplete;
+                scheduler.Shutdown();
+            }
         }
 
-        public void Start()
+        /// <summary>
+        /// The scheduler is built with the given credential handler, or the configured one when it
+        /// is null; the proxies are made for this router.
+        /// </summary>
+        public void Start(ICredentialHandler credentialHandler)
         {
+            scheduler = schedulerFactory.Create(credentialHandler);
+            routerProxy = routerProxyManagerFactory.Create(this);
+            scheduler.ThrottleDataCalculationComplete += OnThrottleDataCalculationComplete;
             scheduler.Start();
+            routerProxy.Start();
+        }
+
+        /// <summary>
+        /// Only agent routers take throttling data from this router.
+        /// </summary>
+        public void UpdateRouterThrottlingData(Uri routerUri)
+        {
+            if (routerUri == null)
+            {
+                throw new ArgumentNullException("routerUri");
+            }
+
+            using (IJobExecutionRouterProxy routerProxy = this.routerProxy.MakeProxy(routerUri))
+            {
+                var agentRouter = routerProxy as AgentSupport.Routing.JobRouterAgentProxy;
+                if (agentRouter != null)
+                {
+                    agentRouter.UpdateThrottlingData(scheduler.GetThrottlingData());
+                }
+            }
+        }
+
+        private void OnThrottleDataCalculationComplete(object sender, Throttling.ThrottleDataCalculationEventArgs e)
+        {
+            foreach (Uri routerUri in store.GetAllRegisteredRouters().Keys)
+            {
+                if (AgentSupport.Routing.JobRouterAgentProxy.IsAgentRouter(routerUri))
+                {
+                    try
+                    {
+                        UpdateRouterThrottlingData(routerUri);
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Warn(string.Format("Sending throttling data to router {0} failed", routerUri), ex);
+                    }
+                }
+            }
         }
 
         #region IJobRouterEngine members
@@ -126,9 +191,9 @@ namespace ValteMex.JobEngine.Routing
             }
             
             // Iterate over all the nodes
-            foreach (string routerName in this.store.GetAllRegisteredRouters().Keys)
+            foreach (Uri routerUri in this.store.GetAllRegisteredRouters().Keys)
             {
-                IJobExecutionRouterProxy routerProxy = this.routerProxy.MakeProxy(routerName);
+                IJobExecutionRouterProxy routerProxy = this.routerProxy.MakeProxy(routerUri);
                 try
                 {
                     routerProxy.Clear(productNamespace);

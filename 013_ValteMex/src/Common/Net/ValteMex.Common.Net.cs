@@ -7,6 +7,7 @@ namespace ValteMex.Common.Net
     using System.Runtime.InteropServices;
     using System.Text;
     using System.Threading;
+    using System.Threading.Tasks;
 
     /// <summary>
     /// Wrapper around the core .net implementation for DNS. This implementation calls the core .net implementation of DNS BeginGetHostEntry() and EndGetHostEntry(). 
@@ -540,6 +541,17 @@ namespace ValteMex.Common.Net
         }
 
         /// <summary>
+        /// Asynchronously retrieves the DNS information for the specified ipv4 address; without
+        /// NetBIOS the core .NET DNS resolution is used.
+        /// </summary>
+        public static IAsyncResult BeginGetIPv4HostEntry(IPAddress address, AsyncCallback callback, object asyncState, bool useNetBios)
+        {
+            DnsHelperAsyncResult res = new DnsHelperAsyncResult(address, callback, asyncState) { UseNetBios = useNetBios };
+            ThreadPool.QueueUserWorkItem(StartDnsQuery, res);
+            return res;
+        }
+
+        /// <summary>
         /// Asynchronously retrieves the DNS information for the specified hostnameOrIP.
         /// </summary>
         /// <param name="hostnameOrIP">IP or Hostname address to retrieve host information from</param>
@@ -598,7 +610,7 @@ namespace ValteMex.Common.Net
             {
                 try
                 {
-                    res.IPHostEntry = GetIPv4HostEntry(res.Ip);
+                    res.IPHostEntry = GetIPv4HostEntry(res.Ip, res.UseNetBios);
                 }
                 catch (Exception)
                 {
@@ -633,6 +645,28 @@ namespace ValteMex.Common.Net
             }
             return(InternalGetHostByAddress(address));
 
+        }
+
+        /// <summary>
+        /// Get IPv4 HostEntry; useNetBios takes the OS resolver above (which also asks NetBIOS),
+        /// otherwise the core .NET DNS resolution.
+        /// </summary>
+        public static IPHostEntry GetIPv4HostEntry(IPAddress address, bool useNetBios)
+        {
+            return useNetBios ? GetIPv4HostEntry(address) : Dns.GetHostEntry(address);
+        }
+
+        /// <summary>
+        /// Host name of the DNS reverse record of an address (IPv4 or IPv6).
+        /// </summary>
+        public static string ReverseLookup(IPAddress address)
+        {
+            return Dns.GetHostEntry(address).HostName;
+        }
+
+        public static async Task<string> ReverseLookupAsync(IPAddress address)
+        {
+            return (await Dns.GetHostEntryAsync(address).ConfigureAwait(false)).HostName;
         }
 
         /// <summary>
@@ -826,6 +860,7 @@ namespace ValteMex.Common.Net
             private AsyncCallback _callback;
             private bool _completedAsync;
 			private string _ipOrHostname = string.Empty;
+            private bool _useNetBios = true;
 
 
 			internal DnsHelperAsyncResult(string ipOrHostname, AsyncCallback callback, object asyncState)
@@ -861,6 +896,12 @@ namespace ValteMex.Common.Net
                 {
                     this._ip = value;
                 }
+            }
+
+            internal bool UseNetBios
+            {
+                get { return _useNetBios; }
+                set { _useNetBios = value; }
             }
 
             internal string IpOrHostname

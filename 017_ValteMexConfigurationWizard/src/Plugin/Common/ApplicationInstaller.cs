@@ -15,6 +15,7 @@ using ValteMex.ConfigurationWizard.Common;
 using ValteMex.Logging;
 using ValteMex.Orion.Core.Common.i18n;
 using ValteMex.Orion.Core.Strings;
+using ServiceStartMode = System.ServiceProcess.ServiceStartMode;
 
 namespace ValteMex.ConfigurationWizard.Plugin.Common
 {
@@ -560,12 +561,12 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
                 string strInstallUtil = RuntimeEnvironment.GetRuntimeDirectory() + "installutil.exe";
 
                 log.InfoFormat("Uninstalling {0} ...", displayName);
-                logger(string.Format(Resources.CWLIBCODE_TM0_256, displayName), LogType.Info);
+                logger(string.Format(Resources.CWLIBCODE_TM0_256, displayName), LogType.Message);
                 if (!RunPgm(strInstallUtil, string.Format("/U /LogFile=\"{0}\" \"{1}{2}\"", logFilePath, path, serviceExecutable), serviceName + "Uninstall", out error))
                     log.Error(error);
 
                 log.InfoFormat("Installing {0} ...", displayName);
-                logger(string.Format(Resources.CWLIBCODE_TM0_107, displayName), LogType.Info);
+                logger(string.Format(Resources.CWLIBCODE_TM0_107, displayName), LogType.Message);
                 if (!RunPgm(strInstallUtil, string.Format("/LogFile=\"{0}\" \"{1}{2}\"", logFilePath, path, serviceExecutable), serviceName + "Install", out error))
                     log.Error(error);
                 if (disable)
@@ -575,7 +576,7 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
                 else
                 {
                     log.InfoFormat("Starting {0} ...", displayName);
-                    logger(string.Format(Resources.CWLIBCODE_TM0_108, displayName), LogType.Info);
+                    logger(string.Format(Resources.CWLIBCODE_TM0_108, displayName), LogType.Message);
                     try
                     {
                         SetReStartServices(serviceName);
@@ -587,7 +588,7 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
                 }
 
                 log.InfoFormat("{0} Installed ", displayName);
-                logger(string.Format(Resources.CWLIBCODE_TM0_106, displayName), LogType.Info);
+                logger(string.Format(Resources.CWLIBCODE_TM0_106, displayName), LogType.Message);
 
                 // Records the installed service under ServicePath, with the service name as the
                 // value name and the executable as its data. GetAllServicesName reads these back.
