@@ -21,12 +21,12 @@ namespace ValteMex.Orion.Topology.Calculation
 
         new public static ILinkProvidersFactory GetInstance()
         {
-            return ObjectTypeFactoryBase<LinkProvidersFactory>._GetInstance();
+            return ObjectTypeFactoryBase<LinkProvidersFactory>._GetInstance() as ILinkProvidersFactory;
         }
 
         public ILinkProvidersGenerator Create(string description)
         {
-            return CreateObjectInstance(description);
+            return CreateObjectInstance(description) as ILinkProvidersGenerator;
         }
 
         public System.Type GetTypeByDescription(string description)

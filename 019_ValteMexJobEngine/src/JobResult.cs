@@ -40,7 +40,7 @@ namespace ValteMex.JobEngine
         public Guid JobId { get; private set; }
 
         [DataMember]
-        public JobState State { get; private set; }
+        public JobState State { get; set; }
 
         [DataMember]
         public string Error { get; private set; }

@@ -7,8 +7,8 @@ using Xunit;
 namespace ValteMex.NTM.BootstrapperBA.Tests
 {
     /// <summary>
-    /// The bootstrapper application as the engine's host creates it, with the model that its Run sets up before
-    /// any window (Run itself opens WPF windows, which do not exist here), driven through the engine's callbacks.
+    /// The bootstrapper application as the engine's host creates it, with the model that its Run sets up before any
+    /// window (Run itself shows the WPF window, which cannot open here), driven through the engine's callbacks.
     /// </summary>
     public class BootstrapperBaTests
     {

@@ -42,7 +42,7 @@ namespace ValteMex.JobEngine.AgentSupport
             };
         }
 
-        public static T GetMessageData<T>(ValteMex.AgentManagement.Messaging.Contract.Message message)
+        public static T GetMessageData<T>(this ValteMex.AgentManagement.Messaging.Contract.Message message)
         {
             if (message == null) throw new ArgumentNullException("message");
             return GetMessageData<T>(message.MessageData);
@@ -62,7 +62,7 @@ namespace ValteMex.JobEngine.AgentSupport
             return FromJsonOrXml<T>(data);
         }
 
-        public static string ToMessageData<T>(T data)
+        public static string ToMessageData<T>(this T data)
         {
             return data != null ? SerializationHelper.ToJson(data) : null;
         }
@@ -94,7 +94,7 @@ namespace ValteMex.JobEngine.AgentSupport
             return SerializationHelper.ToJson(exception, defaultSettings);
         }
 
-        public static Exception GetExceptionFromMessageData(ValteMex.AgentManagement.Messaging.Contract.Message message)
+        public static Exception GetExceptionFromMessageData(this ValteMex.AgentManagement.Messaging.Contract.Message message)
         {
             return GetExceptionFromMessageData(message.MessageData);
         }

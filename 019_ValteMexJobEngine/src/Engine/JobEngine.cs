@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using ValteMex.Logging;
 
+using ValteMex.JobEngine.Configuration;
 namespace ValteMex.JobEngine.Engine
 {
     /// <summary>

@@ -5,6 +5,7 @@ using ValteMex.Logging;
 using System.Reflection;
 
 
+using ValteMex.JobEngine.Configuration;
 namespace ValteMex.JobEngine.Engine
 {
     /// <summary>

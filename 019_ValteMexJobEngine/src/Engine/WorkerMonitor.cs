@@ -6,6 +6,7 @@ using ValteMex.Logging;
 using System.Threading.Tasks;
 using ValteMex.JobEngine.Streaming;
 
+using ValteMex.JobEngine.Configuration;
 namespace ValteMex.JobEngine.Engine
 {
     /// <summary>
@@ -444,7 +445,7 @@ namespace ValteMex.JobEngine.Engine
                     ProcessCancelingState(workerId, jobId, activeJob);
                     break;
 
-                case JobState.Completed:
+                case JobState.Complete:
                 case JobState.Failed:
                 case JobState.Canceled:
                     ProcessTerminalState(workerId, jobId, activeJob);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ValteMex.JobEngine.WorkerProcess;
 using System.Threading;
 using System.IO;
+using ValteMex.JobEngine.ServiceProcess;
 
 
 namespace ValteMex.JobEngine.Engine
@@ -36,7 +37,7 @@ namespace ValteMex.JobEngine.Engine
         /// <summary>
         /// Fails before any worker is created if the plugin store lacks the assembly.
         /// </summary>
-        public IWorkerProcessProxy CreateProxy(int maxConcurrentJob, string assemblyName, bool use64Bit)
+        public IWorkerProcessProxy CreateProxy(int maxConcurrentJob, string assemblyName, WorkerConfiguration workerConfiguration, ServiceOperationMode operationMode)
         {
             if (!store.Contains(assemblyName))
             {
@@ -44,7 +45,7 @@ namespace ValteMex.JobEngine.Engine
             }
 
             WorkerProcessWCFProxy workerProxy = 
-                new WorkerProcessWCFProxy(shadowCopyCacheRoot, maxConcurrentJob, assemblyName, use64Bit);
+                new WorkerProcessWCFProxy(shadowCopyCacheRoot, maxConcurrentJob, assemblyName, workerConfiguration.Use64Bit);
 
             // Failed workers hand their shadow copy directory back here for deferred deletion.
             workerProxy.CallbackOnErrorClearShadowCopy = OnErrorClearWorkerShadowCopy;

@@ -122,7 +122,7 @@ namespace ValteMex.JobEngine.JobStates
                 return;
 
             // perform data commit only for finished job
-            if (jobFinishedStatus != JobState.Finished)
+            if (jobFinishedStatus != JobState.Complete)
                 return;
 
             // A result that stayed in memory goes to the small store, a spilled one to the big

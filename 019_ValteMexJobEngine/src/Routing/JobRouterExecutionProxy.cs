@@ -8,14 +8,14 @@ namespace ValteMex.JobEngine.Routing
 {
     public class JobRouterExecutionProxy : IJobExecutionRouterProxy
     {
-        private readonly IJobSchedulerEngine localRouter;
+        private readonly IJobSchedulerInternal localRouter;
         private readonly Uri routerUri;
 
         /// <summary>
         /// Neither argument is checked; a null router surfaces as NullReferenceException on the
         /// first forwarded call.
         /// </summary>
-        public JobRouterExecutionProxy(IJobSchedulerEngine router, Uri routerUri)
+        public JobRouterExecutionProxy(IJobSchedulerInternal router, Uri routerUri)
         {
             this.localRouter = router;
             this.routerUri = routerUri;

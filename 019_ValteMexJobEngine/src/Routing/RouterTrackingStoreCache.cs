@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using ValteMex.JobEngine.Throttling;
 using ValteMex.Logging;
 
 namespace ValteMex.JobEngine.Routing
@@ -10,7 +11,7 @@ namespace ValteMex.JobEngine.Routing
     /// Remembers which remote router handles each job: recurring jobs in the store, one-time jobs
     /// in memory until they expire.
     /// </summary>
-    class RouterTrackingStoreCache : IDisposable
+    public class RouterTrackingStoreCache : IRouterTrackingStoreCache
     {
         readonly Log log = new Log();
 
@@ -24,6 +25,9 @@ namespace ValteMex.JobEngine.Routing
         private static readonly object cacheLock = new object();
 
         private Timer timerClearOneShots;
+
+        private readonly Dictionary<Guid, ThrottleJobDescription> remoteJobs = new Dictionary<Guid, ThrottleJobDescription>();
+        private readonly Dictionary<Guid, Uri> remoteResults = new Dictionary<Guid, Uri>();
 
         /// <summary>
         /// A one-time job is kept until its run time plus its timeout, capped at this value; a
@@ -68,6 +72,10 @@ namespace ValteMex.JobEngine.Routing
             else
             {
                 store.TrackAddedJob(jobID, GetRegisteredRouter(router.RouterUri().ToString()));
+                lock (remoteJobs)
+                {
+                    remoteJobs[jobID] = ThrottleJobDescription.FromScheduledJob(jobID, job);
+                }
             }
         }
 
@@ -81,6 +89,10 @@ namespace ValteMex.JobEngine.Routing
 
             if (!job.IsOneTimeJob())
             {
+                lock (remoteJobs)
+                {
+                    remoteJobs[jobID] = ThrottleJobDescription.FromScheduledJob(jobID, job);
+                }
                 return; // no need to remove, since it only gets moved to another router
             }
 
@@ -98,6 +110,71 @@ namespace ValteMex.JobEngine.Routing
             }
 
             store.RemoveTrackedJob(jobID);
+            lock (remoteJobs)
+            {
+                remoteJobs.Remove(jobID);
+            }
+        }
+
+        /// <summary>
+        /// Remembers a job that runs on a remote router without storing it, for as long as a
+        /// one-time job is kept.
+        /// </summary>
+        public void TrackRemoteJobInMemoryOnly(Guid jobID, Uri routerUri)
+        {
+            lock (oneShotLock)
+            {
+                if (oneShotJobTracking == null)
+                {
+                    oneShotJobTracking = new Dictionary<Guid, Tuple<DateTime, Uri>>();
+                    this.timerClearOneShots = new Timer(ClearOneShotJobs, null, timerCheck, timerCheck);
+                }
+                oneShotJobTracking[jobID] = new Tuple<DateTime, Uri>(DateTime.UtcNow.Add(maxExpiration), routerUri);
+            }
+        }
+
+        public void RegisterRemoteResults(Guid jobId, Uri targetRouterUri)
+        {
+            lock (remoteResults)
+            {
+                remoteResults[jobId] = targetRouterUri;
+            }
+        }
+
+        public bool AreRemoteResults(Guid jobId)
+        {
+            lock (remoteResults)
+            {
+                return remoteResults.ContainsKey(jobId);
+            }
+        }
+
+        public Uri GetRemoteResultsRouterUri(Guid jobId)
+        {
+            lock (remoteResults)
+            {
+                Uri routerUri;
+                return remoteResults.TryGetValue(jobId, out routerUri) ? routerUri : null;
+            }
+        }
+
+        public void DeleteRemoteResults(Guid jobId)
+        {
+            lock (remoteResults)
+            {
+                remoteResults.Remove(jobId);
+            }
+        }
+
+        /// <summary>
+        /// The recurring jobs this router placed on remote routers.
+        /// </summary>
+        public IEnumerable<ThrottleJobDescription> GetThrottleJobDescriptions()
+        {
+            lock (remoteJobs)
+            {
+                return remoteJobs.Values.ToList();
+            }
         }
 
         private void TrackOneShotJob(Guid jobID, ScheduledJob job, Uri router)
@@ -205,9 +282,12 @@ namespace ValteMex.JobEngine.Routing
             }
         }
 
-        public IDictionary<string, int> GetAllRegisteredRouters()
+        public IDictionary<Uri, int> GetAllRegisteredRouters()
         {
-            return registeredRouters;
+            lock (cacheLock)
+            {
+                return registeredRouters.ToDictionary(n => new Uri(n.Key), n => n.Value);
+            }
         }
 
         // implement IDisposable to removed timer

@@ -6,6 +6,7 @@ using System.Threading;
 using System.ServiceModel;
 using ValteMex.JobEngine.JobStates;
 
+using ValteMex.JobEngine.Configuration;
 namespace ValteMex.JobEngine.Scheduling
 {
     /// <summary>

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Xml;
 using ValteMex.Logging;
 
+using ValteMex.JobEngine.Configuration;
 namespace ValteMex.JobEngine.Scheduling
 {
     /// <summary>

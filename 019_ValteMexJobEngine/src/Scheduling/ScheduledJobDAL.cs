@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlServerCe;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
 using ValteMex.Data.SQL;
 using ValteMex.JobEngine.Data;
 using ValteMex.JobEngine.Diagnostics;
+using ValteMex.JobEngine.Throttling;
 using ValteMex.Logging;
 
 namespace ValteMex.JobEngine.Scheduling
@@ -327,6 +329,11 @@ namespace ValteMex.JobEngine.Scheduling
             }
 
             return jobInfos.ToArray();
+        }
+
+        public IEnumerable<ThrottleJobDescription> GetThrottleJobDescriptions()
+        {
+            return EnumerateScheduledJobs().Select(n => ThrottleJobDescription.FromScheduledJob(n.Id, n.ScheduledJob)).ToList();
         }
 
         public ScheduledJobInfo FindJobByJobId(Guid jobId)

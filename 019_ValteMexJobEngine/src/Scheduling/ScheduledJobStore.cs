@@ -6,6 +6,7 @@ namespace ValteMex.JobEngine.Scheduling {
     using System.Diagnostics.CodeAnalysis;
     using ValteMex.Logging;
 
+    using ValteMex.JobEngine.Configuration;
     /// <summary>
     /// Keeps scheduled jobs in a time-ordered queue mirrored in the database. Jobs handed out by
     /// TryGetNextJob sit in executingJobs until ScheduleJob re-queues them or JobCompleted drops

@@ -222,7 +222,7 @@ namespace ValteMex.JobEngine.WorkerProcess
         {
             this.monitor.StopTrackingJob(activeJob.JobId);
             // A job cancelled while running is left cancelled instead of being finished.
-            if (activeJob.State == JobState.Cancelled)
+            if (activeJob.State == JobState.Canceling)
             {
                 activeJob.Cancel();
             }
