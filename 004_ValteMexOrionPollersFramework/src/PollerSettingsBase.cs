@@ -10,5 +10,6 @@ namespace ValteMex.Orion.Pollers.Framework
 	[Serializable]
 	public abstract class PollerSettingsBase
 	{
+		public const string XmlNamespace = "http://schemas.valtemex.com/2008/Orion";
 	}
 }

@@ -44,7 +44,7 @@ namespace ValteMex.Orion.Pollers.Framework
 		/// <summary>
 		/// Same rules, for per-poller settings.
 		/// </summary>
-		public static TPollerSettings ValidatePollerSettings<TPollerSettings>(PollerSettingsBase pollerSettings)
+		public static TPollerSettings ValidatePollerSettings<TPollerSettings>(this PollerSettingsBase pollerSettings)
 			where TPollerSettings : PollerSettingsBase
 		{
 			if (pollerSettings == null)
@@ -61,7 +61,7 @@ namespace ValteMex.Orion.Pollers.Framework
 		/// <summary>
 		/// Same rules, for inventory settings.
 		/// </summary>
-		public static TInventorySettings ValidateInventorySettings<TInventorySettings>(InventorySettingsBase inventorySettings)
+		public static TInventorySettings ValidateInventorySettings<TInventorySettings>(this InventorySettingsBase inventorySettings)
 			where TInventorySettings : InventorySettingsBase
 		{
 			if (inventorySettings == null)

@@ -1,6 +1,7 @@
 using System;
 using System.Security;
 using System.ServiceModel;
+using ValteMex.Orion.Core.Common;
 using ValteMex.NPM.Common;
 using ValteMex.Data.Providers.Orion.OrionDAL;
 

@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using ValteMex.JobEngine.Configuration;
+using ValteMex.JobEngine.ServiceProcess;
+using ValteMex.JobEngine.WorkerProcess;
 
 namespace ValteMex.JobEngine
 {
@@ -9,10 +14,21 @@ namespace ValteMex.JobEngine
     public class AssemblyResolver : MarshalByRefObject, IDisposable 
     {
         private string jobEngineAssemblyPath;
+        private readonly List<string> resolvePaths = new List<string>();
 
         public AssemblyResolver()
         {
             AppDomain.CurrentDomain.AssemblyResolve += OnAssemblyResolve;
+        }
+
+        /// <summary>
+        /// Created in a worker domain, so the engine's settings there are read for the service's
+        /// operation mode.
+        /// </summary>
+        public AssemblyResolver(int operationMode)
+            : this()
+        {
+            JobEngineSettings.ServiceOperationMode = (ServiceOperationMode)operationMode;
         }
 
         // Return null to force lease on remote instance to never expire.
@@ -33,7 +49,28 @@ namespace ValteMex.JobEngine
             {
                 return Assembly.LoadFrom(jobEngineAssemblyPath);
             }
+            foreach (string path in resolvePaths)
+            {
+                string file = Path.Combine(path, name.Name + ".dll");
+                if (File.Exists(file))
+                {
+                    return Assembly.LoadFrom(file);
+                }
+            }
             return null;
+        }
+
+        public void SanitizeAppDomain()
+        {
+            AppDomainAssemblySanitizer.SanitizeAppDomain();
+        }
+
+        /// <summary>
+        /// Assemblies not found otherwise are looked for in this folder too.
+        /// </summary>
+        public void AddResolvePath(string path)
+        {
+            resolvePaths.Add(path);
         }
 
         /// <summary>

@@ -10,5 +10,7 @@ namespace ValteMex.JobEngine
         Credential TransformCredential(Credential cred);
 
         string GetPublicKey();
+
+        void TransformCredentialInJob(JobDescription job);
     }
 }

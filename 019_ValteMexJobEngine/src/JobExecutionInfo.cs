@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using ValteMex.JobEngine.Configuration;
 
 namespace ValteMex.JobEngine
 {
@@ -24,6 +25,10 @@ namespace ValteMex.JobEngine
             // The constructor parameter shares the property name, so the this qualifier is
             // required to assign the property rather than the parameter.
             this.ScheduledJobID = ScheduledJobID;
+            this.ExecutionMode = JobSchedulerSettings.GetSection().JobExecutionMode;
         }
+
+        [DataMember(Name = "ExecutionMode")]
+        public JobExecutionMode ExecutionMode { get; private set; }
     }
 }

@@ -49,6 +49,17 @@ namespace ValteMex.JobEngine
         }
 
         /// <summary>
+        /// Extra folder the plug-in's dependencies are loaded from; null when the manifest has
+        /// none.
+        /// </summary>
+        public string AssemblyResolvePath { get; private set; }
+
+        /// <summary>
+        /// The plug-in's jobs run in 64-bit workers.
+        /// </summary>
+        public bool Prefer64Worker { get; private set; }
+
+        /// <summary>
         /// All three fields are compared ordinally and ignore case, so "Foo.dll" matches "FOO.DLL".
         /// </summary>
         public override bool Equals(object obj)
@@ -90,7 +101,14 @@ namespace ValteMex.JobEngine
             string rootPath = GetElementValue(document, "rootPath");
             string name = GetElementValue(document, "name");
 
-            return new PluginInfo(assemblyName, name, rootPath);
+            XmlNode assemblyResolvePath = document.SelectSingleNode("/plugin/assemblyResolvePath/text()");
+            XmlNode prefer64Worker = document.SelectSingleNode("/plugin/prefer64Worker/text()");
+
+            return new PluginInfo(assemblyName, name, rootPath)
+            {
+                AssemblyResolvePath = assemblyResolvePath == null ? null : assemblyResolvePath.Value,
+                Prefer64Worker = prefer64Worker != null && XmlConvert.ToBoolean(prefer64Worker.Value)
+            };
         }
 
         private static string GetElementValue(XmlDocument document, string name)

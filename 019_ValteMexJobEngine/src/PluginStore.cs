@@ -54,7 +54,29 @@ namespace ValteMex.JobEngine
 			}
 		}
 
+		/// <summary>
+		/// The store of the service's extensions.
+		/// </summary>
+		public PluginStore(IJobEngineEnvironment environment)
+			: this(environment.ExtensionsDirectory)
+		{
+		}
+
 		#endregion
+
+		/// <summary>
+		/// Reads the manifests that the locator names instead of those in the manifest folder.
+		/// </summary>
+		public void SetCustomPluginLocator(Func<IEnumerable<string>> pluginLocator)
+		{
+			if (pluginLocator == null)
+			{
+				throw new ArgumentNullException("pluginLocator");
+			}
+
+			this.pluginLocator = pluginLocator;
+			Refresh();
+		}
 
 		#region IPluginStore implementation
 
@@ -166,7 +188,9 @@ namespace ValteMex.JobEngine
 				try
 				{
 					var localPlugins = new Dictionary<string, PluginInfo>();
-					string[] files = Directory.GetFiles(manifestRootPath, "*.plugin");
+					string[] files = pluginLocator != null
+						? pluginLocator().ToArray()
+						: Directory.GetFiles(manifestRootPath, "*.plugin");
 					foreach (string file in files)
 					{
 						PluginInfo pluginInfo = ProcessFile(file);
@@ -289,6 +313,7 @@ namespace ValteMex.JobEngine
 		private object thisLock = new object();
 		private Dictionary<string, PluginInfo> plugins = new Dictionary<string, PluginInfo>();
 		private string manifestRootPath;
+		private Func<IEnumerable<string>> pluginLocator;
 		private bool disposed = false;
 
 		#endregion

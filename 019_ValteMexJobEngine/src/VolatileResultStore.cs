@@ -399,7 +399,7 @@ namespace ValteMex.JobEngine
         /// "&lt;rootFolder&gt;\1b4e28ba-2fa1-11d2-883f-0016d3cca427.result.streamdata". A Guid
         /// string has no dot, so ChangeExtension only appends.
         /// </summary>
-        private string GetJobResultStreamFileName(Guid jobId)
+        internal string GetJobResultStreamFileName(Guid jobId)
         {
             return Path.ChangeExtension(Path.Combine(rootFolder, jobId.ToString()), ".result.streamdata");
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Drawing;
-using ValteMex.VIM.Contract.Models;
 
 namespace ValteMex.VIM.Common
 {

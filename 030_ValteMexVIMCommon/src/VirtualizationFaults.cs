@@ -33,7 +33,12 @@ namespace ValteMex.VIM.Common
         /// <summary>
         /// Microsoft HyperV virtualization platform.
         /// </summary>
-        [EnumMember] HyperV
+        [EnumMember] HyperV,
+        VMware = Vmware,
+        VMwareEsx = Vmware,
+        Hyper_V = HyperV,
+        Hyperv = HyperV,
+        WindowsVirtualMachine = HyperV
     }
 
     /// <summary>

@@ -24,7 +24,6 @@ namespace CustomActions.Tests
     {
         private const string ProductKey = @"SOFTWARE\Wow6432Node\ValteMex\Network Topology Mapper";
         private const string UninstallKey = @"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\NTM";
-        private static readonly string ProductFolder = Path.GetDirectoryName(ConfigsLocationHolder.DataFolderPath);
         private static readonly string Store = Path.Combine(ConfigsLocationHolder.DataFolderPath, "JEv2Storage.db");
 
         private readonly Session session = new Session();
@@ -33,9 +32,12 @@ namespace CustomActions.Tests
         {
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "CustomActions.Tests.registry"));
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Wow6432Node", false);
-            if (Directory.Exists(ProductFolder))
+            foreach (string folder in new[] { ConfigsLocationHolder.DataFolderPath, ConfigsLocationHolder.ConfigFolderPath, ConfigsLocationHolder.CustomToolsFolder })
             {
-                Directory.Delete(ProductFolder, true);
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
             }
             Directory.CreateDirectory(ConfigsLocationHolder.DataFolderPath);
             // Without a display the message boxes cannot open: the actions then fail where they would show one.
@@ -111,15 +113,18 @@ namespace CustomActions.Tests
         [Fact]
         public void RemoveConfigsLogsDataAndIcons_RemovesThemAndKeepsCustomTools()
         {
-            foreach (string folder in new[] { ConfigsLocationHolder.ConfigFolderPath, ConfigsLocationHolder.IconsFolderPath,
-                ConfigsLocationHolder.LogsFolderPath, ConfigsLocationHolder.CustomToolsFolder })
+            var removed = new[] { ConfigsLocationHolder.ConfigFolderPath, ConfigsLocationHolder.IconsFolderPath,
+                ConfigsLocationHolder.LogsFolderPath, ConfigsLocationHolder.DataFolderPath };
+            foreach (string folder in removed)
             {
                 Directory.CreateDirectory(folder);
             }
+            Directory.CreateDirectory(ConfigsLocationHolder.CustomToolsFolder);
 
             Assert.Equal(ActionResult.Success, CustomActions.RemoveConfigsLogsDataAndIcons(session));
 
-            Assert.Equal(new[] { ConfigsLocationHolder.CustomToolsFolder }, Directory.GetDirectories(ProductFolder));
+            Assert.DoesNotContain(removed, Directory.Exists);
+            Assert.True(Directory.Exists(ConfigsLocationHolder.CustomToolsFolder));
         }
 
         [Fact]

@@ -14,6 +14,8 @@ namespace ValteMex.JobEngine.Diagnostics
             JobsDispatchError,
             JobsMonitored,
             WorkerProcesses,
+            PendingIncomingAgentMessages,
+            PendingAgentMessagesResponses,
         }
 
         private PerformanceCounter[] counters;
@@ -27,6 +29,8 @@ namespace ValteMex.JobEngine.Diagnostics
                 new PerformanceCounterDef("Jobs Dispatch Error", String.Empty, PerformanceCounterType.NumberOfItems32),
                 new PerformanceCounterDef("Jobs Monitored", String.Empty, PerformanceCounterType.NumberOfItems32),
                 new PerformanceCounterDef("Worker Processes", String.Empty, PerformanceCounterType.NumberOfItems32),
+                new PerformanceCounterDef("Pending Incoming Agent Messages", String.Empty, PerformanceCounterType.NumberOfItems32),
+                new PerformanceCounterDef("Pending Agent Messages Responses", String.Empty, PerformanceCounterType.NumberOfItems32),
             };
 
         internal JobEnginePerformanceCounters()
@@ -82,6 +86,16 @@ namespace ValteMex.JobEngine.Diagnostics
         internal void RemoveWorkerProcess()
         {
             Decrement((int)PerfCountersIndex.WorkerProcesses);
+        }
+
+        internal void SetPendingIncomingAgentMessages(int count)
+        {
+            SetValue((int)PerfCountersIndex.PendingIncomingAgentMessages, count);
+        }
+
+        internal void SetPendingAgentMessagesResponses(int count)
+        {
+            SetValue((int)PerfCountersIndex.PendingAgentMessagesResponses, count);
         }
 
         protected override PerformanceCounter[] Counters { get { return counters; } }

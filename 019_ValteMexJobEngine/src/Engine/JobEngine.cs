@@ -1,8 +1,8 @@
 using System;
 using System.IO;
 using ValteMex.Logging;
-
 using ValteMex.JobEngine.Configuration;
+
 namespace ValteMex.JobEngine.Engine
 {
     /// <summary>

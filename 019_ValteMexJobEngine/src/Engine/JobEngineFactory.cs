@@ -4,8 +4,8 @@ using ValteMex.JobEngine.Routing;
 using ValteMex.Logging;
 using System.Reflection;
 
-
 using ValteMex.JobEngine.Configuration;
+
 namespace ValteMex.JobEngine.Engine
 {
     /// <summary>
@@ -43,10 +43,16 @@ namespace ValteMex.JobEngine.Engine
                 // the host executable.
                 var pluginStore = new PluginStore(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "plugins"));
 
+                // Jobs run in worker processes only when more than one is allowed; otherwise each
+                // plug-in gets its own application domain in this process.
+                IWorkerProcessProxyFactory proxyFactory = JobEngineSettings.GetSection().UseWorkerProcessWcfCommunication
+                    ? (IWorkerProcessProxyFactory)new WorkerProcessWCFProxyFactory(sharedDataPath, pluginStore)
+                    : new WorkerProcessInProcessProxyFactory(pluginStore);
+
                 var workerProcessManager = new WorkerProcessManager(
                     JobEngineSettings.GetSection().MaxWorkerProcess,
                     JobEngineSettings.GetSection().MaxJobThreadsPerWorkerProcess,
-                    new WorkerProcessWCFProxyFactory(sharedDataPath, pluginStore),
+                    proxyFactory,
                     sharedDataPath);
 
                 var resultStore = new VolatileResultStore();

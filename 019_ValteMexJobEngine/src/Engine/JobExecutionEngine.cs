@@ -10,8 +10,8 @@ namespace ValteMex.JobEngine.Engine
 
     using Amib.Threading;
     using ValteMex.Logging;
-
     using ValteMex.JobEngine.Configuration;
+
     /// <summary>
     /// Sends jobs to worker processes through per-plugin work item groups on one SmartThreadPool,
     /// updates performance counters from monitor events, and prunes old worker logs every 5

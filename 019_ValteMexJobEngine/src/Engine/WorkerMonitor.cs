@@ -5,8 +5,8 @@ using System.IO;
 using ValteMex.Logging;
 using System.Threading.Tasks;
 using ValteMex.JobEngine.Streaming;
-
 using ValteMex.JobEngine.Configuration;
+
 namespace ValteMex.JobEngine.Engine
 {
     /// <summary>

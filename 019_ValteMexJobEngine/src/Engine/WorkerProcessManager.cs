@@ -91,7 +91,7 @@ namespace ValteMex.JobEngine.Engine
                     {
                         if (CanAddAdditionalWorkerProcess(assemblyName, job.Use64Bit))
                         {
-                            workerProcess = AddWorkerProcess(assemblyName, job.Use64Bit);
+                            workerProcess = AddWorkerProcess(job, assemblyName, job.Use64Bit);
                             processAdded = true;
                         }
                         else
@@ -290,12 +290,20 @@ namespace ValteMex.JobEngine.Engine
             return null;
         }
 
-        private WorkerProcess AddWorkerProcess(string assemblyName, bool use64Bit)
+        private WorkerProcess AddWorkerProcess(JobDescription job, string assemblyName, bool use64Bit)
         {
             using (log.Block())
             {
                 // Callers must hold thisLock, since this writes to activeWorkerProcesses.
-                WorkerProcess process = new WorkerProcess(proxyFactory.CreateProxy(maxJobsPerWorker, assemblyName, use64Bit), assemblyName, use64Bit);
+                var workerConfiguration = new WorkerConfiguration
+                {
+                    WorkerType = job.WorkerType,
+                    Use64Bit = use64Bit,
+                    CommandLine = job.CustomWorkerCommandLine,
+                    CommandArguments = job.CustomWorkerCommandArgs,
+                    MaxJobsPerWorker = maxJobsPerWorker
+                };
+                WorkerProcess process = new WorkerProcess(proxyFactory.CreateProxy(maxJobsPerWorker, assemblyName, workerConfiguration, JobEngineSettings.ServiceOperationMode), assemblyName, use64Bit);
                 process.Errored += OnWorkerProcessErrored;
                 activeWorkerProcesses.Add(process.Id, process);
 

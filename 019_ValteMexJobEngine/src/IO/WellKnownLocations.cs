@@ -17,6 +17,7 @@ namespace ValteMex.JobEngine.IO
         private static string thresholdStreamTempRoot;
         private static string workershadowCopyCache;
         private static string jobStatesRoot;
+        private static string shadowCopyCacheRoot;
         
         #endregion
 
@@ -92,6 +93,25 @@ namespace ValteMex.JobEngine.IO
             }
         }
 
+        /// <summary>
+        /// Folder of the workers' shadow copy caches; the workers' own temporary folder unless set.
+        /// </summary>
+        public static string ShadowCopyCacheRoot
+        {
+            get { return string.IsNullOrEmpty(shadowCopyCacheRoot) ? WorkerShadowCopyCache : shadowCopyCacheRoot; }
+            set { shadowCopyCacheRoot = value; }
+        }
+
+        /// <summary>
+        /// Data folder of the running service, set when the service starts.
+        /// </summary>
+        public static string RootDataDirectory { get; set; }
+
         #endregion
+
+        public static string GetWorkerShadowCopyCache(string workerIdentifier)
+        {
+            return Path.Combine(ShadowCopyCacheRoot, workerIdentifier);
+        }
     }
 }

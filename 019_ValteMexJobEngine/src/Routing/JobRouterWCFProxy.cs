@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.ServiceModel;
 using System.Xml;
+using ValteMex.Logging;
 
 namespace ValteMex.JobEngine.Routing
 {

@@ -74,6 +74,21 @@ namespace ValteMex.JobEngine.Scheduling
         }
 
         /// <summary>
+        /// Decrypts the job's credential in place, so it can be passed on to an engine with other
+        /// keys.
+        /// </summary>
+        public void TransformCredentialInJob(JobDescription job)
+        {
+            if (job == null)
+                throw new ArgumentNullException("job");
+
+            if (job.Credential != Credential.Empty && job.Credential.Data.Name == "EncryptedData")
+            {
+                job.Credential = TransformCredential(job.Credential);
+            }
+        }
+
+        /// <summary>
         /// The XML public key that clients use to encrypt credentials for this handler.
         /// </summary>
         protected abstract string PublicKey { get; }

@@ -4,7 +4,7 @@ namespace ValteMex.JobEngine.Scheduling
     /// The local scheduler with its own lifetime: Start loads the stored jobs and begins
     /// dispatching them, Shutdown stops it.
     /// </summary>
-    public interface IJobSchedulerEngine : IJobSchedulerInternal, IJobSchedulerAsyncInternal
+    public interface IJobSchedulerEngine : IJobSchedulerInternal
     {
         void Start();
 

@@ -5,8 +5,8 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml;
 using ValteMex.Logging;
-
 using ValteMex.JobEngine.Configuration;
+
 namespace ValteMex.JobEngine.Scheduling
 {
     /// <summary>

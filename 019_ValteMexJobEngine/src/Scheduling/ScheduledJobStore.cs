@@ -5,14 +5,14 @@ namespace ValteMex.JobEngine.Scheduling {
     using ValteMex.JobEngine.Engine;
     using System.Diagnostics.CodeAnalysis;
     using ValteMex.Logging;
-
     using ValteMex.JobEngine.Configuration;
+
     /// <summary>
     /// Keeps scheduled jobs in a time-ordered queue mirrored in the database. Jobs handed out by
     /// TryGetNextJob sit in executingJobs until ScheduleJob re-queues them or JobCompleted drops
     /// them. When both locks are needed, queueLock is always taken before executingJobs.
     /// </summary>
-    internal class ScheduledJobStore {
+    internal class ScheduledJobStore : IScheduledJobStore {
         private static readonly Log log = new Log();
         // for unit testing purpose
         internal static Func<DateTime> CurrentDateTime = () => DateTime.UtcNow;

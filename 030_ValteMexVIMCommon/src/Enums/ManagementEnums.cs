@@ -10,7 +10,7 @@ namespace ValteMex.VIM.Common.Enums
 		/// <summary>
 		/// Action names - used on the service, plugin, and JS levels. Do not modify or it will break functionality.
 		/// </summary>
-		[Internationalization.LocalizedByResource(typeof(Strings.Resources), "ActionName")]
+		[Internationalization.LocalizedByResource(typeof(VIM.Strings.Resources), "ActionName")]
 		[DataContract(Name = "ActionName", Namespace = "http://schemas.valtemex.com/2008/Virtualization")]
 		public enum ActionName
 		{
@@ -48,6 +48,23 @@ namespace ValteMex.VIM.Common.Enums
 			PerformRelocation,
 			[EnumMember]
 			DeleteDatastoreFile,
+			[EnumMember]
+			Reset,
+			[EnumMember]
+			ShutdownGuestOS,
+			[EnumMember]
+			ShutdownOrPowerOff,
+			[EnumMember]
+			ShutdownOrPowerOn,
+			[EnumMember]
+			HostReboot,
+			[EnumMember]
+			Clone,
+			[EnumMember]
+			DeleteVMWithFiles,
+			DeleteSnapshot = DeleteSnapshots,
+			RetrieveSnapshots = GetSnapshots,
+			ShutdownGuest = ShutdownGuestOS,
 		}
 
 		/// <summary>
@@ -70,7 +87,13 @@ namespace ValteMex.VIM.Common.Enums
 			[EnumMember]
 			RuntimeFault,
 			[EnumMember]
-			RequestCanceled
+			RequestCanceled,
+			[EnumMember]
+			InvalidState,
+			[EnumMember]
+			Canceled,
+			[EnumMember]
+			Error
 		}
 
 		/// <summary>
@@ -106,7 +129,7 @@ namespace ValteMex.VIM.Common.Enums
 			Specific
 		}
 
-		[Internationalization.LocalizedByResource(typeof(Strings.Resources), "ResourceType")]
+		[Internationalization.LocalizedByResource(typeof(VIM.Strings.Resources), "ResourceType")]
 		[DataContract(Name = "ResourceType", Namespace = "http://schemas.valtemex.com/2008/Virtualization")]
 		public enum ResourceType
 		{

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using ValteMex.VIM.Common.Enums.ManagementEnums;
+using static ValteMex.VIM.Common.Enums.ManagementEnums;
 
 namespace ValteMex.VIM.Common.ManagementActions
 {

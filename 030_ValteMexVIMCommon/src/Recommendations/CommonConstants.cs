@@ -5,7 +5,6 @@ using ValteMex.Orion.Common;
 using ValteMex.Orion.Core.Common;
 using ValteMex.VIM.Common.Helpers;
 using ValteMex.VIM.Common.Models;
-using ValteMex.Recommendations.Contract.Models;
 
 namespace ValteMex.VIM.Common.Recommendations
 {

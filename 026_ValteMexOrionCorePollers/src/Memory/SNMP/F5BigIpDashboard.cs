@@ -290,7 +290,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             {
                 return new PollerDescription()
                 {
-                    PollerType = "N.Memory.SNMP.CiscoExtreme",
+                    PollerType = PollerType,
                     ResultType = typeof(BasicMemoryResult).Name
                 };
             }

@@ -9,7 +9,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
 		public MemoryCiscoCadant() : base(PollerType) { }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 		{
 			this.LogPoll();
 
@@ -18,7 +18,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             {
                 // clone the settings and change SNMP version to v. 2 as the second attempt would 
                 // use the same settings but not recognized the v. 2 OIDs to poll
-                this.Settings = (Pollers.Framework.SNMP.SnmpSettings)this.Settings.Clone();
+                this.Settings = (Orion.Pollers.Framework.SNMP.SnmpSettings)this.Settings.Clone();
                 // The settings are cloned before the version changes, so the shared settings
                 // object keeps SNMP v1.
                 this.Settings.ProtocolVersion = Core.Models.Credentials.SNMPVersion.SNMP2c;
@@ -29,7 +29,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
                 return PollTotalFree("1.3.6.1.4.1.4998.1.1.5.3.2.1.1.2.20",
                                 "1.3.6.1.4.1.4998.1.1.5.3.2.1.1.3.20");
             }
-            catch (Pollers.Framework.SNMP.SnmpResponseException ex)
+            catch (Orion.Pollers.Framework.SNMP.SnmpResponseException ex)
             {
                 // Error 31040 is rethrown; any other response error moves on to the second row
                 // pair.

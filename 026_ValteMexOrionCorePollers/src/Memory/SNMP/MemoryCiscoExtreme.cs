@@ -7,39 +7,39 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 	{
 		public const string PollerType = "N.Memory.SNMP.CiscoExtreme";
 
-	    public override Pollers.Framework.PollerDescription Description
+	    public override Orion.Pollers.Framework.PollerDescription Description
 	    {
-	        get { return new Pollers.Framework.PollerDescription() {PollerType = PollerType, ResultType = typeof(BasicMemoryResult).Name}; }
+	        get { return new Orion.Pollers.Framework.PollerDescription() {PollerType = PollerType, ResultType = typeof(BasicMemoryResult).Name}; }
 	    }
 
-	    protected override Pollers.Framework.PollerResultBase CreateResultInstance()
+	    protected override Orion.Pollers.Framework.PollerResultBase CreateResultInstance()
 	    {
 	        return new BasicMemoryResult();
 	    }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 		{
 			this.LogPoll();
 
             var result = new BasicMemoryResult
             {
-                Outcome = Pollers.Framework.ResultState.Success,
+                Outcome = Orion.Pollers.Framework.ResultState.Success,
                 TotalMemory = 0,
                 UsedMemory = 0
             };
 			return result;
 		}
 
-        protected override Pollers.Framework.InventoryPollerResult DoInventory()
+        protected override Orion.Pollers.Framework.InventoryPollerResult DoInventory()
         {
             // Support depends only on the sysObjectID prefix, with no SNMP request.
             if (this.InventorySettings.SysObjectID.StartsWith("1.3.6.1.4.1.1916."))
             {
-                return Pollers.Framework.InventoryPollerResult.SupportedResult;
+                return Orion.Pollers.Framework.InventoryPollerResult.SupportedResult;
             }
             else
             {
-                return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
             }
         }
 	}

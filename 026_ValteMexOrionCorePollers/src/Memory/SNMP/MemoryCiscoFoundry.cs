@@ -9,7 +9,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
 		public MemoryCiscoFoundry() : base(PollerType) { }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 	    {
 	        this.LogPoll();
 	        return this.PollTotalFree("1.3.6.1.4.1.1991.1.1.2.1.54.0", "1.3.6.1.4.1.1991.1.1.2.1.55.0");

@@ -10,18 +10,18 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 	{
 		public const string PollerType = "N.Memory.SNMP.CiscoGen1";
 
-	    public override Pollers.Framework.PollerDescription Description
+	    public override Orion.Pollers.Framework.PollerDescription Description
 	    {
-	        get { return new Pollers.Framework.PollerDescription() {PollerType = PollerType, ResultType = typeof(CiscoMemoryResult).Name}; }
+	        get { return new Orion.Pollers.Framework.PollerDescription() {PollerType = PollerType, ResultType = typeof(CiscoMemoryResult).Name}; }
 	    }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 	    {
 	        this.LogPoll();
             var oids = GetOids(new List<string> { "1.3.6.1.4.1.9.3.6.6.0", "1.3.6.1.4.1.9.2.1.8.0" });
 	        var result = new CiscoMemoryResult();
 
-	        result.Outcome = Pollers.Framework.ResultState.Success;
+	        result.Outcome = Orion.Pollers.Framework.ResultState.Success;
 	        // Assumes the OIDs come back in request order: index 0 is total, index 1 is free.
 	        result.TotalMemory = (double)oids[0].NumberValue;
             result.UsedMemory = result.TotalMemory - (double) oids[1].NumberValue;
@@ -29,20 +29,20 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 	        return this.PollBuffers(result);
         }
 
-        protected override Pollers.Framework.InventoryPollerResult DoInventory()
+        protected override Orion.Pollers.Framework.InventoryPollerResult DoInventory()
         {
             try
             {
                 // The values are discarded; success of the get alone proves support.
                 GetOids(new List<string> { "1.3.6.1.4.1.9.3.6.6.0", "1.3.6.1.4.1.9.2.1.8.0" });  // OIDs specific to this implementation
-                return Pollers.Framework.InventoryPollerResult.SupportedResult;
+                return Orion.Pollers.Framework.InventoryPollerResult.SupportedResult;
 
             }
-            catch (Pollers.Framework.SNMP.SnmpResponseException ex)
+            catch (Orion.Pollers.Framework.SNMP.SnmpResponseException ex)
             {
                 if (ex.ErrorNumber == 31002)   // noSuchName
                 {
-                    return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
                 }
                 throw;   // other errors, like noResponse, need to be reported as normal exceptions
             }

@@ -12,17 +12,17 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 	{
 		public const string PollerType = "N.Memory.SNMP.CiscoGen3";
 
-	    public override Pollers.Framework.PollerDescription Description
+	    public override Orion.Pollers.Framework.PollerDescription Description
 	    {
-            get { return new Pollers.Framework.PollerDescription() { PollerType = PollerType, ResultType = typeof(CiscoMemoryResult).Name }; }
+            get { return new Orion.Pollers.Framework.PollerDescription() { PollerType = PollerType, ResultType = typeof(CiscoMemoryResult).Name }; }
 	    }
 
-	    protected override Pollers.Framework.PollerResultBase CreateResultInstance()
+	    protected override Orion.Pollers.Framework.PollerResultBase CreateResultInstance()
 	    {
 	        return new CiscoMemoryResult();
 	    }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 	    {
 	        this.LogPoll();
 
@@ -33,7 +33,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 	        // counts as zero used.
 	        if(oids.Count == 0)
 	        {
-                return new CiscoMemoryResult() {Outcome = Pollers.Framework.ResultState.Failed};
+                return new CiscoMemoryResult() {Outcome = Orion.Pollers.Framework.ResultState.Failed};
 	        }
             // Sums stay decimal until the final cast, so pools such as 100 free and 50 used give
             // total 150.
@@ -44,7 +44,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
             var result = new CiscoMemoryResult
             {
-                Outcome = Pollers.Framework.ResultState.Success,
+                Outcome = Orion.Pollers.Framework.ResultState.Success,
                 TotalMemory = (double)(freeMemory + usedMemory),
                 UsedMemory = (double)usedMemory
             };
@@ -52,7 +52,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 	        return this.PollBuffers(result);
 	    }
 
-        protected override Pollers.Framework.InventoryPollerResult DoInventory()
+        protected override Orion.Pollers.Framework.InventoryPollerResult DoInventory()
         {
             try
             {
@@ -64,16 +64,16 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
                     oids[0].OID.StartsWith("1.3.6.1.4.1.9.9.48.1.1.1.6", StringComparison.OrdinalIgnoreCase) &&
                     oids[1].OID.StartsWith("1.3.6.1.4.1.9.9.48.1.1.1.5", StringComparison.OrdinalIgnoreCase))
                 {
-                    return Pollers.Framework.InventoryPollerResult.SupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.SupportedResult;
                 }
-                return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
 
             }
             catch (ValteMex.Orion.Pollers.Framework.SNMP.SnmpResponseException ex)
             {
                 if (ex.ErrorNumber == 31002)   // noSuchName
                 {
-                    return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
                 }
                 throw;   // other errors, like noResponse, need to be reported as normal exceptions
             }

@@ -10,17 +10,17 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 	{
 		public const string PollerType = "N.Memory.SNMP.MemoryCiscoNexus";
 
-	    public override Pollers.Framework.PollerDescription Description
+	    public override Orion.Pollers.Framework.PollerDescription Description
 	    {
-	        get { return new Pollers.Framework.PollerDescription() {PollerType = PollerType, ResultType = typeof(ComputedMemoryResult).Name}; }
+	        get { return new Orion.Pollers.Framework.PollerDescription() {PollerType = PollerType, ResultType = typeof(ComputedMemoryResult).Name}; }
 	    }
 
-	    protected override Pollers.Framework.PollerResultBase CreateResultInstance()
+	    protected override Orion.Pollers.Framework.PollerResultBase CreateResultInstance()
 	    {
 	        return new ComputedMemoryResult();
 	    }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 		{
 
             this.LogPoll();
@@ -49,9 +49,9 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
             // All three values are required; any missing one fails the poll.
             if (totalMemory == null || usedMemory == null ||  percUtil == null)
-                return new ComputedMemoryResult() { Outcome = Pollers.Framework.ResultState.Failed };
+                return new ComputedMemoryResult() { Outcome = Orion.Pollers.Framework.ResultState.Failed };
 
-            return new ComputedMemoryResult() { Outcome = Pollers.Framework.ResultState.Success, TotalMemory = (double)totalMemory, UsedMemory = (double)usedMemory, MemoryUtilization = (double)percUtil};
+            return new ComputedMemoryResult() { Outcome = Orion.Pollers.Framework.ResultState.Success, TotalMemory = (double)totalMemory, UsedMemory = (double)usedMemory, MemoryUtilization = (double)percUtil};
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
         public MemoryCiscoRapid() : base(PollerType) { }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 	    {
 	        this.LogPoll();
 	        return this.PollTotalFree("1.3.6.1.4.1.2272.1.1.46.0", "1.3.6.1.4.1.2272.1.1.48.0");

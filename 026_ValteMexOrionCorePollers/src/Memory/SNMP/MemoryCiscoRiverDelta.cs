@@ -11,17 +11,17 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 	{
 		public const string PollerType = "N.Memory.SNMP.CiscoRiverDelta";
 
-	    public override Pollers.Framework.PollerDescription Description
+	    public override Orion.Pollers.Framework.PollerDescription Description
 	    {
-	        get { return new Pollers.Framework.PollerDescription() {PollerType = PollerType, ResultType = typeof(BasicMemoryResult).Name}; }
+	        get { return new Orion.Pollers.Framework.PollerDescription() {PollerType = PollerType, ResultType = typeof(BasicMemoryResult).Name}; }
 	    }
 
-	    protected override Pollers.Framework.PollerResultBase CreateResultInstance()
+	    protected override Orion.Pollers.Framework.PollerResultBase CreateResultInstance()
 	    {
 	        return new BasicMemoryResult();
 	    }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 		{
 			this.LogPoll();
 
@@ -50,26 +50,26 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             {
                 log.Error(rex);
             }
-            return new BasicMemoryResult() { Outcome = Pollers.Framework.ResultState.Success, TotalMemory = (double)totalMemoryInKB, UsedMemory = (double)usedMemoryInKB };
+            return new BasicMemoryResult() { Outcome = Orion.Pollers.Framework.ResultState.Success, TotalMemory = (double)totalMemoryInKB, UsedMemory = (double)usedMemoryInKB };
 		}
 
-        protected override Pollers.Framework.InventoryPollerResult DoInventory()
+        protected override Orion.Pollers.Framework.InventoryPollerResult DoInventory()
         {
             try
             {
                 var oids = this.GetNextOids(new List<string>() { "1.3.6.1.4.1.4981.1.20.1.1.1.4." });
                 if (oids.Count == 1 && oids[0].OID.StartsWith("1.3.6.1.4.1.4981.1.20.1.1.1.4.", StringComparison.OrdinalIgnoreCase))
                 {
-                    return Pollers.Framework.InventoryPollerResult.SupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.SupportedResult;
                 }
-                return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
 
             }
-            catch (Pollers.Framework.SNMP.SnmpResponseException ex)
+            catch (Orion.Pollers.Framework.SNMP.SnmpResponseException ex)
             {
                 if (ex.ErrorNumber == 31002)   // noSuchName
                 {
-                    return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
                 }
                 throw;   // other errors, like noResponse, need to be reported as normal exceptions
             }

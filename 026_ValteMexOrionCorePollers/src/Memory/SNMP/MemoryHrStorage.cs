@@ -14,13 +14,13 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
 		public MemoryHrStorage() : base(PollerType) { }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 		{
 			this.LogPoll();
 
 	        var result = new Core.Pollers.Memory.SNMP.BasicMemoryResult
 	            {
-	                Outcome = Pollers.Framework.ResultState.Failed,
+	                Outcome = Orion.Pollers.Framework.ResultState.Failed,
 	                TotalMemory = 0,
 	                UsedMemory = 0
 	            };
@@ -53,10 +53,10 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             }
             
             if (foundRAM)
-                result.Outcome = Pollers.Framework.ResultState.Success;
+                result.Outcome = Orion.Pollers.Framework.ResultState.Success;
             else
             {
-                result.Outcome = Pollers.Framework.ResultState.Failed;
+                result.Outcome = Orion.Pollers.Framework.ResultState.Failed;
                 // Failure is logged when no entry has a RAM type.
                 log.ErrorFormat("{0} on IP: {1} - No RAM volume found", PollerType, Settings.TargetIP);
             }
@@ -91,7 +91,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 				result.UsedMemory += usedUnits * allocationUnits;
 	    }
 
-	    protected override Pollers.Framework.InventoryPollerResult DoInventory()
+	    protected override Orion.Pollers.Framework.InventoryPollerResult DoInventory()
         {
             try
             {
@@ -99,21 +99,21 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
                 //WIN2008 - misbehaviour - after reboot it could work, after some time it return wrong memory info
                 if (SnmpHelper.CorrectMissingDotInOID(this.InventorySettings.SysObjectID).Equals("1.3.6.1.4.1.9.1.710.", StringComparison.OrdinalIgnoreCase))
                 {
-                    return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
                 }
                 if (SnmpHelper.CorrectMissingDotInOID(this.InventorySettings.SysObjectID).Equals("1.3.6.1.4.1.8072.3.2.15.", StringComparison.OrdinalIgnoreCase)) // Win 2008
                 {
-                    return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
                 }
 
                 // Support is decided by running a full poll; a Failed outcome means unsupported.
-                return DoPoll(null).Outcome == Pollers.Framework.ResultState.Success ? Pollers.Framework.InventoryPollerResult.SupportedResult : Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                return DoPoll(null).Outcome == Orion.Pollers.Framework.ResultState.Success ? Orion.Pollers.Framework.InventoryPollerResult.SupportedResult : Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
             }
             catch (ValteMex.Orion.Pollers.Framework.SNMP.SnmpResponseException ex)
             {
                 if (ex.ErrorNumber == 31002)   // noSuchName
                 {
-                    return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
                 }
                 throw;   // other errors, like noResponse, need to be reported as normal exceptions
             }

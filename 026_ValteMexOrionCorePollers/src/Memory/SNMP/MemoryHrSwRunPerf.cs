@@ -15,7 +15,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
         public MemoryHrSwRunPerf() : base(PollerType) { }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 	    {
 	        this.LogPoll();
 	        var result = new BasicMemoryResult();
@@ -31,11 +31,11 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             }
 	        result.UsedMemory = usedMemoryInMB * 1024;
             log.DebugFormat("TargetID = {0}, UsedMemory = {1}", Settings.TargetIP, result.UsedMemory);
-            result.Outcome = Pollers.Framework.ResultState.Success;
+            result.Outcome = Orion.Pollers.Framework.ResultState.Success;
 	        return result;
 	    }
 
-        protected override Pollers.Framework.InventoryPollerResult DoInventory()
+        protected override Orion.Pollers.Framework.InventoryPollerResult DoInventory()
         {
             try
             {
@@ -47,15 +47,15 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
                 if (oids.Count == 1 && oids[0].OID.StartsWith("1.3.6.1.2.1.25.5.1.1.2.", StringComparison.OrdinalIgnoreCase))
                 {
-                    return Pollers.Framework.InventoryPollerResult.SupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.SupportedResult;
                 }
-                return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
             }
-            catch (Pollers.Framework.SNMP.SnmpResponseException ex)
+            catch (Orion.Pollers.Framework.SNMP.SnmpResponseException ex)
             {
                 if (ex.ErrorNumber == 31002)   // noSuchName
                 {
-                    return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
                 }
                 throw;   // other errors, like noResponse, need to be reported as normal exceptions
             }

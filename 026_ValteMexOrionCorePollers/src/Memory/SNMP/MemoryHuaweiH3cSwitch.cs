@@ -15,7 +15,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
         {
         }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 	    {
             var oidsTotal = this.GetSubTree("1.3.6.1.4.1.2011.6.1.2.1.1.2.");
             
@@ -30,15 +30,15 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
                     var total = oidsTotal.Sum(n => this.RecomputeTotalMemory((double)n.NumberValue));
                     var free = oidsFree.Sum(n => this.RecomputeFreeMemory((double)n.NumberValue));
                     var used = total - free;
-                    return new BasicMemoryResult() { Outcome = Pollers.Framework.ResultState.Success, TotalMemory = total, UsedMemory = used };
+                    return new BasicMemoryResult() { Outcome = Orion.Pollers.Framework.ResultState.Success, TotalMemory = total, UsedMemory = used };
                 }
             }
 
             // Reached when either column walk returns no rows; a partial result is never reported.
-            return new BasicMemoryResult() { Outcome = Pollers.Framework.ResultState.Failed, Error = new Pollers.Framework.ResultError(4000, "No OIDs was collected from device")};
+            return new BasicMemoryResult() { Outcome = Orion.Pollers.Framework.ResultState.Failed, Error = new Orion.Pollers.Framework.ResultError(4000, "No OIDs was collected from device")};
 	    }
 
-        protected override Pollers.Framework.InventoryPollerResult DoInventory()
+        protected override Orion.Pollers.Framework.InventoryPollerResult DoInventory()
         {
             try
             {
@@ -52,17 +52,17 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
                     if (dramIds.Count == 1 && dramIds[0].OID.StartsWith("1.3.6.1.4.1.2011.6.1.2.1.1.3."))
                     {
-                        return Pollers.Framework.InventoryPollerResult.SupportedResult;
+                        return Orion.Pollers.Framework.InventoryPollerResult.SupportedResult;
                     }
                 }
 
-                return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
             }
-            catch (Pollers.Framework.SNMP.SnmpResponseException ex)
+            catch (Orion.Pollers.Framework.SNMP.SnmpResponseException ex)
             {
                 if (ex.ErrorNumber == 31002)   // noSuchName
                 {
-                    return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
                 }
                 throw;   // other errors, like noResponse, need to be reported as normal exceptions
             }

@@ -15,7 +15,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
 		public MemoryNetSnmpReal() : base(PollerType) { }
 
-	    protected override Pollers.Framework.PollerResultBase DoPoll()
+	    protected override Orion.Pollers.Framework.PollerResultBase DoPoll()
 	    {
 	        this.LogPoll();
 	        double totalMemory = 0;
@@ -64,27 +64,27 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
                     log.Debug(string.Format("Unable to retrieve cache and buffer values. TargetIP = {0}", Settings.TargetIP), exception);
                 }
 
-                result.Outcome = Pollers.Framework.ResultState.Success;
+                result.Outcome = Orion.Pollers.Framework.ResultState.Success;
                 result.TotalMemory = totalMemory*1024;
                 // Values are multiplied by 1024; total 2000, free 500, cached 300 and buffers 200
                 // give used (2000-500-300-200)*1024 = 1024000.
                 result.UsedMemory = (totalMemory - freeMemory - cachedMemory - buffersMemory) * 1024;
                 return result;
             }
-            result.Outcome = Pollers.Framework.ResultState.Failed;
+            result.Outcome = Orion.Pollers.Framework.ResultState.Failed;
             result.TotalMemory = -2;
             result.UsedMemory = -2;
             return result;
 	    }
 
-        protected override Pollers.Framework.InventoryPollerResult DoInventory()
+        protected override Orion.Pollers.Framework.InventoryPollerResult DoInventory()
         {
             try
             {
                 //NET WIN 2008 SP2 - doesn't support those OIDS
                 if (ValteMex.Orion.Pollers.Framework.SNMP.SnmpHelper.CorrectMissingDotInOID(this.InventorySettings.SysObjectID).Equals("1.3.6.1.4.1.8072.3.2.15.", StringComparison.OrdinalIgnoreCase)) // Win 2008
                 {
-                    return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
                 }
 
                 List<COID> oids = this.GetNextOids(new List<string>()
@@ -100,16 +100,16 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
                         "1.3.6.1.4.1.2021.4.6.",
                         StringComparison.OrdinalIgnoreCase))
                 {
-                    return Pollers.Framework.InventoryPollerResult.SupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.SupportedResult;
                 }
-                return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
 
             }
-            catch (Pollers.Framework.SNMP.SnmpResponseException ex)
+            catch (Orion.Pollers.Framework.SNMP.SnmpResponseException ex)
             {
                 if (ex.ErrorNumber == 31002)   // noSuchName
                 {
-                    return Pollers.Framework.InventoryPollerResult.NotSupportedResult;
+                    return Orion.Pollers.Framework.InventoryPollerResult.NotSupportedResult;
                 }
                 throw;   // other errors, like noResponse, need to be reported as normal exceptions
             }

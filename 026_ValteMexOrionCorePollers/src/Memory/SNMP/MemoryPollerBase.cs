@@ -1,7 +1,6 @@
 using System;
 using ValteMex.Orion.Common;
 using ValteMex.Orion.Pollers.Framework;
-using ValteMex.Orion.Pollers.Framework.Health;
 using ValteMex.Orion.Pollers.Framework.SNMP;
 using ValteMex.Orion.Core.Models.Credentials;
 using ValteMex.Orion.Core.SharedCredentials;

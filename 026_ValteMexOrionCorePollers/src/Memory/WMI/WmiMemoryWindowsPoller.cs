@@ -3,7 +3,6 @@ using System.Data;
 using System.Management;
 using ValteMex.Net.WMI;
 using ValteMex.Orion.Pollers.Framework;
-using ValteMex.Orion.Pollers.Framework.DataSourceProvider;
 using ValteMex.Orion.Common;
 
 namespace ValteMex.Orion.Core.Pollers.Memory.WMI

@@ -43,7 +43,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
 					// IsValidVlanID are dropped.
 					isIdValid = oid => IsValidVlanID(SnmpHelper.GetIndexFromOid(oid));
 				}
-				var subtree = GetSubTree(SnmpHelper.CorrectMissingDotInOID(@"1.3.6.1.4.1.9.9.46.1.3.1.1.4"), isIdValid);
+				var subtree = GetSubTree(SnmpHelper.CorrectMissingDotInOID(@"1.3.6.1.4.1.9.9.46.1.3.1.1.4")).Where(p => isIdValid == null || isIdValid(p));
 				resultList.AddRange(subtree.Select(p => new VlanItem
 					                                        {
 						                                        VlanID = SnmpHelper.GetIndexFromOid(p),

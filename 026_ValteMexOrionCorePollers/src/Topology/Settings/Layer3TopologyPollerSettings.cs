@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using ValteMex.Orion.Common;
+using ValteMex.Orion.Core.Common.InformationSolutions;
 using ValteMex.Orion.Pollers.Framework;
 
 namespace ValteMex.Orion.Core.Pollers.Topology.Settings

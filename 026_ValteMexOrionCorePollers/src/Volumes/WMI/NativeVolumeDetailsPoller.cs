@@ -7,7 +7,6 @@ using ValteMex.Orion.Core.Pollers.Volumes.Results;
 using ValteMex.Orion.Core.Pollers.Volumes.Settings;
 using ValteMex.Net.WMI;
 using ValteMex.Orion.Core.Common;
-using ValteMex.Orion.Core.Common.Wmi;
 using ValteMex.Orion.Core.Models.Enums;
 using ValteMex.Orion.Pollers.Framework;
 

@@ -5,11 +5,8 @@ using System.Management;
 using ValteMex.Common.Snmp;
 using ValteMex.Net.WMI;
 using ValteMex.Orion.Core.Common;
-using ValteMex.Orion.Core.Common.Wmi;
 using ValteMex.Orion.Core.Pollers.Volumes.Results;
 using ValteMex.Orion.Core.Pollers.Volumes.Settings;
-using ValteMex.Orion.Common.WMI;
-using ValteMex.Orion.Configuration;
 using ValteMex.Orion.Pollers.Framework;
 
 namespace ValteMex.Orion.Core.Pollers.Volumes.WMI

@@ -6,6 +6,7 @@ using ValteMex.Net.WMI;
 using ValteMex.Orion.Core.Common;
 using ValteMex.Orion.Core.Pollers.Volumes.Results;
 using ValteMex.Orion.Core.Pollers.Volumes.Settings;
+using ValteMex.Orion.Core.SharedCredentials;
 using ValteMex.Orion.Pollers.Framework;
 using ValteMex.Orion.Pollers.Framework.WMI;
 

@@ -5,15 +5,14 @@ using System.Management;
 using System.Text.RegularExpressions;
 using ValteMex.Logging;
 using ValteMex.Net.WMI;
-using ValteMex.Dravonix.Common;
-using ValteMex.Dravonix.Core.Common.Wmi;
-using ValteMex.Dravonix.Core.Pollers.Volumes.Results;
-using ValteMex.Dravonix.Core.Pollers.Volumes.Settings;
-using ValteMex.Dravonix.Pollers.Framework;
-using ValteMex.Dravonix.Pollers.Framework.WMI;
+using ValteMex.Orion.Common;
+using ValteMex.Orion.Core.Pollers.Volumes.Results;
+using ValteMex.Orion.Core.Pollers.Volumes.Settings;
+using ValteMex.Orion.Pollers.Framework;
+using ValteMex.Orion.Pollers.Framework.WMI;
 using ValteMex.Common.Snmp;
 
-namespace ValteMex.Dravonix.Core.Pollers.Volumes.WMI
+namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
 {
     /// <summary>
     /// Mount points are volumes whose caption is a drive letter followed by a backslash and at

@@ -4,15 +4,14 @@ using System.Linq;
 using System.Management;
 using ValteMex.Net.WMI;
 using ValteMex.Logging;
-using ValteMex.Dravonix.Core.Common.Wmi;
-using ValteMex.Dravonix.Core.Pollers.Volumes.Results;
-using ValteMex.Dravonix.Core.Pollers.Volumes.Settings;
-using ValteMex.Dravonix.Core.SharedCredentials;
-using ValteMex.Dravonix.Pollers.Framework;
-using ValteMex.Dravonix.Pollers.Framework.WMI;
+using ValteMex.Orion.Core.Pollers.Volumes.Results;
+using ValteMex.Orion.Core.Pollers.Volumes.Settings;
+using ValteMex.Orion.Core.SharedCredentials;
+using ValteMex.Orion.Pollers.Framework;
+using ValteMex.Orion.Pollers.Framework.WMI;
 using ValteMex.Common.Snmp;
 
-namespace ValteMex.Dravonix.Core.Pollers.Volumes.WMI
+namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
 {
     /// <summary>
     /// Polls a group of volume settings over one shared WMI connection and returns one result per

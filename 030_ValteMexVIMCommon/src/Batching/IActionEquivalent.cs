@@ -1,0 +1,7 @@
+namespace ValteMex.Batching.Contract
+{
+    public interface IActionEquivalent
+    {
+        bool Equivalent(IAction other);
+    }
+}

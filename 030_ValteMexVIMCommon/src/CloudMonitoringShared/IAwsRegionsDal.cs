@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace ValteMex.CloudMonitoring.Shared.AwsRegions
+{
+    public interface IAwsRegionsDal
+    {
+        IEnumerable<AwsRegion> GetRegions();
+    }
+}

@@ -1,0 +1,6 @@
+namespace ValteMex.Orion.Core.Common
+{
+    public interface IBusinessLayer
+    {
+    }
+}
