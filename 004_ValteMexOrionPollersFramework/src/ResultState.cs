@@ -22,16 +22,6 @@ namespace ValteMex.Orion.Pollers.Framework
 		[EnumMember(Value = "ResourceNotFound")]
 		ResourceNotFound,
 		[EnumMember(Value = "ErrorNotSending")]
-		ErrorNotSending,
-
-		// Other names pollers use for the outcomes above; they serialize under the names above.
-		Uninitialized = Unknown,
-		Successful = Success,
-		SuccessfulPoll = Success,
-		ResultFound = Success,
-		Error = Failed,
-		Failure = Failed,
-		Fail = Failed,
-		FailedPoll = Failed
+		ErrorNotSending
 	}
 }

@@ -5,7 +5,7 @@ namespace ValteMex.NTM.JobSchedulingService.Contract
 {
     [Serializable]
     [DataContract(Name = "JobFailedResult", Namespace = "http://www.contracts.example/NTM/DataContract/2012/03")]
-    public class JobFailedResult : ISerializable
+    public class JobFailedResult
     {
         private const string CodeKey = @"Code";
         private const string MessageKey = @"Message";

@@ -93,7 +93,7 @@ namespace ValteMex.CloudMonitoring.Aws
             // A missing state becomes code -1 with the name "unknown", which then maps through the
             // code converter like any other code.
             var instanceState = GetInstanceState(instance);
-            var stateCode = _codeConverter.ConvertToAwsVirtualMachineState(instanceState.Code);
+            var stateCode = _codeConverter.ConvertToAwsVirtualMachineState(instanceState.Code ?? -1);
             // Only running machines are flagged for monitoring, so stopped or unknown ones are
             // never polled.
             var shouldMonitorInstance = ShouldMonitorInstance(stateCode);
@@ -105,7 +105,7 @@ namespace ValteMex.CloudMonitoring.Aws
                 State = stateCode,
                 StateName = instanceState.Name,
                 Type = instance.InstanceType,
-                SourceDestCheck = instance.SourceDestCheck,
+                SourceDestCheck = instance.SourceDestCheck.GetValueOrDefault(),
                 StateTransitionReason = instance.StateTransitionReason,
                 PublicDnsName = instance.PublicDnsName,
                 PrivateDnsName = instance.PrivateDnsName,
@@ -121,20 +121,20 @@ namespace ValteMex.CloudMonitoring.Aws
                 Platform = GetPlatformName(instance),
                 Monitored = shouldMonitorInstance, // update 'Monitored' flag, because we must not poll stopped VMs
                 ReservationId = reservation.ReservationId,
-                LaunchTime = instance.LaunchTime.ToUniversalTime(),
+                LaunchTime = instance.LaunchTime.GetValueOrDefault().ToUniversalTime(),
                 Architecture = instance.Architecture,
                 SubnetId = instance.SubnetId,
                 ImageId = instance.ImageId,
                 PlacementGroupName = placement.GroupName, // Only exported if the instance is in a placement group. Default is an empty string
                 VirtualizationType = instance.VirtualizationType,
-                AmiLaunchIndex = instance.AmiLaunchIndex,
+                AmiLaunchIndex = instance.AmiLaunchIndex.GetValueOrDefault(),
                 RootDeviceType = instance.RootDeviceType,
                 ReservationOwnerId = reservation.OwnerId,
                 KeyName = instance.KeyName,
                 VpcId = instance.VpcId,
                 IamRoleName = _iamRoleNameParser.GetIamRoleName(instance.IamInstanceProfile),
                 Tenancy = placement.Tenancy,
-                EbsOptimized = instance.EbsOptimized,
+                EbsOptimized = instance.EbsOptimized.GetValueOrDefault(),
                 MonitoringState = monitoring.State
             };
         }
@@ -170,7 +170,7 @@ namespace ValteMex.CloudMonitoring.Aws
         private static string GetInstanceName(Instance instance)
         {
             // according to AWS specs, instance Name will be taken from Tags and will be set to strings named "Name"
-            var nameTag = instance.Tags.FirstOrDefault(t => t.Key == "Name" && !string.IsNullOrWhiteSpace(t.Value));
+            var nameTag = instance.Tags?.FirstOrDefault(t => t.Key == "Name" && !string.IsNullOrWhiteSpace(t.Value));
             return nameTag != null ? nameTag.Value : instance.InstanceId;
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ValteMex.VIM.Common.Helpers;
 using ValteMex.VIM.Common.Models;
 using ValteMex.VIM.Common.Models.CloudMonitoring;
 
@@ -57,7 +58,7 @@ namespace ValteMex.CloudMonitoring.Aws
         public void CopyTo(CloudInstanceDetails instanceResult, IEnumerable<AwsIpAddress> elasticIpAddresses)
         {
             instanceResult.InstanceName = Name;
-            instanceResult.InstanceState = State;
+            instanceResult.InstanceState = EnumHelper.GetEnumValue((int)State, CloudInstanceState.Unknown);
             instanceResult.InstanceStateName = StateName;
             instanceResult.PublicDnsName = PublicDnsName;
             instanceResult.PrivateDnsName = PrivateDnsName;
@@ -97,7 +98,7 @@ namespace ValteMex.CloudMonitoring.Aws
                     ipAddressType = IpAddressType.Private;
                     break;
                 case AwsIpAddressType.SecondaryPrivate:
-                    ipAddressType = IpAddressType.AlternatePrivate;
+                    ipAddressType = IpAddressType.SecondaryPrivate;
                     break;
                 case AwsIpAddressType.Public:
                     ipAddressType = IpAddressType.Public;

@@ -214,7 +214,7 @@ namespace ValteMex.CloudMonitoring.Aws
         {
             return state == null
                 ? AwsVirtualMachineState.Unknown
-                : EnumHelper.GetEnumValue(state.Code, AwsVirtualMachineState.Unknown);
+                : EnumHelper.GetEnumValue(state.Code ?? -1, AwsVirtualMachineState.Unknown);
         }
 
         private DescribeAddressesRequest GetDescribeAddressesRequest()

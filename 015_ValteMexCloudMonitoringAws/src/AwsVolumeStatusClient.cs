@@ -55,7 +55,7 @@ namespace ValteMex.CloudMonitoring.Aws
             // One request is sent, and only the statuses in its response are returned.
             var describeVolumeStatusResponse = TryDescribeVolumeStatus(describeVolumeStatusRequest);
             results.AddRange(
-                describeVolumeStatusResponse.VolumeStatuses.Select(ConvertVolume));
+                describeVolumeStatusResponse.VolumeStatuses?.Select(ConvertVolume) ?? Enumerable.Empty<CloudVolumeStatus>());
             return results;
         }
 

@@ -6,7 +6,6 @@ using Amazon.EC2;
 using Amazon.EC2.Model;
 using Amazon.Runtime;
 using ValteMex.CloudMonitoring.Shared.AwsRegions;
-using ValteMex.CloudMonitoring.Shared.Models;
 using ValteMex.VIM.Common.Models.CloudMonitoring;
 
 namespace ValteMex.CloudMonitoring.Aws
@@ -55,7 +54,7 @@ namespace ValteMex.CloudMonitoring.Aws
             }
             var requestObj = CreateDescribeVolumeRequest(instanceIds);
             var response = TryDescribeVolumes(requestObj);
-            allVolumes.AddRange(response.Volumes.Select(ConvertVolume));
+            allVolumes.AddRange(response.Volumes?.Select(ConvertVolume) ?? Enumerable.Empty<CloudVolume>());
             return allVolumes;
         }
 
@@ -73,7 +72,7 @@ namespace ValteMex.CloudMonitoring.Aws
 
         private DescribeVolumesRequest CreateDescribeVolumeRequest(IEnumerable<string> instanceIds)
         {
-            var request = new DescribeVolumesRequest();
+            var request = new DescribeVolumesRequest { Filters = new List<Filter>() };
             
             // Selects volumes attached to any of the given instances. The ids are copied into the
             // filter.
@@ -90,7 +89,7 @@ namespace ValteMex.CloudMonitoring.Aws
         {
             var cloudVolume = new CloudVolume
             {
-                Size = volume.Size,
+                Size = volume.Size.GetValueOrDefault(),
                 DiskIdentifier = volume.VolumeId,
                 Type = volume.VolumeType
             };

@@ -112,7 +112,7 @@ namespace ValteMex.CloudMonitoring.Aws
             {
                 Address = ipAddress.PrivateIpAddress,
                 InstanceId = instanceId,
-                Type = ipAddress.Primary ? AwsIpAddressType.PrimaryPrivate : AwsIpAddressType.SecondaryPrivate
+                Type = ipAddress.Primary.GetValueOrDefault() ? AwsIpAddressType.PrimaryPrivate : AwsIpAddressType.SecondaryPrivate
             };
         }
 

@@ -8,7 +8,7 @@ namespace ValteMex.JobEngine
     /// serialization is enough.
     /// </summary>
     [Serializable]
-	internal class JobEngineCommunicationException : JobEngineException
+	public class JobEngineCommunicationException : JobEngineException
 	{
 		public JobEngineCommunicationException() 
 			: base("An error occured while communicating with a job engine")

@@ -57,6 +57,9 @@ namespace ValteMex.JobEngine
         [DataMember]
         public ResultContent ResultContent { get; set; }
 
+        [DataMember]
+        public bool IsReadOnly { get; set; }
+
         public bool IsComplete
         {
             get

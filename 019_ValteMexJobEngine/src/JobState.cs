@@ -8,23 +8,26 @@ namespace ValteMex.JobEngine
     [DataContract(Name = "JobState", Namespace = "http://schemas.valtemex.com/2007/10/jobengine")]
     public enum JobState
     {
+        /// <summary>
+        /// The state of a job that has just been created.
+        /// </summary>
         [EnumMember]
-        Unknown = 0,
+        Starting = 0,
         [EnumMember]
-        Starting = 1,
+        Submitted = 1,
         [EnumMember]
-        Submitted = 2,
+        Running = 2,
         [EnumMember]
-        Running = 3,
+        Canceling = 3,
         [EnumMember]
-        Canceling = 4,
+        Complete = 4,
         [EnumMember]
-        Complete = 5,
+        Failed = 5,
         [EnumMember]
-        Failed = 6,
+        Canceled = 6,
         [EnumMember]
-        Canceled = 7,
+        Error = 7,
         [EnumMember]
-        Error = 8
+        Unknown = 8
     }
 }

@@ -82,7 +82,7 @@ namespace ValteMex.Orion.Core.Pollers
 
 			// When no poller succeeds, the caller gets a fresh TResult with Outcome set to Failure
 			// instead of an exception.
-			return new TResult() {Outcome = ResultState.Failure};
+			return new TResult() {Outcome = ResultState.Failed};
 		}
 
 		public void Cancel()

@@ -4,7 +4,7 @@ using System.ServiceModel;
 using ValteMex.Batching.Contract;
 using ValteMex.Batching.Contract.Models;
 using ValteMex.Orion.Core.Common;
-using ValteMex.JobEngine;
+using NetDataContractFormatAttribute = ValteMex.JobEngine.NetDataContractFormatAttribute;
 using ValteMex.Orion.Core.Common.Models;
 using ValteMex.VIM.Common.ManagementActions;
 using ValteMex.VIM.Common.Models;

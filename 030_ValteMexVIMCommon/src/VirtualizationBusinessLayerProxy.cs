@@ -5,7 +5,6 @@ using System.ServiceModel.Configuration;
 using ValteMex.Batching.Contract;
 using ValteMex.Batching.Contract.Models;
 using ValteMex.Logging;
-using ValteMex.Orion.Configuration;
 using ValteMex.Orion.Core.Common;
 using ValteMex.Orion.Core.Common.Models;
 using ValteMex.VIM.Common.ManagementActions;

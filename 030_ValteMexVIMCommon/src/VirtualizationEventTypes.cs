@@ -1,7 +1,6 @@
 #region
 
 using ValteMex.Logging;
-using ValteMex.Orion.Common.Event;
 
 #endregion
 

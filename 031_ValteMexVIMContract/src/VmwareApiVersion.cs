@@ -11,6 +11,8 @@ namespace ValteMex.VIM.Contract
         /// Values are compared numerically, so each new version needs a value greater than every
         /// earlier one.
         /// </summary>
+        VmwareNotSpecified = -2,
+        Unknown = -1,
         All = 0,
         Earlier25 = 10,
         Version25 = 25,

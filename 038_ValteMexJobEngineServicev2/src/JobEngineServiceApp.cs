@@ -1,4 +1,5 @@
 using Castle.Facilities.TypedFactory;
+using Castle.MicroKernel;
 using Castle.Windsor;
 using log4net;
 using ValteMex.Cryptography.X509Certificates;
@@ -18,6 +19,7 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using ValteMex.JobEngine.IO;
+using ValteMex.JobEngine.Versioning;
 using System.Security;
 
 namespace ValteMex.JobEngineService.v2
@@ -46,12 +48,12 @@ namespace ValteMex.JobEngineService.v2
 
         public override void Start()
         {
-            StartSafe(ServiceOperationMode.FullEngine);
+            StartSafe(ServiceOperationMode.Full);
         }
 
         public override void StartInAgentMode(CommunicationSettings settings)
         {
-            StartSafe(ServiceOperationMode.Agent, settings);
+            StartSafe(ServiceOperationMode.AgentPlugin, settings);
         }
 
         /// <summary>
@@ -80,7 +82,7 @@ namespace ValteMex.JobEngineService.v2
                 SetAppDomainSecurityProtocols(protocols);
             }
 
-            if (operationMode == ServiceOperationMode.Agent)
+            if (operationMode == ServiceOperationMode.AgentPlugin)
             {
                 // Agent mode uses its own shadow-copy cache under the temp folder, separate from
                 // the full engine.
@@ -93,25 +95,23 @@ namespace ValteMex.JobEngineService.v2
             // Sets the DataDirectory value that connection strings using a DataDirectory
             // placeholder expand to.
             AppDomain.CurrentDomain.SetData("DataDirectory", environment.DataDirectory);
-            if (operationMode == ServiceOperationMode.Agent)
+            // The empty database copy is placed first so that RestoreEmptyDatabase has a
+            // source when no database file exists yet.
+            CopyEmptyDatabaseFile("./Data", environment.DataDirectory);
+            string pathToDbFile = SQLiteHelper.GetPathToDbFile();
+            if (!File.Exists(pathToDbFile))
             {
-                // The empty database copy is placed first so that RestoreEmptyDatabase has a
-                // source when no database file exists yet.
-                CopyEmptyDatabaseFile("./Data", environment.DataDirectory);
-                string pathToDbFile = SQLiteHelper.GetPathToDbFile();
-                if (!File.Exists(pathToDbFile))
-                {
-                    log.InfoFormat("Initializing job scheduler database from empty copy.");
-                    SQLiteHelper.RestoreEmptyDatabase();
-                }
+                log.InfoFormat("Initializing job scheduler database from empty copy.");
+                SQLiteHelper.RestoreEmptyDatabase();
             }
+            VerifyDatabase();
 
             switch (operationMode)
             {
-                case ServiceOperationMode.FullEngine:
+                case ServiceOperationMode.Full:
                     RunFullEngine();
                     break;
-                case ServiceOperationMode.Agent:
+                case ServiceOperationMode.AgentPlugin:
                     RunAgentPlugin(settings);
                     break;
             }
@@ -135,6 +135,32 @@ namespace ValteMex.JobEngineService.v2
         private void CopyEmptyDatabaseFile(string fromDirectory, string toDirectory)
         {
             SQLiteHelper.CopyEmptyDatabaseFile(fromDirectory, toDirectory);
+        }
+
+        /// <summary>
+        /// A corrupted database, or one that cannot be brought to the expected version, is
+        /// replaced by the empty copy once; failing again cancels the start.
+        /// </summary>
+        private static void VerifyDatabase()
+        {
+            bool databaseAlreadyRestored = false;
+            while (true)
+            {
+                try
+                {
+                    SqlCeHelper.Verify();
+                    new DBVersion().UpgradeDatabase();
+                    return;
+                }
+                catch (DatabaseCorruptedException ex)
+                {
+                    RestoreEmptyDatabaseOrCancelStart(Properties.Resources.DatabaseCorrupted, ex, ref databaseAlreadyRestored);
+                }
+                catch (DBVersionException ex)
+                {
+                    RestoreEmptyDatabaseOrCancelStart(Properties.Resources.DatabaseFileUpgradeFailed, ex, ref databaseAlreadyRestored);
+                }
+            }
         }
 
         private static void RestoreEmptyDatabaseOrCancelStart<TException>(string errorMessage, TException exception, ref bool databaseAlreadyRestored) where TException : Exception
@@ -171,7 +197,7 @@ namespace ValteMex.JobEngineService.v2
 
         private void RunAgentPlugin(CommunicationSettings settings)
         {
-            agentCommunicationHandler = container.Resolve<AgentCommunicationHandler>(new {settings});
+            agentCommunicationHandler = container.Resolve<AgentCommunicationHandler>(Arguments.FromProperties(new {settings}));
             service = container.Resolve<IJobRouterService>();
 
             // Blocks for as long as the agent channel runs; the service is stopped as soon as it

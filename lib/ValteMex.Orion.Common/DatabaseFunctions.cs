@@ -48,7 +48,7 @@ namespace ValteMex.Orion.Common
             OrionConfiguration.ClearConnectionString();
         }
 
-        public static string GetString(IDataReader reader, string columnName)
+        public static string GetString(this IDataReader reader, string columnName)
         {
             return GetString(reader, columnName, string.Empty);
         }
@@ -64,7 +64,7 @@ namespace ValteMex.Orion.Common
             return reader.IsDBNull(ordinal) ? string.Empty : Convert.ToString(reader.GetValue(ordinal), CultureInfo.InvariantCulture);
         }
 
-        public static int GetInt32(IDataReader reader, string columnName)
+        public static int GetInt32(this IDataReader reader, string columnName)
         {
             int ordinal = reader.GetOrdinal(columnName);
             return reader.IsDBNull(ordinal) ? 0 : Convert.ToInt32(reader.GetValue(ordinal), CultureInfo.InvariantCulture);

@@ -12,6 +12,11 @@ namespace ValteMex.Orion.Core.Common
         private const string V3AddressFormat = "net.tcp://{0}:{1}/ValteMex/InformationService/v3/Orion";
         private const string DefaultPort = "17777";
 
+        public static string GetMainHostServerName()
+        {
+            return "localhost";
+        }
+
         public static InformationServiceConnection CreateSystemConnectionV3()
         {
             return CreateConnectionForCertificateV3("localhost");

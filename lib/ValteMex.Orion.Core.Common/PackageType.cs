@@ -12,6 +12,7 @@ namespace ValteMex.Orion.Core.Common
         Poller,
         HotStandby,
         WebOnly,
-        FreeTool
+        FreeTool,
+        MainPackage = FullMaintenance
     }
 }

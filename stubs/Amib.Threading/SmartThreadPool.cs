@@ -96,9 +96,10 @@ namespace Amib.Threading
                 {
                     next();
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
                     // As in SmartThreadPool, an exception ends only its own work item.
+                    Console.Error.WriteLine("STPDEBUG " + e);
                 }
                 finally
                 {

@@ -19,7 +19,7 @@ namespace ValteMex.Orion.Topology.Calculation.Tests
     {
         public static CalculationConfiguration LoadShippedConfiguration()
         {
-            using (var stream = File.OpenRead("Calculation.config"))
+            using (var stream = File.OpenRead(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Calculation.config")))
             {
                 return (CalculationConfiguration)new XmlSerializer(typeof(CalculationConfiguration)).Deserialize(stream);
             }

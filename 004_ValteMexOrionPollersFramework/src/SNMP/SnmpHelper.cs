@@ -11,7 +11,7 @@ using ValteMex.Orion.Core.Models.Interfaces;
 
 namespace ValteMex.Orion.Pollers.Framework.SNMP
 {
-	public class SnmpHelper
+	public static class SnmpHelper
 	{
 		private static readonly Log log = new Log();
 
@@ -134,7 +134,7 @@ namespace ValteMex.Orion.Pollers.Framework.SNMP
 			}
 		}
 
-		public static int GetIndexFromOid(COID oid)
+		public static int GetIndexFromOid(this COID oid)
 		{
 			if (oid == null || string.IsNullOrEmpty(oid.OID))
 				throw new ArgumentException("Invalid OID parameter", "oid");
@@ -950,7 +950,7 @@ namespace ValteMex.Orion.Pollers.Framework.SNMP
 		/// <summary>
 		/// Throws on a null oid. Callers must pass a non-null string.
 		/// </summary>
-		public static string CorrectMissingDotInOID(string oid)
+		public static string CorrectMissingDotInOID(this string oid)
 		{
 			// for snmp get, missing "." at end of oid doesn't causing errors, but for snmpwalk, missing "."
 			// causes error - when walk on root and first OID has length of 1 (e.g. it is "1" vs "1.3")

@@ -30,7 +30,11 @@ namespace ValteMex.Orion.Pollers.Framework.SNMP
 					if (coid.ValueType == SNMPValueType.SNMPSTRINGERROR
 						|| coid.ValueType == SNMPValueType.SNMPINTERROR
 						|| coid.ValueType == SNMPValueType.SNMPERROR
-						|| coid.ValueType == SNMPValueType.SNMPVALUEERROR)
+						|| coid.ValueType == SNMPValueType.SNMPVALUEERROR
+						|| coid.ValueType == SNMPValueType.SNMPNoSuchObjectValue
+						|| coid.ValueType == SNMPValueType.SNMPNoSuchInstanceValue
+						|| coid.ValueType == SNMPValueType.SNMPEndOfMibViewValue
+						|| coid.ValueType == SNMPValueType.SNMPNullValue)
 					{
 						// Every bad OID sets the same code 31002 and adds one line to the message;
 						// if no OID has an error value, the error stays 0 and the message is

@@ -1,5 +1,7 @@
 using System;
 using System.Configuration;
+using ValteMex.AssemblyResolver;
+using ValteMex.JobEngine.Configuration;
 
 using ValteMex.JobEngine.WorkerProcess;
 using ValteMex.JobEngine.ServiceProcess;
@@ -210,6 +212,21 @@ namespace ValteMex.JobEngine.Engine
 
             string workerAppDomainName = string.Format("sandbox-{0}", plugin.Name);
             workerAppDomain = AppDomain.CreateDomain(workerAppDomainName, null, workerAppDomainSetup);
+
+            if (JobEngineSettings.GetSection().UseGlobalAssemblyResolver)
+            {
+                // The global resolver serves the engine's own assemblies, which the plug-in folder
+                // does not hold.
+                var globalResolver = (ValteMexAssemblyResolver)workerAppDomain.CreateInstanceFromAndUnwrap(
+                    typeof(ValteMexAssemblyResolver).Assembly.CodeBase,
+                    typeof(ValteMexAssemblyResolver).FullName,
+                    false,
+                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.CreateInstance,
+                    null,
+                    new object[] { new[] { Path.GetDirectoryName(typeof(AssemblyResolver).Assembly.Location) } },
+                    null, null);
+                globalResolver.AttachToOwnApplicationDomain();
+            }
 
             // The resolver is built inside the new domain from this assembly's location. Its
             // constructor receives operationMode as an int.

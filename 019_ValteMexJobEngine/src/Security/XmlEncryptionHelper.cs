@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
+using System.Text;
 using System.Xml;
 
 namespace ValteMex.JobEngine.Security
@@ -42,14 +44,22 @@ namespace ValteMex.JobEngine.Security
             if (encryptedElement == null) throw new ArgumentNullException("encryptedElement");
             if (rsa == null) throw new ArgumentNullException("rsa");
 
-            var document = new XmlDocument { PreserveWhitespace = true };
-            document.AppendChild(document.ImportNode(encryptedElement, true));
+            var encryptedData = new EncryptedData();
+            encryptedData.LoadXml(encryptedElement);
+            KeyInfoEncryptedKey encryptedKey = encryptedData.KeyInfo.OfType<KeyInfoEncryptedKey>()
+                .FirstOrDefault(n => n.EncryptedKey.KeyInfo.OfType<KeyInfoName>().Any(k => k.Value == keyName));
+            if (encryptedKey == null)
+            {
+                throw new CryptographicException(string.Format("The data is not encrypted for key '{0}'.", keyName));
+            }
 
-            var encryptedXml = new EncryptedXml(document);
-            encryptedXml.AddKeyNameMapping(keyName, rsa);
-            encryptedXml.DecryptDocument();
-
-            return document.DocumentElement;
+            byte[] key = EncryptedXml.DecryptKey(encryptedKey.EncryptedKey.CipherData.CipherValue, rsa, false);
+            using (var sessionKey = new RijndaelManaged { Key = key })
+            {
+                var document = new XmlDocument { PreserveWhitespace = true };
+                document.LoadXml(Encoding.UTF8.GetString(new EncryptedXml().DecryptData(encryptedData, sessionKey)));
+                return document.DocumentElement;
+            }
         }
     }
 }

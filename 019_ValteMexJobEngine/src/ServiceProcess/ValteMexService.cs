@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.ServiceProcess;
 using System.Threading;
 using Castle.Windsor;
@@ -14,8 +15,8 @@ namespace ValteMex.JobEngine.ServiceProcess
     /// <summary>
     /// Starts a job engine service. "-agentMode -id=&lt;client id&gt; -ep=&lt;endpoint&gt;" runs it as
     /// the plug-in of the agent at that endpoint; otherwise it runs the full engine, under the
-    /// service control manager when there is no user session and on the console until Ctrl+C
-    /// when there is.
+    /// service control manager when it started the process and on the console until Ctrl+C
+    /// otherwise.
     /// </summary>
     public static class ValteMexService
     {
@@ -25,6 +26,9 @@ namespace ValteMex.JobEngine.ServiceProcess
         {
             if (serviceName == null) throw new ArgumentNullException("serviceName");
             if (container == null) throw new ArgumentNullException("container");
+
+            // A service runs from its own folder, where its data files are.
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
 
             var commandLine = new CommandLineParser(args ?? new string[0]);
             ServiceOperationMode operationMode = commandLine.HasSwitch("-" + AgentSupportConstants.AgentModeCommandLineArgument)
@@ -58,14 +62,26 @@ namespace ValteMex.JobEngine.ServiceProcess
                 log.InfoFormat("Starting {0} as agent plug-in", serviceName);
                 app.StartInAgentMode(settings);
             }
-            else if (Environment.UserInteractive)
-            {
-                RunOnConsole(serviceName, app);
-            }
-            else
+            else if (IsStartedByServiceManager())
             {
                 ServiceBase.Run(new ServiceAppHost(serviceName, app));
             }
+            else
+            {
+                RunOnConsole(serviceName, app);
+            }
+        }
+
+        /// <summary>
+        /// Mono never reports an interactive user; there the service manager is mono-service.
+        /// </summary>
+        private static bool IsStartedByServiceManager()
+        {
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                return Path.GetFileName(Environment.GetCommandLineArgs()[0]).StartsWith("mono-service", StringComparison.OrdinalIgnoreCase);
+            }
+            return !Environment.UserInteractive;
         }
 
         private static void RunOnConsole(string serviceName, ServiceAppBase app)

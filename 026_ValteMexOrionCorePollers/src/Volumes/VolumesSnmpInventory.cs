@@ -142,23 +142,23 @@ namespace ValteMex.Orion.Core.Pollers.Volumes
 				case "1.3.6.1.2.1.25.2.1.1":
 					return VolumeType.Other;
 				case "1.3.6.1.2.1.25.2.1.2":
-					return VolumeType.Real;
-				case "1.3.6.1.2.1.25.2.1.3":
-					return VolumeType.Virtual;
-				case "1.3.6.1.2.1.25.2.1.4":
-					return VolumeType.Fixed;
-				case "1.3.6.1.2.1.25.2.1.5":
-					return VolumeType.Removable;
-				case "1.3.6.1.2.1.25.2.1.6":
-					return VolumeType.Floppy;
-				case "1.3.6.1.2.1.25.2.1.7":
-					return VolumeType.CD;
-				case "1.3.6.1.2.1.25.2.1.8":
 					return VolumeType.RAM;
+				case "1.3.6.1.2.1.25.2.1.3":
+					return VolumeType.VirtualMemory;
+				case "1.3.6.1.2.1.25.2.1.4":
+					return VolumeType.FixedDisk;
+				case "1.3.6.1.2.1.25.2.1.5":
+					return VolumeType.RemovableDisk;
+				case "1.3.6.1.2.1.25.2.1.6":
+					return VolumeType.FloppyDisk;
+				case "1.3.6.1.2.1.25.2.1.7":
+					return VolumeType.CompactDisk;
+				case "1.3.6.1.2.1.25.2.1.8":
+					return VolumeType.RamDisk;
 				case "1.3.6.1.2.1.25.2.1.9":
-					return VolumeType.Flash;
+					return VolumeType.FlashMemory;
 				case "1.3.6.1.2.1.25.2.1.10":
-					return VolumeType.Network;
+					return VolumeType.NetworkDisk;
 				default:
 					return VolumeType.Unknown;
 			}

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using ValteMex.CloudMonitoring.Contract.Credentials;
 using ValteMex.Orion.Core.Common;
-using ValteMex.JobEngine;
+using NetDataContractFormatAttribute = ValteMex.JobEngine.NetDataContractFormatAttribute;
 using ValteMex.VIM.Common.Models.CloudMonitoring;
 
 namespace ValteMex.VIM.Common.CloudMonitoring

@@ -12,5 +12,11 @@ namespace ValteMex.CloudMonitoring.Shared.AwsRegions
 
         [DataMember]
         public string Name { get; set; }
+
+        /// <summary>
+        /// When set, requests go to this address instead of the region's endpoint.
+        /// </summary>
+        [DataMember]
+        public string AlternativeServiceUrl { get; set; }
     }
 }

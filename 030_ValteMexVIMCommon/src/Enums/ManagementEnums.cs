@@ -136,7 +136,11 @@ namespace ValteMex.VIM.Common.Enums
 			[EnumMember]
 			Processor,
 			[EnumMember]
-			Memory
+			Memory,
+			CpuCount = Processor,
+			CPU = Processor,
+			MemoryAmount = Memory,
+			MEM = Memory
 		}
 
 		[DataContract(Name = "SelectionType", Namespace = "http://schemas.valtemex.com/2008/Virtualization")]

@@ -12,7 +12,7 @@ namespace ValteMex.VIM.Common.Helpers
         private static readonly Log log = new Log();
         internal static bool ThrowOnMissingFile = false;
 
-        private static Configuration Config(string file)
+        private static System.Configuration.Configuration Config(string file)
         {
             try
             {

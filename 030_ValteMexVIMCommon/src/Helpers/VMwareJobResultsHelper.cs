@@ -95,7 +95,7 @@ namespace ValteMex.VIM.Common.Helpers
             }
             result.State = finishedJobInfo.State;
             result.ScheduledJobId = finishedJobInfo.ScheduledJobId;
-            result.LastExecution = finishedJobInfo.LastExecution;
+            result.LastExecution = finishedJobInfo.ExecutionTime;
             result.IsComplete = finishedJobInfo.Result.IsComplete;
             result.IsReadOnly = finishedJobInfo.Result.IsReadOnly;
             result.Progress = finishedJobInfo.Result.Progress;

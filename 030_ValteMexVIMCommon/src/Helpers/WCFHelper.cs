@@ -56,7 +56,7 @@ namespace ValteMex.VIM.Common.Helpers
 		/// <param name="config">App configuration with binding configurations.</param>
 		/// <param name="bindingName">Binding name.</param>
 		/// <returns>Binding instance.</returns>
-		public static Binding GetBindingFromConfiguration(Configuration config, string bindingName)
+		public static Binding GetBindingFromConfiguration(System.Configuration.Configuration config, string bindingName)
 		{
 			if (config == null)
 			{
@@ -128,7 +128,7 @@ namespace ValteMex.VIM.Common.Helpers
 		/// <param name="appConfig">Application configuration with services endpoints</param>
 		/// <param name="serviceName">Name of the service</param>
 		/// <returns>Service endpoint configuration</returns>
-		public static ServiceEndpointElement GetEndpointConfigurationFromConfig(Configuration appConfig, string serviceName)
+		public static ServiceEndpointElement GetEndpointConfigurationFromConfig(System.Configuration.Configuration appConfig, string serviceName)
 		{
 			if (string.IsNullOrEmpty(serviceName))
 			{

@@ -41,6 +41,12 @@ namespace ValteMex.VIM.Common.Models
 		/// <summary>
 		/// VM Tools not Installed
 		/// </summary>
-		[EnumMember(Value = "VMToolsNotInstalled")] VMToolsNotInstalled
+		[EnumMember(Value = "VMToolsNotInstalled")] VMToolsNotInstalled,
+
+		[EnumMember(Value = "Recovery")] Recovery,
+
+		[EnumMember(Value = "Crashed")] Crashed,
+
+		[EnumMember(Value = "CrashedDumping")] CrashedDumping
 	}
 }

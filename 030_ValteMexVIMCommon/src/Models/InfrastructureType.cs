@@ -11,6 +11,9 @@ namespace ValteMex.VIM.Common.Models
 		[EnumMember(Value = "VirtualCenter")] VirtualCenter = 0,
 		[EnumMember(Value = "ESX")] ESX,
 
-		[EnumMember(Value = "Unknown")] Unknown
+		[EnumMember(Value = "Unknown")] Unknown,
+
+		VCenterServer = VirtualCenter,
+		ESXServer = ESX
 	}
 }

@@ -2,7 +2,6 @@
 
 using System;
 using System.Runtime.Serialization;
-using ValteMex.VIM.Common.Collections;
 using ValteMex.VIM.Common.Enums;
 using ValteMex.VIM.Common.SerializableRawStructures;
 

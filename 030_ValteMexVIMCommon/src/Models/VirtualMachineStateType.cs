@@ -62,5 +62,16 @@ namespace ValteMex.VIM.Common.Models
 		/// Resuming
 		/// </summary>
 		[EnumMember(Value = "Resuming")] Resuming,
+
+		[EnumMember(Value = "PoweringOn")] PoweringOn,
+
+		[EnumMember(Value = "ShuttingDown")] ShuttingDown,
+
+		[EnumMember(Value = "Reset")] Reset,
+
+		[EnumMember(Value = "ServiceState")] ServiceState,
+
+		Off = PoweredOff,
+		On = PoweredOn,
 	}
 }

@@ -1,5 +1,4 @@
 using ValteMex.InformationService.Contract2;
-using ValteMex.VIM.Common.Indications;
 using ValteMex.VIM.Common.Models;
 
 namespace ValteMex.VIM.Common.Notification

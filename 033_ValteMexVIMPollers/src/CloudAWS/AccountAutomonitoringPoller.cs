@@ -110,7 +110,7 @@ namespace ValteMex.VIM.Pollers.CloudAWS
             catch (Exception e)
             {
                 errorMessage.Append(e.Message);
-                result.Outcome = ResultState.Failure;
+                result.Outcome = ResultState.Failed;
             }
             finally
             {

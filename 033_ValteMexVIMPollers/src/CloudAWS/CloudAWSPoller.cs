@@ -142,7 +142,7 @@ namespace ValteMex.VIM.Pollers.CloudAWS
         cloudAWSPollerResult.RegionName = awsRegion.Name;
         // Starts as Successful; per-area failures are added to AggregateResultErrors without
         // changing this outcome.
-        cloudAWSPollerResult.Outcome = ResultState.Successful;
+        cloudAWSPollerResult.Outcome = ResultState.Success;
         cloudAWSPollerResult.PollingInterval = awsPollerSettings.PollingInterval;
         cloudAWSPollerResult.DisableCloudWatch = awsPollerSettings.DisableCloudWatch;
 

@@ -3,10 +3,10 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using ValteMex.Logging;
 using ValteMex.VIM.Common.Enums;
-using ValteMex.VIM.Common.Exceptions;
 using ValteMex.VIM.Common.Models;
 using ValteMex.VIM.VMware.Enums;
 using ValteMex.VIM.VMware.Util.SSLPolicy;
+using ConnectionState = ValteMex.VIM.VMware.Enums.ConnectionState;
 using VimApi;
 
 namespace ValteMex.VIM.VMware.Util.VMwareService

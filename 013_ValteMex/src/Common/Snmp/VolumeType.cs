@@ -18,16 +18,5 @@ namespace ValteMex.Common.Snmp
 		FlashMemory = 9,
 		NetworkDisk = 10,
 		MountPoint = 100,
-
-		Real = RAM,
-		Virtual = VirtualMemory,
-		Fixed = FixedDisk,
-		FIXED_DISK = FixedDisk,
-		Removable = RemovableDisk,
-		Floppy = FloppyDisk,
-		CD = CompactDisk,
-		Flash = FlashMemory,
-		Network = NetworkDisk,
-		VoluemTypeMountPoint = MountPoint,
 	}
 }

@@ -159,7 +159,7 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
 				// IDatabaseInfo2 decides by its account type. Older implementations fall back to
 				// the flag, so a login is created only when an existing SQL account is not reused.
 				if (databaseInfo2 != null
-					? databaseInfo2.AccountType == DatabaseAccountType.SqlAccount
+					? databaseInfo2.AccountType == DatabaseAccountType.NewSql
 					: !databaseInfo.UseExistingSqlAccount)
 				{
 					CreateUserLogon(databaseInfo, dbServer);
@@ -572,7 +572,7 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
 			{
 				connectionString.Append("Encrypt=True;");
 			}
-			if (databaseInfo is IDatabaseInfo2 && ((IDatabaseInfo2)databaseInfo).AccountType == DatabaseAccountType.WindowsAccount)
+			if (databaseInfo is IDatabaseInfo2 && ((IDatabaseInfo2)databaseInfo).AccountType == DatabaseAccountType.ExistingWindows)
 			{
 				connectionString.Append("Integrated Security = SSPI;");
 			}

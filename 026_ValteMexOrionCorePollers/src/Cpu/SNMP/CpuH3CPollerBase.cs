@@ -47,7 +47,7 @@ namespace ValteMex.Orion.Core.Pollers.Cpu.SNMP
 
 			if (filteredEntPhysicalClass.Count == 0)
 			{
-				retVal.Outcome = ResultState.Error;
+				retVal.Outcome = ResultState.Failed;
 				retVal.Error = new ResultError(4000, "No modules with class 9 or 12 were found");
 				return retVal;
 			}
@@ -55,7 +55,7 @@ namespace ValteMex.Orion.Core.Pollers.Cpu.SNMP
 			var listCpuLoad = GetSubTree(OidCpuLoad);
 			if (listCpuLoad.Count == 0)
 			{
-				retVal.Outcome = ResultState.Error;
+				retVal.Outcome = ResultState.Failed;
 				retVal.Error = new ResultError(4000, "Missing CPU load information detected");
 				return retVal;
 			}

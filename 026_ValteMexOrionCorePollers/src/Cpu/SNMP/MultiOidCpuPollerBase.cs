@@ -46,7 +46,7 @@ namespace ValteMex.Orion.Core.Pollers.Cpu.SNMP
 
 		protected override PollerResultBase DoPoll()
 		{
-			var retVal = new MultiCoreCpuLoadResult { Outcome = ResultState.Error };
+			var retVal = new MultiCoreCpuLoadResult { Outcome = ResultState.Failed };
 			var rootCpuOid = SnmpHelper.CorrectMissingDotInOID(RootCpuLoadOID);
 			var indexOid = CpuIndexOID;
 			base.LogPoll(rootCpuOid);

@@ -44,7 +44,7 @@ namespace ValteMex.Orion.Core.Pollers.Cpu.SNMP
 		protected override PollerResultBase DoPoll()
 		{
 			base.LogPoll(CpuLoadOID);
-			var retVal = new MultiCoreCpuLoadResult {Outcome = ResultState.Error };
+			var retVal = new MultiCoreCpuLoadResult {Outcome = ResultState.Failed };
 			var oid = GetOid(CpuLoadOID);
 			int index = 0;
 			// A single OID always gives exactly one entry, at key 0.

@@ -45,7 +45,7 @@ namespace ValteMex.Orion.Core.Pollers.Cpu.WMI
                     cpu++;
                 }
             }
-            retVal.Outcome = ResultState.SuccessfulPoll;
+            retVal.Outcome = ResultState.Success;
             return retVal;
 		}
 
@@ -70,7 +70,7 @@ namespace ValteMex.Orion.Core.Pollers.Cpu.WMI
 			var inventorySettingsTyped = SettingsHelper.ValidateInventorySettings<WmiInventorySettings>(inventorySettings);
 			// Inventory checks only the OS version and does not query WMI.
 			var supported = OSVersionHelper.IsWindowsXPOrAbove(inventorySettingsTyped.WindowsVersion);
-			return new InventoryPollerResult { IsSupported = supported, Outcome = ResultState.SuccessfulPoll };
+			return new InventoryPollerResult { IsSupported = supported, Outcome = ResultState.Success };
 		}
 	}
 }

@@ -48,7 +48,7 @@ namespace ValteMex.Orion.Core.Pollers.Cpu.WMI
                     cpu++;
                 }
             }
-            retVal.Outcome = ResultState.SuccessfulPoll;
+            retVal.Outcome = ResultState.Success;
             return retVal;
 		}
 
@@ -79,7 +79,7 @@ namespace ValteMex.Orion.Core.Pollers.Cpu.WMI
             bool supported = inventorySettingsTyped.WindowsVersion.Major == 6 && inventorySettingsTyped.WindowsVersion.Minor == 1;
             log.DebugFormat("isSupported = {0}", supported);
 
-			return new InventoryPollerResult(){IsSupported = supported, Outcome = ResultState.SuccessfulPoll};
+			return new InventoryPollerResult(){IsSupported = supported, Outcome = ResultState.Success};
 		}
 	}
 }

@@ -46,7 +46,7 @@ namespace ValteMex.Orion.Core.Pollers.Cpu.WMI
                 }
             }
             
-            result.Outcome = ResultState.SuccessfulPoll;
+            result.Outcome = ResultState.Success;
             return result;
         }
 
@@ -55,7 +55,7 @@ namespace ValteMex.Orion.Core.Pollers.Cpu.WMI
             var inventorySettingsTyped = SettingsHelper.ValidateInventorySettings<WmiInventorySettings>(inventorySettings);
             // Support depends only on the OS version, the same as the formatted poller.
             var supported = OSVersionHelper.IsWindowsXPOrAbove(inventorySettingsTyped.WindowsVersion);
-            return new InventoryPollerResult { IsSupported = supported, Outcome = ResultState.SuccessfulPoll };
+            return new InventoryPollerResult { IsSupported = supported, Outcome = ResultState.Success };
         }
     }
 }

@@ -79,7 +79,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
             return new BasicMemoryResult()
                        {
-                           Outcome = (totalMemory <= 0 || freeMemory <= 0) ? ResultState.Error : ResultState.Success,
+                           Outcome = (totalMemory <= 0 || freeMemory <= 0) ? ResultState.Failed : ResultState.Success,
                            TotalMemory = totalMemory,
                            UsedMemory = freeMemory
                        };

@@ -129,7 +129,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             {
                 return new BasicMemoryResult()
                 {
-                    Outcome = ResultState.Error,
+                    Outcome = ResultState.Failed,
                     TotalMemory = -2,
                     UsedMemory = -2,
                     Error = new ResultError(31002, "COLUBRIS-USAGE-INFORMATION-MIB is not supported")
@@ -195,7 +195,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
             BasicMemoryResult result = new BasicMemoryResult()
             {
-                Outcome = ResultState.Error
+                Outcome = ResultState.Failed
             };
 
             var sizeSubTreeOids = GetSubTree("1.3.6.1.4.1.232.11.2.13.1.");
@@ -206,7 +206,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             if (sizeSubTreeOids.Count != freeMemorySubTreeOids.Count || freeMemorySubTreeOids.Count == 0)
             {
                 var errorMessage = string.Format("Unable to compute memory for {0}, cpqHoPhysicalMemorySize.Count:{1} != cpqHoPhysicalMemoryFree.Count:{2} or no values returned", Settings.TargetIP, sizeSubTreeOids.Count, freeMemorySubTreeOids.Count);
-                result.Outcome = ResultState.Error;
+                result.Outcome = ResultState.Failed;
                 result.Error = new ResultError(uint.MaxValue, errorMessage);
 
                 PollerBase.log.Error(errorMessage);

@@ -42,7 +42,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
             if (ciscoMemoryPools.Count == 0)
             {
-                return new CiscoMemoryResult() { Outcome = ResultState.Error };
+                return new CiscoMemoryResult() { Outcome = ResultState.Failed };
             }
 
             // 0 means no pool was found, since real row indexes start above zero.
@@ -58,7 +58,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
             if (systemMemoryIndex == 0)
             {
-                return new CiscoMemoryResult() { Outcome = ResultState.Error };
+                return new CiscoMemoryResult() { Outcome = ResultState.Failed };
             }
 
             // Both OIDs index the same pool row, so used and free refer to one pool.

@@ -47,14 +47,14 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             if (usedMemory.Count <= 0)
             {
                 log.DebugFormat("Missing usedMemory Oid - {0}", "1.3.6.1.4.1.9.9.109.1.1.1.1.12");
-                return new CiscoMultiMemoryResult() { Outcome = ResultState.Failure };
+                return new CiscoMultiMemoryResult() { Outcome = ResultState.Failed };
             }
 
             var freeMemory = GetSubTree("1.3.6.1.4.1.9.9.109.1.1.1.1.13");
             if (freeMemory.Count <= 0)
             {
                 log.DebugFormat("Missing freeMemory Oid - {0}", "1.3.6.1.4.1.9.9.109.1.1.1.1.13");
-                return new CiscoMultiMemoryResult() { Outcome = ResultState.Failure };
+                return new CiscoMultiMemoryResult() { Outcome = ResultState.Failed };
             }
 
             decimal sumOfUsedMemory = usedMemory.Sum(oid => oid.NumberValue);

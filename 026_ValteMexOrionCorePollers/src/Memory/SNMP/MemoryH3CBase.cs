@@ -59,7 +59,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
                     SnmpHelper.GetIndexFromOid).ToList();
             if (lstOfModules.Count == 0)
             {
-                result.Outcome = ResultState.Failure;
+                result.Outcome = ResultState.Failed;
                 result.Error = new ResultError(4000, "No modules with class 9 or 12 were found");
                 return result;
             }
@@ -67,7 +67,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             List<COID> oidOutTotalMemorySize = GetSubTree(OidTotalMemorySize);
             if (oidOutTotalMemorySize.Count == 0)
             {
-                result.Outcome = ResultState.Failure;
+                result.Outcome = ResultState.Failed;
                 result.Error = new ResultError(4000, "Missing total memory size OIDs");
                 return result;
             }
@@ -75,7 +75,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             List<COID> oidOutMemoryPercentUsed = GetSubTree(OidMemoryPercentUsed);
             if (oidOutMemoryPercentUsed.Count == 0)
             {
-                result.Outcome = ResultState.Failure;
+                result.Outcome = ResultState.Failed;
                 result.Error = new ResultError(4000, "Missing percent memory used OIDs");
                 return result;
             }
@@ -87,7 +87,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
                 string errorMsg = string.Format(
                     "Unable to compute memory for {0}, OidTotalMemorySize.Count:{1} != OidMemoryPercentUsed.Count:{2}",
                     Settings.TargetIP, oidOutTotalMemorySize.Count, oidOutMemoryPercentUsed.Count);
-                result.Outcome = ResultState.Failure;
+                result.Outcome = ResultState.Failed;
                 result.Error = new ResultError(uint.MaxValue, errorMsg);
                 return result;
             }

@@ -18,7 +18,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 		{
 			this.LogPoll();
 
-	        var result = new Core.Pollers.Memory.SNMP.BasicMemoryResult
+	        var result = new Core.Pollers.Memory.BasicMemoryResult
 	            {
 	                Outcome = Orion.Pollers.Framework.ResultState.Failed,
 	                TotalMemory = 0,

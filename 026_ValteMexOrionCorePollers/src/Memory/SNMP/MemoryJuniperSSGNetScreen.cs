@@ -40,7 +40,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             // No used rows marks a failure; an empty free subtree adds zero, so total then equals
             // used.
             if (oidBuffPool.Count == 0)
-                return new BasicMemoryResult {Outcome = ResultState.Failure};
+                return new BasicMemoryResult {Outcome = ResultState.Failed};
             decimal usedMemory = oidBuffPool.Sum(n => n.NumberValue);
 
             oidBuffPool = GetSubTree("1.3.6.1.4.1.3224.16.2.2");

@@ -52,7 +52,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 			try
 			{
                 var result = DoPoll((PollerSettingsBase)null);
-				return result.Outcome == ResultState.SuccessfulPoll ? InventoryPollerResult.SupportedResult : InventoryPollerResult.NotSupportedResult;
+				return result.Outcome == ResultState.Success ? InventoryPollerResult.SupportedResult : InventoryPollerResult.NotSupportedResult;
 			}
 			catch (SnmpResponseException snmpEx) // is thrown by DoPoll() for polling results != NoError
 			{
@@ -84,7 +84,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 			}
 			catch (SnmpResponseException snmpResponseException)
 			{
-				return new InventoryPollerResult { IsSupported = false, Outcome = ResultState.FailedPoll, Error = new ResultError(snmpResponseException.ErrorNumber, snmpResponseException.Message) };
+				return new InventoryPollerResult { IsSupported = false, Outcome = ResultState.Failed, Error = new ResultError(snmpResponseException.ErrorNumber, snmpResponseException.Message) };
 			}
 		}
 		#endregion

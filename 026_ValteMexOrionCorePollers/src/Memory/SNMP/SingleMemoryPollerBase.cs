@@ -42,18 +42,18 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 		public BasicMemoryResult PollTotalFree(string totalMemoryOid, string freeMemoryOid)
 		{
 			List<COID> coids = GetOids(new List<string> {totalMemoryOid, freeMemoryOid});
-			double total = RecomputeTotalMemory(coids[0].NumberValue);
-			double free = RecomputeFreeMemory(coids[1].NumberValue);
+			double total = RecomputeTotalMemory((double)coids[0].NumberValue);
+			double free = RecomputeFreeMemory((double)coids[1].NumberValue);
 			double used = total - free;
-			return new BasicMemoryResult { Outcome = ResultState.SuccessfulPoll, TotalMemory = total, UsedMemory = used };
+			return new BasicMemoryResult { Outcome = ResultState.Success, TotalMemory = total, UsedMemory = used };
 		}
 
 		public BasicMemoryResult PollTotalUsed(string totalMemoryOid, string usedMemoryOid)
 		{
 			List<COID> coids = GetOids(new List<string> {totalMemoryOid, usedMemoryOid});
-			double total = RecomputeTotalMemory(coids[0].NumberValue);
-			double used = RecomputeUsedMemory(coids[1].NumberValue);
-			return new BasicMemoryResult { Outcome = ResultState.SuccessfulPoll, TotalMemory = total, UsedMemory = used };
+			double total = RecomputeTotalMemory((double)coids[0].NumberValue);
+			double used = RecomputeUsedMemory((double)coids[1].NumberValue);
+			return new BasicMemoryResult { Outcome = ResultState.Success, TotalMemory = total, UsedMemory = used };
 		}
 
 		/// <summary>

@@ -37,7 +37,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory.WMI
 
             // Starts as an error so that an empty reader leaves the result failed with the -2
             // sentinels.
-            BasicMemoryResult result = new BasicMemoryResult(){Outcome = ResultState.Error};
+            BasicMemoryResult result = new BasicMemoryResult(){Outcome = ResultState.Failed};
             SelectQuery query = WmiQueryBuilder.GetSelectQuery("Win32_OperatingSystem", "TotalVirtualMemorySize", "FreeVirtualMemory");
             var wmiRequest = CreateWmiRequest(query);
             var connection = this.GroupingCachedConnection ?? this.Manager.OpenConnection(wmiRequest);

@@ -75,7 +75,7 @@ namespace ValteMex.Orion.Core.Pollers.Node.ResponseTime
             return new NodeStatusAndResponseTimeResult();
         }
 
-        public void Initialize(IServiceProvider provider)
+        public void Initialize(System.IServiceProvider provider)
         {
             PollerProgressService = (IPollerProgressService)provider.GetService(typeof(IPollerProgressService));
         }

@@ -105,7 +105,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
             {
                 // A no-such-object reply means the device lacks the table; any other SNMP error is
                 // rethrown to the caller.
-                if (ex.ErrorNumber == SnmpPollingHelper.SnmpNoSuchObject)
+                if (ex.ErrorNumber == ValteMex.Common.Snmp.ErrorCode.ERROR_CODE_NO_SUCH_NAME)
                 {
                     return InventoryPollerResult.NotSupportedResult;
                 }

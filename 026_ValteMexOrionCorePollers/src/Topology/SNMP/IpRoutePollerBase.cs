@@ -55,7 +55,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
             return new RouterPollerResult
             {
                 Error = ResultError.NoErrorInstance,
-                Outcome = ResultState.Uninitialized
+                Outcome = ResultState.Unknown
             };
         }
 
@@ -371,7 +371,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
             }
             catch (SnmpResponseException ex)
             {
-                if (ex.ErrorNumber == SnmpPollingHelper.SnmpNoSuchObject)
+                if (ex.ErrorNumber == ValteMex.Common.Snmp.ErrorCode.ERROR_CODE_NO_SUCH_NAME)
                 {
                     return InventoryPollerResult.NotSupportedResult;
                 }
@@ -390,7 +390,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
             }
             catch (SnmpResponseException ex)
             {
-                if (ex.ErrorNumber == SnmpPollingHelper.SnmpNoSuchObject)
+                if (ex.ErrorNumber == ValteMex.Common.Snmp.ErrorCode.ERROR_CODE_NO_SUCH_NAME)
                 {
                     return false;
                 }

@@ -77,7 +77,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
             }
             catch (SnmpResponseException ex)
             {
-                if (ex.ErrorNumber == SnmpPollingHelper.SnmpNoSuchObject)
+                if (ex.ErrorNumber == ValteMex.Common.Snmp.ErrorCode.ERROR_CODE_NO_SUCH_NAME)
                 {
                     return InventoryPollerResult.NotSupportedResult;
                 }

@@ -19,7 +19,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
 
         protected override NodeLayer2Result DoPoll()
         {
-            var result = new NodeLayer2Result { Outcome = ResultState.Error };
+            var result = new NodeLayer2Result { Outcome = ResultState.Failed };
             var resultEntries = new List<Layer2TopologyItem>();
 
             // Save must come before the VLAN loop, since InjectVlanInfo throws otherwise. A second

@@ -22,7 +22,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
 
         protected override NodeLayer2Result DoPoll()
         {
-            var result = new NodeLayer2Result {Outcome = ResultState.Error};
+            var result = new NodeLayer2Result {Outcome = ResultState.Failed};
             var layer2Items = new List<Layer2TopologyItem>();
 
             // Null is passed for the VLAN argument, so entries are read without VLAN context.

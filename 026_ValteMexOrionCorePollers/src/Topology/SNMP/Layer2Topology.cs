@@ -43,7 +43,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
 
             // Starts as Error and becomes Success as soon as any one forwarding-table, neighbour
             // or spanning-tree sub-poller succeeds, so a single working source is enough.
-            var result = new Layer2TopologyResults() { Outcome = ResultState.Error };
+            var result = new Layer2TopologyResults() { Outcome = ResultState.Failed };
             VlanIDsPollerSettings vlansSettings;
 
             // Runs first because the VLAN IDs it returns become the settings passed to the
@@ -163,7 +163,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
 		    var result = new InventoryPollerResult()
 		    {
 		        IsSupported = false,
-                Outcome = ResultState.Error,
+                Outcome = ResultState.Failed,
 		    };
 
             var inventory = new Layer2TopologyInventory().DoInventory(Globals, Settings, InventorySettings, Credentials) as InventoryPollersResult;

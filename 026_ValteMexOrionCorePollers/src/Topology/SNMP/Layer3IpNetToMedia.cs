@@ -36,7 +36,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
         {
             LogPoll();
 
-            var pollerResult = new NodeLayer3Result { Outcome = ResultState.Fail };
+            var pollerResult = new NodeLayer3Result { Outcome = ResultState.Failed };
 
             var table = GetTable(new List<string>
                                  {
@@ -105,7 +105,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
             {
                 // A generic SNMP error means the agent lacks the table and is reported as not
                 // supported; any other failure propagates.
-                if (ex.ErrorNumber == (uint)SnmpErrorCodes.snmpError)
+                if (ex.ErrorNumber == ValteMex.Common.Snmp.ErrorCode.ERROR_CODE_GENERROR)
                 {
                     return InventoryPollerResult.NotSupportedResult;
                 }

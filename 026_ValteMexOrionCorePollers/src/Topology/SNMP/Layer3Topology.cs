@@ -41,7 +41,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
 
             // Unlike the switching wrapper, the outcome here is overwritten by each sub-poller
             // that returns a result, so the last one to respond decides Outcome and Error.
-            var result = new Layer3TopologyResults() { Outcome = ResultState.Error };
+            var result = new Layer3TopologyResults() { Outcome = ResultState.Failed };
 
             if (!string.IsNullOrEmpty(PollerSettings.Layer3PollerType))
             {
@@ -145,7 +145,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
 		    var result = new InventoryPollerResult()
 		    {
 		        IsSupported = false,
-                Outcome = ResultState.Error,
+                Outcome = ResultState.Failed,
 		    };
 
             var inventory = new Layer3TopologyInventory().DoInventory(Globals, Settings, InventorySettings, Credentials) as InventoryPollersResult;

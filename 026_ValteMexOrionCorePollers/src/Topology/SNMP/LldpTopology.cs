@@ -38,7 +38,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
         {
             LogPoll();
 
-            var pollerResult = new NodeLldpResult { Outcome = ResultState.Fail };
+            var pollerResult = new NodeLldpResult { Outcome = ResultState.Failed };
 
             var table = GetTable(new List<string>
                                  {
@@ -142,7 +142,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
             }
             catch (SnmpResponseException ex)
             {
-                if (ex.ErrorNumber == (uint)SnmpErrorCodes.snmpError)
+                if (ex.ErrorNumber == ValteMex.Common.Snmp.ErrorCode.ERROR_CODE_GENERROR)
                 {
                     return InventoryPollerResult.NotSupportedResult;
                 }

@@ -22,7 +22,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
 
         protected override NodePortsMapResult DoPoll()
         {
-            var result = new NodePortsMapResult { Outcome = ResultState.Error};
+            var result = new NodePortsMapResult { Outcome = ResultState.Failed};
             // The Juniper mapping starts from the plain dot1dBase port-to-ifIndex map; if that
             // poll fails, its error is returned unchanged and no VLAN data is read.
             var map = (NodePortsMapResult) new PortsDot1dBaseNoVLANs().DoPoll(Globals, Settings, PollerSettings, Credentials);
@@ -123,7 +123,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
             {
                 // NoSuchName means the agent lacks one of the tables, so it is reported as
                 // unsupported; any other SNMP error propagates to the caller.
-                if (ex.ErrorNumber == (uint)SnmpManager.ErrorCode.NoSuchName)
+                if (ex.ErrorNumber == ValteMex.Common.Snmp.ErrorCode.ERROR_CODE_NO_SUCH_NAME)
                 {
                     return InventoryPollerResult.NotSupportedResult;
                 }

@@ -115,7 +115,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
             {
                 return new InventoryPollerResult
                 {
-                    Outcome = ResultState.Error,
+                    Outcome = ResultState.Failed,
                     Error = new ResultError(ex.ErrorNumber, ex.Message)
                 };
             }
@@ -223,7 +223,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
 
                         // NoSuchName is still a valid VLAN-indexed response, so indexing stays
                         // marked as supported while the retry limit allows more VLANs.
-                        if (ex.ErrorNumber == (uint) SnmpManager.ErrorCode.NoSuchName)
+                        if (ex.ErrorNumber == ValteMex.Common.Snmp.ErrorCode.ERROR_CODE_NO_SUCH_NAME)
                         {
                             if (i < FastTopologyInventoryMaxRetries)
                             {

@@ -5,7 +5,6 @@ using ValteMex.Logging;
 using ValteMex.Net.SNMP;
 using ValteMex.Orion.Core.Models.Enums;
 using ValteMex.Orion.Core.Pollers.Topology.Results;
-using ValteMex.Orion.Core.Pollers.Utils;
 using ValteMex.Orion.Pollers.Framework.SNMP;
 
 namespace ValteMex.Orion.Core.Pollers.Topology.SNMP

@@ -58,7 +58,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
 				NewVolumeDescriptor = GetVolumeDescriptor(reader).Encode(),
                 VolumeType = VolumeType.MountPoint.ToString(),
 				DeviceId = WmiReaderHelper.ReadValue<string>(reader, "DeviceID"),
-				Outcome = ResultState.ResultFound
+				Outcome = ResultState.Success
 			};
 		}
 
@@ -116,7 +116,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
 			        result.VolumeFound = r.VolumeFound;
 			        result.VolumeType = r.VolumeType;
 			        result.DeviceId = r.DeviceId;
-			        result.Outcome = ResultState.ResultFound;
+			        result.Outcome = ResultState.Success;
 			    }
 			}
 			return result;

@@ -75,7 +75,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
 					result.UsedSpace = UInt64.MaxValue;
 					log.WarnFormat("Skipping Settting Usespace Value for Node:{0} volume:{1} Size:{2} FreeSpace:{3}", this.Settings.ToString(), ((volPollerSetting)).ToString(), result.Size, freeSpace);
 				}
-				result.Outcome = ResultState.ResultFound;
+				result.Outcome = ResultState.Success;
 				return true;
 			}
 			// A non-matching row leaves Outcome unset and marks statistics as not polled, so
@@ -174,7 +174,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
 			}
 
             // Outcome is set to found even if the reader returned no rows.
-            result.Outcome = ResultState.ResultFound;
+            result.Outcome = ResultState.Success;
 			log.DebugFormat("Result of mount point performance data poll: {0}", result);
 		}
 	}

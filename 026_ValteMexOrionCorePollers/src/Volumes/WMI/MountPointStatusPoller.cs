@@ -62,7 +62,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
                 var size = WmiReaderHelper.ReadNullableValue<UInt64>(reader, "Capacity");
 				// Status is true whenever the volume appears in the Win32_Volume results.
 				result.Status = true;
-				result.Outcome = ResultState.ResultFound;
+				result.Outcome = ResultState.Success;
 				return true;
 			}
 			return false;

@@ -82,7 +82,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
 			var returnResult = new VolumeWmiDetailsResult
 			{
 				VolumeFound = false,
-				Outcome = ResultState.Failure
+				Outcome = ResultState.Failed
 			};
 
 			// The loop does not stop at a match, so if several rows match, the last one wins.

@@ -126,7 +126,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
                 {
                     // A caption miss on a fixed disk of the configured type rejects the volume
                     // outright, whatever the name or serial number would score.
-                    if (string.Equals(newVolType, VolumeType.FIXED_DISK.ToString(), StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(newVolType, VolumeType.FixedDisk.ToString(), StringComparison.OrdinalIgnoreCase))
                         return false;
                 }
             }

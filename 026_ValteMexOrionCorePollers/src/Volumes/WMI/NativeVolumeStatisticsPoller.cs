@@ -115,7 +115,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
             }
             if (!result.StatisticsPolled && !result.PerformancePolled)
             {
-                result.Outcome = ResultState.Failure;
+                result.Outcome = ResultState.Failed;
             }
             return result;
         }

@@ -56,7 +56,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
                 // being present, not on its size.
                 WmiReaderHelper.ReadNullableValue<ulong>(reader, "Size");
                 result.Status = true;
-                result.Outcome = ResultState.Successful;
+                result.Outcome = ResultState.Success;
                 return true;
             }
             return false;

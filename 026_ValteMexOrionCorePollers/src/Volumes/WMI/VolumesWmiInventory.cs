@@ -53,7 +53,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
             InventoryPollersResult pollers = GetSupportedPollers(inventorySettings);
 
             result.PollerTypes = pollers.PollerTypes;
-            result.Outcome = ResultState.Successful;
+            result.Outcome = ResultState.Success;
             return result;
         }
         

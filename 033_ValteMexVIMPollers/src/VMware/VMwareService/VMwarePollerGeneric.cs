@@ -118,7 +118,7 @@ namespace ValteMex.VIM.Pollers.VMware.VMwareService
                     vmwareConnection.Disconnect();
                     return new VMwarePollerResult
                     {
-                        Outcome = ResultState.Error,
+                        Outcome = ResultState.Failed,
                         JobState = VMwareJobState.BadCredentials,
                         JobErrorMessage = GetPollingErrorMessage(PollingErrorMessageType.Connecting, ex.InnerException == null ? ex.Message : ex.InnerException.Message),
                         PollingTask = poller.PollingTask
@@ -131,7 +131,7 @@ namespace ValteMex.VIM.Pollers.VMware.VMwareService
                     vmwareConnection.Disconnect();
                     return new VMwarePollerResult
                     {
-                        Outcome = ResultState.Error,
+                        Outcome = ResultState.Failed,
                         JobState = VMwareJobState.Error,
                         JobErrorMessage = GetPollingErrorMessage(PollingErrorMessageType.Connecting, ex.Message),
                         PollingTask = poller.PollingTask
@@ -157,7 +157,7 @@ namespace ValteMex.VIM.Pollers.VMware.VMwareService
                         // error while parsing property description
                         return new VMwarePollerResult
                         {
-                            Outcome = ResultState.Error,
+                            Outcome = ResultState.Failed,
                             JobState = VMwareJobState.Error,
                             JobErrorMessage = GetPollingErrorMessage(PollingErrorMessageType.Polling, Resources.VIMLIBCODE_AK0_17),
                             PollingTask = poller.PollingTask
@@ -241,7 +241,7 @@ namespace ValteMex.VIM.Pollers.VMware.VMwareService
                     log.WarnFormat("VMware Polling error for node {0} - We don't support your version of environment", sIp);
                     return new VMwarePollerResult
                     {
-                        Outcome = ResultState.Error,
+                        Outcome = ResultState.Failed,
                         JobState = VMwareJobState.Error,
                         JobErrorMessage = GetPollingErrorMessage(PollingErrorMessageType.Connecting, "We don't support your version of environment"),
                         PollingTask = poller.PollingTask

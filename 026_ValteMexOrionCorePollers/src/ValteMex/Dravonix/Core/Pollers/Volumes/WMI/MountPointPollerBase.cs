@@ -108,7 +108,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
         }
 
         public static string VolumeTypeDescription = VolumeTypeHelper.GetLocalizedVolumeType(
-            VolumeType.VoluemTypeMountPoint);
+            VolumeType.MountPoint);
     }
 
 }

@@ -42,7 +42,7 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
                 // Every padded result carries the same error number and message from the one
                 // exception that ended the group.
                 resultInstance.Error = new ResultError(errorNumber, ex.Message);
-                resultInstance.Outcome = ResultState.Failure;
+                resultInstance.Outcome = ResultState.Failed;
 
                 results.Add(resultInstance);
             }

@@ -1,4 +1,4 @@
-namespace ValteMex.Orion.Core.Common
+namespace ValteMex.VIM.Common
 {
     public interface IBusinessLayer
     {

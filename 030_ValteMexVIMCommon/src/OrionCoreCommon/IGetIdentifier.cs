@@ -1,4 +1,4 @@
-namespace ValteMex.VIM.Common.Models
+namespace ValteMex.Orion.Core.Common.Models
 {
     public interface IGetIdentifier<out T>
     {

@@ -1,0 +1,8 @@
+namespace ValteMex.VIM.VMware.Enums
+{
+    public enum ConnectionState
+    {
+        Disconnected,
+        Connected
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Xml;
+using Newtonsoft.Json;
+using ValteMex.Orion.Pollers.Framework;
+
+namespace PollerCollectorHost
+{
+    /// <summary>
+    /// Plays the collector that runs pollers: reads a job (JSON, types named by "$type"), creates
+    /// the assigned poller by its poller type through PollerFactory, initializes it, polls the node
+    /// and prints the result as the collector hands it on (its data contract). A job with an
+    /// inventory runs that inventory instead.
+    /// </summary>
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            if (args.Length != 1)
+            {
+                Console.Error.WriteLine("usage: PollerCollectorHost <job.json>");
+                return 2;
+            }
+
+            // The collector loads its poller plugins before it looks pollers up.
+            Assembly.Load("ValteMex.Orion.Core.Pollers");
+
+            var job = JsonConvert.DeserializeObject<CollectorJob>(File.ReadAllText(args[0]),
+                new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto });
+
+            object result;
+            if (job.Inventory != null)
+            {
+                result = job.Inventory.DoInventory(job.GlobalSettings, job.NodeSettings, job.InventorySettings, job.Credential);
+            }
+            else
+            {
+                IPoller poller = PollerFactory.GetInstance().CreatePoller(job.Configuration.Assignment.PollerType);
+                var init = poller as IPollerInit;
+                if (init != null)
+                {
+                    var services = new ServiceContainer();
+                    services.AddService(typeof(IPollerProgressService), new ConsoleProgressService());
+                    init.Initialize(services);
+                }
+                result = poller.DoPoll(job.GlobalSettings, job.NodeSettings, job.Configuration.Settings, job.Credential);
+            }
+
+            using (var writer = XmlWriter.Create(Console.Out, new XmlWriterSettings { Indent = true, OmitXmlDeclaration = true }))
+            {
+                new DataContractSerializer(result.GetType()).WriteObject(writer, result);
+            }
+            Console.WriteLine();
+            return 0;
+        }
+    }
+}

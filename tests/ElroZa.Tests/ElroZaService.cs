@@ -1,0 +1,145 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading;
+using System.Xml.Linq;
+using ValteMex.NTM.JobSchedulingService.Contract;
+
+namespace ElroZa.Tests
+{
+    /// <summary>
+    /// Runs a copy of the built service with "mono-service ElroZa.exe", its store and results in a
+    /// folder of its own and this test assembly installed as a job plug-in.
+    /// </summary>
+    public sealed class ElroZaService : IDisposable
+    {
+        private const string SchedulingServiceAddress = "net.tcp://127.0.0.1:17810/NTM/JobSchedulingService";
+
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "ElroZaTest-" + Guid.NewGuid().ToString("N"));
+        private readonly string serviceFolder;
+        private Process process;
+
+        public ElroZaService()
+        {
+            serviceFolder = Path.Combine(folder, "service");
+            string build = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            foreach (string file in Directory.GetFiles(build, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(serviceFolder, file.Substring(build.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+
+            // The job's own assembly is in the plug-in folder; the engine's assemblies are resolved
+            // from the service folder.
+            string pluginFolder = Path.Combine(serviceFolder, "plugins", "TestPlugin");
+            Directory.CreateDirectory(pluginFolder);
+            string assembly = Path.Combine(build, "ElroZa.Tests.dll");
+            File.Copy(assembly, Path.Combine(pluginFolder, "ElroZa.Tests.dll"));
+            new XElement("plugin",
+                new XElement("assemblyName", "ElroZa.Tests"),
+                new XElement("name", "TestPlugin"),
+                new XElement("rootPath", pluginFolder),
+                new XElement("assemblyResolvePath", serviceFolder)).Save(Path.Combine(serviceFolder, "plugins", "TestPlugin.plugin"));
+
+            string config = Path.Combine(serviceFolder, "ElroZa.exe.config");
+            XDocument document = XDocument.Load(config);
+            XElement appSettings = document.Root.Element("appSettings");
+            appSettings.Elements().Single(n => (string)n.Attribute("key") == "ConnectionString")
+                .SetAttributeValue("value", "Data Source=" + Path.Combine(folder, "data", "JEv2Storage.db") + ";BinaryGUID=False");
+            appSettings.Elements().Single(n => (string)n.Attribute("key") == "MapfilesStorage")
+                .SetAttributeValue("value", Path.Combine(folder, "data", "Results"));
+            document.Root.Element("log4net").Element("root").Element("level").SetAttributeValue("value", "DEBUG");//DEBUGTMP
+            document.Save(config);
+        }
+
+        public Process Process
+        {
+            get { return process; }
+        }
+
+        public string Log
+        {
+            get
+            {
+                using (var stream = new FileStream(Path.Combine(serviceFolder, "Logs", "ElroZa.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (var reader = new StreamReader(stream))
+                    return reader.ReadToEnd();
+            }
+        }
+
+        /// <summary>
+        /// Returns once the service listens, or false when its process ended first.
+        /// </summary>
+        public bool Start(string arguments = "")
+        {
+            var startInfo = new ProcessStartInfo("mono-service",
+                string.Format("--no-daemon -d:{0} -l:{1} {2} {3}", serviceFolder, Path.Combine(folder, "ElroZa.lock"), Path.Combine(serviceFolder, "ElroZa.exe"), arguments))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            startInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
+            process = Process.Start(startInfo);
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+
+            DateTime deadline = DateTime.UtcNow.AddSeconds(60);
+            while (!IsListening())
+            {
+                if (process.WaitForExit(200))
+                    return false;
+                if (DateTime.UtcNow > deadline)
+                    throw new TimeoutException("The service did not start.");
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Stops the service the way the service manager does, with SIGTERM.
+        /// </summary>
+        public void Stop()
+        {
+            if (process != null && !process.HasExited)
+            {
+                Process.Start("kill", "-TERM " + process.Id).WaitForExit();
+                if (!process.WaitForExit(30000))
+                    process.Kill();
+                process.WaitForExit();
+            }
+        }
+
+        public IJobSchedulingService CreateClient()
+        {
+            return new ChannelFactory<IJobSchedulingService>(
+                new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = 67108864 }, SchedulingServiceAddress).CreateChannel();
+        }
+
+        public void Dispose()
+        {
+            if (process != null && !process.HasExited)
+            {
+                process.Kill();
+                process.WaitForExit();
+            }
+            //Directory.Delete(folder, true);
+        }
+
+        private static bool IsListening()
+        {
+            try
+            {
+                using (new TcpClient("127.0.0.1", 17810))
+                    return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+    }
+}
