@@ -52,7 +52,7 @@ namespace ValteMex.Orion.Pollers.Framework
             {
                 foreach (var exception in ex.LoaderExceptions)
                 {
-                    _log.VerboseFormat("Unable to load all types from '{0}': {1}", assembly.FullName, exception);
+                    _log.Verbose(string.Format("Unable to load all types from '{0}'", assembly.FullName), exception);
                 }
 
                 List<System.Type> goodTypes = new List<Type>();

@@ -19,6 +19,13 @@ namespace ValteMex.VIM.Common
         Undefined = 17,
 
         /// <summary>
+        /// A discovered entity that is offered for management and not yet managed.
+        /// </summary>
+        Proposed = 31,
+        Managed = Up,
+        UnknownOrOffline = Unknown,
+
+        /// <summary>
         /// Internal status used when processing converged chart data (to avoid missing entities with no chart data records) 
         /// as it can be mapped to no specific status. It should not be exposed outside of dal of virtualization Engine.
         /// </summary>

@@ -10,6 +10,7 @@ using ValteMex.Orion.Core.Models.DiscoveredObjects;
 using ValteMex.Orion.Core.Models.Discovery;
 using ValteMex.Orion.Core.Models.Interfaces;
 using ValteMex.Orion.Core.SharedCredentials;
+using Credential = ValteMex.Orion.Core.SharedCredentials.Credential;
 using ValteMex.Orion.Core.SharedCredentials.Credentials;
 using ValteMex.Orion.Discovery.Contract;
 using ValteMex.Orion.Discovery.Contract.DiscoveryPlugin;

@@ -57,6 +57,7 @@ namespace ValteMex.Logging
         public void Trace(object message) => Write(Level.Trace, message, null);
         public void TraceFormat(string format, params object[] args) => WriteFormat(Level.Trace, format, args);
         public void Verbose(object message) => Write(Level.Verbose, message, null);
+        public void Verbose(object message, Exception exception) => Write(Level.Verbose, message, exception);
         public void VerboseFormat(string format, params object[] args) => WriteFormat(Level.Verbose, format, args);
 
         public void Debug(object message) => log.Debug(message);

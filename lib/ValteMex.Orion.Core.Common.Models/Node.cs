@@ -22,5 +22,20 @@ namespace ValteMex.Orion.Core.Common.Models
 
         [DataMember]
         public SNMPVersion SNMPVersion { get; set; }
+
+        [DataMember]
+        public string ObjectSubType { get; set; }
+
+        [DataMember]
+        public string MachineType { get; set; }
+
+        [DataMember]
+        public string Vendor { get; set; }
+
+        [DataMember]
+        public string VendorIcon { get; set; }
+
+        [DataMember]
+        public string EntityType { get; set; }
     }
 }

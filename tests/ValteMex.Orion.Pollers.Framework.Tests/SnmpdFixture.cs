@@ -13,7 +13,7 @@ namespace ValteMex.Orion.Pollers.Tests
     /// </summary>
     public class SnmpdFixture
     {
-        public const int Port = 16162;
+        public const int Port = 16161;
 
         public SnmpdFixture()
         {

@@ -15,7 +15,7 @@ namespace ValteMex.JobEngine.WorkerProcess
         static readonly Log log = new Log();
 
         private Exception error;
-        private JobState jobState;
+        private JobState jobState = JobState.Starting;
         private IInternalJob job;
         private DateTime submitTime;
         private DateTime startTime;

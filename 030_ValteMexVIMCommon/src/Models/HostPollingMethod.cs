@@ -18,6 +18,10 @@ namespace ValteMex.VIM.Common.Models
 		/// <summary>
 		/// Poll host directly
 		/// </summary>
-		[EnumMember(Value = "Directly")] Directly
+		[EnumMember(Value = "Directly")] Directly,
+
+		[EnumMember(Value = "WMI")] WMI,
+
+		HyperV = WMI
 	}
 }

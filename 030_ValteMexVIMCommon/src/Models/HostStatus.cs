@@ -38,5 +38,7 @@ namespace ValteMex.VIM.Common.Models
 		/// Node is unmanaged in Orion, so host will be too
 		/// </summary>
 		[EnumMember(Value = "NodeUnmanaged")] NodeUnmanaged = 5,
+
+		[EnumMember(Value = "Manageable")] Manageable = 6,
 	}
 }

@@ -10,6 +10,7 @@ namespace ValteMex.VIM.Common.Models
 		/// </summary>
 		[EnumMember(Value = "VIM")] VIM,
 		[EnumMember(Value = "VMan")] VMan,
-		[EnumMember(Value = "NotDetermined")] NotDetermined
+		[EnumMember(Value = "NotDetermined")] NotDetermined,
+		[EnumMember(Value = "Discovery")] Discovery
 	}
 }

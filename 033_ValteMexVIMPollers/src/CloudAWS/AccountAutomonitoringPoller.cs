@@ -9,6 +9,7 @@ using ValteMex.CloudMonitoring.Contract.Credentials;
 using ValteMex.CloudMonitoring.Shared.AwsRegions;
 using ValteMex.Logging;
 using ValteMex.Orion.Core.SharedCredentials;
+using Credential = ValteMex.Orion.Core.SharedCredentials.Credential;
 using ValteMex.Orion.Pollers.Framework;
 using ValteMex.VIM.Common;
 using ValteMex.VIM.Common.Models;

@@ -9,6 +9,7 @@ using ValteMex.CloudMonitoring.Shared;
 using ValteMex.Logging;
 using ValteMex.Logging.CustomLogging;
 using ValteMex.Orion.Core.SharedCredentials;
+using Credential = ValteMex.Orion.Core.SharedCredentials.Credential;
 using ValteMex.Orion.Pollers.Framework;
 using ValteMex.VIM.Common.CloudMonitoring;
 using ValteMex.VIM.Common.Models;

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using ValteMex.VIM.Common.Models;
+
+namespace ValteMex.VIM.Data
+{
+    public interface IServiceURIDAL
+    {
+        IEnumerable<ServiceURI> GetVMServiceURIs();
+    }
+}
