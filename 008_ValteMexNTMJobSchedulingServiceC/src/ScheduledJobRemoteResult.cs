@@ -11,8 +11,15 @@ namespace ValteMex.NTM.JobSchedulingService.Contract
 		[DataMember(Name = "JobId")]
 		public Guid JobId { get; set; }
 
-		[DataMember(Name = "Endpoint")]
 		public EndpointAddress Endpoint { get; set; }
+
+		// EndpointAddress itself is no data contract; it travels in its WS-Addressing 1.0 form.
+		[DataMember(Name = "Endpoint")]
+		private EndpointAddress10 EndpointData
+		{
+			get { return Endpoint == null ? null : EndpointAddress10.FromEndpointAddress(Endpoint); }
+			set { Endpoint = value == null ? null : value.ToEndpointAddress(); }
+		}
 
 		[DataMember(Name = "FilePath")]
 		public string FilePath { get; set; }

@@ -38,6 +38,7 @@ using ValteMex.Orion.Discovery.Contract.Inventory;
 using ValteMex.Orion.Discovery.Contract.Models;
 using ValteMex.Orion.Discovery.Contract.PostProcessing;
 using ValteMex.Orion.Discovery.Framework.Deduplication;
+using IPAddressRange = ValteMex.Orion.Core.Models.Discovery.IPAddressRange;
 
 namespace ValteMex.Orion.Core.DiscoveryPlugin
 {

@@ -6,7 +6,6 @@ using ValteMex.Orion.Core.Common;
 using ValteMex.Orion.Core.Common.Models;
 using ValteMex.Orion.Core.Models.Discovery;
 using ValteMex.Orion.Core.Models.DiscoveredObjects;
-using ValteMex.Orion.Core.Models.OrionModels;
 
 namespace ValteMex.Orion.Core.DiscoveryPlugin
 {

@@ -11,11 +11,11 @@ using ValteMex.Orion.Core.Common.Models;
 using ValteMex.Orion.Core.DiscoveryPlugin.DAL;
 using ValteMex.Orion.Core.Models.DiscoveredObjects;
 using ValteMex.Orion.Core.Models.Discovery;
+using ValteMex.Orion.Core.Models.Enums;
 using ValteMex.Orion.Core.SharedCredentials.Credentials;
 using ValteMex.Common.Snmp;
 using ValteMex.Orion.Common;
 using ValteMex.Orion.Core.Strings;
-using Engine = ValteMex.Orion.Core.Common.Models.Engine;
 using CoreCredentials = ValteMex.Orion.Core.Models.Credentials;
 using ValteMex.Logging;
 
@@ -157,9 +157,9 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
             {
                 log.DebugFormat("Inserting node. EngineID: {0}, IP: {1}", node.EngineID, node.IpAddress);
                 NodeBLDAL.InsertNode(node);
-                // InsertNode reports an existing node by leaving Id at -1; no indication is sent
+                // InsertNode reports an existing node by leaving ID at -1; no indication is sent
                 // in that case.
-                if (node.Id == -1)
+                if (node.ID == -1)
                 {
                     log.DebugFormat("Node already exits. EngineID: {0}, IP: {1}", node.EngineID, node.IpAddress);
                     return false;
@@ -314,7 +314,7 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
                 catch (Exception exception)
                 {
                     // invalid IP address. invalid nodes is possible in current Nodes table
-                    log.Warn(string.Format("Can't parse node IpAddress:'{0}', NodeId:'{1}'", orionNode.IpAddress, orionNode.Id), exception);
+                    log.Warn(string.Format("Can't parse node IpAddress:'{0}', NodeId:'{1}'", orionNode.IpAddress, orionNode.ID), exception);
                     continue;
                 }
 
@@ -384,8 +384,8 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
             {
                 throw new ArgumentNullException("credential");
             }
-            orionNode.NodeSubType = NodeSubType.SNMP;
-            orionNode.ObjectSubType = NodeSubType.SNMP.ToString();
+            orionNode.NodeSubType = DiscoveredNodeSubType.SNMP;
+            orionNode.ObjectSubType = DiscoveredNodeSubType.SNMP.ToString();
 
             var snmpCredV2 = credential as CoreCredentials.SnmpCredentialsV2;
             var snmpCredV3 = credential as CoreCredentials.SnmpCredentialsV3;
@@ -397,11 +397,11 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
                 // SNMPv2c; only a node discovered as SNMPv1 stays on v1.
                 if (discoveredNodeSnmpVersion == CoreCredentials.SNMPVersion.SNMP1)
                 {
-                    orionNode.SNMPVersion = SNMPVersion.SNMP1;
+                    orionNode.SNMPVersion = CoreCredentials.SNMPVersion.SNMP1;
                 }
                 else
                 {
-                    orionNode.SNMPVersion = SNMPVersion.SNMP2c;
+                    orionNode.SNMPVersion = CoreCredentials.SNMPVersion.SNMP2c;
                 }
                 orionNode.ReadOnlyCredentials = new SnmpCredentials();
                 orionNode.ReadOnlyCredentials.CommunityString = snmpCredV2.Community;
@@ -412,7 +412,7 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
             if(snmpCredV3 != null)
             {
                 orionNode.SNMPPort = snmpPort;
-                orionNode.SNMPVersion = SNMPVersion.SNMP3;
+                orionNode.SNMPVersion = CoreCredentials.SNMPVersion.SNMP3;
                 orionNode.ReadOnlyCredentials = new SnmpCredentials();
                 orionNode.ReadOnlyCredentials.SNMPv3UserName = snmpCredV3.UserName;            
                 orionNode.ReadOnlyCredentials.SNMPV3PrivKeyIsPwd = snmpCredV3.PrivacyKeyIsPassword;
@@ -426,31 +426,31 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
                 switch (snmpCredV3.PrivacyType)
                 {
                     case CoreCredentials.SNMPv3PrivacyType.DES56:
-                        orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = SNMPv3PrivacyType.CBC_DES;
+                        orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = CoreCredentials.SNMPv3PrivacyType.DES56;
                         break;
                     case CoreCredentials.SNMPv3PrivacyType.AES128:
-                        orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = SNMPv3PrivacyType.CFB_AES128;
+                        orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = CoreCredentials.SNMPv3PrivacyType.AES128;
                         break;
                     case CoreCredentials.SNMPv3PrivacyType.AES192:
-                        orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = SNMPv3PrivacyType.CFB_AES192;
+                        orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = CoreCredentials.SNMPv3PrivacyType.AES192;
                         break;
                     case CoreCredentials.SNMPv3PrivacyType.AES256:
-                        orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = SNMPv3PrivacyType.CFB_AES256;
+                        orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = CoreCredentials.SNMPv3PrivacyType.AES256;
                         break;
                     default:
-                        orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = SNMPv3PrivacyType.None;
+                        orionNode.ReadOnlyCredentials.SNMPv3PrivacyType = CoreCredentials.SNMPv3PrivacyType.None;
                         break;
                 }
                 switch (snmpCredV3.AuthenticationType)
                 {
                     case CoreCredentials.SNMPv3AuthType.MD5:
-                        orionNode.ReadOnlyCredentials.SNMPv3AuthType = SNMPv3AuthType.HMAC_MD5;
+                        orionNode.ReadOnlyCredentials.SNMPv3AuthType = CoreCredentials.SNMPv3AuthType.MD5;
                         break;
                     case CoreCredentials.SNMPv3AuthType.SHA1:
-                        orionNode.ReadOnlyCredentials.SNMPv3AuthType = SNMPv3AuthType.HMAC_SHA1;
+                        orionNode.ReadOnlyCredentials.SNMPv3AuthType = CoreCredentials.SNMPv3AuthType.SHA1;
                         break;
                     default:
-                        orionNode.ReadOnlyCredentials.SNMPv3AuthType = SNMPv3AuthType.None;
+                        orionNode.ReadOnlyCredentials.SNMPv3AuthType = CoreCredentials.SNMPv3AuthType.None;
                         break;
                 }
                 return;
@@ -475,8 +475,8 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
                 throw new NullReferenceException("credential ID has no value");
             }
 
-            orionNode.NodeSubType = NodeSubType.WMI;
-            orionNode.ObjectSubType = NodeSubType.WMI.ToString();
+            orionNode.NodeSubType = DiscoveredNodeSubType.WMI;
+            orionNode.ObjectSubType = DiscoveredNodeSubType.WMI.ToString();
             orionNode.NodeSettings[NodeSettingsNames.WmiCredentialSettingName] = credential.ID.Value.ToString();
         }
 

@@ -8,6 +8,7 @@ using ValteMex.Logging;
 using ValteMex.Orion.Core.Common;
 using ValteMex.Orion.Core.Common.Models;
 using System.Net.Sockets;
+using IPAddressRange = ValteMex.Orion.Core.Models.Discovery.IPAddressRange;
 
 namespace ValteMex.Orion.Core.DiscoveryPlugin
 {

@@ -14,7 +14,6 @@ using ValteMex.Orion.Core.Models.Discovery;
 using System.Globalization;
 using ValteMex.Orion.Core.BusinessLayer;
 using ValteMex.Orion.Core.BusinessLayer.DAL;
-using ValteMex.Orion.Core.Common.DALs.Interfaces;
 using ValteMex.Orion.Core.Common.Indications;
 using ValteMex.Orion.Core.DiscoveryPlugin.DAL;
 

@@ -10,7 +10,6 @@ using ValteMex.Orion.Core.Models.Discovery;
 using ValteMex.Orion.Core.Models.DiscoveredObjects;
 using ValteMex.Orion.Core.Models.Interfaces;
 using ValteMex.Orion.Discovery.Contract;
-using ValteMex.Orion.Discovery.Contract.Filters;
 using ValteMex.Orion.Discovery.Contract.Interfaces;
 using ValteMex.Orion.Discovery.Contract.Protocols;
 using StringComparison = System.StringComparison;

@@ -10,7 +10,9 @@ namespace ValteMex.ConfigurationWizard.Common
     {
         [Obsolete("For Error reporting, use ValteMex.Logging.Log directly")]
         Error,
-        Message
+        Message,
+        Warning,
+        Information
     };
 
     /// <summary>

@@ -151,9 +151,9 @@ namespace ValteMex.VIM.DiscoveryPlugin
 
                 // The node is written back only when its machine type actually changes, which
                 // avoids a needless update.
-                if (string.Compare(orionNode.MachineType, Strings.HyperVMachineType, StringComparison.OrdinalIgnoreCase) != 0)
+                if (string.Compare(orionNode.MachineType, Vim.Strings.HyperVMachineType, StringComparison.OrdinalIgnoreCase) != 0)
                 {
-                    orionNode.MachineType = Strings.HyperVMachineType;
+                    orionNode.MachineType = Vim.Strings.HyperVMachineType;
                     orionDb.UpdateNode(orionNode);
                 }
 
@@ -295,7 +295,7 @@ namespace ValteMex.VIM.DiscoveryPlugin
                 var itemToUpdate = vimResult.Nodes.FirstOrDefault(item => item.NodeId == node.NodeID);
                 if (itemToUpdate != null)
                 {
-                    node.MachineType = Strings.HyperVMachineType;
+                    node.MachineType = Vim.Strings.HyperVMachineType;
                 }
             }
         }
@@ -342,7 +342,7 @@ namespace ValteMex.VIM.DiscoveryPlugin
                     .FirstOrDefault(item => item.NodeID == firstHyperV.DiscoveredNodeID);
                 if (discoveredNode != null)
                 {
-                    discoveredNode.MachineType = Strings.HyperVMachineType;
+                    discoveredNode.MachineType = Vim.Strings.HyperVMachineType;
                 }
                 else
                 {
@@ -353,7 +353,7 @@ namespace ValteMex.VIM.DiscoveryPlugin
 
                 // GetNode is not checked for null here, unlike in ImportResults.
                 var orionNode = orionDb.GetNode(nodeId);
-                orionNode.MachineType = Strings.HyperVMachineType;
+                orionNode.MachineType = Vim.Strings.HyperVMachineType;
                 // EntityType is set on the object and is also written through UpdateEntityType
                 // below.
                 orionNode.EntityType = "Orion.VIM.Hosts";
@@ -472,7 +472,7 @@ namespace ValteMex.VIM.DiscoveryPlugin
 
         public string PluginId
         {
-            get { return Strings.AgentPluginId; }
+            get { return Vim.Strings.AgentPluginId; }
         }
     }
 }

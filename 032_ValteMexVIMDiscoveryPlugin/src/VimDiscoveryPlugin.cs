@@ -521,7 +521,7 @@ namespace ValteMex.VIM.DiscoveryPlugin
 
         public string PluginId
         {
-            get { return Strings.AgentPluginId; }
+            get { return Common.Strings.AgentPluginId; }
         }
     }
 }

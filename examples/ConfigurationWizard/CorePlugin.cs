@@ -1,17 +1,21 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Net;
 using System.IO;
 using ValteMex.ConfigurationWizard.Common;
 using ValteMex.ConfigurationWizard.Common.DataSeed;
+using ValteMex.ConfigurationWizard.Common.Packaging;
 using ValteMex.ConfigurationWizard.Plugin.Common;
+using MenuItem = ValteMex.ConfigurationWizard.Plugin.Common.MenuItem;
 
 namespace ConfigurationWizard
 {
     /// <summary>
     /// The plug-in of a module: one step runs the module's SQL script, the next seeds the default
-    /// settings, the last picks the website's certificate.
+    /// settings, the next picks the website's certificate, then the module's navigation is defined and
+    /// the installed packages are updated.
     /// </summary>
     public class CorePlugin : OrionConfigPlugin
     {
@@ -24,6 +28,8 @@ namespace ConfigurationWizard
                 GetComponents().Add(new ComponentInfo(1, "Database structure", "Module database objects", ComponentType.Database));
                 GetComponents().Add(new ComponentInfo(2, "Default settings", "Web settings, menu items and accounts", ComponentType.Database));
                 GetComponents().Add(new ComponentInfo(3, "Website certificate", "Certificate for the HTTPS binding", ComponentType.Website));
+                GetComponents().Add(new ComponentInfo(4, "Navigation", "The module's tab and menu items", ComponentType.Database));
+                GetComponents().Add(new ComponentInfo(5, "Packages", "Packages, their database scripts, menu items and website files", ComponentType.General));
             }
         }
 
@@ -49,6 +55,30 @@ namespace ConfigurationWizard
             {
                 progress("Adding default settings", 1, 1);
                 new DatabaseSeeder(db.CreateNewDatabase).Seed(Path.Combine(data, "DefaultSettings.xml"));
+            }
+            else if (component.ComponentId == 4)
+            {
+                progress("Defining the navigation", 1, 1);
+                ModuleHelper.DefineModuleNavigation("Core", new List<MenuItem>
+                {
+                    new MenuItem("Summary", "/Orion/SummaryView.aspx", "Summary of the network", new Guid("A9BD70DA-80F3-4BE7-A395-7315B23D6DEC")),
+                    new MenuItem("Nodes", "/Orion/Nodes/Default.aspx", "Manage nodes", new Guid("158C3728-1921-4CE4-9484-9F2AA4174BD5"))
+                }, 1, log);
+            }
+            else if (component.ComponentId == 5)
+            {
+                var packaging = new PackagingExecutor();
+                progress("Updating the packages", 1, 4);
+                if (packaging.IsUpdateSystemNeeded(host.Info))
+                {
+                    packaging.UpdateSystem(host.Info);
+                }
+                progress("Updating the website from the packages", 2, 4);
+                log(packaging.UpdateWebsite(host.Info) ? "Website updated" : "Precompiled website failed", LogType.Message);
+                progress("Updating the database from the packages", 3, 4);
+                packaging.UpdateDatabase(host.Info);
+                progress("Updating the menu items from the packages", 4, 4);
+                packaging.UpdateMenuItems(host.Info);
             }
             else
             {

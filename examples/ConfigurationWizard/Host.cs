@@ -9,9 +9,12 @@ namespace ConfigurationWizard
     {
         private readonly DatabaseInfo database = new DatabaseInfo { User = "sa", UserPassword = "", UseSQLSecurity = true };
 
+        private readonly IWebsiteInfo website = new WebsiteInfo();
+
         public Host(string applicationPath)
         {
             ApplicationPath = applicationPath;
+            website.Folder = System.IO.Path.Combine(applicationPath, "Website");
         }
 
         public IHostInfo Info { get { return this; } }
@@ -19,7 +22,7 @@ namespace ConfigurationWizard
         public string ApplicationPath { get; }
         public IDatabaseInfo Database { get { return database; } }
         public IServicesInfo Services { get { return null; } }
-        public IWebsiteInfo Website { get { return null; } }
+        public IWebsiteInfo Website { get { return website; } }
         public IPermissionInfo Permissions { get { return null; } }
         public IHighAvailabilityInfo HighAvailability { get { return null; } }
         public ISummaryInfo Summary { get { return null; } }

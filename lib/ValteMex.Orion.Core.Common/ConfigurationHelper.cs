@@ -16,27 +16,52 @@ namespace ValteMex.Orion.Core.Common
         /// The configuration of the assembly that calls this method ("Assembly.dll.config" beside it).
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static Configuration GetCallingAssemblyConfiguration()
+        public static System.Configuration.Configuration GetCallingAssemblyConfiguration()
         {
             return ConfigurationManager.OpenExeConfiguration(Assembly.GetCallingAssembly().Location);
         }
 
-        public static string GetString(this Configuration configuration, string key, string defaultValue)
+        public static string GetString(this System.Configuration.Configuration configuration, string key, string defaultValue)
         {
             var setting = configuration.AppSettings.Settings[key];
             return setting != null ? setting.Value : defaultValue;
         }
 
-        public static int GetInt(this Configuration configuration, string key, int defaultValue)
+        public static int GetInt(this System.Configuration.Configuration configuration, string key, int defaultValue)
         {
             int value;
             return int.TryParse(configuration.GetString(key, null), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
         }
 
-        public static bool GetBool(this Configuration configuration, string key, bool defaultValue)
+        public static bool GetBool(this System.Configuration.Configuration configuration, string key, bool defaultValue)
         {
             bool value;
             return bool.TryParse(configuration.GetString(key, null), out value) ? value : defaultValue;
+        }
+
+        /// <summary>
+        /// The section of the given configuration file. A file without it first gets the program's
+        /// own section of that name (or an empty one) written into it.
+        /// </summary>
+        public static T EnsureSectionInFile<T>(string sectionName, string configFile) where T : ConfigurationSection, new()
+        {
+            var map = new ExeConfigurationFileMap { ExeConfigFilename = configFile };
+            System.Configuration.Configuration configuration = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+            var section = configuration.GetSection(sectionName) as T;
+            if (section != null)
+            {
+                return section;
+            }
+
+            section = new T();
+            var current = ConfigurationManager.GetSection(sectionName) as T;
+            if (current != null)
+            {
+                section.SectionInformation.SetRawXml(current.SectionInformation.GetRawXml());
+            }
+            configuration.Sections.Add(sectionName, section);
+            configuration.Save(ConfigurationSaveMode.Modified);
+            return (T)ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).GetSection(sectionName);
         }
     }
 }

@@ -20,6 +20,14 @@ namespace ValteMex.Orion.Core.Common
         }
 
         /// <summary>
+        /// The address as the database stores it; null gives an empty text.
+        /// </summary>
+        public static string ToStringIp(IPAddress address)
+        {
+            return address == null ? string.Empty : address.ToString();
+        }
+
+        /// <summary>
         /// The address as it stands in the host part of a URI: an IPv6 address in brackets, anything else as given.
         /// </summary>
         public static string ToStringIpForUri(string ipAddress)

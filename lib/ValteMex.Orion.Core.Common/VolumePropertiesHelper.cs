@@ -39,5 +39,21 @@ namespace ValteMex.Orion.Core.Common
             serialNumber = match.Groups["serial"].Value;
             return true;
         }
+
+        /// <summary>
+        /// The caption of a decoded volume description: "C:\ Label:System  1c2a3b4d".
+        /// </summary>
+        public static string EncodeShortEdition(string caption, string volumeName, string serialNumber)
+        {
+            return string.Format("{0} Label:{1}  {2}", caption, volumeName, serialNumber);
+        }
+
+        /// <summary>
+        /// The full name of a volume: the node caption and the volume caption, "node-C:\".
+        /// </summary>
+        public static string GetFullName(string nodeCaption, string volumeCaption)
+        {
+            return string.Format("{0}-{1}", nodeCaption, volumeCaption);
+        }
     }
 }

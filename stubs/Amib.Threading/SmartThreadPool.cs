@@ -96,10 +96,9 @@ namespace Amib.Threading
                 {
                     next();
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                     // As in SmartThreadPool, an exception ends only its own work item.
-                    Console.Error.WriteLine("STPDEBUG " + e);
                 }
                 finally
                 {

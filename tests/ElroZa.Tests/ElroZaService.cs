@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
+using System.Xml;
 using System.Xml.Linq;
 using ValteMex.NTM.JobSchedulingService.Contract;
 
@@ -52,7 +53,6 @@ namespace ElroZa.Tests
                 .SetAttributeValue("value", "Data Source=" + Path.Combine(folder, "data", "JEv2Storage.db") + ";BinaryGUID=False");
             appSettings.Elements().Single(n => (string)n.Attribute("key") == "MapfilesStorage")
                 .SetAttributeValue("value", Path.Combine(folder, "data", "Results"));
-            document.Root.Element("log4net").Element("root").Element("level").SetAttributeValue("value", "DEBUG");//DEBUGTMP
             document.Save(config);
         }
 
@@ -76,8 +76,12 @@ namespace ElroZa.Tests
         /// </summary>
         public bool Start(string arguments = "")
         {
+            // mono-service refuses to start while the lock file of a service that ended without
+            // stopping is still there.
+            string lockFile = Path.Combine(folder, "ElroZa.lock");
+            File.Delete(lockFile);
             var startInfo = new ProcessStartInfo("mono-service",
-                string.Format("--no-daemon -d:{0} -l:{1} {2} {3}", serviceFolder, Path.Combine(folder, "ElroZa.lock"), Path.Combine(serviceFolder, "ElroZa.exe"), arguments))
+                string.Format("--no-daemon -d:{0} -l:{1} {2} {3}", serviceFolder, lockFile, Path.Combine(serviceFolder, "ElroZa.exe"), arguments))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -116,7 +120,7 @@ namespace ElroZa.Tests
         public IJobSchedulingService CreateClient()
         {
             return new ChannelFactory<IJobSchedulingService>(
-                new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = 67108864 }, SchedulingServiceAddress).CreateChannel();
+                new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = 67108864, ReaderQuotas = XmlDictionaryReaderQuotas.Max }, SchedulingServiceAddress).CreateChannel();
         }
 
         public void Dispose()
@@ -126,7 +130,7 @@ namespace ElroZa.Tests
                 process.Kill();
                 process.WaitForExit();
             }
-            //Directory.Delete(folder, true);
+            Directory.Delete(folder, true);
         }
 
         private static bool IsListening()

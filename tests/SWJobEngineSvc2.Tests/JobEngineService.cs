@@ -45,25 +45,15 @@ namespace ValteMex.JobEngineService.v2.Tests
 
             string config = Path.Combine(serviceFolder, "SWJobEngineSvc2.exe.config");
             XDocument document = XDocument.Load(config);
-            document.Root.Element("appSettings").Add(new XElement("add", new XAttribute("key", "RootDataDirectory"), new XAttribute("value", Path.Combine(folder, "data"))));
-            document.Root.Element("log4net").Element("root").Element("level").SetAttributeValue("value", "DEBUG");
+            document.Root.Element("appSettings").Add(
+                new XElement("add", new XAttribute("key", "RootDataDirectory"), new XAttribute("value", Path.Combine(folder, "data"))),
+                new XElement("add", new XAttribute("key", "DataDirectory"), new XAttribute("value", Path.Combine(folder, "data", "Data"))));
             document.Save(config);
         }
 
         public void Start()
         {
-            var startInfo = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "service", "SWJobEngineSvc2.exe") + "\"")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            startInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
-            process = Process.Start(startInfo);
-            process.OutputDataReceived += (sender, e) => File.AppendAllText("/tmp/svc-test.log", e.Data + "\n");
-            process.ErrorDataReceived += (sender, e) => File.AppendAllText("/tmp/svc-test.log", e.Data + "\n");
-            process.BeginOutputReadLine();
-            process.BeginErrorReadLine();
+            StartProcess(string.Empty);
 
             DateTime deadline = DateTime.UtcNow.AddSeconds(60);
             while (!IsListening())
@@ -72,6 +62,30 @@ namespace ValteMex.JobEngineService.v2.Tests
                     throw new InvalidOperationException("The job engine service did not start.");
                 Thread.Sleep(200);
             }
+        }
+
+        /// <summary>
+        /// Starts the service as the plug-in of the agent listening at the endpoint.
+        /// </summary>
+        public void StartInAgentMode(string endpoint)
+        {
+            StartProcess(" -agentMode -id=JobEngine -ep=" + endpoint);
+        }
+
+        private void StartProcess(string arguments)
+        {
+            var startInfo = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "service", "SWJobEngineSvc2.exe") + "\"" + arguments)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            startInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
+            process = Process.Start(startInfo);
+            process.OutputDataReceived += (sender, e) => { };
+            process.ErrorDataReceived += (sender, e) => { };
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
         }
 
         public void Stop()

@@ -5,6 +5,8 @@ using System.Security.Cryptography;
 using System.ServiceModel;
 using System.Text;
 using System.Xml;
+using Newtonsoft.Json;
+using ValteMex.Agent.Plugin.Contract;
 using ValteMex.JobEngine;
 using Xunit;
 
@@ -40,7 +42,10 @@ namespace ValteMex.JobEngineService.v2.Tests
                 Assert.Equal(JobState.Complete, finished.Result.State);
                 Assert.True(finished.Result.IsResultStreamed);
                 Assert.Equal("hello", ReadStream(client, finished.Result.JobId, "config"));
-                Assert.Equal("<user>scott</user>", ReadStream(client, finished.Result.JobId, "credential"));
+                var credential = new XmlDocument();
+                credential.LoadXml(ReadStream(client, finished.Result.JobId, "credential"));
+                Assert.Equal("user", credential.DocumentElement.LocalName);
+                Assert.Equal("scott", credential.DocumentElement.InnerText);
             }
         }
 
@@ -86,6 +91,60 @@ namespace ValteMex.JobEngineService.v2.Tests
                     client.AddJob(new ScheduledJob(new JobDescription { TypeName = TestJobType }, TimeSpan.Zero, "not an address", null)));
                 Assert.Throws<FaultException<MissingPluginFault>>(() =>
                     client.AddJob(new ScheduledJob(new JobDescription { TypeName = "Some.Job, Some.Plugin" }, TimeSpan.Zero, "net.tcp://127.0.0.1:17791/jobevents", null)));
+                Assert.Throws<FaultException<JobNotFoundFault>>(() => client.CancelJob(Guid.NewGuid()));
+            }
+        }
+
+        [Fact]
+        public void PoliciesAndProductJobsAreManaged()
+        {
+            using (var service = new JobEngineService())
+            {
+                service.Start();
+                IJobScheduler client = service.CreateClient();
+
+                var policy = new XmlDocument();
+                policy.LoadXml("<policy id='p1' />");
+                client.AddPolicy(policy.DocumentElement);
+                Assert.True(client.PolicyExists("p1"));
+
+                client.AddJob(new ScheduledJob(new JobDescription { TypeName = TestJobType, JobNamespace = "product" }, TimeSpan.FromHours(1), "net.tcp://127.0.0.1:17791/jobevents", null)
+                {
+                    InitialWait = TimeSpan.FromHours(1)
+                });
+                client.Clear("product");
+                Assert.Empty(client.EnumerateScheduledJobs());
+            }
+        }
+
+        [Fact]
+        public void AsAgentPluginTheEngineRunsTheJobsItsPollerSends()
+        {
+            using (var host = new AgentHost())
+            using (var service = new JobEngineService())
+            {
+                service.StartInAgentMode(host.Endpoint);
+                host.Accept(TimeSpan.FromSeconds(60));
+
+                host.Send(new Message("Agent", "agent-1", "JobEngine", "infraHello", "agent-1;ams-1"));
+                Message register = host.Receive(n => n.MessageType == "RegisterAgentEngine", TimeSpan.FromSeconds(60));
+                Assert.Equal("ams-1", register.TargetEndpointId);
+
+                var job = new ScheduledJob(new JobDescription { TypeName = TestJobType, JobDetailConfiguration = "from poller" }, TimeSpan.Zero, "net.tcp://127.0.0.1:17793/poller", "state-2");
+                var addJob = new Message("JobEngine", "agent-1", "JobEngine", "AddJob", JsonConvert.SerializeObject(job, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto }))
+                {
+                    SourceEndpointId = "poller-1"
+                };
+                host.Send(addJob);
+                Message added = host.Receive(n => n.ResponseToMessageId == addJob.MessageId, TimeSpan.FromSeconds(60));
+                Assert.Equal(MessageResponseStatus.Success.ToString(), added.ResponseStatus);
+                Guid jobId = JsonConvert.DeserializeObject<Guid>(added.MessageData);
+
+                // The result goes back to the poller the job came from.
+                Message finished = host.Receive(n => n.MessageType == "ProcessFinishedJobs", TimeSpan.FromSeconds(90));
+                Assert.Equal("poller-1", finished.TargetEndpointId);
+                Assert.Contains(jobId.ToString(), finished.MessageData);
+                host.Send(finished.GetResponseMessage(MessageResponseStatus.Success, "true"));
             }
         }
 

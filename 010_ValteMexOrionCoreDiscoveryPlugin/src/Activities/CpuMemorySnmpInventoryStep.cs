@@ -1,5 +1,4 @@
 using System;
-using ValteMex.Orion.Core.Models.DiscoveryProfiles.Pollers;
 using ValteMex.Orion.Core.Pollers;
 using ValteMex.Orion.Core.SharedCredentials;
 using ValteMex.Orion.Discovery.Contract;

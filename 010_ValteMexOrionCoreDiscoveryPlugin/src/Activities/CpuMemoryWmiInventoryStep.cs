@@ -57,16 +57,16 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin.Activities
                     DiscoveredNodePollers nodePollers = endpoint.GetFirstFeatureOfTypeOrAddNew(() => new DiscoveredNodePollers());
                     nodePollers.AddPollerTypes(cpuResult.PollerTypes);
                     nodePollers.AddPollerTypes(memoryResult.PollerTypes);
-                    endpoint.AddActivityResult(GetBasicResult(Discovery.Contract.Enums.DiscoveryOutcome.Success));
+                    endpoint.AddActivityResult(GetBasicResult(ValteMex.Orion.Discovery.Contract.Enums.DiscoveryOutcome.Success));
                 }
                 else
                 {
-                    endpoint.AddActivityResult(GetBasicResult(Discovery.Contract.Enums.DiscoveryOutcome.Failure));
+                    endpoint.AddActivityResult(GetBasicResult(ValteMex.Orion.Discovery.Contract.Enums.DiscoveryOutcome.Failure));
                 }
             }
             catch (Exception ex)
             {
-                endpoint.AddActivityResult(GetBasicResult(Discovery.Contract.Enums.DiscoveryOutcome.Error, ex.Message));
+                endpoint.AddActivityResult(GetBasicResult(ValteMex.Orion.Discovery.Contract.Enums.DiscoveryOutcome.Error, ex.Message));
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using ValteMex.Orion.Core.DiscoveryPlugin.Features;
 using ValteMex.Orion.Core.Models;
 using ValteMex.Orion.Core.Models.DiscoveredObjects;
+using ValteMex.Orion.Core.Models.Enums;
 using ValteMex.Orion.Core.Pollers.Node;
 using ValteMex.Orion.Core.Pollers.Node.Results;
 using ValteMex.Orion.Core.Pollers.Node.Settings;

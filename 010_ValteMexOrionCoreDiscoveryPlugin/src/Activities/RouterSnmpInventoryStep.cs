@@ -14,6 +14,7 @@ using ValteMex.Orion.Discovery.Contract.Inventory;
 using ValteMex.Orion.Discovery.Contract.Models;
 using ValteMex.Orion.Discovery.Contract.Protocols;
 using ValteMex.Orion.Pollers.Framework;
+using IPAddressRange = ValteMex.Orion.Discovery.Contract.Models.IPAddressRange;
 
 namespace ValteMex.Orion.Core.DiscoveryPlugin.Activities
 {

@@ -32,18 +32,18 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin.Activities
                     // feature if the endpoint has none yet.
                     nodePollers.AddPollerTypes(NodeResponseTimeSnmpPoller.SubPollerTypes);
 
-                    endpoint.AddActivityResult(GetBasicResult(Discovery.Contract.Enums.DiscoveryOutcome.Success));
+                    endpoint.AddActivityResult(GetBasicResult(ValteMex.Orion.Discovery.Contract.Enums.DiscoveryOutcome.Success));
                 }
                 else
-                    endpoint.AddActivityResult(GetBasicResult(Discovery.Contract.Enums.DiscoveryOutcome.Failure));
+                    endpoint.AddActivityResult(GetBasicResult(ValteMex.Orion.Discovery.Contract.Enums.DiscoveryOutcome.Failure));
             }
             catch(Exception ex)
             {
-                endpoint.AddActivityResult(GetBasicResult(Discovery.Contract.Enums.DiscoveryOutcome.Error, ex.Message));
+                endpoint.AddActivityResult(GetBasicResult(ValteMex.Orion.Discovery.Contract.Enums.DiscoveryOutcome.Error, ex.Message));
             }
         }
 
-        protected override Discovery.Contract.DiscoveredElement GetTargetElement(DiscoveredEndpoint endpoint)
+        protected override ValteMex.Orion.Discovery.Contract.DiscoveredElement GetTargetElement(DiscoveredEndpoint endpoint)
         {
             return endpoint;
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ValteMex.Orion.Core.DiscoveryPlugin.InternalInterfaces;
 using ValteMex.Orion.Core.Models.DiscoveredObjects;
 
-using ImportHelper = ValteMex.Orion.Core.BusinessLayer.Helpers.ImportHelper;
+using ImportHelper = ValteMex.Orion.Core.DiscoveryPlugin.ImportHelper;
 
 namespace ValteMex.Orion.Core.DiscoveryPlugin.InternalImplementations
 {

@@ -11,7 +11,6 @@ using ValteMex.Packaging.Core.PostActions.Website;
 using ValteMex.Orion.Core.Common;
 using ValteMex.Orion.Core.Common.i18n;
 using ValteMex.Orion.Packages;
-using ValteMex.Orion.Packages.Assemblies;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -10,7 +10,6 @@ using System.ServiceProcess;
 using System.Threading;
 using System.Xml.Serialization;
 using ValteMex.ConfigurationWizard.Common.Interfaces;
-using ValteMex.ConfigurationWizard.Common.Models;
 using ValteMex.Logging;
 using ValteMex.ConfigurationWizard.IIS7;
 using ValteMex.Common.Utility;

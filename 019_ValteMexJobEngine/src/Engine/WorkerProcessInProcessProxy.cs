@@ -97,9 +97,25 @@ namespace ValteMex.JobEngine.Engine
 			return SerializationHelper<JobResult[]>.FromXml(jobResult);
 		}
 
+		/// <summary>
+		/// The stream is copied into this domain by the worker domain's side: under Mono a Read
+		/// across the domain boundary does not carry the bytes back, while a Write does.
+		/// </summary>
 		public Stream GetJobResultStream(Guid jobId)
 		{
-			return executionEngine.GetJobResultStream(jobId);
+			Stream workerStream = executionEngine.GetJobResultStream(jobId);
+			if (workerStream == null)
+			{
+				return null;
+			}
+
+			var stream = new MemoryStream();
+			using (workerStream)
+			{
+				workerStream.CopyTo(stream);
+			}
+			stream.Position = 0;
+			return stream;
 		}
 
 		public void CleanupJobResults(Guid[] jobIds)

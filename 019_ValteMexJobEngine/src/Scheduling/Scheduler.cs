@@ -414,21 +414,16 @@ namespace ValteMex.JobEngine.Scheduling {
                     jobResult = new JobResult(jobInfo.Id, JobState.Failed);
                 }
 
-                log.Info("DBG1");
                 if (jobResult.IsResultStreamed) {
                     using (Stream resultDataStream = this.engine.GetJobResultStream(jobResult.JobId)) {
-                log.Info("DBG2");
                         this.resultDispatcher.AddResult(jobInfo, jobResult, resultDataStream);
-                log.Info("DBG3");
                     }
                 } else {
                     this.resultDispatcher.AddResult(jobInfo, jobResult, null);
                 }
-                log.Info("DBG4");
 
                 // Marked complete only after the result has been handed to the dispatcher.
                 this.store.JobCompleted(jobInfo);
-                log.Info("DBG5");
 
             } catch (JobNotFoundException) {
                 log.WarnFormat("scheduled job {0} has been deleted before the execution was finished. Discarding the result", jobInfo.Id);

@@ -7,5 +7,7 @@ namespace ValteMex.VIM.Common.CloudMonitoring
         ForceStop,
         Reboot,
         Terminate,
+        StopForce = ForceStop,
+        Restart = Reboot,
     }
 }

@@ -41,6 +41,8 @@ namespace ValteMex.VIM.Common.Models
 		/// <summary>
 		/// Stopped
 		/// </summary>
-		[EnumMember(Value = "Stopped")] Stopped = 80
+		[EnumMember(Value = "Stopped")] Stopped = 80,
+
+		UnknownState = Unknown
 	}
 }

@@ -12,6 +12,6 @@ namespace ValteMex.Orion.Core.Common.DALs
 
         void Insert(PollerAssignment poller);
 
-        void Delete(string netObjectType, int netObjectId, string[] pollerTypes);
+        void Delete(string netObjectType, int netObjectId, params string[] pollerTypes);
     }
 }

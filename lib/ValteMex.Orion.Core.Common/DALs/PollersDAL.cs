@@ -51,7 +51,29 @@ namespace ValteMex.Orion.Core.Common.DALs
             }
         }
 
-        public void Delete(string netObjectType, int netObjectId, string[] pollerTypes)
+        /// <summary>
+        /// Sets Enabled on the net object's row of this poller type, inserting the row when there
+        /// is none.
+        /// </summary>
+        public void InsertUpdate(PollerAssignment poller)
+        {
+            log.DebugFormat("Inserting or updating poller {0}", poller);
+            using (SqlCommand command = SqlHelper.GetTextCommand(
+                @"IF EXISTS (SELECT * FROM Pollers WHERE NetObjectType = @NetObjectType AND NetObjectID = @NetObjectID AND PollerType = @PollerType)
+  UPDATE Pollers SET Enabled = @Enabled WHERE NetObjectType = @NetObjectType AND NetObjectID = @NetObjectID AND PollerType = @PollerType
+ELSE
+  INSERT INTO Pollers (PollerType, NetObject, NetObjectType, NetObjectID, Enabled) VALUES (@PollerType, @NetObject, @NetObjectType, @NetObjectID, @Enabled)"))
+            {
+                command.Parameters.AddWithValue("@PollerType", poller.PollerType);
+                command.Parameters.AddWithValue("@NetObject", poller.NetObjectType + ":" + poller.NetObjectID);
+                command.Parameters.AddWithValue("@NetObjectType", poller.NetObjectType);
+                command.Parameters.AddWithValue("@NetObjectID", poller.NetObjectID);
+                command.Parameters.AddWithValue("@Enabled", poller.Enabled);
+                SqlHelper.ExecuteNonQuery(command);
+            }
+        }
+
+        public void Delete(string netObjectType, int netObjectId, params string[] pollerTypes)
         {
             log.DebugFormat("Deleting pollers {0} of {1}:{2}", string.Join(",", pollerTypes), netObjectType, netObjectId);
             using (SqlCommand command = CreateNetObjectCommand("DELETE FROM Pollers", netObjectType, netObjectId, pollerTypes))

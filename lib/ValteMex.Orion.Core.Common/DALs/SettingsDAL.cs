@@ -29,5 +29,10 @@ namespace ValteMex.Orion.Core.Common
 
             return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(value);
         }
+
+        public static int GetCurrentInt(string settingId, int defaultValue)
+        {
+            return GetCurrent(settingId, defaultValue);
+        }
     }
 }

@@ -13,7 +13,7 @@ using System.Xml.Linq;
 
 using ValteMex.ConfigurationWizard.Common;
 using ValteMex.Logging;
-using ValteMex.ConfigurationWizard.Common.Types.Constants;
+using Strings = ValteMex.Orion.Core.Strings;
 using ValteMex.ConfigurationWizard.IIS7;
 using ValteMex.Orion.Common;
 using ValteMex.Common.Utility;

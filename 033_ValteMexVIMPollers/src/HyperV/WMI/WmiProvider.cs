@@ -235,7 +235,12 @@ namespace ValteMex.VIM.Pollers.HyperV.WMI
         /// <summary>
         /// A member's name is the WMI class name, so renaming it changes which class is queried.
         /// </summary>
-        Msvm_VirtualSystemManagementService = 0
+        Msvm_VirtualSystemManagementService = 0,
+
+        /// <summary>
+        /// The snapshot service of the root\virtualization\v2 namespace.
+        /// </summary>
+        Msvm_VirtualSystemSnapshotService = 1
     }
 
     // https://msdn.microsoft.com/en-us/library/hh850196(v=vs.85).aspx
@@ -279,6 +284,36 @@ namespace ValteMex.VIM.Pollers.HyperV.WMI
         /// <summary>
         /// The InitiateShutdown method requests a guest operating system to initiate shutdown.
         /// </summary>
-        InitiateShutdown = 7
+        InitiateShutdown = 7,
+
+        /// <summary>
+        /// The CreateSnapshot method (root\virtualization\v2) creates a snapshot of a virtual system.
+        /// </summary>
+        CreateSnapshot = 8,
+
+        /// <summary>
+        /// The DestroySnapshot method (root\virtualization\v2) removes one snapshot of a virtual system.
+        /// </summary>
+        DestroySnapshot = 9,
+
+        /// <summary>
+        /// The DestroySnapshotTree method (root\virtualization\v2) removes a snapshot with all of its children.
+        /// </summary>
+        DestroySnapshotTree = 10,
+
+        /// <summary>
+        /// The ModifySystemSettings method (root\virtualization\v2) modifies the settings of a virtual system.
+        /// </summary>
+        ModifySystemSettings = 11,
+
+        /// <summary>
+        /// The ModifyResourceSettings method (root\virtualization\v2) modifies the resources of a virtual system.
+        /// </summary>
+        ModifyResourceSettings = 12,
+
+        /// <summary>
+        /// The DestroySystem method (root\virtualization\v2) destroys a virtual system and all of its snapshots.
+        /// </summary>
+        DestroySystem = 13
     }
 }

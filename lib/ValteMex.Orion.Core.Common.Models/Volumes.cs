@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace ValteMex.Orion.Core.Common.Models
+{
+    [Serializable]
+    public class Volumes : List<Volume>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValteMex.Orion.Web
+{
+    public class ViewInfo
+    {
+        public int ViewID { get; set; }
+    }
+}
