@@ -164,6 +164,7 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
                            new CpuMemorySnmpInventoryStep(),
                            new CpuMemoryWmiInventoryStep(),
                            new RouterSnmpInventoryStep(),
+                           new SwitchSnmpInventoryStep(),
                            new Layer2TopologyInventoryStep(),
                            new Layer3TopologyInventoryStep()
                        };

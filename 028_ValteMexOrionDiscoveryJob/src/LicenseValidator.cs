@@ -1,5 +1,7 @@
 using ValteMex.Orion.Discovery.Job.Discovery;
 
+[assembly: ValteMex.JobEngine.LicenseValidatorType("ValteMex.Orion.Discovery.Job.LicenseValidator, ValteMex.Orion.Discovery.Job")]
+
 namespace ValteMex.Orion.Discovery.Job
 {
 	/// <summary>

@@ -1,5 +1,7 @@
 using ValteMex.JobEngine;
 
+[assembly: LicenseValidatorType("ValteMex.VIM.VMware.Jobs.LicenseValidator, ValteMex.VIM.VMware.Jobs")]
+
 namespace ValteMex.VIM.VMware.Jobs
 {
     /// <summary>

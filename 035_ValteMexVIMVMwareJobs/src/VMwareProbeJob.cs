@@ -9,6 +9,7 @@ using ValteMex.Orion.Core.Common;
 using ValteMex.Orion.Core.Common.Models;
 using ValteMex.VIM.Common;
 using ValteMex.VIM.Common.Models;
+using ValteMex.VIM.Common.Serializer;
 using ValteMex.VIM.VMware.Jobs.VMwareService;
 
 namespace ValteMex.VIM.VMware.Jobs
@@ -76,7 +77,7 @@ namespace ValteMex.VIM.VMware.Jobs
                 // Both the credentials and the job configuration must deserialize, otherwise the
                 // whole job fails. No node is probed with partial setup.
                 credentialSet = SerializationHelper<VMwareCredentialSet>.FromXml(jobDescriptionService.JobDescription.Credential.Data);
-                probeJobDescription = Serializer.FromXmlString<VMwareProbeJobDescription>(jobDescriptionService.JobDescription.JobDetailConfiguration);
+                probeJobDescription = new Serializer().FromXmlString<VMwareProbeJobDescription>(jobDescriptionService.JobDescription.JobDetailConfiguration);
             }
             catch (Exception exception)
             {

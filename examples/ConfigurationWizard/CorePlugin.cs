@@ -20,6 +20,7 @@ namespace ConfigurationWizard
     public class CorePlugin : OrionConfigPlugin
     {
         private readonly Info info = new Info();
+        private readonly PackagingExecutor packaging = new PackagingExecutor();
 
         private class Info : PluginInfo
         {
@@ -29,7 +30,10 @@ namespace ConfigurationWizard
                 GetComponents().Add(new ComponentInfo(2, "Default settings", "Web settings, menu items and accounts", ComponentType.Database));
                 GetComponents().Add(new ComponentInfo(3, "Website certificate", "Certificate for the HTTPS binding", ComponentType.Website));
                 GetComponents().Add(new ComponentInfo(4, "Navigation", "The module's tab and menu items", ComponentType.Database));
-                GetComponents().Add(new ComponentInfo(5, "Packages", "Packages, their database scripts, menu items and website files", ComponentType.General));
+                GetComponents().Add(new ComponentInfo(5, "Packages", "The packages the installation requires", ComponentType.General));
+                GetComponents().Add(new ComponentInfo(6, "Package website files", "Website files of the packages", ComponentType.Website));
+                GetComponents().Add(new ComponentInfo(7, "Package database scripts", "Database scripts of the packages", ComponentType.Database));
+                GetComponents().Add(new ComponentInfo(8, "Package menu items", "Menu items of the packages", ComponentType.Database));
             }
         }
 
@@ -67,17 +71,25 @@ namespace ConfigurationWizard
             }
             else if (component.ComponentId == 5)
             {
-                var packaging = new PackagingExecutor();
-                progress("Updating the packages", 1, 4);
+                progress("Updating the packages", 1, 1);
                 if (packaging.IsUpdateSystemNeeded(host.Info))
                 {
                     packaging.UpdateSystem(host.Info);
                 }
-                progress("Updating the website from the packages", 2, 4);
-                log(packaging.UpdateWebsite(host.Info) ? "Website updated" : "Precompiled website failed", LogType.Message);
-                progress("Updating the database from the packages", 3, 4);
+            }
+            else if (component.ComponentId == 6)
+            {
+                progress("Updating the website from the packages", 1, 1);
+                log(packaging.UpdateWebsite(host.Info) ? "Website files of the packages in place" : "Precompiled website failed", LogType.Message);
+            }
+            else if (component.ComponentId == 7)
+            {
+                progress("Running the database scripts of the packages", 1, 1);
                 packaging.UpdateDatabase(host.Info);
-                progress("Updating the menu items from the packages", 4, 4);
+            }
+            else if (component.ComponentId == 8)
+            {
+                progress("Updating the menu items of the packages", 1, 1);
                 packaging.UpdateMenuItems(host.Info);
             }
             else

@@ -137,7 +137,7 @@ namespace ValteMex.JobEngineService.v2.Tests
                 };
                 host.Send(addJob);
                 Message added = host.Receive(n => n.ResponseToMessageId == addJob.MessageId, TimeSpan.FromSeconds(60));
-                Assert.Equal(MessageResponseStatus.Success.ToString(), added.ResponseStatus);
+                Assert.True(added.ResponseStatus == MessageResponseStatus.Success.ToString(), added.MessageData);
                 Guid jobId = JsonConvert.DeserializeObject<Guid>(added.MessageData);
 
                 // The result goes back to the poller the job came from.

@@ -80,7 +80,7 @@ namespace ValteMex.JobEngine.AgentSupport
                     cmd.Parameters.AddWithValue("@OriginAddress", originAddress);
                     // Registering the same job twice runs a second insert, and whether that fails
                     // depends on the table's key constraints.
-                    cmd.ExecuteNonQuery();
+                    SQLiteHelper.ExecuteNonQuery(cmd);
                 }
             }
         }
@@ -112,7 +112,7 @@ namespace ValteMex.JobEngine.AgentSupport
                 using (var cmd = SQLiteHelper.GetTextCommand(@"DELETE FROM ScheduledJobOrigin WHERE JobID = @JobID"))
                 {
                     cmd.Parameters.AddWithValue("@JobID", jobId);
-                    var result = cmd.ExecuteNonQuery();
+                    var result = SQLiteHelper.ExecuteNonQuery(cmd);
 
                     // A missing row is logged but not thrown, so removal is idempotent for
                     // callers.

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.ServiceProcess;
 using System.Threading;
+using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 using ValteMex.Common.Utility;
 using ValteMex.JobEngine.AgentSupport;
@@ -59,6 +60,9 @@ namespace ValteMex.JobEngine.ServiceProcess
                     ClientId = commandLine.GetSwitchValue("-" + AgentSupportConstants.ClientIdCommandLineArgument),
                     Endpoint = commandLine.GetSwitchValue("-" + AgentSupportConstants.EndpointCommandLineArgument)
                 };
+                // Components built later for the agent, such as the results processor, take the same
+                // settings.
+                container.Register(Component.For<CommunicationSettings>().Instance(settings));
                 log.InfoFormat("Starting {0} as agent plug-in", serviceName);
                 app.StartInAgentMode(settings);
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ValteMex.Discovery;
 using ValteMex.Discovery.Detection;
+using ValteMex.Common.Security;
 using ValteMex.Logging;
 using ValteMex.Orion.Common;
 using ValteMex.Orion.Core.Common;

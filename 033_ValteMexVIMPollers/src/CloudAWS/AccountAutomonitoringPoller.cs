@@ -12,6 +12,7 @@ using ValteMex.Orion.Core.SharedCredentials;
 using Credential = ValteMex.Orion.Core.SharedCredentials.Credential;
 using ValteMex.Orion.Pollers.Framework;
 using ValteMex.VIM.Common;
+using ValteMex.VIM.Common.Helpers;
 using ValteMex.VIM.Common.Models;
 using ValteMex.VIM.Common.Models.CloudMonitoring;
 using ValteMex.VIM.Pollers.CloudAWS.Results;
@@ -152,7 +153,7 @@ namespace ValteMex.VIM.Pollers.CloudAWS
                 KeyName = awsVirtualMachine.KeyName,
                 VpcId = awsVirtualMachine.VpcId,
                 IamRoleName = awsVirtualMachine.IamRoleName,
-                Status = awsVirtualMachine.State,
+                Status = EnumHelper.GetEnumValue((int)awsVirtualMachine.State, CloudInstanceState.Unknown),
                 RootDeviceType = awsVirtualMachine.RootDeviceType,
                 Tenancy = awsVirtualMachine.Tenancy,
                 EbsOptimized = awsVirtualMachine.EbsOptimized,

@@ -6,6 +6,7 @@ using System.Text;
 using ValteMex.CloudMonitoring.Aws;
 using ValteMex.CloudMonitoring.Contract.Credentials;
 using ValteMex.CloudMonitoring.Shared;
+using AwsRegions = ValteMex.CloudMonitoring.Shared.AwsRegions;
 using ValteMex.Logging;
 using ValteMex.Logging.CustomLogging;
 using ValteMex.Orion.Core.SharedCredentials;

@@ -5,7 +5,6 @@ using ValteMex.CloudMonitoring.Aws;
 using ValteMex.Logging;
 using ValteMex.Orion.Pollers.Framework;
 using ValteMex.VIM.Common.CloudMonitoring;
-using ValteMex.VIM.Common.Exceptions.VIM;
 using ValteMex.VIM.Common.Models;
 using ValteMex.VIM.Common.Models.CloudMonitoring;
 using ValteMex.VIM.Common.Models.CloudMonitoring.Aws;

@@ -45,6 +45,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
         protected JobProgress ProgressService;
         protected string ResumedJobId;
         protected string ActiveJobId;
+        protected int CurrentProgress;
 
         public abstract VirtualizationPlatform GetPlatform();
         public abstract VmManagementActionJobResult RequestStateChangeMethod(string vmManagedObjectId, ManagementEnums.ActionName action);
@@ -108,6 +109,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
 
         protected void UpdateProgress(int percent)
         {
+            CurrentProgress = percent;
             var progress = new ManagementActionsJobProgress
             {
                 Percent = percent,

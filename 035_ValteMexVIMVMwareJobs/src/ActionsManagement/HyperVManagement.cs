@@ -36,10 +36,10 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
             ManagementObject hypervService = null;
             ManagementObject virtualSytem = null;
             ManagementBaseObject inParams = null;
-            WmiMethodName method = WmiMethodName.CreateSnapShot;
+            WmiMethodName method = WmiMethodName.CreateVirtualSystemSnapshot;
             try
             {
-                hypervService = GetService(WmiClassName.MSVM_VirtualSystemManagementService.ToString());
+                hypervService = GetService(WmiClassName.Msvm_VirtualSystemManagementService.ToString());
 
                 string failMessage;
                 virtualSytem = GetVm(vmManagedObjectId, out failMessage);
@@ -77,7 +77,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
 
                 snapshotSettings["ElementName"] = snapshotName;
 
-                method = WmiMethodName.ApplySnapShot;
+                method = WmiMethodName.ModifyVirtualSystem;
                 inParams = hypervService.GetMethodParameters(method.ToString());
                 inParams["ComputerSystem"] = virtualSytem.Path.Path;
                 // The changed settings are sent as CIM DTD 2.0 text, since the method takes an
@@ -128,13 +128,13 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
 
             // With deleteChildren the whole subtree under the snapshot is removed, not just the
             // snapshot itself.
-            WmiMethodName method = deleteChildren ? WmiMethodName.RemoveSnapShotTree : WmiMethodName.RemoveSnapShot;
+            WmiMethodName method = deleteChildren ? WmiMethodName.RemoveVirtualSystemSnapshotTree : WmiMethodName.RemoveVirtualSystemSnapshot;
 
             ManagementBaseObject inParams = null;
             ManagementObject hypervService = null;
             try
             {
-                hypervService = GetService(WmiClassName.MSVM_VirtualSystemManagementService.ToString());
+                hypervService = GetService(WmiClassName.Msvm_VirtualSystemManagementService.ToString());
                 inParams = hypervService.GetMethodParameters(method.ToString());
 
                 // snapshotId is passed as given, so it must already be the WMI path of the
@@ -221,7 +221,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
             try
             {
                 string failMessage;
-                using (var hyperVService = GetService(WmiClassName.MSVM_VirtualSystemManagementService.ToString()))
+                using (var hyperVService = GetService(WmiClassName.Msvm_VirtualSystemManagementService.ToString()))
                 using (ManagementObject virtualSytem = GetVm(vmManagedObjectId, out failMessage))
                 {
                     if (virtualSytem == null)
@@ -240,11 +240,11 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
 
                         string[] res = { resourceAllocation.GetText(TextFormat.CimDtd20) };
 
-                        using (ManagementBaseObject inParams = hyperVService.GetMethodParameters(WmiMethodName.ModifyResourceSettings.ToString()))
+                        using (ManagementBaseObject inParams = hyperVService.GetMethodParameters(WmiMethodName.ModifyVirtualSystemResources.ToString()))
                         {
                             inParams["ComputerSystem"] = virtualSytem.Path.Path;
                             inParams["ResourcesettingData"] = res;
-                            WmiJobResult jb = ProcessMethod(hyperVService, inParams, WmiMethodName.ModifyResourceSettings.ToString());
+                            WmiJobResult jb = ProcessMethod(hyperVService, inParams, WmiMethodName.ModifyVirtualSystemResources.ToString());
                             jobResult = PrepareResult(jb);
 
                             if (!jobResult.JobSucceed)
@@ -275,7 +275,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
             try
             {
                 string failMessage;
-                using (var hyperVService = GetService(WmiClassName.MSVM_VirtualSystemManagementService.ToString()))
+                using (var hyperVService = GetService(WmiClassName.Msvm_VirtualSystemManagementService.ToString()))
                 using (ManagementObject virtualSytem = GetVm(vmManagedObjectId, out failMessage))
                 {
                     if (virtualSytem == null)
@@ -284,11 +284,11 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
                         return new VmManagementActionJobResult { JobSucceed = false, FailureMessage = failMessage, NeedRedirectToHost = true };
                     }
 
-                    using (ManagementBaseObject inParams = hyperVService.GetMethodParameters(WmiMethodName.DestroySystem.ToString()))
+                    using (ManagementBaseObject inParams = hyperVService.GetMethodParameters(WmiMethodName.DestroyVirtualSystem.ToString()))
                     {
                         inParams["ComputerSystem"] = virtualSytem.Path.Path;
 
-                        WmiJobResult jb = ProcessMethod(hyperVService, inParams, WmiMethodName.DestroySystem.ToString());
+                        WmiJobResult jb = ProcessMethod(hyperVService, inParams, WmiMethodName.DestroyVirtualSystem.ToString());
                         jobResult = PrepareResult(jb);
 
                         if (!jobResult.JobSucceed)

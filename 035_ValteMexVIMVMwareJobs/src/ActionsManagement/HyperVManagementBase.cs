@@ -196,7 +196,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
                 // The host refused because the VM is in the wrong state. If that state is already
                 // the one the action asks for (for example PowerOn on a running VM), the request
                 // counts as done and is reported as success.
-                if (wmiJobResult != null && wmiJobResult.ReturnCode == ReturnCode.InvalidStateForThisOperation)
+                if (wmiJobResult != null && wmiJobResult.ReturnCode == ReturnCode.InvalidState)
                 {
                     ushort state;
                     // The VM object was read before the call, so this state is the one that caused
@@ -308,9 +308,9 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
             // Polls until the job leaves Starting, Running and ShuttingDown; any other state ends
             // the wait, with no upper time limit, so a job stuck in one of these states keeps this
             // thread here.
-            while ((ushort)job["JobState"] == (ushort)WmiJobState.Starting ||
-                   (ushort)job["JobState"] == (ushort)WmiJobState.Running ||
-                   (ushort)job["JobState"] == (ushort)WmiJobState.ShuttingDown)
+            while ((ushort)job["JobState"] == (ushort)JobState.Starting ||
+                   (ushort)job["JobState"] == (ushort)JobState.Running ||
+                   (ushort)job["JobState"] == (ushort)JobState.ShuttingDown)
             {
                 var percentComplete = job["PercentComplete"];
                 if (percentComplete != null)
@@ -334,8 +334,8 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
             // A Terminated job counts as cancelled. ReturnCode is set to CompletedWithNoError
             // whatever the final state, so PrepareResult decides success from the job's JobState,
             // not from this code.
-            result.IsCanceled = (ushort)job["JobState"] == (ushort)WmiJobState.Terminated;
-            result.ReturnCode = ReturnCode.CompletedWithNoError;
+            result.IsCanceled = (ushort)job["JobState"] == (ushort)JobState.Terminated;
+            result.ReturnCode = ReturnCode.Completed;
             return result;
         }
 
@@ -359,7 +359,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
                 };
             }
 
-            if (wmiJobResult.ReturnCode != ReturnCode.CompletedWithNoError)
+            if (wmiJobResult.ReturnCode != ReturnCode.Completed)
             {
                 var result = new Common.ManagementActions.VmManagementActionJobResult()
                 {
@@ -374,7 +374,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
             // A job that finished in any state other than Completed is a failure. Its
             // ErrorDescription is used when present; otherwise a resource text plus the numeric
             // ErrorCode is used.
-            if (job != null && (ushort)job["JobState"] != (ushort)WmiJobState.Completed)
+            if (job != null && (ushort)job["JobState"] != (ushort)JobState.Completed)
             {
                 var errorCode = (ushort)job["ErrorCode"];
                 var errorMessage = (string)job["ErrorDescription"];
@@ -432,16 +432,16 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
                 case ReturnCode.SystemInUse:
                     actionJobResult.FailureMessage = Strings.Resources.VIMLIBCODE_ZS0_6;
                     break;
-                case ReturnCode.InvalidStateForThisOperation:
+                case ReturnCode.InvalidState:
                     actionJobResult.FailureMessage = Strings.Resources.VIMLIBCODE_ZS0_7;
                     break;
-                case ReturnCode.IncorrectDataTypeInParameter:
+                case ReturnCode.IncorrectDataType:
                     actionJobResult.FailureMessage = Strings.Resources.VIMLIBCODE_ZS0_8;
                     break;
-                case ReturnCode.SscifNotResponding:
+                case ReturnCode.SystemNotAvailable:
                     actionJobResult.FailureMessage = Strings.Resources.VIMLIBCODE_ZS0_9;
                     break;
-                case ReturnCode.EsxDriverNotLoaded:
+                case ReturnCode.OutofMemory:
                     actionJobResult.FailureMessage = Strings.Resources.VIMLIBCODE_ZS0_10;
                     break;
                 case ReturnCode.FileNotFound:

@@ -10,6 +10,8 @@ using ValteMex.VIM.Common.ManagementActions;
 using ValteMex.VIM.Common.Models;
 using ValteMex.VIM.Pollers.HyperV.WMI;
 using ValteMex.VIM.Strings;
+using WmiClassName = ValteMex.VIM.Pollers.HyperV.WMI.VirtualizationV2.WmiClassName;
+using WmiMethodName = ValteMex.VIM.Pollers.HyperV.WMI.VirtualizationV2.WmiMethodName;
 
 
 namespace ValteMex.VIM.VMware.Jobs.ActionsManagement

@@ -8,9 +8,10 @@ using ValteMex.Net.WMI;
 using ValteMex.Orion.Core.Common;
 using ValteMex.VIM.Common;
 using ValteMex.VIM.Common.Enums;
-using ValteMex.VIM.Common.Enums.ManagementEnums;
+using static ValteMex.VIM.Common.Enums.ManagementEnums;
 using ValteMex.VIM.Common.ManagementActions;
 using ValteMex.VIM.Common.Models;
+using ValteMex.VIM.Common.Serializer;
 using ValteMex.VIM.Strings;
 
 using System.Xml.Serialization;
@@ -83,7 +84,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
                 }
                 ManagementActionJobResult result = null;
                 ManagementJobDescriptionBase managementActionParameters =
-                    Serializer.FromXmlString<ManagementJobDescriptionBase>(
+                    new Serializer().FromXmlString<ManagementJobDescriptionBase>(
                         JobDescriptionService.JobDescription.JobDetailConfiguration);
                 var sw = new Stopwatch();
                 sw.Start();

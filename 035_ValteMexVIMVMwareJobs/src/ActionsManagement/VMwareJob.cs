@@ -4,8 +4,6 @@ using ValteMex.JobEngine.Serialization;
 using ValteMex.Orion.Core.SharedCredentials.Credentials;
 using ValteMex.VIM.Common.Enums;
 using ValteMex.VIM.Common.ManagementActions;
-using ValteMex.VIM.VMware.Util.Common;
-using ValteMex.VIM.VMware.Util.Const;
 
 namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
 {

@@ -91,7 +91,7 @@ namespace ValteMex.VIM.VMware.Jobs.OneTimeJobs
 
         private void StoreResults(IJobExecutionHost host, TResult result, string typeName)
         {
-            using (Stream jobResultStream = host.GetHostService<IJobResultStorage>().CreateStream("<STREAMNAME>"))
+            using (Stream jobResultStream = host.GetHostService<IJobResultStorage>().CreateStream("VIM.Job.resultInfo"))
             {
                 this.formatterFactory().Serialize(jobResultStream, result);
 

@@ -652,12 +652,12 @@ namespace ValteMex.VIM.Pollers.HyperV.WMI
 
                                 vm.PowerState.StateType = HyperVPollerHelper.GetVmPowerState(VirtualizationV2Supported, enabledState, operationalStatus);
 
-                                vm.GuestState.StateType = enabledState == (ushort)EnabledState.Enabled
+                                vm.GuestState.StateType = enabledState == (ushort)MsvmComputerSystemEnabledState.Enabled
                                                               ? GuestStateType.Running
                                                               : GuestStateType.NotRunning;
 
                                 // VM is turned off. Skip summary info table.
-                                if (enabledState != (ushort)EnabledState.Disabled) FillVmSummaryInformation(virtualSystemService, inParams, vmSettingData, hyperVPollerResult.HyperVHost, vm);
+                                if (enabledState != (ushort)MsvmComputerSystemEnabledState.Disabled) FillVmSummaryInformation(virtualSystemService, inParams, vmSettingData, hyperVPollerResult.HyperVHost, vm);
 
                                 hyperVPollerResult.VirtualMachines.Add(vm);
 

@@ -240,7 +240,9 @@ namespace ValteMex.VIM.Pollers.HyperV.WMI
         /// <summary>
         /// The snapshot service of the root\virtualization\v2 namespace.
         /// </summary>
-        Msvm_VirtualSystemSnapshotService = 1
+        Msvm_VirtualSystemSnapshotService = 1,
+
+        Msvm_GuestNetworkAdapterConfiguration = 2
     }
 
     // https://msdn.microsoft.com/en-us/library/hh850196(v=vs.85).aspx

@@ -26,7 +26,7 @@ namespace ValteMex.Packaging.Core.PostActions.MenuItems
 
                 tasks = committed
                     .Where(c => !installed.Any(t => SamePackage(t, c)))
-                    .Select(c => { c.Uninstall = true; return c; })
+                    .Select(c => new MenuItemsTask { PackageId = c.PackageId, MenuItems = c.MenuItems, Uninstall = true })
                     .Concat(installed)
                     .ToList();
                 context.PreparedTasks.Save(tasks);

@@ -24,14 +24,14 @@ namespace ValteMex.Packaging.Core.PostActions.Website
             List<WebsiteTask> tasks = context.PreparedTasks.Load<WebsiteTask>();
             if (tasks.Count == 0)
             {
-                List<WebsiteTask> installed = CurrentState.Load(context.CurrentStateFile)
+                List<WebsiteTask> installed = CurrentState.LoadPackages(context.CurrentStateFile, context.Variables)
                     .Where(p => Directory.Exists(Path.Combine(p.Directory, WebsiteFolder)))
                     .Select(p => new WebsiteTask { PackageId = p.Id, Version = p.Version.ToString(), PackageDirectory = p.Directory, Files = new List<string>() })
                     .ToList();
 
                 tasks = committed
                     .Where(c => !installed.Any(t => SamePackage(t, c)))
-                    .Select(c => { c.Uninstall = true; return c; })
+                    .Select(c => new WebsiteTask { PackageId = c.PackageId, Version = c.Version, Files = c.Files, Uninstall = true })
                     .Concat(installed.Where(t => !committed.Any(c => SamePackage(c, t) && c.Version == t.Version)))
                     .ToList();
                 context.PreparedTasks.Save(tasks);
