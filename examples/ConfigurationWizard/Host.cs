@@ -3,7 +3,8 @@ using ValteMex.ConfigurationWizard.Common;
 namespace ConfigurationWizard
 {
     /// <summary>
-    /// The wizard's state that plug-ins read: the application folder and the database settings.
+    /// The wizard's state that plug-ins read: the application folder, the database settings and the website
+    /// folder (Website in the application folder).
     /// </summary>
     public class Host : IOrionConfigHost, IHostInfo
     {

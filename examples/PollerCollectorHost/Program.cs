@@ -27,6 +27,7 @@ namespace PollerCollectorHost
 
             // The collector loads its poller plugins before it looks pollers up.
             Assembly.Load("ValteMex.Orion.Core.Pollers");
+            Assembly.Load("ValteMex.VIM.Pollers");
 
             var job = JsonConvert.DeserializeObject<CollectorJob>(File.ReadAllText(args[0]),
                 new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto });
@@ -44,6 +45,7 @@ namespace PollerCollectorHost
                 {
                     var services = new ServiceContainer();
                     services.AddService(typeof(IPollerProgressService), new ConsoleProgressService());
+                    services.AddService(typeof(IPollerStateService), new FilePollerStateService(args[0] + ".state"));
                     init.Initialize(services);
                 }
                 result = poller.DoPoll(job.GlobalSettings, job.NodeSettings, job.Configuration.Settings, job.Credential);
