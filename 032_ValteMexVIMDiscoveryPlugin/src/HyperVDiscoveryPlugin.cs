@@ -46,7 +46,7 @@ namespace ValteMex.VIM.DiscoveryPlugin
         public ValteMex.Orion.Core.Models.Discovery.DiscoveryPluginJobDescriptionBase GetJobDescription(DiscoveryConfigurationBase discoveryConfiguration)
         {
             HyperVDiscoveryPluginJobDescription result = new HyperVDiscoveryPluginJobDescription();
-            Orion.CoreDiscoveryPluginConfiguration coreConfiguration = discoveryConfiguration.GetDiscoveryPluginConfiguration<Orion.CoreDiscoveryPluginConfiguration>();
+            CoreDiscoveryPluginConfiguration coreConfiguration = discoveryConfiguration.GetDiscoveryPluginConfiguration<CoreDiscoveryPluginConfiguration>();
             // With no core configuration present, the job falls back to the enum's default polling
             // method instead of failing.
             result.PreferredPollingMethod = coreConfiguration == null ? default(PreferredPollingMethod) : coreConfiguration.PreferredPollingMethod;
@@ -195,7 +195,7 @@ namespace ValteMex.VIM.DiscoveryPlugin
                         Id = null,
                         NodeId = input.GetNodeID() ?? -1,
                         ProfileId = jobContext.ProfileId ?? -1,
-                        Platform = VirtualizationPlatform.Hyper_V
+                        Platform = (int)VirtualizationPlatform.Hyper_V
                     };
                 }));
 
@@ -463,7 +463,7 @@ namespace ValteMex.VIM.DiscoveryPlugin
                         ManagedStatus = VimManagedStatus.Proposed,
                         PollingMethod = Vim.Models.HostPollingMethod.WMI,
                         PollingSource = Vim.Models.PollingSource.Discovery,
-                        Platform = VirtualizationPlatform.Hyper_V
+                        Platform = (int)VirtualizationPlatform.Hyper_V
                     };
                     hostDb.InsertUpdateHost(host);
                 }

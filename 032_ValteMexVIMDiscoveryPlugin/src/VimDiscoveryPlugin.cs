@@ -20,6 +20,7 @@ using ValteMex.Orion.Discovery.Contract.PostProcessing;
 using ValteMex.VIM.Common;
 using ValteMex.VIM.Common.Configuration;
 using ValteMex.VIM.Common.Discovery;
+using ValteMex.VIM.Common.Helpers;
 using ValteMex.VIM.Common.Models;
 using ValteMex.VIM.Common.Notification;
 using ValteMex.VIM.Contract;
@@ -218,7 +219,7 @@ namespace ValteMex.VIM.DiscoveryPlugin
                 IpAddresses = valid(input.FeatureInfo).IpAddresses,
                 NodeId = input.EndPoint.GetNodeID() ?? -1,
                 ProfileId = jobContext.ProfileId ?? -1,
-                Platform = VirtualizationPlatform.VMware
+                Platform = (int)VirtualizationPlatform.VMware
             });
 
             pluginResult.Nodes.AddRange(convertedDevices);

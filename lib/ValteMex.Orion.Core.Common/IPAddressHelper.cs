@@ -37,5 +37,10 @@ namespace ValteMex.Orion.Core.Common
                 return "[" + address + "]";
             return ipAddress;
         }
+
+        public static string ToStringIpForUri(IPAddress address)
+        {
+            return ToStringIpForUri(ToStringIp(address));
+        }
     }
 }

@@ -331,7 +331,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
                 job.Get(); // refresh the job object
             }
 
-            // A Terminated job counts as cancelled. ReturnCode is set to CompletedWithNoError
+            // A Terminated job counts as cancelled. ReturnCode is set to Completed
             // whatever the final state, so PrepareResult decides success from the job's JobState,
             // not from this code.
             result.IsCanceled = (ushort)job["JobState"] == (ushort)JobState.Terminated;

@@ -35,6 +35,9 @@ namespace ValteMex.VIM.VMware.Util.VMwareEntities
         [PropertyName("summary.config.product.build")]
         public string Build { get; set; }
 
+        [PropertyName("summary.managementServerIp")]
+        public string ManagementServerIp { get; set; }
+
         [PropertyName("summary.hardware.model")]
         public string Model { get; set; }
 
