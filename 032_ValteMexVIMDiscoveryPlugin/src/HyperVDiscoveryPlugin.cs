@@ -463,7 +463,7 @@ namespace ValteMex.VIM.DiscoveryPlugin
                         ManagedStatus = VimManagedStatus.Proposed,
                         PollingMethod = Vim.Models.HostPollingMethod.WMI,
                         PollingSource = Vim.Models.PollingSource.Discovery,
-                        Platform = (int)VirtualizationPlatform.Hyper_V
+                        Platform = VirtualizationPlatform.Hyper_V
                     };
                     hostDb.InsertUpdateHost(host);
                 }

@@ -1,7 +1,5 @@
-using System;
-using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using Mono.Security.X509;
+using ValteMex.Cryptography.X509Certificates;
 
 namespace ValteMex.NTM.Security
 {
@@ -10,11 +8,12 @@ namespace ValteMex.NTM.Security
     /// </summary>
     internal class DefaultCertHandler : ICertHandler
     {
-        private const string SubjectName = "CN=ValteMex Network Topology Mapper";
+        private const string CommonName = "ValteMex-NTM";
+        private const string SubjectName = "CN=" + CommonName;
 
         public bool CheckExistance()
         {
-            var store = new System.Security.Cryptography.X509Certificates.X509Store(StoreName.My, StoreLocation.LocalMachine);
+            var store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
             store.Open(OpenFlags.ReadOnly);
             try
             {
@@ -28,39 +27,7 @@ namespace ValteMex.NTM.Security
 
         public void Install()
         {
-            using (var key = new RSACryptoServiceProvider(2048))
-            {
-                var builder = new X509CertificateBuilder(3)
-                {
-                    SerialNumber = Guid.NewGuid().ToByteArray(),
-                    IssuerName = SubjectName,
-                    SubjectName = SubjectName,
-                    NotBefore = DateTime.UtcNow.AddDays(-1),
-                    NotAfter = DateTime.UtcNow.AddYears(10),
-                    SubjectPublicKey = key,
-                    Hash = "SHA256"
-                };
-
-                // The key travels with the certificate through a password-protected PKCS#12 blob.
-                string password = Guid.NewGuid().ToString();
-                var pkcs12 = new PKCS12 { Password = password };
-                pkcs12.AddCertificate(new Mono.Security.X509.X509Certificate(builder.Sign(key)));
-                pkcs12.AddPkcs8ShroudedKeyBag(key);
-
-                var certificate = new X509Certificate2(pkcs12.GetBytes(), password,
-                    X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
-
-                var store = new System.Security.Cryptography.X509Certificates.X509Store(StoreName.My, StoreLocation.LocalMachine);
-                store.Open(OpenFlags.ReadWrite);
-                try
-                {
-                    store.Add(certificate);
-                }
-                finally
-                {
-                    store.Close();
-                }
-            }
+            new CertificateFactory().CreateSelfSignedCertificate(CommonName, true);
         }
     }
 }

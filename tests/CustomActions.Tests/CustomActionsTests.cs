@@ -174,7 +174,7 @@ namespace CustomActions.Tests
         [Fact]
         public void CertificateCheckAndInstall_WithoutCertificate_InstallsItAndClearsJobResults()
         {
-            const string subject = "CN=ValteMex Network Topology Mapper";
+            const string subject = "CN=ValteMex-NTM";
             var certificates = new X509Store(StoreName.My, StoreLocation.LocalMachine);
             certificates.Open(OpenFlags.ReadWrite);
             certificates.RemoveRange(certificates.Certificates.Find(X509FindType.FindBySubjectDistinguishedName, subject, false));

@@ -49,14 +49,32 @@ namespace ValteMex.VIM.VMware.Jobs.Tests
             Assert.False(missing.JobSucceed);
         }
 
+        [Fact]
+        public void SnapshotsGoThroughTheSnapshotService()
+        {
+            VmManagementActionJobResult taken = Run(new TakeSnapshotAction(30) { SnapshotName = "before patch" }, Web01);
+            Assert.True(taken.JobSucceed, taken.FailureMessage);
+            SnapshotEntity snapshot = Assert.Single(taken.Data);
+            Assert.True(snapshot.IsLatest);
+            Assert.True(Assert.Single(snapshot.Children).IsCurrentState);
+
+            VmManagementActionJobResult deleted = Run(new DeleteSnapshotAction(30) { DeleteType = ManagementEnums.DeleteSnapshotType.Latest }, Web01);
+            Assert.True(deleted.JobSucceed, deleted.FailureMessage);
+        }
+
         private VmManagementActionJobResult Run(ManagementEnums.ActionName action, string vm)
+        {
+            return Run(new VMAction(action, 30), vm);
+        }
+
+        private VmManagementActionJobResult Run(VMAction action, string vm)
         {
             var description = new ManagementVMJobDescription
             {
                 TargetIp = "127.0.0.1",
                 VmManagedObjectId = vm,
                 ManagedObjectType = ManagementEnums.ManagedObjectType.VirtualMachine,
-                Action = new VMAction(action, 30)
+                Action = action
             };
             var configuration = new StringWriter();
             new XmlSerializer(typeof(ManagementJobDescriptionBase)).Serialize(configuration, description);

@@ -56,7 +56,6 @@ namespace ValteMex.VIM.VMware.Jobs.Tests
                 new XElement("add", new XAttribute("key", "DataDirectory"), new XAttribute("value", Path.Combine(folder, "data", "Data"))));
             XAttribute address = document.Descendants("endpoint").Single().Attribute("address");
             address.Value = address.Value.Replace(":17777/", ":" + routerPort + "/");
-            RouterAddress = address.Value;
             document.Save(config);
 
             Inventory = Path.Combine(folder, "vmware-inventory.xml");
@@ -65,12 +64,19 @@ namespace ValteMex.VIM.VMware.Jobs.Tests
 
             moto = Start("moto_server", "-H 127.0.0.1 -p " + motoPort);
             service = Start("mono", "\"" + Path.Combine(serviceFolder, "SWJobEngineSvc2.exe") + "\"");
-            WaitForListener(motoPort, moto);
-            WaitForListener(routerPort, service);
-            Client = new ChannelFactory<IJobScheduler>(new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = 67108864 }, RouterAddress).CreateChannel();
+            try
+            {
+                WaitForListener(motoPort, moto);
+                WaitForListener(routerPort, service);
+            }
+            catch
+            {
+                Stop(service);
+                Stop(moto);
+                throw;
+            }
+            Client = new ChannelFactory<IJobScheduler>(new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = 67108864 }, address.Value).CreateChannel();
         }
-
-        public string RouterAddress { get; private set; }
 
         /// <summary>
         /// The VMware stand-in's inventory that the service's jobs read and change.

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -131,7 +132,30 @@ namespace ValteMex.VIM.VMware.Jobs.Tests
             Assert.False(none.JobSucceed);
         }
 
-        private VmManagementActionJobResult Run(VMAction action, string vm)
+        [Fact]
+        public void UnregisterRemovesAMachineThatDeleteLeavesWhileItRuns()
+        {
+            // A running copy of db01 of its own, vm-30.
+            XDocument inventory = XDocument.Load(engine.Inventory);
+            XElement db01 = inventory.Descendants("object").Single(o => (string)o.Attribute("id") == "vm-21");
+            var vm30 = new XElement(db01);
+            vm30.SetAttributeValue("id", "vm-30");
+            vm30.Elements("property").Single(p => (string)p.Attribute("name") == "config.uuid").Value = "42135f9c-67a1-4ae5-8f58-1d2b3c4d5e30";
+            vm30.Elements("property").Single(p => (string)p.Attribute("name") == "runtime.powerState").Value = "poweredOn";
+            db01.AddAfterSelf(vm30);
+            inventory.Save(engine.Inventory);
+
+            VmManagementActionJobResult delete = Run(new VMAction(ManagementEnums.ActionName.DeleteVM, 30), "vm-30", new Guid("42135f9c-67a1-4ae5-8f58-1d2b3c4d5e30"));
+            Assert.False(delete.JobSucceed);
+            Assert.False(delete.NeedRedirectToHost);
+            Assert.Equal("poweredOn", Property("vm-30", "runtime.powerState"));
+
+            VmManagementActionJobResult unregister = Run(new VMAction(ManagementEnums.ActionName.UnregisterVM, 30), "vm-30");
+            Assert.True(unregister.JobSucceed, unregister.FailureMessage);
+            Assert.DoesNotContain(XDocument.Load(engine.Inventory).Descendants("object"), o => (string)o.Attribute("id") == "vm-30");
+        }
+
+        private VmManagementActionJobResult Run(VMAction action, string vm, Guid uuid = default(Guid))
         {
             var description = new ManagementVMJobDescription
             {
@@ -140,6 +164,7 @@ namespace ValteMex.VIM.VMware.Jobs.Tests
                 APITimeout = 30000,
                 HostManagedObjectId = "host-10",
                 VmManagedObjectId = vm,
+                Uuid = uuid,
                 ManagedObjectType = ManagementEnums.ManagedObjectType.VirtualMachine,
                 Action = action
             };

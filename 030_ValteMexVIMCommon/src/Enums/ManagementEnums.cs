@@ -60,8 +60,6 @@ namespace ValteMex.VIM.Common.Enums
 			HostReboot,
 			[EnumMember]
 			Clone,
-			[EnumMember]
-			DeleteVMWithFiles,
 			DeleteSnapshot = DeleteSnapshots,
 			RetrieveSnapshots = GetSnapshots,
 			ShutdownGuest = ShutdownGuestOS,

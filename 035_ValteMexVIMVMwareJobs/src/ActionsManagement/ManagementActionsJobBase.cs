@@ -234,7 +234,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
                 case ActionName.DeleteVM:
                     result = manager.DeleteVM(actionParameters.VmManagedObjectId, actionParameters.Uuid);
                     break;
-                case ActionName.DeleteVMWithFiles:
+                case ActionName.UnregisterVM:
                     result = manager.DeleteVM(actionParameters.VmManagedObjectId, true, actionParameters.Uuid);
                     break;
                 case ActionName.PerformMigration:
