@@ -66,7 +66,6 @@ namespace ValteMex.Logging
         public void DebugFormat(IFormatProvider provider, string format, params object[] args) => log.DebugFormat(provider, format, args);
 
         public void Info(object message) => log.Info(message);
-        public void Info(object message, Exception exception) => log.Info(message, exception);
         public void InfoFormat(string format, params object[] args) => log.InfoFormat(format, args);
         public void InfoFormat(IFormatProvider provider, string format, params object[] args) => log.InfoFormat(provider, format, args);
 
