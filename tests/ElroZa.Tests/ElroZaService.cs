@@ -4,21 +4,23 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.ServiceModel;
-using System.Threading;
 using System.Xml;
 using System.Xml.Linq;
 using ValteMex.NTM.JobSchedulingService.Contract;
+using ValteMex.TestSupport;
 
 namespace ElroZa.Tests
 {
     /// <summary>
     /// Runs a copy of the built service with "mono-service ElroZa.exe", its store and results in a
-    /// folder of its own and this test assembly installed as a job plug-in.
+    /// folder of its own and this test assembly installed as a job plug-in. The service runs a job
+    /// engine, so it holds the machine-wide engine lock while it lives.
     /// </summary>
     public sealed class ElroZaService : IDisposable
     {
         private const string SchedulingServiceAddress = "net.tcp://127.0.0.1:17810/NTM/JobSchedulingService";
 
+        private readonly Socket engineLock = JobEngineService.Lock();
         private readonly string folder = Path.Combine(Path.GetTempPath(), "ElroZaTest-" + Guid.NewGuid().ToString("N"));
         private readonly string serviceFolder;
         private Process process;
@@ -26,25 +28,13 @@ namespace ElroZa.Tests
         public ElroZaService()
         {
             serviceFolder = Path.Combine(folder, "service");
-            string build = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            foreach (string file in Directory.GetFiles(build, "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(serviceFolder, file.Substring(build.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
+            string build = AppDomain.CurrentDomain.BaseDirectory;
+            TestHost.Copy(build, serviceFolder, null);
 
             // The job's own assembly is in the plug-in folder; the engine's assemblies are resolved
             // from the service folder.
-            string pluginFolder = Path.Combine(serviceFolder, "plugins", "TestPlugin");
-            Directory.CreateDirectory(pluginFolder);
-            string assembly = Path.Combine(build, "ElroZa.Tests.dll");
-            File.Copy(assembly, Path.Combine(pluginFolder, "ElroZa.Tests.dll"));
-            new XElement("plugin",
-                new XElement("assemblyName", "ElroZa.Tests"),
-                new XElement("name", "TestPlugin"),
-                new XElement("rootPath", pluginFolder),
-                new XElement("assemblyResolvePath", serviceFolder)).Save(Path.Combine(serviceFolder, "plugins", "TestPlugin.plugin"));
+            JobEngineService.InstallPlugin(serviceFolder, "TestPlugin", "ElroZa.Tests", build, file => file == "ElroZa.Tests.dll",
+                new XElement("assemblyResolvePath", serviceFolder));
 
             string config = Path.Combine(serviceFolder, "ElroZa.exe.config");
             XDocument document = XDocument.Load(config);
@@ -80,20 +70,11 @@ namespace ElroZa.Tests
             // stopping is still there.
             string lockFile = Path.Combine(folder, "ElroZa.lock");
             File.Delete(lockFile);
-            var startInfo = new ProcessStartInfo("mono-service",
-                string.Format("--no-daemon -d:{0} -l:{1} {2} {3}", serviceFolder, lockFile, Path.Combine(serviceFolder, "ElroZa.exe"), arguments))
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            startInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
-            process = Process.Start(startInfo);
-            process.BeginOutputReadLine();
-            process.BeginErrorReadLine();
+            process = TestHost.Start("mono-service",
+                string.Format("--no-daemon -d:{0} -l:{1} {2} {3}", serviceFolder, lockFile, Path.Combine(serviceFolder, "ElroZa.exe"), arguments));
 
             DateTime deadline = DateTime.UtcNow.AddSeconds(60);
-            while (!IsListening())
+            while (!TestHost.Listens(17810))
             {
                 if (process.WaitForExit(200))
                     return false;
@@ -125,25 +106,9 @@ namespace ElroZa.Tests
 
         public void Dispose()
         {
-            if (process != null && !process.HasExited)
-            {
-                process.Kill();
-                process.WaitForExit();
-            }
+            TestHost.Stop(process);
             Directory.Delete(folder, true);
-        }
-
-        private static bool IsListening()
-        {
-            try
-            {
-                using (new TcpClient("127.0.0.1", 17810))
-                    return true;
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
+            engineLock.Dispose();
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Xml;
 using Newtonsoft.Json;
 using ValteMex.Agent.Plugin.Contract;
 using ValteMex.JobEngine;
+using ValteMex.TestSupport;
 using Xunit;
 
 namespace ValteMex.JobEngineService.v2.Tests

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using ValteMex.Common.Snmp;
 using ValteMex.Net.SNMP;
+using ValteMex.TestSupport;
 using Xunit;
 
 namespace ValteMex.Common.Tests

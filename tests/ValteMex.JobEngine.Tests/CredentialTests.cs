@@ -1,7 +1,9 @@
 using System;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Xml;
 using ValteMex.JobEngine.Scheduling;
+using ValteMex.TestSupport;
 using Xunit;
 
 namespace ValteMex.JobEngine.Tests
@@ -11,6 +13,8 @@ namespace ValteMex.JobEngine.Tests
         [Fact]
         public void OnlyCredentialsEncryptedWithTheSchedulersKeyAreAcceptedAndDecrypted()
         {
+            // The handler's key container is the machine's, which a running engine creates and reads too.
+            using Socket engineLock = JobEngineService.Lock();
             var handler = new LocalCredentialHandler();
             var publicKey = new RSACryptoServiceProvider();
             publicKey.FromXmlString(handler.GetPublicKey());

@@ -5,6 +5,7 @@ using ValteMex.Orion.Core.Common.Models;
 using ValteMex.Orion.Core.Pollers.Node.ResponseTime;
 using ValteMex.Orion.Core.Pollers.Node.SNMP;
 using ValteMex.Orion.Pollers.Framework;
+using ValteMex.TestSupport;
 using Xunit;
 
 namespace ValteMex.Orion.Pollers.Tests

@@ -7,6 +7,7 @@ using ValteMex.Orion.Pollers.Framework;
 using ValteMex.Orion.Pollers.Framework.ICMP;
 using ValteMex.Orion.Pollers.Framework.SNMP;
 using ValteMex.Orion.Pollers.Framework.WMI;
+using ValteMex.TestSupport;
 
 namespace ValteMex.Orion.Pollers.Tests
 {

@@ -9,6 +9,7 @@ using ValteMex.Orion.Core.Models.Credentials;
 using ValteMex.Orion.Core.SharedCredentials.Credentials;
 using ValteMex.Orion.Pollers.Framework;
 using ValteMex.Orion.Pollers.Framework.SNMP;
+using ValteMex.TestSupport;
 using Xunit;
 
 namespace ValteMex.Orion.Pollers.Tests

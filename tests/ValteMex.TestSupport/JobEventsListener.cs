@@ -1,28 +1,21 @@
 using System;
 using System.Collections.Concurrent;
-using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using ValteMex.JobEngine;
 
-namespace ValteMex.JobEngineService.v2.Tests
+namespace ValteMex.TestSupport
 {
     /// <summary>
-    /// Listens at a notification address for the results the engine sends.
+    /// Listens at a notification address on 127.0.0.1 for the finished jobs the engine reports.
     /// </summary>
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-    public class JobEventsListener : IJobSchedulerEvents, IDisposable
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
+    public sealed class JobEventsListener : IJobSchedulerEvents, IDisposable
     {
         private readonly ServiceHost host;
 
         public JobEventsListener()
         {
-            var portFinder = new TcpListener(IPAddress.Loopback, 0);
-            portFinder.Start();
-            int port = ((IPEndPoint)portFinder.LocalEndpoint).Port;
-            portFinder.Stop();
-
-            Address = new Uri(string.Format("net.tcp://127.0.0.1:{0}/jobevents", port));
+            Address = new Uri(string.Format("net.tcp://127.0.0.1:{0}/jobevents", TestHost.FreePort()));
             host = new ServiceHost(this);
             host.AddServiceEndpoint(typeof(IJobSchedulerEvents), new NetTcpBinding(SecurityMode.None), Address);
             host.Open();

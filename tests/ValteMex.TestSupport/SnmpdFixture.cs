@@ -5,17 +5,20 @@ using System.Net;
 using System.Threading;
 using ValteMex.Net.SNMP;
 
-namespace ValteMex.Common.Tests
+namespace ValteMex.TestSupport
 {
     /// <summary>
-    /// Makes sure Debian's snmpd answers on 127.0.0.1:16161 with snmpd.conf; starts it when nothing does.
+    /// Makes sure Debian's snmpd answers on 127.0.0.1:16161 with the project's snmpd.conf; starts it
+    /// when nothing does and stops what it started.
     /// </summary>
-    public class SnmpdFixture
+    public sealed class SnmpdFixture : IDisposable
     {
         public const int Port = 16161;
         public const string SysName = "1.3.6.1.2.1.1.5.0";
         public const string SysLocation = "1.3.6.1.2.1.1.6.0";
         public const string SysContact = "1.3.6.1.2.1.1.4.0";
+        private const string PidFile = "/tmp/valtemex-snmpd.pid";
+        private readonly bool started;
 
         public SnmpdFixture()
         {
@@ -23,8 +26,9 @@ namespace ValteMex.Common.Tests
                 return;
 
             string conf = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "snmpd.conf");
-            using (Process p = Process.Start(new ProcessStartInfo("snmpd", "-C -c \"" + conf + "\" -p /tmp/valtemex-snmpd.pid -Lf /tmp/snmpd.log") { UseShellExecute = false }))
+            using (Process p = Process.Start(new ProcessStartInfo("/usr/sbin/snmpd", "-C -c \"" + conf + "\" -p " + PidFile + " -Lf /tmp/valtemex-snmpd.log") { UseShellExecute = false }))
                 p.WaitForExit();
+            started = true;
 
             for (int i = 0; i < 50 && !Answers(); i++)
                 Thread.Sleep(100);
@@ -43,6 +47,15 @@ namespace ValteMex.Common.Tests
             foreach (string oid in oids)
                 request.OIDs.Add(oid);
             return request;
+        }
+
+        public void Dispose()
+        {
+            if (started && File.Exists(PidFile))
+            {
+                using (Process snmpd = Process.GetProcessById(int.Parse(File.ReadAllText(PidFile).Trim())))
+                    snmpd.Kill();
+            }
         }
 
         private static bool Answers()
