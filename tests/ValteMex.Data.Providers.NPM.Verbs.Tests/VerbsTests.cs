@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Security;
 using System.ServiceModel;
-using System.Threading;
 using InformationServiceHost;
 using ValteMex.NPM.Common;
 using Xunit;
@@ -17,9 +16,6 @@ namespace ValteMex.Data.Providers.NPM.Verbs.Tests
 
         public VerbsTests()
         {
-            // The calls block pool threads while the in-process stand-ins need pool threads to answer them, and Mono
-            // adds none while the CPUs are busy (as in the full parallel test run).
-            ThreadPool.SetMinThreads(32, 32);
             swis = Program.Open(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "swis-entities.xml"), 17841);
             businessLayerHost = new ServiceHost(businessLayer);
             businessLayerHost.AddServiceEndpoint(typeof(INPMBusinessLayer), new NetTcpBinding(SecurityMode.None), "net.tcp://127.0.0.1:17842/orion/npm/businesslayer");

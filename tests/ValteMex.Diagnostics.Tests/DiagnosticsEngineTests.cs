@@ -17,13 +17,6 @@ namespace ValteMex.Diagnostics.Tests
     {
         private static readonly string JobFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Job");
 
-        static DiagnosticsEngineTests()
-        {
-            // The calls block pool threads while the in-process stand-ins need pool threads to answer them, and Mono
-            // adds none while the CPUs are busy (as in the full parallel test run).
-            ThreadPool.SetMinThreads(32, 32);
-        }
-
         [Fact]
         public void RunTasksWritesEachTaskOutputIntoTheZip()
         {
