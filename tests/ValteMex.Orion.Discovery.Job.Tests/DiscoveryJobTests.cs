@@ -37,6 +37,7 @@ namespace ValteMex.Orion.Discovery.Job.Tests
 
             Assert.Equal(new[] { "127.0.0.1 SNMP ValteMexTestAgent", "127.0.0.2 ICMP ", "127.0.0.3 ICMP " },
                 result.DiscoveredNodes.Select(n => string.Format("{0} {1} {2}", n.IP, n.SubType, n.SysName)).OrderBy(n => n));
+            Assert.All(result.DiscoveredNodes.Where(n => n.SubType == DiscoveredNodeSubType.ICMP), n => Assert.Equal("Unknown", n.MachineType));
             int snmpNode = result.DiscoveredNodes.Single(n => n.SubType == DiscoveredNodeSubType.SNMP).NodeID;
             Assert.All(result.DiscoveredVolumes, v => Assert.Equal(snmpNode, v.DiscoveredNodeID));
             Assert.Contains(result.DiscoveredVolumes, v => v.VolumeDescription == "Physical memory");
