@@ -507,21 +507,18 @@ namespace LogAdjuster
 			if (e.ColumnIndex == 1)
 			{
 				var dg = sender as DataGridView;
-				var dropDown = dg.CurrentCell as DataGridViewComboBoxCell;
+				var dropDown = dg.EditingControl as ComboBox;
 				if (dg.IsCurrentCellDirty)
 				{
-					// The edit is committed first so that the cell Value holds the newly chosen
-					// text.
 					dg.CommitEdit(DataGridViewDataErrorContexts.Commit);
 				}
 				//retrieving the ID of the row to change the right value
 				var id = (int)(dg["Id", e.RowIndex] as DataGridViewTextBoxCell).Value;
-				UpdateLogLevel(id, (string)dropDown.Value);
+				UpdateLogLevel(id, ((KeyValuePair<string, string>)dropDown.SelectedItem).Key);
 			}
 			else if (e.ColumnIndex == 2 || e.ColumnIndex == 3)
 			{
 				var dg = sender as DataGridView;
-				var cell = dg.CurrentCell as DataGridViewTextBoxCell;
 				if (dg.IsCurrentCellDirty)
 				{
 					dg.CommitEdit(DataGridViewDataErrorContexts.Commit);
@@ -530,11 +527,11 @@ namespace LogAdjuster
 				var id = (int)(dg["Id", e.RowIndex] as DataGridViewTextBoxCell).Value;
 				if (e.ColumnIndex == 2)
 				{
-					UpdateMaximumFileSize(id, (string)cell.Value);
+					UpdateMaximumFileSize(id, (string)e.FormattedValue);
 				}
 				if (e.ColumnIndex == 3)
 				{
-					UpdateMaxSizeRollBackups(id, (string)cell.Value);
+					UpdateMaxSizeRollBackups(id, (string)e.FormattedValue);
 				}
 			}
 		}

@@ -80,16 +80,36 @@ namespace LogAdjuster.Tests
         {
             using (var window = new LogWindow())
             {
-                Call(window, "UpdateLogLevel", 1, "ERROR");
-                Call(window, "UpdateMaximumFileSize", 1, "50MB");
-                Call(window, "UpdateMaxSizeRollBackups", 1, "9");
+                window.Show();
+                var grid = Grid(window, "JobEngine");
+                Edit(grid, "MaximumFileSize", "64MB");
+                Edit(grid, "MaxSizeRollBackups", "17");
+                // Under Mono the first edit of a level cell ends at once, as a user's first click there does.
+                grid.CurrentCell = grid["Control", 1];
+                Edit(grid, "Control", "ERROR");
                 Call(window, "BtnOkClick", null, EventArgs.Empty);
             }
 
             Assert.Equal("ERROR", Value("/configuration/log4net/logger[@name='Trace']/level"));
             Assert.Equal("INFO", Value("/configuration/log4net/root/level"));
-            Assert.Equal("50MB", Value("/configuration/log4net/appender/maximumFileSize"));
-            Assert.Equal("9", Value("/configuration/log4net/appender/maxSizeRollBackups"));
+            Assert.Equal("64MB", Value("/configuration/log4net/appender/maximumFileSize"));
+            Assert.Equal("17", Value("/configuration/log4net/appender/maxSizeRollBackups"));
+        }
+
+        private static void Edit(DataGridView grid, string column, string value)
+        {
+            grid.CurrentCell = grid[column, 1];
+            grid.BeginEdit(true);
+            var combo = grid.EditingControl as ComboBox;
+            if (combo != null)
+            {
+                combo.SelectedValue = value;
+            }
+            else
+            {
+                grid.EditingControl.Text = value;
+            }
+            grid.EndEdit();
         }
 
         [Fact]
