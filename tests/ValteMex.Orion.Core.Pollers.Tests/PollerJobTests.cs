@@ -18,6 +18,7 @@ using ValteMex.Orion.Core.Pollers.Topology.Settings;
 using ValteMex.Orion.Core.Pollers.Volumes;
 using ValteMex.Orion.Core.Pollers.Volumes.Results;
 using ValteMex.Orion.Core.Pollers.Volumes.Settings;
+using ValteMex.Orion.Core.Pollers.Volumes.WMI;
 using ValteMex.Orion.Pollers.Framework;
 using Xunit;
 
@@ -126,6 +127,19 @@ namespace ValteMex.Orion.Pollers.Tests
             Assert.Equal(536870912L, snmp.VolumeUsed);
             Assert.Equal(107374182400UL, wmi.Size);
             Assert.Equal(53687091200UL, wmi.UsedSpace);
+        }
+
+        [Fact]
+        public void MountPointStatisticsByWmi()
+        {
+            // the settings hold the descriptor that the WMI volume inventory reports for the mount point C:\Mount\Data\
+            var inventory = Collector.Wmi().Inventory<VolumesWmiInventoryResult>(new VolumesWmiInventory(), new WmiInventorySettings(new Version(10, 0)));
+            var settings = new WmiVolumePollerSetting { VolumeType = VolumeType.MountPoint.ToString() };
+            settings.PopulateVolumeFromEncodedCaption(inventory.Volumes.Single(v => v.VolumeType == VolumeType.MountPoint).VolumeDescription);
+            var result = Collector.Wmi().Poll<VolumeWmiStatisticsResult>(inventory.PollerTypes.Single(t => t.StartsWith("V.Statistics")), settings);
+
+            Assert.Equal(53687091200UL, result.Size);
+            Assert.Equal(10737418240UL, result.UsedSpace);
         }
 
         [Fact]

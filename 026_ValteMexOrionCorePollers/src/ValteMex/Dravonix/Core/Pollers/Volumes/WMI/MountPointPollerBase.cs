@@ -80,6 +80,15 @@ namespace ValteMex.Orion.Core.Pollers.Volumes.WMI
             return volumeIdentifier;
         }
 
+        protected override void AddCaptionCondition(SelectQuery query, WmiVolumePollerSetting volPollerSetting)
+        {
+            if (!string.IsNullOrEmpty(volPollerSetting.Caption))
+            {
+                // Win32_Volume keeps the trailing backslash that GetVolumeDescriptor trims.
+                WmiQueryBuilder.AddCondition(query, "Caption", WmiQueryBuilder.WQLConditionType.And, volPollerSetting.Caption + "\\");
+            }
+        }
+
         protected override void AddVolumeNameCondition(SelectQuery query, WmiVolumePollerSetting volPollerSetting)
         {
             if (!string.IsNullOrEmpty(volPollerSetting.VolumeName))
