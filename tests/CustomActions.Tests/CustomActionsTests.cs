@@ -76,7 +76,7 @@ namespace CustomActions.Tests
             var config = new XmlDocument();
             config.Load(ConfigsLocationHolder.CalculationConfigPath);
             Assert.Equal("1;3", config.SelectSingleNode("//add[@key='AllowedRouteTypes']/@value").Value);
-            Assert.Equal("6;53;54;62;69;117;135;136", config.SelectSingleNode("//add[@key='AllowedInterfaceTypes']/@value").Value);
+            Assert.Equal("6;53;54;62;69;117;135;136", config.SelectSingleNode("//add[@key='AllowedIfTypes']/@value").Value);
         }
 
         [Fact]
