@@ -1,6 +1,7 @@
 /*
- * Stand-in for the Windows advapi32.dll token functions that the product's own code P/Invokes, for running under
- * Mono on Linux. Mapped in by a <dllmap dll="advapi32.dll" target="libadvapi32.so"/> in the assembly's .config.
+ * Stand-in for the Windows advapi32.dll token and registry functions that the product's own code P/Invokes, for
+ * running under Mono on Linux. Mapped in by a <dllmap dll="advapi32.dll" target="libadvapi32.so"/> in the assembly's
+ * .config.
  * Linux has no split (UAC) tokens: a process is elevated when it runs as root, and only root holds the
  * privileges (such as shutting the machine down) that a token can enable.
  */
@@ -11,6 +12,7 @@
 #define TOKEN_ELEVATION_TYPE_CLASS 18
 #define TOKEN_ELEVATION_CLASS 20
 #define TOKEN_ELEVATION_TYPE_DEFAULT 1
+#define ERROR_FILE_NOT_FOUND 2
 #define ERROR_INSUFFICIENT_BUFFER 122
 #define ERROR_INVALID_PARAMETER 87
 #define ERROR_NOT_ALL_ASSIGNED 1300
@@ -75,4 +77,15 @@ int AdjustTokenPrivileges(void *token, int disableAll, void *newState, unsigned 
         *returnLength = 0;
     errno = geteuid() == 0 ? 0 : ERROR_NOT_ALL_ASSIGNED;
     return 1;
+}
+
+/* RegOpenKeyExW: Mono keeps its emulated registry to itself, so no key can be opened through this library. */
+int RegOpenKeyExW(void *key, const unsigned short *subKey, unsigned int options, unsigned int samDesired, void **result)
+{
+    (void)key;
+    (void)subKey;
+    (void)options;
+    (void)samDesired;
+    (void)result;
+    return ERROR_FILE_NOT_FOUND;
 }
