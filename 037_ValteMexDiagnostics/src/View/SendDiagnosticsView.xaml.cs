@@ -36,7 +36,7 @@ namespace ValteMex.Diagnostics.View
 
 		/// <summary>
 		/// Pushes the text boxes into their bindings on click so validation runs even if the user
-		/// never left a field.
+		/// never left a field, then runs the send command with the pushed values.
 		/// </summary>
 		private void Button_Click(object sender, RoutedEventArgs e)
 		{
@@ -48,6 +48,9 @@ namespace ValteMex.Diagnostics.View
 			if (validator.Validate(UserEmailAddressTextBox.GetBindingExpression(TextBox.TextProperty), null) == ValidationResult.ValidResult)
 				ConfirmEmailAddressTextBox.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
 			NetSuiteCaseIdTextBox.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
+			var sendCommand = ((ValteMex.Diagnostics.ViewModel.SendDiagnostics)DataContext).SendCommand;
+			if (sendCommand.CanExecute(null))
+				sendCommand.Execute(null);
 		}
 	}
 }

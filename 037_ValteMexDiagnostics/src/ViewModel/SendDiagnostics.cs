@@ -91,11 +91,6 @@ namespace ValteMex.Diagnostics.ViewModel
             }
         }
 
-        public ICommand CancelCommand
-        {
-            get { return new RelayCommand(() => _cancel = true); }
-        }
-
         private void OnUploadProgressUpdate(object sender, ProgressChangedEventArgs e)
         {
             Progress = e.ProgressPercentage;
