@@ -36,12 +36,21 @@ namespace ValteMex.Cryptography.X509Certificates
                 using (var rsa = new RSACryptoServiceProvider(2048))
                 {
                     RSAParameters key = rsa.ExportParameters(true);
-                    byte[] certificate = CreateCertificate(subjectName, key, rsa);
+                    byte[] toBeSigned;
+                    byte[] certificate = CreateCertificate(subjectName, key, rsa, out toBeSigned);
                     var result = new X509Certificate2(CreatePkcs12(certificate, key), string.Empty,
                         X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.MachineKeySet);
 
                     if (addToStore)
                     {
+                        // Mono's store finds the private key in the machine key container named by the certificate's hash.
+                        using (var sha = SHA256.Create())
+                        using (var storedKey = new RSACryptoServiceProvider(new CspParameters
+                            { KeyContainerName = BitConverter.ToString(sha.ComputeHash(toBeSigned)).Replace("-", string.Empty), Flags = CspProviderFlags.UseMachineKeyStore }))
+                        {
+                            storedKey.ImportParameters(key);
+                            storedKey.PersistKeyInCsp = true;
+                        }
                         var store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
                         store.Open(OpenFlags.ReadWrite);
                         try
@@ -62,7 +71,7 @@ namespace ValteMex.Cryptography.X509Certificates
             }
         }
 
-        private static byte[] CreateCertificate(string subjectName, RSAParameters key, RSACryptoServiceProvider rsa)
+        private static byte[] CreateCertificate(string subjectName, RSAParameters key, RSACryptoServiceProvider rsa, out byte[] toBeSigned)
         {
             byte[] signatureAlgorithm = Sequence(ObjectIdentifier(Sha256WithRsa), Null());
             byte[] name = Sequence(Encode(0x31, Sequence(ObjectIdentifier(CommonName), Encode(0x0c, Encoding.UTF8.GetBytes(subjectName)))));
@@ -73,7 +82,7 @@ namespace ValteMex.Cryptography.X509Certificates
             byte[] serialNumber = Guid.NewGuid().ToByteArray();
             serialNumber[0] &= 0x7f;
 
-            byte[] toBeSigned = Sequence(
+            toBeSigned = Sequence(
                 Encode(0xa0, Integer(new byte[] { 2 })),
                 Integer(serialNumber),
                 signatureAlgorithm,

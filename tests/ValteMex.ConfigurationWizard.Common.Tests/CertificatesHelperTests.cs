@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Xunit;
@@ -19,6 +21,34 @@ namespace ValteMex.ConfigurationWizard.Common.Tests
             }
             finally
             {
+                var store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+                store.Open(OpenFlags.ReadWrite);
+                foreach (var certificate in store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, false).Cast<X509Certificate2>())
+                    store.Remove(certificate);
+                store.Close();
+            }
+        }
+
+        [Fact]
+        public void CreateSelfSignedCert_StoresThePrivateKey_ThatANewProcessFindsInTheMachineStore()
+        {
+            string thumbprint = new CertificatesHelper().CreateSelfSignedCert("wizard-key-test.corp.example");
+            string script = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(script, "using System.Security.Cryptography; using System.Security.Cryptography.X509Certificates; using System.Text;\n" +
+                    "var store = new X509Store(StoreName.My, StoreLocation.LocalMachine); store.Open(OpenFlags.ReadOnly);\n" +
+                    "var c = store.Certificates.Find(X509FindType.FindByThumbprint, \"" + thumbprint + "\", false)[0];\n" +
+                    "var secret = ((RSA)c.PublicKey.Key).Encrypt(Encoding.UTF8.GetBytes(\"secret\"), RSAEncryptionPadding.OaepSHA1);\n" +
+                    "Console.Write(c.HasPrivateKey + \" \" + Encoding.UTF8.GetString(((RSA)c.PrivateKey).Decrypt(secret, RSAEncryptionPadding.OaepSHA1)));\n");
+                var process = Process.Start(new ProcessStartInfo("csharp", script) { UseShellExecute = false, RedirectStandardOutput = true });
+                process.WaitForExit(60000);
+
+                Assert.Equal("True secret", process.StandardOutput.ReadToEnd().Trim());
+            }
+            finally
+            {
+                File.Delete(script);
                 var store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
                 store.Open(OpenFlags.ReadWrite);
                 foreach (var certificate in store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, false).Cast<X509Certificate2>())
