@@ -155,7 +155,16 @@ namespace ValteMex.VIM.VMware.Jobs.Tests
             Assert.DoesNotContain(XDocument.Load(engine.Inventory).Descendants("object"), o => (string)o.Attribute("id") == "vm-30");
         }
 
-        private VmManagementActionJobResult Run(VMAction action, string vm, Guid uuid = default(Guid))
+        [Fact]
+        public void AWrongPasswordFailsTheActionWithTheLoginError()
+        {
+            VmManagementActionJobResult result = Run(new VMAction(ManagementEnums.ActionName.Suspend, 21), "vm-21", password: "wrong");
+
+            Assert.False(result.JobSucceed);
+            Assert.Equal("VMware management action on 127.0.0.1 failed: The session is not authenticated.", result.FailureMessage);
+        }
+
+        private VmManagementActionJobResult Run(VMAction action, string vm, Guid uuid = default(Guid), string password = "Vmware1!")
         {
             var description = new ManagementVMJobDescription
             {
@@ -175,7 +184,7 @@ namespace ValteMex.VIM.VMware.Jobs.Tests
             {
                 TypeName = typeof(VMwareJob).AssemblyQualifiedName,
                 JobDetailConfiguration = configuration.ToString(),
-                Credential = engine.Protect(new VMwareCredential { CredentialID = 8, Username = "administrator@vsphere.local", Password = "Vmware1!" })
+                Credential = engine.Protect(new VMwareCredential { CredentialID = 8, Username = "administrator@vsphere.local", Password = password })
             });
             return (VmManagementActionJobResult)new XmlSerializer(typeof(ManagementActionJobResult)).Deserialize(new MemoryStream(output));
         }

@@ -130,9 +130,6 @@ namespace ValteMex.VIM.VMware.Util.VMwareService
                 }
                 finally
                 {
-                    Service.Dispose();
-                    Service = null;
-                    vimServiceContent = null;
                     userSession = null;
                     State = ConnectionState.Disconnected;
                 }
