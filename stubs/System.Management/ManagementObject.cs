@@ -59,11 +59,14 @@ namespace System.Management
         }
 
         /// <summary>
-        /// Answers with the out parameters the host file gives for the method on this instance.
+        /// Answers with the out parameters the host file gives for the method on this instance; a Hyper-V method that
+        /// they answer as done takes effect in the host file (see StandInMethods).
         /// </summary>
         public ManagementBaseObject InvokeMethod(string methodName, ManagementBaseObject inParameters, InvokeMethodOptions options)
         {
-            return new ManagementBaseObject("__PARAMETERS", StandInHost.ReadProperties(Method(methodName)));
+            ManagementBaseObject outParameters = new ManagementBaseObject("__PARAMETERS", StandInHost.ReadProperties(Method(methodName)));
+            StandInMethods.Apply(this, methodName, inParameters, outParameters);
+            return outParameters;
         }
 
         public ManagementObjectCollection GetRelated(string relatedClass)

@@ -7,6 +7,8 @@ namespace System.Management
     public class ManagementScope
     {
         private ManagementPath path;
+        private XElement ns;
+        private int version;
 
         public ManagementScope(ManagementPath path, ConnectionOptions options)
         {
@@ -20,7 +22,7 @@ namespace System.Management
             set
             {
                 path = value;
-                Namespace = null;
+                ns = null;
             }
         }
 
@@ -32,13 +34,24 @@ namespace System.Management
         }
 
         /// <summary>
-        /// The namespace element of the host file, once connected.
+        /// The namespace element of the host file, once connected; read again after a method call changed the file.
         /// </summary>
-        internal XElement Namespace { get; private set; }
+        internal XElement Namespace
+        {
+            get
+            {
+                if (ns != null && version != StandInHost.Version)
+                {
+                    Connect();
+                }
+                return ns;
+            }
+        }
 
         public void Connect()
         {
-            Namespace = StandInHost.Connect(path);
+            version = StandInHost.Version;
+            ns = StandInHost.Connect(path);
         }
 
         internal void EnsureConnected()

@@ -33,11 +33,7 @@ namespace System.Management
             {
                 throw new COMException("The RPC server is unavailable. (Exception from HRESULT: 0x800706BA)", RpcServerUnavailable);
             }
-            string file = Environment.GetEnvironmentVariable(FileVariable);
-            if (string.IsNullOrEmpty(file))
-            {
-                file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, DefaultFileName);
-            }
+            string file = HostFile();
             if (!File.Exists(file))
             {
                 throw new COMException("The RPC server is unavailable: there is no WMI host file " + file, RpcServerUnavailable);
@@ -54,6 +50,26 @@ namespace System.Management
                 throw new ManagementException(ManagementStatus.InvalidNamespace, "Invalid namespace ");
             }
             return ns;
+        }
+
+        private static string HostFile()
+        {
+            string file = Environment.GetEnvironmentVariable(FileVariable);
+            return string.IsNullOrEmpty(file) ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, DefaultFileName) : file;
+        }
+
+        /// <summary>
+        /// Counts the changes written to the host file, so that connected scopes read it again.
+        /// </summary>
+        internal static int Version { get; private set; }
+
+        /// <summary>
+        /// Writes the host file of the namespace back, with the changes made to it.
+        /// </summary>
+        internal static void Save(XElement ns)
+        {
+            ns.Document.Save(HostFile());
+            Version++;
         }
 
         private static bool IsLocal(string server)

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 using ValteMex.JobEngine;
 using ValteMex.JobEngine.Security;
@@ -50,16 +53,27 @@ namespace ValteMex.VIM.VMware.Jobs.Tests
         }
 
         [Fact]
-        public void SnapshotsGoThroughTheSnapshotService()
+        public void SnapshotStateAndSettingsChangesTakeEffectOnTheHost()
         {
-            VmManagementActionJobResult taken = Run(new TakeSnapshotAction(30) { SnapshotName = "before patch" }, Web01);
+            VmManagementActionJobResult taken = Run(new TakeSnapshotAction(30) { SnapshotName = "vc-snap" }, Web01);
             Assert.True(taken.JobSucceed, taken.FailureMessage);
-            SnapshotEntity snapshot = Assert.Single(taken.Data);
+            SnapshotEntity snapshot = Assert.Single(Assert.Single(taken.Data).Children);
+            Assert.Equal("vc-snap", snapshot.Name);
             Assert.True(snapshot.IsLatest);
             Assert.True(Assert.Single(snapshot.Children).IsCurrentState);
+            Assert.Contains(Instances("Msvm_VirtualSystemSettingData"), s => Property(s, "ElementName") == "vc-snap");
 
             VmManagementActionJobResult deleted = Run(new DeleteSnapshotAction(30) { DeleteType = ManagementEnums.DeleteSnapshotType.Latest }, Web01);
             Assert.True(deleted.JobSucceed, deleted.FailureMessage);
+            Assert.True(Assert.Single(Assert.Single(deleted.Data).Children).IsCurrentState);
+            Assert.DoesNotContain(Instances("Msvm_VirtualSystemSettingData"), s => Property(s, "ElementName") == "vc-snap");
+
+            Assert.True(Run(ManagementEnums.ActionName.Pause, Web01).JobSucceed);
+            Assert.Equal("9", Property(Instances("Msvm_ComputerSystem").Single(s => Property(s, "Name") == Web01), "EnabledState"));
+
+            var settings = new ChangeSettingsAction(30) { Settings = { new ChangedProperty<int>(ManagementEnums.ResourceType.Memory, 2048, 4096) } };
+            Assert.True(Run(settings, Web01).JobSucceed);
+            Assert.Equal("4096", Property(Instances("Msvm_MemorySettingData").Single(), "VirtualQuantity"));
         }
 
         private VmManagementActionJobResult Run(ManagementEnums.ActionName action, string vm)
@@ -86,6 +100,16 @@ namespace ValteMex.VIM.VMware.Jobs.Tests
                 Credential = engine.Protect(new UserNamePasswordCredential { UserName = @"HV-HOST01\Administrator", Password = "secret" })
             });
             return (VmManagementActionJobResult)new XmlSerializer(typeof(ManagementActionJobResult)).Deserialize(new MemoryStream(output));
+        }
+
+        private IEnumerable<XElement> Instances(string className)
+        {
+            return XDocument.Load(engine.HyperVHost).Descendants("instance").Where(i => (string)i.Attribute("class") == className);
+        }
+
+        private static string Property(XElement instance, string name)
+        {
+            return instance.Elements("property").Single(p => (string)p.Attribute("name") == name).Value;
         }
     }
 }

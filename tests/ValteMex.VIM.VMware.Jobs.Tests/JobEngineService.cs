@@ -38,7 +38,9 @@ namespace ValteMex.VIM.VMware.Jobs.Tests
             Inventory = Path.Combine(Folder, "vmware-inventory.xml");
             File.Copy(Path.Combine(build, "vmware-inventory.xml"), Inventory);
             Environment["VIM25API_INVENTORY"] = Inventory;
-            Environment["WMI_HOST_FILE"] = Path.Combine(build, "hyperv-host.xml");
+            HyperVHost = Path.Combine(Folder, "hyperv-host.xml");
+            File.Copy(Path.Combine(build, "hyperv-host.xml"), HyperVHost);
+            Environment["WMI_HOST_FILE"] = HyperVHost;
 
             moto = new MotoServer(TestHost.FreePort());
             try
@@ -57,6 +59,11 @@ namespace ValteMex.VIM.VMware.Jobs.Tests
         /// The VMware stand-in's inventory that the service's jobs read and change.
         /// </summary>
         public string Inventory { get; private set; }
+
+        /// <summary>
+        /// The WMI stand-in's Hyper-V host that the service's jobs read and change.
+        /// </summary>
+        public string HyperVHost { get; private set; }
 
         public string MotoUrl
         {
