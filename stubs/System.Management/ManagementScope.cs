@@ -30,7 +30,7 @@ namespace System.Management
 
         public bool IsConnected
         {
-            get { return Namespace != null; }
+            get { return ns != null; }
         }
 
         /// <summary>

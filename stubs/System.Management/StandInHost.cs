@@ -64,11 +64,14 @@ namespace System.Management
         internal static int Version { get; private set; }
 
         /// <summary>
-        /// Writes the host file of the namespace back, with the changes made to it.
+        /// Writes the host file of the namespace back, with the changes made to it; a new file takes the old one's place,
+        /// so that a reader on another thread never finds it half written.
         /// </summary>
         internal static void Save(XElement ns)
         {
-            ns.Document.Save(HostFile());
+            string file = HostFile();
+            ns.Document.Save(file + ".new");
+            File.Replace(file + ".new", file, null);
             Version++;
         }
 
