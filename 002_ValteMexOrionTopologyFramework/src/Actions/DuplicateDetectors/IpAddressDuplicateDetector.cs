@@ -50,9 +50,9 @@ namespace ValteMex.Orion.Topology.Framework.Actions.DuplicateDetectors
             {
                 if (nodesByIp.ContainsKey(ipAddress))
                 {
-                    // Once an IP is found already registered to this same node, the method
-                    // returns, so any later IPs in the list are not registered.
-                    if (nodesByIp[ipAddress].IsEqual(node.Id)) return;
+                    // An IP already registered to this same node is skipped, and the remaining
+                    // IPs in the list are still processed.
+                    if (nodesByIp[ipAddress].IsEqual(node.Id)) continue;
                     log.ErrorFormat("IpAddress '{0}' already registered for node {1}. Proposed node {2} rejected.", ipAddress, nodesByIp[ipAddress], node.Id);
                 }
                 else
