@@ -55,9 +55,9 @@ namespace ValteMex.Orion.Topology.Framework.Actions.DuplicateDetectors
             {
                 if (nodesByIp.ContainsKey(ipAddress))
                 {
-                    // Returning here stops the loop, so IPs listed after one already owned by this
-                    // node are left unregistered.
-                    if (nodesByIp[ipAddress].IsEqual(node.Id)) return;
+                    // Skipping here keeps the loop going, so IPs listed after one already owned by this
+                    // node are still registered.
+                    if (nodesByIp[ipAddress].IsEqual(node.Id)) continue;
                     // Logged as a warning here, unlike the error in the plain IP detector; the
                     // first owner keeps the address.
                     log.WarnFormat("IpAddress '{0}' already registered for node {1}. Proposed node {2} rejected.", ipAddress, nodesByIp[ipAddress], node.Id);
