@@ -896,7 +896,7 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkFilters
 						var sourceNodeId = link.SourceNodeId;
 						// The link is transitive when a bridge behind the same source port is also
 						// a source of a link to this target.
-						if(linkToSourcePortCounts
+						if(link.SourcePort.PortId != null && linkToSourcePortCounts
 								.GetValuesForKey(ArithmeticHelper.CreateInt64(link.SourceNodeId.Value,
 									link.SourcePort.PortId.Value)).IsIntersection(targetSet))
 						{
