@@ -33,9 +33,25 @@ namespace ValteMex.Orion.Pollers.Framework
 
 		public void Dispose()
 		{
-			// TryTake removes whichever item the collection yields next, which for a shared bag or
-			// queue need not be this observer; the taken item overwrites the stored field.
-			if (!this.container.TryTake(out this.observer))
+			// The collection is drained and every item except one entry of this observer is added
+			// back in the order it was taken.
+			var taken = new System.Collections.Generic.List<System.IObserver<T>>();
+			System.IObserver<T> item;
+			while (this.container.TryTake(out item))
+			{
+				taken.Add(item);
+			}
+			bool removed = false;
+			foreach (var other in taken)
+			{
+				if (!removed && object.ReferenceEquals(other, this.observer))
+				{
+					removed = true;
+					continue;
+				}
+				this.container.TryAdd(other);
+			}
+			if (!removed)
 			{
 				throw new System.InvalidOperationException("can't unsubscribe observer");
 			}
