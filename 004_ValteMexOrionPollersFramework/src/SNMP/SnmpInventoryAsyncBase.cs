@@ -262,9 +262,9 @@ namespace ValteMex.Orion.Pollers.Framework.SNMP
 				}
 			}
 
-			// The error is reported only when everything was skipped and nothing threw; once any
-			// poller has thrown, the result carries no error even though firstError was set.
-			if (result.Failed.Count == 0 && result.Skipped.Count > 0)
+			// The error is reported whenever any poller was skipped or threw, so the result
+			// carries the first recorded cause.
+			if (result.Failed.Count > 0 || result.Skipped.Count > 0)
 				result.Error = firstError;
 
 			return result;
