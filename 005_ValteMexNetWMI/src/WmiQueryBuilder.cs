@@ -105,7 +105,7 @@ namespace ValteMex.Net.WMI
 
         /// <summary>
         /// The first condition ignores conditionType. Later ones wrap the existing condition in
-        /// parentheses, so A then B OR C gives (A) OR B, and then (…) AND C.
+        /// parentheses, so A then B OR C gives (A) OR B, and then (…) AND (C).
         /// </summary>
         private static void AddSafeCondition(SelectQuery query, string condition, WQLConditionType conditionType)
         {
@@ -121,7 +121,7 @@ namespace ValteMex.Net.WMI
                     query.Condition = $"({query.Condition}) OR {condition}";
                     break;
                 case WQLConditionType.And:
-                    query.Condition = $"({query.Condition}) AND {condition}";
+                    query.Condition = $"({query.Condition}) AND ({condition})";
                     break;
                 default:
                     query.Condition = condition;
