@@ -69,7 +69,7 @@ namespace ValteMex.Net.WMI
                 var dbValue = reader[filedName];
                 TDataType res = default;
 
-                if (dbValue != null)
+                if (dbValue != null && !(dbValue is DBNull))
                 {
                     res = (TDataType)dbValue;
                 }
