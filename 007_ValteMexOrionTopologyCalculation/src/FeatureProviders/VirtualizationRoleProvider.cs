@@ -51,37 +51,40 @@ namespace ValteMex.Orion.Topology.Calculation.FeatureProviders
 				{
 					KeyValuePair<IpAddress, VirtualizationRole> addressToGuest = new KeyValuePair<IpAddress, VirtualizationRole>(null, null);
 
-					// Only the first pair that matches any node address is used, so further roles
-					// for that node are not added in this call.
+					// Every pair that matches any node address is used, so all roles for that node
+					// are added in this call.
 					foreach (var item in map.EnumeratePairs())
 					{
 						if (nodeIpFeature.Value.Any(ip => ip.Equals(item.Key)))
 						{
 							addressToGuest = item;
-							break;
 						}
-					}
-
-					if (addressToGuest.Value != null)
-					{
-						// Creates the device feature on first use so the later GetFeature has a
-						// value.
-						if (!node.HasFeature(341))
+						else
 						{
-							node.SetFeature(new VirtualizationDevice());
+							continue;
 						}
 
-						var virtualizationFeature = node.GetFeature<VirtualizationDevice>(341);
-
-						// The role is added only if no equal role is listed, so a repeated call
-						// does not duplicate it.
-						if(virtualizationFeature.Value.Roles.All(r => !r.Equals(addressToGuest.Value)))
+						if (addressToGuest.Value != null)
 						{
-							virtualizationFeature.Value.Roles.Add(addressToGuest.Value);
-						}
+							// Creates the device feature on first use so the later GetFeature has a
+							// value.
+							if (!node.HasFeature(341))
+							{
+								node.SetFeature(new VirtualizationDevice());
+							}
 
-						// Returns true when a role matched, even if it was already listed.
-						result = true;
+							var virtualizationFeature = node.GetFeature<VirtualizationDevice>(341);
+
+							// The role is added only if no equal role is listed, so a repeated call
+							// does not duplicate it.
+							if(virtualizationFeature.Value.Roles.All(r => !r.Equals(addressToGuest.Value)))
+							{
+								virtualizationFeature.Value.Roles.Add(addressToGuest.Value);
+							}
+
+							// Returns true when a role matched, even if it was already listed.
+							result = true;
+						}
 					}
 				}
 
