@@ -45,9 +45,8 @@ namespace ValteMex.Orion.Topology.Calculation.Features
 				return false;
 			}
 
-			// Checks only that each own role appears in other; extra roles in other still count as
-			// equal.
-			if(Roles.Any(role => other.Roles.All(a => !a.Equals(role))))
+			// Both lists must hold the same roles the same number of times, in any order.
+			if(Roles.Count != other.Roles.Count || Roles.Any(role => Roles.Count(r => r.Equals(role)) != other.Roles.Count(a => a.Equals(role))))
 			{
 				return false;
 			}
