@@ -58,6 +58,21 @@ namespace ValteMex.Orion.Topology.Calculation.Links
         }
 
         /// <inheritdoc />
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as NetworkSegmentMembershipLink);
+        }
+
+        /// <inheritdoc />
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                return (SourceNodeId.GetHashCode() * 397) ^ TargetNodeId.GetHashCode();
+            }
+        }
+
+        /// <inheritdoc />
         public string Generator
         {
             // The generator name is a fixed literal, so every instance reports the same generator.
