@@ -535,8 +535,9 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
                 throw new NotSupportedException("Configuration contains not supported credentials.");
             }
 
-            // The inline list is cleared once its entries are captured in the typed lists, so the
-            // stored configuration holds only references through SharedCredentials.
+            // The inline list is cleared once its entries are captured in the typed lists, so a
+            // successfully stored configuration holds only references through SharedCredentials.
+            var inlineCredentials = coreConfiguration.Credentials;
             coreConfiguration.Credentials = null;
 
             try
@@ -616,6 +617,7 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
             catch(Exception ex)
             {
                 log.Error("Unhandled exception occured when storing shared credentials.", ex);
+                coreConfiguration.Credentials = inlineCredentials;
             }
 
             return new List<int>();
