@@ -30,9 +30,9 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
         private int nodeId;           
         private PollersDAL pollersDAL = new PollersDAL();     
         /// <summary>
-        /// Node columns to overwrite after pollers are switched off. Keys are added with
-        /// Dictionary.Add, so switching off two CPU pollers (or two memory pollers) in one instance
-        /// throws ArgumentException on the duplicate key.
+        /// Node columns to overwrite after pollers are switched off. Keys are set through the
+        /// indexer, so switching off two CPU pollers (or two memory pollers) in one instance
+        /// keeps a single entry per column.
         /// </summary>
         private Dictionary<string, object> propertiesToReset = new Dictionary<string, object>();
 
@@ -238,13 +238,13 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
             {
                 // -2 is the value written in place of the last reading; its meaning is defined
                 // outside this class.
-                propertiesToReset.Add("CPULoad", -2);
+                propertiesToReset["CPULoad"] = -2;
             }
             else if (new PolledMemory().IsPolledBy(poller))
             {
-                propertiesToReset.Add("TotalMemory", -2);
-                propertiesToReset.Add("MemoryUsed", -2);
-                propertiesToReset.Add("PercentMemoryUsed", -2);
+                propertiesToReset["TotalMemory"] = -2;
+                propertiesToReset["MemoryUsed"] = -2;
+                propertiesToReset["PercentMemoryUsed"] = -2;
             }
         }
 
