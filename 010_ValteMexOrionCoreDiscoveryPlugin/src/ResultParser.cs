@@ -46,9 +46,8 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
 
         }
         /// <summary>
-        /// Returns true only when an SNMP or WMI node was added, which stops the caller trying
-        /// further protocols. An ICMP node is added but returns false, so a later SNMP or WMI
-        /// protocol in the order can add a second node for the same endpoint.
+        /// Returns true when an SNMP, WMI or ICMP node was added, which stops the caller trying
+        /// further protocols, so each endpoint produces at most one node.
         /// </summary>
         private bool ProcessDiscoveredProtocol(IDiscoveredProtocol protocol, DiscoveredEndpoint endpoint, ref int nodeId, CoreDiscoveryPluginResult result)
         {
@@ -218,6 +217,8 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
                                 new PolledIcmpNode()
                             }));
                 }
+
+                return icmpNodeDetails != null;
             }
             return false;
         }
