@@ -65,8 +65,9 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin
                 }
 
                 // The index lookup below throws if the old node lists volumes but none are stored
-                // for it, so it runs only when volumes exist.
-                if (discoveryNode.Volumes != null && discoveryNode.Volumes.Any())
+                // for it, so it runs only when both old and stored volumes exist.
+                if (discoveryNode.Volumes != null && discoveryNode.Volumes.Any()
+                    && volumesByNodeIdIndex.ContainsKey(discoveryNode.NodeID))
                 {
                     var discoveredVolumes = volumesByNodeIdIndex[discoveryNode.NodeID];
                     foreach (var volume in discoveryNode.Volumes)
