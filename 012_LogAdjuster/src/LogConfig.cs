@@ -175,6 +175,7 @@ namespace LogAdjuster
 
             // get log file location  
             TryToDetermineLogFile();
+            bool levelValid = Valid;
 
             // Both size values share one try block, so a failure in the first one skips the
             // second.
@@ -188,6 +189,7 @@ namespace LogAdjuster
                 string errorMessage = String.Format("Failure loading 'file log size' values for {0} in {1}.", LogName, Product);
                 _log.Error(errorMessage, ex);
             }
+            Valid = levelValid;
 
         }
 
