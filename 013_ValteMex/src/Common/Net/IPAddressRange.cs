@@ -181,11 +181,11 @@ namespace ValteMex.Common.Net
 
                         if (upperFrom > upperTo)
                         {
-                            _count = (decimal)upperFrom - (decimal)upperTo + (decimal)lowerTo - (decimal)lowerFrom + 1;
+                            _count = ((decimal)lowerTo - (decimal)lowerFrom) * 18446744073709551616m + (decimal)upperTo - (decimal)upperFrom + 1;
                         }
                         else
                         {
-                            _count = (decimal)upperTo - (decimal)upperFrom + (decimal)lowerTo - (decimal)lowerFrom + 1;
+                            _count = ((decimal)lowerTo - (decimal)lowerFrom) * 18446744073709551616m + (decimal)upperTo - (decimal)upperFrom + 1;
                         }
 
 
