@@ -39,10 +39,11 @@ namespace ValteMex.Common.Net
 				case ObjectStatus.Warning:
 				case ObjectStatus.Dormant:
 				case ObjectStatus.Unmanaged:
+				case ObjectStatus.Shutdown:
 					return status.ToString();
 				case ObjectStatus.LowerLayerDown:
 					return "Lower Layer Down";
-				// Shutdown also lands here and displays as "Unknown".
+				// Any other status displays as "Unknown".
 				default:
 					return "Unknown";
 			}
