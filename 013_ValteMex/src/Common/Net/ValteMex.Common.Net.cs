@@ -300,7 +300,7 @@ namespace ValteMex.Common.Net
             /// <summary>
             /// True when the operation is already cancelled or about to be cancelled.
             /// </summary>
-            private bool _cancelled;
+            private volatile bool _cancelled;
 
             /// <summary>
             /// A callback function to call once an async DNS host entry has been completed.
@@ -409,7 +409,7 @@ namespace ValteMex.Common.Net
                 this._cancelled = true;
                 // The cancelled flag is set before the event, so a waiter woken by the event
                 // already sees IsCancelled true.
-                this.SetComplete();
+                this._completeEvent.Set();
             }
 
             #endregion Internal Methods
@@ -476,7 +476,7 @@ namespace ValteMex.Common.Net
                 this._completeEvent.Set();
 
 
-                if (this._callback != null)
+                if (this._callback != null && !this._cancelled)
                 {
                     _callback.Invoke(this);
                 }
