@@ -352,7 +352,7 @@ namespace ValteMex.Common.Utility
                 int[] registryOptions = ParseOptions(options, false);
                 SafeRegistryHandle hkResult;
                 // Only the first view is listed, even when KeyBoth gave two entries.
-                int result = NativeMethods.RegOpenKeyEx(hKey, keyPath, 0, KEY_WRITE | registryOptions[0], out hkResult);
+                int result = NativeMethods.RegOpenKeyEx(hKey, keyPath, 0, KEY_READ | registryOptions[0], out hkResult);
 
                 if (result == ERROR_SUCCESS && !hkResult.IsInvalid)
                 {
@@ -385,7 +385,7 @@ namespace ValteMex.Common.Utility
                 int[] registryOptions = ParseOptions(options, false);
                 SafeRegistryHandle hkResult;
                 // Only the first view is read, as in EnumSubKeys.
-                int result = NativeMethods.RegOpenKeyEx(hKey, keyPath, 0, KEY_WRITE | registryOptions[0], out hkResult);
+                int result = NativeMethods.RegOpenKeyEx(hKey, keyPath, 0, KEY_READ | registryOptions[0], out hkResult);
 
                 if (result == ERROR_SUCCESS && !hkResult.IsInvalid)
                 {
@@ -418,7 +418,7 @@ namespace ValteMex.Common.Utility
             {
                 // GetNativeSystemInfo reports the real architecture even to a 32-bit process under
                 // WOW64. GetSystemInfo would report the emulated one.
-                if (Environment.OSVersion.Version.Major >= 5 && Environment.OSVersion.Version.Minor >= 1)
+                if (Environment.OSVersion.Version >= new Version(5, 1))
                 {
                     NativeMethods.GetNativeSystemInfo(ref NativeMethods.SystemInfo);
                 }
@@ -529,7 +529,7 @@ namespace ValteMex.Common.Utility
         {
             // A single zero entry means the call adds no view flag, so the default view of the
             // process is used. This is the only result on 32-bit systems.
-            if (!IsOS64bit() || Environment.OSVersion.Version.Major < 5 || Environment.OSVersion.Version.Minor < 1)
+            if (!IsOS64bit() || Environment.OSVersion.Version < new Version(5, 1))
                 return new int[1];
 
             switch (options & Options.KeyBoth) // keyBoth is Key32 and Key64 combined
@@ -750,9 +750,9 @@ namespace ValteMex.Common.Utility
                         }
 
                         byte[] v = Encoding.Unicode.GetBytes(datax);
-                        // The byte count comes from i after the copy loop. For {"ab", "c"} that is
-                        // 5 chars, so 10 bytes of the 12-byte buffer are passed.
-                        result = NativeMethods.RegSetValueEx(hkey, valueName, 0, valueKind, v, i * 2);
+                        // The byte count is the whole buffer. For {"ab", "c"} that is 6 chars, so
+                        // all 12 bytes are passed, including the final NUL.
+                        result = NativeMethods.RegSetValueEx(hkey, valueName, 0, valueKind, v, v.Length);
                         break;
                     }
                 default: // including RegistryValueKind.String and RegistryValueKind.ExpandString
