@@ -125,6 +125,8 @@ namespace ValteMex.Common.Utility
                 // A failed run still advances lastRunTime, so the next attempt is placed
                 // RetryInterval after the failure, not after the last success.
                 lastRunTime = GetCurrentTime();
+                if (rethrowExceptions)
+                    throw;
             }
 
             if (success)
