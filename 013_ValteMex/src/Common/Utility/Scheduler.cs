@@ -221,6 +221,10 @@ namespace ValteMex.Common.Utility
 			{
 				taskWrapper.Task.Run();
 			}
+			catch (Exception ex)
+			{
+				log.Info("Scheduled task " + taskWrapper.Task.Name + " failed: " + ex);
+			}
 			finally 
 			{
 				// In finally so a failing task is still marked idle and can be scheduled again.
