@@ -103,6 +103,9 @@ namespace ValteMex.Net.SNMP
 			PrivacyParams = sec.PrivacyParams;
 			EncodedLen = sec.EncodedLen;
 			Encoded = sec.Encoded;
+			lenOfEncodedTLVs = sec.lenOfEncodedTLVs;
+			structureLen = sec.structureLen;
+			totalLen = sec.totalLen;
 			if (sec.Buffer != null)
 				Buffer = new ByteBuffer(sec.Buffer);
 		}
