@@ -900,6 +900,18 @@ namespace ValteMex.Net.SNMP
 
             PDU.SetContentsFromBuffer( ref b );
 
+            // Only a report may come below the session's security level (RFC 3412): an
+            // unauthenticated response on an authenticated session is refused.
+            if ((flags & AUTH_BIT) == 0 && ((byte)session.Flags & AUTH_BIT) != 0 &&
+                session.State != SNMPv3SessionState.Init && PDU.Type == SNMPPDUType.Response)
+            {
+                if(SNMPLog.IsLogEnabled("Error"))
+                    SNMPLog.LogMessage("Error", 
+                        "DecodeV3 Error, AuthParams are not correct");
+                error = 31211;
+                return false;
+            }
+
             uint engineTime =0;
             uint engineBoots = 0;
             if (v3Fields.SecParms.AuthEngineTime.StringValue.Length > 0)
@@ -1531,6 +1543,11 @@ namespace ValteMex.Net.SNMP
                     community = CommunityTLV.StringValue;
 
                     PDU.SetContentsFromBuffer(ref buffer);
+                }
+                else
+                {
+                    error = 31020;
+                    return false;
                 }
             }
             catch (Exception e)
