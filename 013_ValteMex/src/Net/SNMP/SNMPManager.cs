@@ -671,7 +671,7 @@ namespace ValteMex.Net.SNMP
                 if (!mgr.SendRequest(ref walkRequest))
                 {
                     // Fix for the async walk - need to notified callers about send error
-                    walkRequest.WalkComplete = true;
+                    req.WalkComplete = true;
                     DoReply(req, mgr);
                     return;
                 }
@@ -830,6 +830,8 @@ namespace ValteMex.Net.SNMP
                 {
                     if (SNMPLog.IsLogEnabled("Error"))
                         SNMPLog.LogMessage("Error", String.Format("SendRequest Error: {0}", e.Message));
+                    req.Error = (uint)SnmpEngineCode.WinsockNotLoaded; //UnhandledError
+                    req.ExtraError = e.Message;
                     return false;
                 }
                 finally
