@@ -117,6 +117,11 @@ namespace ValteMex.Net.SNMP
             this.hexValue = tlv.hexValue;
             this.numberValue = tlv.numberValue;
             this.isNumberValue = tlv.isNumberValue;
+            this.lengthValue = tlv.lengthValue;
+            if (tlv.lenBuffer != null)
+                this.LenBuffer.CopyIntoBuffer(tlv.lenBuffer);
+            if (tlv.dataBuffer != null)
+                this.DataBuffer.CopyIntoBuffer(tlv.dataBuffer);
             this.InitEncoding();
         }
         public TLV(string value, SNMPValueType type)
@@ -154,10 +159,10 @@ namespace ValteMex.Net.SNMP
                     //  </encoder>
                     //</sw.snmp.encoding>
 
-                    XmlNode encoding = doc.DocumentElement.SelectSingleNode("sw.snmp.encoding/encoder");
+                    XmlNode encoding = doc.DocumentElement.SelectSingleNode("encoder");
                     if (encoding != null)
                     {
-                        enc = encoding.InnerText;
+                        enc = encoding.InnerText.Trim();
                         TLV._octetStringEncoding = Encoding.GetEncoding(enc);
                     }
                 }
@@ -435,7 +440,8 @@ namespace ValteMex.Net.SNMP
                     catch (Exception)
                     {
                     }
-                    i++;
+                    if (sub.Length > 0)
+                        i++;
                 }
             }
             else if (this.type == SNMPValueType.OID_TYPE_BOOLEAN)
@@ -553,6 +559,11 @@ namespace ValteMex.Net.SNMP
                     }
                 }
 
+                if (i == 4)
+                    i = 3;
+                else if ((buff[i] & 0x80) != 0)
+                    this.dataBuffer.AppendToBuffer((byte)0);
+
                 this.dataBuffer.AppendToBuffer(buff, i);
             }
             else if (this.type == SNMPValueType.OID_TYPE_COUNTER64)
@@ -577,6 +588,11 @@ namespace ValteMex.Net.SNMP
                         break;
                     }
                 }
+
+                if (i == 8)
+                    i = 7;
+                else if ((buff[i] & 0x80) != 0)
+                    this.dataBuffer.AppendToBuffer((byte)0);
 
                 this.dataBuffer.AppendToBuffer(buff, i);
 
@@ -653,6 +669,7 @@ namespace ValteMex.Net.SNMP
                 }
 
                 // enough space is in dataBuffer, because of DataBuffer_get
+                LenBuffer.CopyIntoBuffer(buffer.GetBuffer(), initCurPos + 1, buffer.CurrentPos - initCurPos - 1);
                 DataBuffer.CopyIntoBuffer(buffer.GetBuffer(), buffer.CurrentPos, lengthValue);
                 buffer.CurrentPos += lengthValue;
 
