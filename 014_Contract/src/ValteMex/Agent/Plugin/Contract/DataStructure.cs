@@ -107,8 +107,8 @@ namespace ValteMex.Agent.Plugin.Contract
             _IPAddress = ipAddress;
             _Standalone = Standalone;
 
-            // UnsafeDeviceID is copied here from the Guid-formatted value, so through the string
-            // constructor it stays empty even when DeviceID is later set from a parsed string.
+            // UnsafeDeviceID is copied here from the Guid-formatted value; the string constructor
+            // replaces it with the raw supplied text.
             _UnsafeDeviceID = _deviceID;
             // Every constructor sets WindowsAgent explicitly; a LinuxDPIProbe identity must set
             // AgentType after construction.
@@ -135,8 +135,10 @@ namespace ValteMex.Agent.Plugin.Contract
                 _deviceID = guid.ToString("D");
             }
 
-            // Repeated because the base constructor ran first, and the parse above only ever
-            // assigns a non-null value.
+            _UnsafeDeviceID = deviceID;
+
+            // Repeated because the base constructor ran first, and the supplied deviceID may be
+            // null.
             EnsureNotNull();
         }
 
