@@ -63,13 +63,18 @@ namespace ValteMex.CloudMonitoring.Aws
         {
             var describeAutoScalingInstances = GetDescribeAddressesRequest(this._instanceIds);
 
-            var describeAddressesResponse =  this._amazonAutoScaling.DescribeAutoScalingInstances(describeAutoScalingInstances);
+            var result = new List<AutoScalingInstanceResult>();
+            do
+            {
+                var describeAddressesResponse =  this._amazonAutoScaling.DescribeAutoScalingInstances(describeAutoScalingInstances);
 
-            var result = this._autoScalingInstancesResponseConverter.Convert(describeAddressesResponse);
+                // Forces the conversion here, so conversion errors surface inside this call and not
+                // later, when the caller enumerates.
+                result.AddRange(this._autoScalingInstancesResponseConverter.Convert(describeAddressesResponse));
+                describeAutoScalingInstances.NextToken = describeAddressesResponse.NextToken;
+            } while (!string.IsNullOrEmpty(describeAutoScalingInstances.NextToken));
 
-            // Forces the conversion here, so conversion errors surface inside this call and not
-            // later, when the caller enumerates.
-            return result.ToList();
+            return result;
         }
 
         protected virtual void Dispose(bool isDisposing)

@@ -1,5 +1,5 @@
 // Stands in for the DescribeAutoScalingInstances request marshaller of AWSSDK.AutoScaling (not served): writes the
-// request as Auto Scaling query-protocol parameters (Action, Version, InstanceIds.member.N).
+// request as Auto Scaling query-protocol parameters (Action, Version, InstanceIds.member.N, NextToken).
 using System.Globalization;
 using Amazon.AutoScaling.Model;
 using Amazon.Runtime;
@@ -21,6 +21,10 @@ namespace Amazon.AutoScaling.Internal
             for (int i = 0; i < publicRequest.InstanceIds.Count; i++)
             {
                 request.Parameters.Add("InstanceIds.member." + (i + 1).ToString(CultureInfo.InvariantCulture), publicRequest.InstanceIds[i]);
+            }
+            if (!string.IsNullOrEmpty(publicRequest.NextToken))
+            {
+                request.Parameters.Add("NextToken", publicRequest.NextToken);
             }
             return request;
         }

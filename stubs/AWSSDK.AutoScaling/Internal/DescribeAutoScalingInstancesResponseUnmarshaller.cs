@@ -1,6 +1,6 @@
 // Stands in for the DescribeAutoScalingInstances response unmarshaller of AWSSDK.AutoScaling (not served): reads the
-// query protocol's XML answer (DescribeAutoScalingInstancesResult/AutoScalingInstances/member); errors become
-// AmazonServiceException with the service's code.
+// query protocol's XML answer (DescribeAutoScalingInstancesResult/AutoScalingInstances/member and NextToken); errors
+// become AmazonServiceException with the service's code.
 using System;
 using System.Net;
 using Amazon.AutoScaling.Model;
@@ -33,6 +33,10 @@ namespace Amazon.AutoScaling.Internal
                         if (context.IsStartElement && context.TestExpression("AutoScalingInstances/member", resultDepth + 1))
                         {
                             response.AutoScalingInstances.Add(UnmarshallInstance(context));
+                        }
+                        else if (context.IsStartElement && context.TestExpression("NextToken", resultDepth + 1))
+                        {
+                            response.NextToken = StringUnmarshaller.Instance.Unmarshall(context);
                         }
                     }
                 }

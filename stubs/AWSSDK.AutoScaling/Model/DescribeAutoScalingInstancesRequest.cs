@@ -8,5 +8,7 @@ namespace Amazon.AutoScaling.Model
     public class DescribeAutoScalingInstancesRequest : AmazonWebServiceRequest
     {
         public List<string> InstanceIds { get; set; } = new List<string>();
+
+        public string NextToken { get; set; }
     }
 }

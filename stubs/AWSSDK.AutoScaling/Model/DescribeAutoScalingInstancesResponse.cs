@@ -7,5 +7,7 @@ namespace Amazon.AutoScaling.Model
     public class DescribeAutoScalingInstancesResponse : AmazonWebServiceResponse
     {
         public List<AutoScalingInstanceDetails> AutoScalingInstances { get; set; } = new List<AutoScalingInstanceDetails>();
+
+        public string NextToken { get; set; }
     }
 }
