@@ -61,8 +61,8 @@ namespace ValteMex.ConfigurationWizard.Common
                                  Utils.EscapeCsvString(SessionId.ToString()),
                                  Utils.EscapeCsvString(Started.ToString("O", CultureInfo.InvariantCulture)),
                                  Utils.EscapeCsvString(ConfigurationDuration.ToString(CultureInfo.InvariantCulture)),
-                                 Utils.EscapeCsvString(InstallationType.ToString(CultureInfo.InvariantCulture)),
-                                 Utils.EscapeCsvString(EvalType.ToString(CultureInfo.InvariantCulture)),
+                                 Utils.EscapeCsvString((InstallationType ?? string.Empty).ToString(CultureInfo.InvariantCulture)),
+                                 Utils.EscapeCsvString((EvalType ?? string.Empty).ToString(CultureInfo.InvariantCulture)),
                                  Utils.EscapeCsvString(((int)TerminationMode).ToString(CultureInfo.InvariantCulture)));
         }
     }
