@@ -393,7 +393,7 @@ UPDATE [dbo].[Accounts]
                             NodeDetailsViewId = reader[9] == DBNull.Value ? (int?)null : reader.GetInt32(9),
                             ContainerDetailsViewId = reader[10] == DBNull.Value ? (int?)null :reader.GetInt32(10),
                             InterfaceDetailsViewId = reader[11] == DBNull.Value ? (int?)null :reader.GetInt32(11),
-                            VolumeDetailsViewId = reader[12] as string,
+                            VolumeDetailsViewId = reader[12] == DBNull.Value ? null : reader[12].ToString(),
                             BBSummaryViewId = reader[13] == DBNull.Value ? (int?)null :reader.GetInt32(13),
                             ModemDetailsViewId = reader[14] == DBNull.Value ? (int?)null :reader.GetInt32(14),
                             WirelessClientViewId = reader[15] == DBNull.Value ? (int?)null :reader.GetInt32(15),
