@@ -106,14 +106,14 @@ namespace ValteMex.ConfigurationWizard.Common.DAL
                 {
                     cmd.Parameters.Clear();
                     cmd.Parameters.AddWithValue("@MenuItemId", menuItem.MenuItemId);
-                    // Unlike the inserts, plain AddWithValue is used here, so a null property is
-                    // passed as a null parameter value rather than being converted.
-                    cmd.Parameters.AddWithValue("@Title", menuItem.Title); //No special checking for null items
-                    cmd.Parameters.AddWithValue("@Link", menuItem.Link);
-                    cmd.Parameters.AddWithValue("@System", menuItem.System);
-                    cmd.Parameters.AddWithValue("@NewWindow", menuItem.NewWindow);
-                    cmd.Parameters.AddWithValue("@Description", menuItem.Description);
-                    cmd.Parameters.AddWithValue("@Guid", menuItem.Guid);
+                    // As in the inserts, AddWithValueEx is used here, so a null property is
+                    // converted rather than passed as a null parameter value.
+                    cmd.Parameters.AddWithValueEx("@Title", menuItem.Title); //Null items are converted
+                    cmd.Parameters.AddWithValueEx("@Link", menuItem.Link);
+                    cmd.Parameters.AddWithValueEx("@System", menuItem.System);
+                    cmd.Parameters.AddWithValueEx("@NewWindow", menuItem.NewWindow);
+                    cmd.Parameters.AddWithValueEx("@Description", menuItem.Description);
+                    cmd.Parameters.AddWithValueEx("@Guid", menuItem.Guid);
 
                     sqlHelper.ExecuteNonQuery(cmd);
                 }
