@@ -360,8 +360,8 @@ SELECT @CurrentValue & {0}
                     @"SELECT Count(IPAddress) as RecordsCount FROM NodeIPAddresses GROUP BY IPAddress HAVING Count(IPAddress) > 1";
 
             int recordCount;            
-            return !Int32.TryParse(ExecuteScalar(sqlValidateDuplicates, serverName, user, password, useSQLServerSecurity),
-                                  out recordCount) || recordCount > 0;
+            return Int32.TryParse(ExecuteScalar(sqlValidateDuplicates, serverName, user, password, useSQLServerSecurity),
+                                  out recordCount) && recordCount > 0;
         }
 
         public static bool IsDatabaseContainsMACsDuplicates(string serverName, string user, string password, bool useSQLServerSecurity)
@@ -370,8 +370,8 @@ SELECT @CurrentValue & {0}
                     @"SELECT Count(MAC) as RecordsCount FROM NodeMACAddresses GROUP BY MAC HAVING Count(MAC) > 1";
             
             int recordCount;
-            return !Int32.TryParse(ExecuteScalar(sqlValidateDuplicates, serverName, user, password, useSQLServerSecurity),
-                                  out recordCount) || recordCount > 0;
+            return Int32.TryParse(ExecuteScalar(sqlValidateDuplicates, serverName, user, password, useSQLServerSecurity),
+                                  out recordCount) && recordCount > 0;
         }
 
         /// <summary>
@@ -504,8 +504,8 @@ SELECT @CurrentValue & {0}
                                 FROM [sys].[availability_group_listeners] as agl
                                 INNER JOIN [sys].[availability_group_listener_ip_addresses] as aglia
                                 on [agl].[listener_id] = [aglia].[listener_id]
-                                WHERE [agl].[group_id]=@groupId) SELECT 1 ELSE SELECT 0";
-            var aglQuery = ExecuteScalar(query, serverName, user, password, useSqlServerSecurity, new[] {new SqlParameter("groupId", groupId)});
+                                WHERE [agl].[group_id]=@groupId AND [aglia].[ip_address]=@serverName) SELECT 1 ELSE SELECT 0";
+            var aglQuery = ExecuteScalar(query, serverName, user, password, useSqlServerSecurity, new[] {new SqlParameter("groupId", groupId), new SqlParameter("serverName", serverName)});
             return "1" == aglQuery;
         }
 
