@@ -16,7 +16,7 @@ namespace ValteMex.ConfigurationWizard.Common
                 InternetExplorerMainRegistryPath,
                 InternetExplorerTabProcGrowthValueName,
                 0,
-                RegistryHelperEx.Options.RegistryView64 | RegistryHelperEx.Options.MdacOdbc32Directory);
+                RegistryHelperEx.Options.RegistryView64);
         }
     }
 }
