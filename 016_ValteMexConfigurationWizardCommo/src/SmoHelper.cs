@@ -26,7 +26,7 @@ namespace ValteMex.ConfigurationWizard.Common
             // decimal(18,0).
             if (sqlType.ToLower() == "decimal")
             {
-                return DataType.Decimal(maxLength, 0);
+                return DataType.Decimal(0, maxLength);
             }
 
             // Checked before the "char" test because "varcharmax" also contains "char"; it must
@@ -36,9 +36,10 @@ namespace ValteMex.ConfigurationWizard.Common
             {
                 return GetDataTypeProperty(sqlType, -1);
             }
-            if (sqlType.IndexOf("char", StringComparison.InvariantCultureIgnoreCase) != -1)
+            if ((sqlType.IndexOf("char", StringComparison.InvariantCultureIgnoreCase) != -1)
+                || (sqlType.IndexOf("binary", StringComparison.InvariantCultureIgnoreCase) != -1))
             {
-                // Char-family types are static methods taking a length, e.g. NVarChar(50).
+                // Char- and binary-family types are static methods taking a length, e.g. NVarChar(50).
                 return GetDataTypeMethod(sqlType, maxLength);
             }
 
