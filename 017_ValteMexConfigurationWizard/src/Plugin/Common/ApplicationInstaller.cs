@@ -478,11 +478,11 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
                 openScm = OpenSCManager(".", null, GENERIC_ALL);
                 // ToInt32 on a 64-bit handle can overflow. Comparing with IntPtr.Zero avoids this,
                 // as the finally block does.
-                if (openScm.ToInt32() != 0)
+                if (openScm != IntPtr.Zero)
                 {
                     // Get a handle to the service.
                     service = OpenService(openScm, svcName, SERVICE_CHANGE_CONFIG);
-                    if (service.ToInt32() == 0)
+                    if (service == IntPtr.Zero)
                     {
                         // openScm is closed here, and the finally block checks it for IntPtr.Zero
                         // without it having been reset.
@@ -809,9 +809,10 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
                     catch (Exception ex)
                     {
                         log.Error("Exception calling start on SQL Server.", ex);
+                        throw;
                     }
-                    // If Start throws, the error is logged and the method returns without an
-                    // exception, so the caller cannot distinguish this from success.
+                    // If Start throws, the error is logged and rethrown, and the outer handler
+                    // reports it to the caller as a ConfigurationException.
                     if (startedOk)
                     {
                         int timeout = 30;
