@@ -38,8 +38,8 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
         /// Both flags are read once when the class is first used. Only the value "true", compared
         /// without regard to case, enables them.
         /// </summary>
-        private static readonly bool IgnoreMissingPrecompiledWebsite = ConfigurationManager.AppSettings["IgnoreMissingPrecompiledWebsite"].Equals("true", StringComparison.OrdinalIgnoreCase);
-        private static readonly bool IgnoreDeploymentConflicts = ConfigurationManager.AppSettings["IgnoreDeploymentConflicts"].Equals("true", StringComparison.OrdinalIgnoreCase);
+        private static readonly bool IgnoreMissingPrecompiledWebsite = string.Equals(ConfigurationManager.AppSettings["IgnoreMissingPrecompiledWebsite"], "true", StringComparison.OrdinalIgnoreCase);
+        private static readonly bool IgnoreDeploymentConflicts = string.Equals(ConfigurationManager.AppSettings["IgnoreDeploymentConflicts"], "true", StringComparison.OrdinalIgnoreCase);
 
         public static void ConfigureDatabase(IOrionConfigHost host, ConfigurationProgressDelegate progress, ConfigurationLogDelegate logger, string dbStructureFile, string dbConfigFile, string initialWebConfigFile)
         {
