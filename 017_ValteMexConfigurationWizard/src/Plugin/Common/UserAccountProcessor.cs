@@ -604,7 +604,7 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
 		{
 			try
 			{
-				using (SmoDbServer dbServer = new SmoDbServer(databaseInfo.ServerName, "sa", string.Empty, databaseInfo.UseSQLSecurity))
+				using (SmoDbServer dbServer = new SmoDbServer(databaseInfo))
 				{
 					Login login = dbServer.SmoServer.Logins[loginName];
 					if (login == null)
