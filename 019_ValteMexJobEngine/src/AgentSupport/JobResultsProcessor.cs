@@ -37,7 +37,7 @@ namespace ValteMex.JobEngine.AgentSupport
             Dictionary<Guid, ScheduledJobInfo> scheduledJobs = LoadScheduledJobs(jobsToProcess, store);
 
             List<Task<Contract.Message>> responseTasks = new List<Task<Contract.Message>>();
-            var jobsByOrigin = GetJobsByOrigin(jobsToProcess, scheduledJobs);
+            var jobsByOrigin = GetJobsByOrigin(jobsToProcess, scheduledJobs, out bool lookupFailed);
             foreach (var originJob in jobsByOrigin)
             {
                 // One message goes out per origin and carries all of that origin's jobs. All
@@ -50,7 +50,7 @@ namespace ValteMex.JobEngine.AgentSupport
                 responseTasks.Add(sendMessageDelegate(messageFromAgent));
             }
 
-            bool processResult = ValidateResponses(responseTasks);
+            bool processResult = ValidateResponses(responseTasks) && !lookupFailed;
 
             if (processResult)
             {
@@ -187,9 +187,10 @@ namespace ValteMex.JobEngine.AgentSupport
             return false;
         }
 
-        private Dictionary<string, List<FinishedJobWithResultsTTL>> GetJobsByOrigin(FinishedJobInfo[] jobsToProcess, Dictionary<Guid, ScheduledJobInfo> scheduledJobs)
+        private Dictionary<string, List<FinishedJobWithResultsTTL>> GetJobsByOrigin(FinishedJobInfo[] jobsToProcess, Dictionary<Guid, ScheduledJobInfo> scheduledJobs, out bool lookupFailed)
         {
             var jobsByOrigin = new Dictionary<string, List<FinishedJobWithResultsTTL>>();
+            lookupFailed = false;
 
             foreach (FinishedJobInfo job in jobsToProcess)
             {
@@ -225,6 +226,7 @@ namespace ValteMex.JobEngine.AgentSupport
                 catch (Exception ex)
                 {
                     log.ErrorFormat("Error processing finished job {0}. {1}", job.ScheduledJobId, ex);
+                    lookupFailed = true;
                 }
             }
 
