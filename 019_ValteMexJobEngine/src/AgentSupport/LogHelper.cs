@@ -43,7 +43,7 @@ namespace ValteMex.JobEngine.AgentSupport
             {
                 // Missing files are expected, for example a worker config that was not installed,
                 // so they are logged and skipped.
-                if (!File.Exists(configFilePath))
+                if (!File.Exists(Environment.ExpandEnvironmentVariables(configFilePath)))
                 {
                     log.InfoFormat("Assumed log config file at '{0}' does not exist. Skipping.", configFilePath);
                     continue;
@@ -53,8 +53,8 @@ namespace ValteMex.JobEngine.AgentSupport
                 {
                     log.DebugFormat("Loading log config file '{0}'", configFilePath);
                     var xmlDoc = new XmlDocument();
-                    // Environment variables in the path are expanded for loading and saving, but
-                    // File.Exists above checks the path before expansion.
+                    // Environment variables in the path are expanded for loading and saving, as
+                    // for the File.Exists check above.
                     xmlDoc.Load(Environment.ExpandEnvironmentVariables(configFilePath));
                     var levelElement = (XmlElement)xmlDoc.SelectSingleNode(ConfigLevelXPath);
                     // Only files with a log4net root level element are changed. Other .config
