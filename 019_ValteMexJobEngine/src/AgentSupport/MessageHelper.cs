@@ -124,7 +124,7 @@ namespace ValteMex.JobEngine.AgentSupport
                     // BackCompat: Previous exception serialization to Xml. Migration path is to deserialize this xml and reserialize as JSON
                     log.WarnFormat("Cannot deserialize exception as Json, trying Xml...");
 
-                    var serializer = new NetDataContractSerializer();
+                    var serializer = new NetDataContractSerializer { Binder = new ExceptionTypeBinder() };
                     using (var ms = new MemoryStream(Encoding.Default.GetBytes(data)))
                     {
                         return serializer.Deserialize(ms) as Exception;
@@ -135,6 +135,20 @@ namespace ValteMex.JobEngine.AgentSupport
             {
                 log.Debug($"Failed to deserialize exception from data: {data}", deserializationException);
                 return null;
+            }
+        }
+
+        private sealed class ExceptionTypeBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                // The serializer names mscorlib "0".
+                var type = Type.GetType(typeName + ", " + (assemblyName == "0" ? typeof(object).Assembly.FullName : assemblyName), false);
+                var element = type != null && type.IsArray ? type.GetElementType() : type;
+                if (element != null && (typeof(Exception).IsAssignableFrom(element) || element.IsPrimitive || element == typeof(string)
+                    || (element.Assembly == typeof(object).Assembly && element.FullName == "System.Collections.ListDictionaryInternal")))
+                    return type;
+                throw new SerializationException($"Type '{typeName}' is not allowed in exception data.");
             }
         }
 
