@@ -27,6 +27,9 @@ namespace ValteMex.JobEngine.AgentSupport
         
         private IDisposable subscriptionContext;
 
+        private readonly Func<IMessagingServiceProxy> messagingServiceProxyFactory;
+        private readonly object proxyLock = new object();
+
         /// <summary>
         /// Both timeouts are read once at construction; later settings changes do not apply.
         /// </summary>
@@ -65,13 +68,14 @@ namespace ValteMex.JobEngine.AgentSupport
             this.jobTrackingStore = jobTrackingStore;
             this.DefaultGetResultsMessageTimeout = agentSupportSettings.AgentGetResultsMessageTimeout;
             this.DefaultMessageTimeout = agentSupportSettings.AgentMessageTimeout;
+            this.messagingServiceProxyFactory = messagingServiceProxyFactory ?? (() => new MessagingServiceProxy());
 
             try
             {
                 log.DebugFormat("Connecting to messaging service for agent communication");
                 // If the proxy cannot be created, the error is only logged and construction still
-                // completes, leaving messagingServiceProxy null.
-                this.messagingServiceProxy = (messagingServiceProxyFactory ?? (() => new MessagingServiceProxy()))();
+                // completes, leaving messagingServiceProxy null until a later use creates it.
+                this.messagingServiceProxy = this.messagingServiceProxyFactory();
             }
             catch (Exception ex)
             {
@@ -80,6 +84,26 @@ namespace ValteMex.JobEngine.AgentSupport
             }
         }
         internal IJobRouterEngine LocalRouter { get { return localRouter; } }
+
+        private IMessagingServiceProxy GetConnectedProxy()
+        {
+            lock (proxyLock)
+            {
+                if (messagingServiceProxy == null)
+                {
+                    try
+                    {
+                        messagingServiceProxy = messagingServiceProxyFactory();
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error("Error connecting to messaging service: " + ex.Message);
+                        throw new JobEngineCommunicationException("Unable to connect to local messaging service for agent communication.");
+                    }
+                }
+                return messagingServiceProxy;
+            }
+        }
 
         #region IJobRouterAgentProxy methods
 
@@ -92,7 +116,7 @@ namespace ValteMex.JobEngine.AgentSupport
                 // ignore them.
                 msg.GenerateResponseInCaseOfFailure = !ignoreFailuresAndTimeouts;
                 log.DebugFormat("Sending message: {0}", msg);
-                messagingServiceProxy.SendMessage(msg);
+                GetConnectedProxy().SendMessage(msg);
                 // The proxy send runs synchronously, so the returned task is already complete and
                 // carries no reply.
                 return JobEngineTaskExtensions.GetCompleted();
@@ -178,7 +202,7 @@ namespace ValteMex.JobEngine.AgentSupport
                 var cancellationTokenSource = new CancellationTokenSource();
                 // messageSubscriber is only assigned in Start, so before Start or after Stop this
                 // passes null.
-                var completionTask = messagingServiceProxy.SendMessageAndWaitForResponse(msg, messageSubscriber, cancellationTokenSource.Token);
+                var completionTask = GetConnectedProxy().SendMessageAndWaitForResponse(msg, messageSubscriber, cancellationTokenSource.Token);
                 completionTask.ContinueWith(finishedTask => ProcessFinishedTask(finishedTask, tcs, endpointAddress, messageType));
 
                 return tcs.Task;
@@ -262,8 +286,9 @@ namespace ValteMex.JobEngine.AgentSupport
             try
             {
                 log.DebugFormat("Subscribing for messages from agents");
-                messageSubscriber = messageSubscriberCreator(localRouter, messagingServiceProxy, numberOfMessageProcessingThreads, jobTrackingStore);
-                subscriptionContext = messagingServiceProxy.SubscribeForMessagesWithBatching(messageSubscriber);
+                var proxy = GetConnectedProxy();
+                messageSubscriber = messageSubscriberCreator(localRouter, proxy, numberOfMessageProcessingThreads, jobTrackingStore);
+                subscriptionContext = proxy.SubscribeForMessagesWithBatching(messageSubscriber);
             }
             catch (Exception ex)
             {
