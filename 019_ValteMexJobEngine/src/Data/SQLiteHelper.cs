@@ -77,6 +77,8 @@ namespace ValteMex.JobEngine.Data
 		{
 			if( command == null ) throw new ArgumentNullException("command");
 
+			lock (classLock)
+			{
 			if( connection == null )
 				connection = OpenNewDatabaseConnection();
 
@@ -89,6 +91,7 @@ namespace ValteMex.JobEngine.Data
 				object result = command.ExecuteScalar();
 				LogLongRunningQuery(stopwatch, command);
 				return result;
+			}
 			}
 		}
 
