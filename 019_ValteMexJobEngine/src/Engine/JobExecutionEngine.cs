@@ -86,6 +86,8 @@ namespace ValteMex.JobEngine.Engine
             poolGroups = new Dictionary<string, IWorkItemsGroup>();
             maxThreadCount = JobEngineSettings.GetSection().JobExecutionMaxThreadCount;
             maxGroupConcurrency = JobEngineSettings.GetSection().JobExecutionPluginConcurrency;
+            if (maxThreadCount > 0)
+                pool.MaxThreads = maxThreadCount;
         }
         
         public void Shutdown() {
