@@ -119,7 +119,7 @@ namespace ValteMex.JobEngine.Engine
 
 				// The count check comes before the reconnect, so the last failed pass throws
 				// without reconnecting again.
-				if (++retryCount > MaxRetryCount)
+				if (workerProxy == null && ++retryCount > MaxRetryCount)
 				{
 					throw new JobEngineCommunicationException();
 				}
