@@ -116,9 +116,15 @@ namespace ValteMex.JobEngine.Engine
         }
         catch (JobEngineCommunicationException jece)
         {
+          if (retryCount > MaxRetryCount)
+          {
+            log.Error("Communication error with the worker process after retry", jece);
+            RaiseDispatchErrorEvent(new DispatchErrorEventArgs(activeJob, jece));
+            return;
+          }
           log.Error("Communication error with the worker process. Retrying.", jece);
-          // A communication failure restarts the loop without touching retryCount, so this path is
-          // not bounded by MaxRetryCount.
+          // A communication failure restarts the loop and counts towards MaxRetryCount.
+          retryCount++;
           continue;
         }
         catch (MissingPluginException mpe)
