@@ -216,11 +216,16 @@ namespace ValteMex.JobEngine.Engine
                             {
                                 // A task that starts after shutdown was signalled skips the poll
                                 // but still removes its id.
-                                if (!shutdown.WaitOne(0, false)) ProcessWorkerProcess(workerID);
-
-                                lock (runningTasks)
+                                try
                                 {
-                                    runningTasks.Remove(workerID);
+                                    if (!shutdown.WaitOne(0, false)) ProcessWorkerProcess(workerID);
+                                }
+                                finally
+                                {
+                                    lock (runningTasks)
+                                    {
+                                        runningTasks.Remove(workerID);
+                                    }
                                 }
 
                                 return;
