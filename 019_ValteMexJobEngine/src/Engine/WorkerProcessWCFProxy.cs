@@ -318,8 +318,16 @@ namespace ValteMex.JobEngine.Engine
             this.shadowCopyCacheRoot = shadowCopyCacheRoot;
             this.assemblyName = assemblyName;
             this.use64Bit = use64Bit;
-            this.LaunchWorkerProcess();
-            this.Connect();
+            try
+            {
+                this.LaunchWorkerProcess();
+                this.Connect();
+            }
+            catch
+            {
+                this.Terminate();
+                throw;
+            }
         }
 
         private void LaunchWorkerProcess()
