@@ -197,9 +197,16 @@ namespace ValteMex.JobEngine
 
 						if (pluginInfo != null)
 						{
-							// Assembly names must be unique across manifests. A duplicate makes
-							// Add throw ArgumentException, and this method does not catch that.
-							localPlugins.Add(pluginInfo.AssemblyName, pluginInfo);
+							// Assembly names must be unique across manifests. A duplicate is
+							// logged and skipped, and the manifest read first is kept.
+							if (localPlugins.ContainsKey(pluginInfo.AssemblyName))
+							{
+								log.WarnFormat("Duplicate plug-in assembly {0} in manifest {1}", pluginInfo.AssemblyName, file);
+							}
+							else
+							{
+								localPlugins.Add(pluginInfo.AssemblyName, pluginInfo);
+							}
 						}
 					}
 
