@@ -176,7 +176,8 @@ namespace ValteMex.JobEngine.Routing
                 throw new ArgumentException("jobId");
             }
 
-            using (IJobExecutionRouterProxy routerProxy = this.routerProxy.MakeProxy(localRouterName))
+            using (IJobExecutionRouterProxy routerProxy = this.routerProxy
+                    .MakeProxy(store.GetJobRouterUri(jobId).Host))
             {
                 routerProxy.CancelJob(jobId);
             }
