@@ -117,7 +117,13 @@ namespace ValteMex.JobEngine.Routing
             Task task = asyncProxy.RemoveJobAsync(jobId);
             if (afterRemoveAction != null)
             {
-                task = task.ContinueWithErrorPropagation(finishedTask => afterRemoveAction());
+                task = task.ContinueWithErrorPropagation(finishedTask =>
+                {
+                    if (!finishedTask.IsFaulted && !finishedTask.IsCanceled)
+                    {
+                        afterRemoveAction();
+                    }
+                });
             }
             return task;
         }
@@ -172,9 +178,15 @@ namespace ValteMex.JobEngine.Routing
                 Task task = asyncProxy.RemoveJobAsync(jobId);
                 if (afterRemoveAction != null)
                 {
-                    // The continuation is not stored, so the combined task below can finish before
-                    // these callbacks have run, and their faults are not observed.
-                    task.ContinueWithErrorPropagation(finishedTask => afterRemoveAction(localJobId));
+                    // The continuation replaces the stored task, so the combined task below finishes
+                    // only after these callbacks have run, and their faults are observed.
+                    task = task.ContinueWithErrorPropagation(finishedTask =>
+                    {
+                        if (!finishedTask.IsFaulted && !finishedTask.IsCanceled)
+                        {
+                            afterRemoveAction(localJobId);
+                        }
+                    });
                 }
                 tasks.Add(task);
             }
@@ -565,7 +577,13 @@ namespace ValteMex.JobEngine.Routing
             Task task = asyncProxy.DeleteJobResultAsync(jobId);
             if (afterDeleteAction != null)
             {
-                task = task.ContinueWithErrorPropagation(finishedTask => afterDeleteAction());
+                task = task.ContinueWithErrorPropagation(finishedTask =>
+                {
+                    if (!finishedTask.IsFaulted && !finishedTask.IsCanceled)
+                    {
+                        afterDeleteAction();
+                    }
+                });
             }
             return task;
         }
