@@ -311,7 +311,10 @@ namespace ValteMex.JobEngine.Scheduling
                                 }
                                 // existing is still in activeLists, so no worker has taken it yet
                                 // and its list is not being enumerated.
-                                existing.List.AddRange(pair.Value.List);
+                                lock (existing)
+                                {
+                                    existing.List.AddRange(pair.Value.List);
+                                }
                             }
                         }
                     }
