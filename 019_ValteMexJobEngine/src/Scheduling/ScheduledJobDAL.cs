@@ -19,7 +19,7 @@ namespace ValteMex.JobEngine.Scheduling
     /// </summary>
     internal class ScheduledJobDAL : IScheduledJobDAL
     {
-        private SqlCeResultSet resultset = null;
+        private volatile SqlCeResultSet resultset = null;
 
         private readonly object dalLock = new object();
 
@@ -44,22 +44,23 @@ namespace ValteMex.JobEngine.Scheduling
                             // database file, or Seek fails.
                             cmd.IndexName = "PK__ScheduledJob__0000000000000076";
                             cmd.CommandType = CommandType.TableDirect;
-                            resultset = cmd.ExecuteResultSet(ResultSetOptions.Updatable);
+                            SqlCeResultSet rs = cmd.ExecuteResultSet(ResultSetOptions.Updatable);
 
                             // Ordinals are cached once because every later SetValue and Read uses
                             // them on the same result set.
-                            ColumnJobID = resultset.GetOrdinal("JobID");
-                            ColumnNotificationAddress = resultset.GetOrdinal("NotificationAddress");
-                            ColumnJobDescription = resultset.GetOrdinal("JobDescription");
-                            ColumnFrequency = resultset.GetOrdinal("Frequency");
-                            ColumnLastExecuted = resultset.GetOrdinal("LastExecuted");
-                            ColumnNextExecution = resultset.GetOrdinal("NextExecution");
-                            ColumnState = resultset.GetOrdinal("State");
-                            ColumnRunAtTime = resultset.GetOrdinal("RunAtTime");
-                            ColumnCronExpression = resultset.GetOrdinal("CronExpression");
-                            ColumnTimeZone = resultset.GetOrdinal("TimeZone");
-                            ColumnStart = resultset.GetOrdinal("Start");
-                            ColumnEnd = resultset.GetOrdinal("End");
+                            ColumnJobID = rs.GetOrdinal("JobID");
+                            ColumnNotificationAddress = rs.GetOrdinal("NotificationAddress");
+                            ColumnJobDescription = rs.GetOrdinal("JobDescription");
+                            ColumnFrequency = rs.GetOrdinal("Frequency");
+                            ColumnLastExecuted = rs.GetOrdinal("LastExecuted");
+                            ColumnNextExecution = rs.GetOrdinal("NextExecution");
+                            ColumnState = rs.GetOrdinal("State");
+                            ColumnRunAtTime = rs.GetOrdinal("RunAtTime");
+                            ColumnCronExpression = rs.GetOrdinal("CronExpression");
+                            ColumnTimeZone = rs.GetOrdinal("TimeZone");
+                            ColumnStart = rs.GetOrdinal("Start");
+                            ColumnEnd = rs.GetOrdinal("End");
+                            resultset = rs;
                         }
                     }
                 }
