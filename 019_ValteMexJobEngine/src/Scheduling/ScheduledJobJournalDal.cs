@@ -49,19 +49,20 @@ namespace ValteMex.JobEngine.Scheduling
             // records are matched to columns by name.
             const string sql = "Select JobID,TimeStamp,Action,UserName FROM ScheduledJobJournal";
 
-            var cmd = SqlCeHelper.GetTextCommand(sql);
-            var rs = SqlCeHelper.ExecuteResultSet(cmd, ResultSetOptions.Updatable);
-
-            foreach (var jobId in jobIds)
+            using (var cmd = SqlCeHelper.GetTextCommand(sql))
+            using (var rs = SqlCeHelper.ExecuteResultSet(cmd, ResultSetOptions.Updatable))
             {
-                var record = rs.CreateRecord();
-                record["JobID"] = jobId;
-                record["TimeStamp"] = timestamp;
-                record["UserName"] = userName;
-                // Action is cast to byte so that it fits the TinyInt column.
-                record["Action"] = (byte) action;
+                foreach (var jobId in jobIds)
+                {
+                    var record = rs.CreateRecord();
+                    record["JobID"] = jobId;
+                    record["TimeStamp"] = timestamp;
+                    record["UserName"] = userName;
+                    // Action is cast to byte so that it fits the TinyInt column.
+                    record["Action"] = (byte) action;
 
-                rs.Insert(record);
+                    rs.Insert(record);
+                }
             }
         }
 
