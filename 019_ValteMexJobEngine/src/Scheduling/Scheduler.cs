@@ -101,9 +101,9 @@ namespace ValteMex.JobEngine.Scheduling {
 
             int scheduleJobsPerSecond = throttleCache.GetSchedulingJobsPerSecond();
 
-            // Throttling window uses local ticks while job times use UTC; only the one-second
-            // width matters here, so the two clocks are never compared.
-            long limitTime = DateTime.Now.Ticks + TimeSpan.TicksPerSecond;
+            // Throttling window uses UTC ticks, as job times do, so a daylight-saving change does
+            // not stretch it past one second.
+            long limitTime = DateTime.UtcNow.Ticks + TimeSpan.TicksPerSecond;
             long currentTime = 0;
             int scheduledJobsInSameSecond = 0;
 
@@ -149,7 +149,7 @@ namespace ValteMex.JobEngine.Scheduling {
                 }
 
                 delta = store.GetActualDelta();
-                currentTime = DateTime.Now.Ticks;
+                currentTime = DateTime.UtcNow.Ticks;
 
 
                 // Opens a new one-second window and rereads the limit, so a changed throttle
@@ -209,16 +209,17 @@ namespace ValteMex.JobEngine.Scheduling {
             // very quickly.
             this.RaiseScheduledJobChange(new ScheduledJobChangeEventArgs(jobInfo.Id, JournalAction.Started));
             Guid jobExecutionID = Guid.NewGuid();
-            this.engine.SubmitJob(jobExecutionID, jobInfo.ScheduledJob.Job, new JobExecutionInfo(jobInfo.Id));
 
            
-            // The mapping is stored after SubmitJob; a completion raised before this line finds no
-            // mapping and its result is discarded with a warning.
+            // The mapping is stored before SubmitJob, so a completion raised at once still finds
+            // its scheduled job.
             this.StoreExecutionMapping(jobExecutionID, jobInfo.Id);
 
             // Next execution is set to the 1970 marker while the job runs; the real next time is
             // only computed when the result arrives.
             this.UpdateJobRuntimeInfo(jobInfo, DateTime.UtcNow, emptyDateTime);
+
+            this.engine.SubmitJob(jobExecutionID, jobInfo.ScheduledJob.Job, new JobExecutionInfo(jobInfo.Id));
         }
 
         private bool ShouldDispatchJob(ScheduledJobInfo jobInfo) {
