@@ -177,6 +177,13 @@ namespace ValteMex.JobEngine.WorkerProcess
                 {
                     log.DebugFormat("File change detected: {0}", e.ChangeType);
                 }
+
+                // Each event pushes the timer 500 ms ahead, so a burst gives one PluginFolderUpdated.
+                Timer t = timer;
+                if (t != null)
+                {
+                    t.Change(500, Timeout.Infinite);
+                }
             }
         }
     }
