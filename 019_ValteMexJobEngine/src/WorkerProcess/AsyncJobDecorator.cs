@@ -47,7 +47,19 @@ namespace ValteMex.JobEngine.WorkerProcess
                 this.appDomain.IncreaseRunningJob();
                 // The inner job reports to OnJobFinished, so the running-job count is always
                 // lowered before the caller is told.
-                return this.original.BeginExecute(host, OnJobFinished, stateObject);
+                try
+                {
+                    return this.original.BeginExecute(host, OnJobFinished, stateObject);
+                }
+                catch
+                {
+                    if (this.callersCallback != null)
+                    {
+                        this.appDomain.DecreaseRunningJob();
+                        this.callersCallback = null;
+                    }
+                    throw;
+                }
 		    }
 		}
 
