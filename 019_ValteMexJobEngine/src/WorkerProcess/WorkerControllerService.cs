@@ -234,12 +234,15 @@ namespace ValteMex.JobEngine.WorkerProcess
             ThreadPool.QueueUserWorkItem(x =>
             {
                 log.DebugFormat("Shutting down worker {0}", workerEngine.Id);
-                // The domain is unloaded before the lock is taken, so a slow unload does not block
-                // StartWorker.
-                UnloadAppDomain(workerEngine.Id);
+                // The worker is removed while its domain is still loaded, and the domain is unloaded
+                // outside the lock, so a slow unload does not block StartWorker.
                 lock (this.syncRoot)
                 {
                     workers.Remove(workerEngine);
+                }
+                UnloadAppDomain(workerEngine.Id);
+                lock (this.syncRoot)
+                {
                     if (workers.Count == 0)
                     {
                         // Stop takes syncRoot again from this thread; that works because Monitor
@@ -308,6 +311,7 @@ namespace ValteMex.JobEngine.WorkerProcess
                 try
                 {
                     AppDomain.Unload(appDomain);
+                    return;
                 }
                 catch (AppDomainUnloadedException)
                 {
