@@ -48,7 +48,7 @@ namespace ValteMex.Licensing.Analysis
                 {
                     // The FILETIME halves are combined into a 64-bit count of 100 ns ticks; for
                     // example, high 1 and low 0 give 4294967296.
-                    long ft = ((long)modified.dwHighDateTime << 32) + modified.dwLowDateTime;
+                    long ft = ((long)modified.dwHighDateTime << 32) + (uint)modified.dwLowDateTime;
                     result = DateTime.FromFileTimeUtc(ft);
                 }
 
