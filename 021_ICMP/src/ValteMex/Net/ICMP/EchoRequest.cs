@@ -362,9 +362,9 @@ namespace ValteMex.Net.ICMP
             _lock.AcquireReaderLock(System.Threading.Timeout.Infinite);
             try
             {
-                // Eight bytes: TTL, ToS, flags (0), options length, then a 32-bit pointer; the
-                // layout matches IP_OPTION_INFORMATION only where pointers are 4 bytes.
-                Byte[] bytes = new Byte[8];
+                // TTL, ToS, flags (0), options length, then the pointer; on 64-bit processes the
+                // pointer is aligned to 8 bytes, as in IP_OPTION_INFORMATION.
+                Byte[] bytes = new Byte[IntPtr.Size == 8 ? 16 : 8];
                 using (MemoryStream dest = new MemoryStream(bytes))
                 {
                     using (BinaryWriter destWriter = new BinaryWriter(dest))
@@ -376,9 +376,16 @@ namespace ValteMex.Net.ICMP
                         destWriter.Write(ToS);
                         destWriter.Write((Byte)0);
                         destWriter.Write(optionsBufferLength);
-                        // ToInt32 throws OverflowException if the pointer value does not fit in 32
-                        // bits.
-                        destWriter.Write(optionsBuffer.ToInt32());
+                        // The pointer is written at the process's native pointer width.
+                        if (IntPtr.Size == 8)
+                        {
+                            destWriter.Write((Int32)0);
+                            destWriter.Write(optionsBuffer.ToInt64());
+                        }
+                        else
+                        {
+                            destWriter.Write(optionsBuffer.ToInt32());
+                        }
                     }
                 }
                 return bytes;
