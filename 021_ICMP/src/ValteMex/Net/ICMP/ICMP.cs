@@ -477,9 +477,8 @@ namespace ValteMex.Net.ICMP
 
             // Marshal the source route array
             Byte[] srcRouteBytes = new Byte[0];    // treat null as empty array
-            // The array is always empty at this point, so this block never runs and no source
-            // route buffer is passed.
-            if (srcRouteBytes.Length > 0)
+            // The buffer is allocated only when the request carries source routes.
+            if (req.SourceRoutes.Count > 0)
             {
                 srcRouteBytes = req.SourceRoutes.ToByteArray();
                 res.SourceRouteBuffer = Marshal.AllocHGlobal(srcRouteBytes.Length);
