@@ -30,7 +30,7 @@ namespace ValteMex.Orion.Core.Models.Alerting
         {
             get
             {
-                return TriggerAction.Equals("true", System.StringComparison.OrdinalIgnoreCase);
+                return string.Equals(TriggerAction, "true", System.StringComparison.OrdinalIgnoreCase);
             }
         }
 
