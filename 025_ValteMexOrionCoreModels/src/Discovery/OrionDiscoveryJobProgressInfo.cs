@@ -130,9 +130,9 @@ namespace ValteMex.Orion.Core.Models.Discovery
                         break;
                 }
 
-                // Every earlier hop is counted at one unit per element, not at the full 10 per
-                // element used by TotalPrimary. An unknown phase adds nothing more.
-                return result + (this.HopNumber * this.TotalElementCount);
+                // Every earlier hop is counted at the full 10 units per element used by
+                // TotalPrimary. An unknown phase adds nothing more.
+                return result + (this.HopNumber * this.TotalElementCount * 10);
             }
         }
 
