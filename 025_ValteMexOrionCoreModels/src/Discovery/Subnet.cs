@@ -82,9 +82,9 @@ namespace ValteMex.Orion.Core.Models.Discovery
         public string SubnetIP
         {
             get { return this.subnetIP; }
-            // Setting the IP or mask directly does not clear the cached CIDR text, the class
-            // values or SubnetID.
-            set { this.subnetIP = value; }
+            // Setting the IP or mask directly clears the cached CIDR text and SubnetID, but not
+            // the class values.
+            set { this.subnetIP = value; this.rawCIDRValue = null; this.subnetID = 0; }
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace ValteMex.Orion.Core.Models.Discovery
         public string SubnetMask
         {
             get { return this.subnetMask; }
-            set { this.subnetMask = value; }
+            set { this.subnetMask = value; this.rawCIDRValue = null; this.subnetID = 0; }
         }
 
         /// <summary>
@@ -219,6 +219,8 @@ namespace ValteMex.Orion.Core.Models.Discovery
                 this.SubnetMask = string.Empty;
                 this.rawCIDRValue = value;
                 this.className = string.Empty;
+                this.subnetClass = string.Empty;
+                this.subnetClassID = 0;
 
                 // if the format is not valid simply return
                 if (string.IsNullOrWhiteSpace(value))
@@ -443,9 +445,8 @@ namespace ValteMex.Orion.Core.Models.Discovery
 
             var ipLong = HostHelper.ConvertIPAddressToLong(ipAddress.ToString());
 
-            // Assumes SubnetIP already has its host bits cleared, as the two-argument constructor
-            // ensures; an IP set through SubnetCIDR may not, and then nothing matches.
-            return (ipLong & mask) == ip;
+            // SubnetIP set through SubnetCIDR may keep host bits, so both sides are masked.
+            return (ipLong & mask) == (ip & mask);
         }
     }
 }
