@@ -139,6 +139,7 @@ namespace ValteMex.Orion.Core.Models.OldDiscoveryModels
 		/// </summary>
 		public DiscoveryNode(DiscoveryNode node)
 		{
+			EngineID = node.EngineID;
 			NodeID = node.NodeID;
 			ProfileID = node.ProfileID;
 			Name = node.Name;
