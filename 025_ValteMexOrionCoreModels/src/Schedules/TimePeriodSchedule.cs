@@ -126,10 +126,10 @@ namespace ValteMex.Orion.Core.Models.Schedules
             var _obj = obj as TimePeriodSchedule;
             if (_obj != null)
             {
-                // GetHashCode throws NullReferenceException when CronExpression or DisplayName is
+                // GetHashCode throws NullReferenceException when DisplayName is
                 // null.
                 return _obj.FrequencyId.GetHashCode()
-                       ^ _obj.CronExpression.GetHashCode()
+                       ^ (_obj.CronExpression != null ? _obj.CronExpression.GetHashCode() : 0)
                        ^ _obj.StartTime.GetHashCode()
                        ^ _obj.EndTime.GetHashCode()
                        ^ _obj.Duration.GetHashCode()
