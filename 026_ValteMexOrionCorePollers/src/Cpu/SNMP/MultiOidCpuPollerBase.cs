@@ -78,7 +78,8 @@ namespace ValteMex.Orion.Core.Pollers.Cpu.SNMP
 			}
 			//validate index confusion collection ==> check if it doesn't contain duplicated values (group by value and found one with more items)
 			//possible reason is that SNMP values for index and cpu are not in sync
-			var applyConverter = indexConfusion != null && indexConfusion.Count > 0 && indexConfusion.GroupBy(x => x.Value).Where(x => x.Count() > 1).Any() == false;
+			var applyConverter = indexConfusion != null && indexConfusion.Count > 0 && indexConfusion.GroupBy(x => x.Value).Where(x => x.Count() > 1).Any() == false
+				&& (useIndexFromOid || cpuPerIndex.Keys.All(k => indexConfusion.ContainsKey(k)));
 
 			//needs reindexing as some indexes miss rows
 			int reindex = -1;
