@@ -5,7 +5,7 @@ using ValteMex.Orion.Pollers.Framework.SNMP;
 namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 {
 	/// <summary>
-	/// Sums total and used across table rows; a failing used walk still yields Success.
+	/// Sums total and used across table rows; a failing used walk propagates its error.
 	/// </summary>
 	public class MemoryCiscoRiverDelta : MemoryPollerBase
 	{
@@ -27,15 +27,15 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
 
             decimal totalMemoryInKB = 0;
 
-		    // Errors from the total walk propagate; only the used walk is guarded.
+		    // Errors from the total walk propagate.
 		    foreach (var oid in GetSubTree("1.3.6.1.4.1.4981.1.20.1.1.1.4."))
 		    {
                 totalMemoryInKB += oid.NumberValue;
 		    }
 
             decimal usedMemoryInKB = 0;
-            // A response error leaves used at whatever had summed so far, possibly zero; other
-            // exceptions are logged and likewise swallowed.
+            // A response error propagates; other exceptions are logged and
+            // likewise propagated.
             try
             {
                 foreach (var oid in GetSubTree("1.3.6.1.4.1.4981.1.20.1.1.1.5."))
@@ -45,10 +45,12 @@ namespace ValteMex.Orion.Core.Pollers.Memory.SNMP
             }
             catch (SnmpResponseException)
             {
+                throw;
             }
             catch (Exception rex)
             {
                 log.Error(rex);
+                throw;
             }
             return new BasicMemoryResult() { Outcome = Orion.Pollers.Framework.ResultState.Success, TotalMemory = (double)totalMemoryInKB, UsedMemory = (double)usedMemoryInKB };
 		}
