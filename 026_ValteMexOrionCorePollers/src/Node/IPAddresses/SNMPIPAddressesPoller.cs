@@ -19,8 +19,7 @@ namespace ValteMex.Orion.Core.Pollers.Node.IPAddresses
     public class SNMPIPAddressesPoller : IPAddressesPollerBase
     {
         /// <summary>
-        /// Each poller instance keeps one address list across calls, keyed by the address string,
-        /// so results from earlier polls carry into later ones.
+        /// Each poll builds a fresh address list, keyed by the address string.
         /// </summary>
         public const string PollerType = "N.IPAddress.SNMP.Generic";
 
@@ -60,6 +59,8 @@ namespace ValteMex.Orion.Core.Pollers.Node.IPAddresses
         protected override PollerResultBase DoPoll()
         {
             LogPoll();
+
+            addrList = new Dictionary<string, NodeIPAddress>();
 
             IPAddressesResults result = new IPAddressesResults
             {
