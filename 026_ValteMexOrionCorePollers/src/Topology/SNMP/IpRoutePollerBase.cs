@@ -222,11 +222,11 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
      
             if (result != null)
             {
-                // A null table still falls through and is reported as Success with an empty subnet
-                // list, because the outcome and error are reset after this branch.
+                // A null table returns at once with the error set, so it is not reported as Success.
                 if (table == null)
                 {
                     result.Error = new ResultError(4000, "No L3 route entries were collected from device");
+                    return result;
                 }
                 else if (table.Count > 0)
                 {
@@ -247,8 +247,8 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
                     List<RouteTableData> data = new List<RouteTableData>(table.Count);
                     result.RoutingData = data.ToArray();
                 }
-                // GetSubnets walks RoutingData, so RoutingData must not be null at this point. On
-                // the null-table path it relies on the result's own default for that property.
+                // GetSubnets walks RoutingData, so RoutingData must not be null at this point. Both
+                // branches that reach here have set it.
                 result.Subnets = GetSubnets(result.RoutingData).ToArray();
                 result.Outcome = ResultState.Success;
                 result.Error = ResultError.NoErrorInstance;
