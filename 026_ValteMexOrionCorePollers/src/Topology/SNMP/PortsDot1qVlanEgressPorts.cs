@@ -59,7 +59,7 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
             {
                 COID[] coids = grp.Last();
 
-                if (coids[0].HexValue != null && coids[1].HexValue != null)
+                if (coids[0] != null && coids[1] != null && coids[0].HexValue != null && coids[1].HexValue != null)
                 {
                     // A bitmap of all zero digits has no member ports, so the VLAN is skipped.
                     if (!coids[0].HexValue.All(ch => ch == '0')) 
