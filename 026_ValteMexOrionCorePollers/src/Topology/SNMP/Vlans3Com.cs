@@ -58,9 +58,10 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
             {
                 for (int i = 0; i < table[0].Length; i++)
                 {
-                    // The VLAN ID comes from the index of the first column's OID. Rows with no
+                    // The VLAN ID comes from the index of the first column's OID, or of the ifIndex
+                    // column's OID when that cell is missing. Rows with no
                     // VLAN collected by the name walk are ignored.
-                    int vlanId = SnmpHelper.GetIndexFromOid(table[1][i]);
+                    int vlanId = SnmpHelper.GetIndexFromOid(table[1][i] ?? table[2][i]);
                     VlanItem vlanItem = resultList.Find(p => p.VlanID == vlanId);
 
                     if (vlanItem != null)
