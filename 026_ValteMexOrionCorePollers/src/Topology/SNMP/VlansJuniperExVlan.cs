@@ -67,9 +67,9 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
                             VlanTag = null,
                             VlanIfIndex = null
                         });
-                        // If the name cell is null this call receives null. If two rows share an
-                        // index, the later one overwrites the earlier.
-                        oidLookup[SnmpHelper.GetIndexFromOid(table[1][i])] = (int)table[2][i].NumberValue;
+                        // The index is taken from the VLAN ID cell, which is present here. If two
+                        // rows share an index, the later one overwrites the earlier.
+                        oidLookup[SnmpHelper.GetIndexFromOid(table[2][i])] = (int)table[2][i].NumberValue;
                     }
                 }
             }
