@@ -81,6 +81,8 @@ namespace ValteMex.Orion.Discovery.Contract.Models
 						bytes[0]
 					});
                 yield return ip;
+                if (ipPtr == end)
+                    break;
                 ++ipPtr;
             }
         }
