@@ -97,6 +97,7 @@ namespace ValteMex.Orion.MacroProcessor
         internal void Clear()
         {
             ((Hashtable)DataDictionary.mDataDictionaryFieldsCache[this.mDictionaryFolder]).Clear();
+            DataDictionary.mLastUpdates.Remove(this.mDictionaryFolder);
             this.mDictionaryState = DataDictionaryStates.None;
         }
 
@@ -127,6 +128,7 @@ namespace ValteMex.Orion.MacroProcessor
                 }
                 if (strArray != null)
                 {
+                    ((Hashtable)DataDictionary.mDataDictionaryFieldsCache[this.mDictionaryFolder]).Clear();
                     int upperBound = strArray.GetUpperBound(0);
                     for (int i = 0; i <= upperBound; i = checked(i + 1))
                     {
