@@ -12,7 +12,7 @@ namespace ValteMex.VIM.Common.Extensions
 		{
 			// GetOrdinal throws when the column is not in the result set.
 			var ordinal = reader.GetOrdinal(column);
-			return SqlHelper.GetFieldOrDefault<T>(reader, ordinal);
+			return reader.IsDBNull(ordinal) ? defaultValue : SqlHelper.GetFieldOrDefault<T>(reader, ordinal);
 		}
 	}
 }
