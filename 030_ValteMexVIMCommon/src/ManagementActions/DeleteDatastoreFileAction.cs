@@ -24,10 +24,10 @@ namespace ValteMex.VIM.Common.ManagementActions
 		}
 
 		/// <summary>
-		/// Description is a data member here, so the computed text is serialized along with the
+		/// Description is computed from the other members, so it is not serialized along with the
 		/// action.
 		/// </summary>
-		[DataMember]
+		[IgnoreDataMember]
 		public override string Description => string.Format(Resources.VIMLIBCODE_TK0_59, FullFilePath, DataStoreName);
 
 		public override bool Equivalent(Batching.Contract.IAction other)
