@@ -12,8 +12,8 @@ namespace ValteMex.VIM.Common.Models
     public class VMConfigDataGroup
     {
         /// <summary>
-        /// Sorted list of (time, value) change points. A lookup returns the value of the first
-        /// change point at or after the requested time.
+        /// Sorted list of (time, value) change points. A lookup returns the value of the last
+        /// change point at or before the requested time.
         /// </summary>
         private class OrderedDataTimeValueSet<TValue>
         {
@@ -64,10 +64,10 @@ namespace ValteMex.VIM.Common.Models
             }
 
             /// <summary>
-            /// Returns the entry with the smallest time that is greater than or equal to dateTime.
-            /// A time later than every entry returns default (null). A time earlier than every
-            /// entry returns the first entry. Example: entries 10:00=A and 12:00=B give B for
-            /// 11:00, A for 09:00 and null for 13:00.
+            /// Returns the entry with the largest time that is less than or equal to dateTime.
+            /// A time later than every entry returns the last entry. A time earlier than every
+            /// entry returns the first entry. Example: entries 10:00=A and 12:00=B give A for
+            /// 11:00, A for 09:00 and B for 13:00.
             /// </summary>
             public TValue GetValue(DateTime dateTime)
             {
@@ -76,30 +76,25 @@ namespace ValteMex.VIM.Common.Models
 
                 int index = _lastIndex;
 
-                // The target is at or before the cached entry, so the walk goes back while the
-                // previous entry still qualifies.
-                if (dateTime <= _valueSet[index].DateTime)
+                // The target is before the cached entry, so the walk goes back until an entry at
+                // or before the target is reached.
+                if (dateTime < _valueSet[index].DateTime)
                 {
-                    while ((index > 0) && (dateTime <= _valueSet[index - 1].DateTime))
+                    while ((index > 0) && (dateTime < _valueSet[index].DateTime))
                     {
                         --index;
                     }
                 }
                 else
                 {
-                    while ((index < _valueSet.Count - 1) && (dateTime > _valueSet[index].DateTime))
+                    // The walk goes forward while the next entry is still at or before the target.
+                    while ((index < _valueSet.Count - 1) && (dateTime >= _valueSet[index + 1].DateTime))
                     {
                         ++index;
                     }
-
-                    // The walk stopped at the end and still trails the target, so no entry covers
-                    // this time.
-                    if ((index == _valueSet.Count - 1) && (dateTime > _valueSet[index].DateTime))
-                        return default(TValue);
                 }
 
-                // The cache is updated only on a hit. A miss past the end leaves the last position
-                // in place.
+                // The cache is updated on every lookup.
                 _lastIndex = index;
                 return _valueSet[index].Value;
             }
