@@ -37,7 +37,7 @@ namespace ValteMex.VIM.Common.Models
     /// not sent.
     /// </summary>
     [Serializable]
-    [DataContract(Name = "VMDataStoreMappingChangeKey", Namespace = "http://schemas.valtemex.com/2008/Virtualization")]
+    [DataContract(Name = "VMDataStoreMappingChange", Namespace = "http://schemas.valtemex.com/2008/Virtualization")]
     public class VMDataStoreMappingChange : IGetIdentifier<VMDataStoreMappingChangeKey>, IEquatable<VMDataStoreMappingChange>
     {
         /// <summary>
