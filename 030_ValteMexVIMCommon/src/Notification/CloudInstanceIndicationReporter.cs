@@ -88,10 +88,11 @@ namespace ValteMex.VIM.Common.Notification
 			if (CurrentProperties != null)
 			{
 				// Current properties are merged flat into the payload; a key equal to one of the
-				// four fixed keys would collide with the Add calls above.
+				// four fixed keys is skipped so the fixed values above stand.
 				foreach (var currentProperty in CurrentProperties)
 				{
-					sourceInstanceProperties.Add(currentProperty.Key, currentProperty.Value);
+					if (!sourceInstanceProperties.ContainsKey(currentProperty.Key))
+						sourceInstanceProperties.Add(currentProperty.Key, currentProperty.Value);
 				}
 			}
 
