@@ -28,7 +28,7 @@ namespace ValteMex.VIM.Common.Recommendations
         }
 
         /// <summary>
-        /// Rejects any guid whose type is not VCenter or EsxHost or whose last 8 bytes differ from
+        /// Rejects any guid whose type is not Cluster or EsxHost or whose last 8 bytes differ from
         /// the suffix, so guids made elsewhere cannot be taken for entity ids.
         /// </summary>
         public static int GetIdFromGuid(Guid guid, out GroupType type)
@@ -36,7 +36,7 @@ namespace ValteMex.VIM.Common.Recommendations
             var bytes = guid.ToByteArray();
 
             type = (GroupType)BitConverter.ToInt16(bytes, 4);
-            if (type != GroupType.VCenter && type != GroupType.EsxHost)
+            if (type != GroupType.Cluster && type != GroupType.EsxHost)
             {
                 throw new InvalidDataException(string.Format("Unknown GroupType '{0}' in guid: {1}", (short)type, guid));
             }
