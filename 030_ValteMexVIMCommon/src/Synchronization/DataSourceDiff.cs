@@ -42,7 +42,9 @@ namespace ValteMex.VIM.Common.Synchronization
             VimParent = source.VimParent;
             Platform = source.Platform;
             VimCredentialId = source.VimCredentialId;
+            VimCredentialName = source.VimCredentialName;
             VManCredentialId = source.VManCredentialId;
+            VManCredentialName = source.VManCredentialName;
             EngineId = source.EngineId;
             // Connection status is not copied; every copy starts as Unknown and must be tested
             // again.
