@@ -155,7 +155,7 @@ namespace ValteMex.VIM.Contract
                         // This is reset for every type, so the null check below always holds and
                         // each matching type gets its own domain.
                         AppDomain appDomain2 = null;
-                        if (typeof(T).IsAssignableFrom(type))
+                        if (typeof(T).IsAssignableFrom(type) && !type.IsAbstract)
                         {
                             log.DebugFormat("Found type {0}...", type.FullName);
 
