@@ -70,7 +70,8 @@ namespace ValteMex.VIM.DiscoveryPlugin
 
             // The container is built outside the lock, so two threads may each build one. The
             // second check under the lock makes sure only the first to arrive is installed. A
-            // container that loses that race is discarded, and its DAL registrations go with it.
+            // container that loses that race is discarded, and this plugin's DAL services are
+            // added to the installed one instead.
             var sections = new KeyValuePair<Type, Type>[]
             {
                 GetTypes<IVimDiscoveryDAL, VimDiscoveryDAL>(),
@@ -87,6 +88,12 @@ namespace ValteMex.VIM.DiscoveryPlugin
                 if (!ServiceLocator.IsInitialized)
                 {
                     ServiceLocator.Initialize(container, false);
+                }
+                else
+                {
+                    ServiceLocator.AddOrReplaceService<IVimDiscoveryDAL>(new VimDiscoveryDAL());
+                    ServiceLocator.AddOrReplaceService<IServiceURIDAL>(new ServiceURIDAL());
+                    ServiceLocator.AddOrReplaceService<IMigrationDAL>(new MigrationDAL());
                 }
             }
         }
