@@ -326,12 +326,12 @@ namespace ValteMex.VIM.Pollers.VMware.Results
 			virtualMachine.PowerState = new VirtualMachineState(vmwVirtualMachine.PowerState.ToString());
 			virtualMachine.GuestState = new GuestState(vmwVirtualMachine.GuestState);
 			// A machine that is off or suspended cannot really be recovering or crashed, so such
-			// stale guest states are shown as Running.
+			// stale guest states are shown as not running.
 			if (virtualMachine.PowerState.StateType == VirtualMachineStateType.Off || virtualMachine.PowerState.StateType == VirtualMachineStateType.Suspended)
 			{
 				if (virtualMachine.GuestState.StateType == GuestStateType.Recovery || virtualMachine.GuestState.StateType == GuestStateType.Crashed || virtualMachine.GuestState.StateType == GuestStateType.CrashedDumping)
 				{
-					virtualMachine.GuestState = new GuestState(GuestStateType.Running);
+					virtualMachine.GuestState = new GuestState(GuestStateType.NotRunning);
 				}
 			}
 			virtualMachine.IPAddress = vmwVirtualMachine.IPAddress;
