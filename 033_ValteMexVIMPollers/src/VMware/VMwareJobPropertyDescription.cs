@@ -128,9 +128,10 @@ namespace ValteMex.VIM.Pollers.VMware
 
                 foreach (var counter in entity.PerformanceCounters)
                 {
-                    if (!presentCounters.Contains(counter))
+                    var perfQuery = new VMwarePerformanceQuery(counter);
+                    if (!presentCounters.Contains(perfQuery.Name))
                     {
-                        query.PerformanceQueries.Add(new VMwarePerformanceQuery(counter));
+                        query.PerformanceQueries.Add(perfQuery);
                     }
                 }
             }
