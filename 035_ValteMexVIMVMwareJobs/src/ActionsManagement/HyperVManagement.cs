@@ -191,7 +191,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
                 case ManagementEnums.ActionName.Suspend:
                     return 32769;
                 case ManagementEnums.ActionName.Reset:
-                    return 32768;
+                    return 11;
                 case ManagementEnums.ActionName.ShutdownGuest:
                     return 11;
                 default:
