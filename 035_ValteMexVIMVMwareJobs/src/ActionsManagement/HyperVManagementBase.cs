@@ -178,10 +178,12 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
                     }
                     else
                     {
-                        // Clears any cancel flag the shutdown attempt may have left, so that
-                        // ProcessMethod does not return Cancelled before the fallback state change
-                        // is sent.
-                        this.CancelRequest = false;
+                        // A cancel requested during the shutdown attempt ends the action here,
+                        // before the fallback state change is sent.
+                        if (this.CancelRequest)
+                        {
+                            return this.PrepareResult(new HyperVManagementBase.WmiJobResult() { IsCanceled = true });
+                        }
                     }
                 }
 
@@ -249,10 +251,10 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
             }
 
             string jobId;
-            // A non-empty ResumedJobId means an earlier run already started the job, so the method
-            // is not invoked again and only its progress is followed; this keeps a resumed action
-            // from being applied twice.
-            if (string.IsNullOrEmpty(this.ResumedJobId))
+            // A non-empty ResumedJobId other than the guest shutdown marker means an earlier run
+            // already started the job, so the method is not invoked again and only its progress is
+            // followed; this keeps a resumed action from being applied twice.
+            if (string.IsNullOrEmpty(this.ResumedJobId) || this.ResumedJobId == GuestShutdownState)
             {
                 var outParams = managementObject.InvokeMethod(methodName, inParams, null);
 
