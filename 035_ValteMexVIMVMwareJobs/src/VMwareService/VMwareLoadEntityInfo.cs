@@ -68,9 +68,8 @@ namespace ValteMex.VIM.VMware.Jobs.VMwareService
         /// <returns>list entities</returns>
         internal List<TVMwareClass> GetEntities(Func<Dictionary<string, List<VMwareObject>>, List<TVMwareClass>> transformation)
         {
-            // ClassName.Contains is a substring test on the configured name, so an item whose
-            // class name is a part of it also passes, and an empty item class name always passes.
-            var filteredData = ObjectProvider().Where(item => ClassName.Contains(item.ClassName)).ToList();
+            // Only items whose class name equals the configured name exactly pass the filter.
+            var filteredData = ObjectProvider().Where(item => string.Equals(item.ClassName, ClassName, StringComparison.Ordinal)).ToList();
 
             // The result is keyed by the configured class name only, so the transformation sees
             // exactly one entry holding every filtered object.
