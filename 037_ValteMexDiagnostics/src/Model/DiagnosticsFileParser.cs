@@ -89,6 +89,7 @@ namespace ValteMex.Diagnostics.Model
 		{
 			// The entry's zip timestamp becomes the finish time for nodes that lack one.
 			return GetSuites(zipFile.GetInputStream(zipEntry), zipEntry.DateTime)
+				.Where(s => s.DiagnosticNodes != null)
 				.SelectMany(s => s.DiagnosticNodes);
 		}
 
