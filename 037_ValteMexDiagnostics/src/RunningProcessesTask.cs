@@ -280,13 +280,37 @@ namespace ValteMex.Diagnostics
             return result;
         }
 
+        private static string GetProcessInstanceName(int id)
+        {
+            string processName = System.Diagnostics.Process.GetProcessById(id).ProcessName;
+            PerformanceCounterCategory category = new PerformanceCounterCategory("Process");
+            foreach (string instance in category.GetInstanceNames())
+            {
+                if (!instance.StartsWith(processName, StringComparison.OrdinalIgnoreCase))
+                    continue;
+                try
+                {
+                    using (PerformanceCounter idCounter = new PerformanceCounter("Process", "ID Process", instance, true))
+                    {
+                        if ((int)idCounter.RawValue == id)
+                            return instance;
+                    }
+                }
+                catch (InvalidOperationException)
+                {
+                    // Instance vanished while scanning; try the next one.
+                }
+            }
+            return processName;
+        }
+
         public float GetProcessesCPUUsage(int id)
         {
             try
             {
-                // The counter instance is found by process name, so for several processes with the
-                // same name the first instance is read, not necessarily this id.
-                PerformanceCounter pc = new PerformanceCounter("Process", "% Processor Time", System.Diagnostics.Process.GetProcessById(id).ProcessName);
+                // The counter instance is the one whose "ID Process" value matches this id, so
+                // processes sharing a name each read their own instance.
+                PerformanceCounter pc = new PerformanceCounter("Process", "% Processor Time", GetProcessInstanceName(id));
                 // The first NextValue of a rate counter always returns 0; a second sample one
                 // second later gives the real rate. Each process therefore costs about one second.
                 float result = pc.NextValue();
