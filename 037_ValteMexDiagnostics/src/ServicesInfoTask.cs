@@ -252,8 +252,8 @@ namespace ValteMex.Diagnostics
             using (var processSearcher = new ManagementObjectSearcher(processQueryString))
             using (var processMos = processSearcher.Get().GetEnumerator())
             {
-                // If no process matches, no process columns or owner are added, and that row then
-                // has fewer keys than the others.
+                // If no process matches, empty process columns and an empty owner are added so
+                // that the row keeps the same keys as the others.
                 if (processMos.MoveNext())
                 {
                     using (var processMo = (ManagementObject)processMos.Current)
@@ -288,6 +288,14 @@ namespace ValteMex.Diagnostics
                             info.Add("ProcessOwner", string.Empty);
                         }
                     }
+                }
+                else
+                {
+                    foreach (string prop in processProps)
+                    {
+                        info.Add(prop, "");
+                    }
+                    info.Add("ProcessOwner", string.Empty);
                 }
             }
         }
