@@ -42,6 +42,23 @@ namespace ValteMex.Orion.Topology.Framework.Tests
             Assert.Equal(new[] { "10.0.0.1", "10.0.0.100", "10.0.0.2" }, node.GetFeature<IpAddressList>(FeatureId.IpAddressList).Value.Select(it => it.ToString()).OrderBy(it => it).ToArray());
         }
 
+        [Fact]
+        public void AddressGainedByMergingIsMatchedToo()
+        {
+            var factory = NodeFactory.Create();
+            var featureProviders = new[]
+            {
+                IpAddressListFeatureProvider.CreateByNodeId(new[] { 1, 2 }, NodeID.TryCreate, it => IpAddress.TryCreate("10.0.0.1")),
+                IpAddressListFeatureProvider.CreateByNodeId(new[] { 2, 3 }, NodeID.TryCreate, it => IpAddress.TryCreate("10.0.0.2"))
+            };
+            var init = InitLinkProvider.CreateByNodeID("init", factory, new[] { 1, 2, 3 }.Select(NodeID.TryCreate));
+
+            var result = Topology.Run(factory, new[] { Topology.Phase("Init", new[] { init }) }, new[] { new IpAddressDuplicateDetector() }, featureProviders);
+
+            var node = Assert.Single(result.Nodes);
+            Assert.Equal(1, node.GetFeature<NodeID>(FeatureId.NodeID).Value.Value);
+        }
+
         [Theory]
         [InlineData(typeof(IpAddressNodeIdDuplicateDetector))]
         [InlineData(typeof(SysnameNodeIdDuplicateDetector))]
