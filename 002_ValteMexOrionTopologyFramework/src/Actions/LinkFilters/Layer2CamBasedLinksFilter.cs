@@ -731,7 +731,7 @@ namespace ValteMex.Orion.Topology.Framework.Actions.LinkFilters
 
 			private static LinksFilterListenerInfo CreateListenerInfo(Layer2CamBasedLinkTo item)
 			{
-				var description = $"Removed following link because there already exists Layer2Cam link which connects same node. Source Port: {item.SourcePort.PortId.Value} Target MAC {item.TargetMac}";
+				var description = $"Removed following link because there already exists Layer2Cam link which connects same node. Source Port: {item.SourcePort.PortId?.Value} Target MAC {item.TargetMac}";
 				return new LinksFilterListenerInfo(item, item.SourceNodeId, "RemoveOverlapingLinks", description);
 			}
 		}
