@@ -65,6 +65,30 @@ namespace ValteMex.Orion.Pollers.Tests
             Assert.Equal(IPAddress.Loopback, AddressResolutionHelper.LookupAddress("localhost", IPAddress.Any, 4));
             Assert.Equal(IPAddress.Any, AddressResolutionHelper.LookupAddress(string.Empty, IPAddress.Any, 4));
         }
+
+        private sealed class Recorder : IObserver<int>
+        {
+            public readonly List<int> Values = new List<int>();
+            public void OnNext(int value) { Values.Add(value); }
+            public void OnError(Exception error) { }
+            public void OnCompleted() { }
+        }
+
+        [Fact]
+        public void DisposedSubscriptionStopsOnlyItsOwnObserver()
+        {
+            var observable = new Observable<int>();
+            var first = new Recorder();
+            var second = new Recorder();
+            var subscription = observable.Subscribe(first);
+            observable.Subscribe(second);
+
+            subscription.Dispose();
+            observable.OnNext(1);
+
+            Assert.Empty(first.Values);
+            Assert.Equal(new[] { 1 }, second.Values);
+        }
     }
 
     [Collection("snmpd")]
