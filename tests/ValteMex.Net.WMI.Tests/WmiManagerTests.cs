@@ -75,6 +75,15 @@ namespace ValteMex.Net.WMI.Tests
         }
 
         [Fact]
+        public void Query_AndWithSeveralValues_KeepsTheEarlierCondition()
+        {
+            SelectQuery disks = WmiQueryBuilder.GetSelectQuery("Win32_LogicalDisk", "DeviceID");
+            WmiQueryBuilder.AddCondition(disks, "DriveType", WmiQueryBuilder.WQLConditionType.And, 3u);
+            WmiQueryBuilder.AddCondition(disks, "DeviceID", WmiQueryBuilder.WQLConditionType.And, "E:", "D:");
+            Assert.Equal(new[] { "E:" }, Rows(disks, "DeviceID"));
+        }
+
+        [Fact]
         public void Query_Associators_FollowTheAssociationClass()
         {
             RelatedObjectQuery query = new RelatedObjectQuery("Associators Of {Win32_LogicalDisk.DeviceID='C:'} WHERE AssocClass=Win32_LogicalDiskToPartition");
