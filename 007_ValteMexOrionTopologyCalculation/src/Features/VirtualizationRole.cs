@@ -25,9 +25,8 @@ namespace ValteMex.Orion.Topology.Calculation.Features
 				return false;
 			}
 
-			// As in VirtualizationDevice, this checks only one direction: other may hold extra
-			// addresses and still be equal.
-			if (GuestAddresses.Any(address => other.GuestAddresses.All(a => !a.Equals(address))))
+			// Both lists must hold the same addresses the same number of times, in any order.
+			if (GuestAddresses.Count != other.GuestAddresses.Count || GuestAddresses.Any(address => GuestAddresses.Count(a => a.Equals(address)) != other.GuestAddresses.Count(a => a.Equals(address))))
 			{
 				return false;
 			}
