@@ -5,6 +5,7 @@ using ValteMex.Orion.Topology.Calculation.Links;
 using ValteMex.Orion.Topology.Calculation.Models;
 using ValteMex.Orion.Topology.Common.CodeStructures;
 using ValteMex.Orion.Topology.Common.Interfaces;
+using ValteMex.Orion.Topology.Common.Models;
 using ValteMex.Orion.Topology.Common.ResultProcessors;
 using ValteMex.Orion.Topology.Framework.Engine;
 using ValteMex.Orion.Topology.Framework.Features;
@@ -44,6 +45,21 @@ namespace ValteMex.Orion.Topology.Calculation.Tests
             // The segment node is created before its NodeID is taken, one above the highest node
             // id, its own; only the printer has no other link.
             Assert.Equal(new[] { "4>7", "7>4" }, Links<NetworkSegmentMembershipLink>(result));
+        }
+
+        [Fact]
+        public void EveryVirtualizationRoleOfAHostLinksItsGuests()
+        {
+            var data = Network.Data();
+            data.AddDataCollection(new[] { new NodeTopology { NodeID = 6, IP_Address = "10.0.1.61" } });
+            data.AddDataCollection(new[]
+            {
+                new VirtualizationNodeInfo { IPAddress = "10.0.1.10", Type = VirtualizationDeviceType.hyperVHost, GuestIPAddresses = new List<string> { "10.0.1.61" } }
+            });
+
+            var result = new TopologyCalculation(Network.LoadShippedConfiguration(), new TopologyLoggingConfiguration()).Calculate(data);
+
+            Assert.Equal(new[] { "3>5", "3>6", "5>3", "6>3" }, Links<VirtualizationLink>(result));
         }
 
         [Fact]
