@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Amazon.AutoScaling;
+using Amazon.AutoScaling.Model;
 using Amazon.EC2.Model;
+using ValteMex.CloudMonitoring.Shared.AwsRegions;
 using ValteMex.VIM.Common.Models.CloudMonitoring;
 using Xunit;
 
@@ -166,6 +169,37 @@ namespace ValteMex.CloudMonitoring.Aws.Tests
                 var member = client.DescribeAutoScalingInstances().Single();
                 Assert.Equal(all[1].InstanceId, member.InstanceId);
                 Assert.Equal(group, member.AutoScalingGroupName);
+            }
+        }
+
+        [Fact]
+        public void DescribeAutoScalingInstancesReadsEveryPage()
+        {
+            using (var client = new AwsAutoScalingClient(_moto.Settings, _moto.Region, new TwoPages(), new AutoScalingInstancesResponseConverter()))
+            {
+                Assert.Equal(new[] { "i-1", "i-2" }, client.DescribeAutoScalingInstances().Select(i => i.InstanceId));
+            }
+        }
+
+        /// <summary>
+        /// The service answers in pages; moto gives all in one, so this plays a region whose instances fill two.
+        /// </summary>
+        private class TwoPages : IAmazonAutoScalingClientFactory, IAmazonAutoScaling
+        {
+            public IAmazonAutoScaling Create(AwsClientSettings awsClientSettings, AwsRegion region)
+            {
+                return this;
+            }
+
+            public DescribeAutoScalingInstancesResponse DescribeAutoScalingInstances(DescribeAutoScalingInstancesRequest request)
+            {
+                var response = new DescribeAutoScalingInstancesResponse { NextToken = request.NextToken == null ? "2" : null };
+                response.AutoScalingInstances.Add(new AutoScalingInstanceDetails { InstanceId = request.NextToken == null ? "i-1" : "i-2" });
+                return response;
+            }
+
+            public void Dispose()
+            {
             }
         }
     }
