@@ -11,7 +11,7 @@ namespace ValteMex.Agent.Plugin.Contract.Tests
         {
             var scope = new ScopeParameters_t("{0F8FAD5B-D9CB-469F-A165-70867728950E}", "host", null, "HOST", null, "WORKGROUP", null, Standalone_t.Yes);
             Assert.Equal("0f8fad5b-d9cb-469f-a165-70867728950e", scope.DeviceID);
-            Assert.Equal(string.Empty, scope.UnsafeDeviceID);
+            Assert.Equal("{0F8FAD5B-D9CB-469F-A165-70867728950E}", scope.UnsafeDeviceID);
             Assert.Equal(string.Empty, scope.FQDN);
             Assert.Empty(scope.IPAddress);
 
