@@ -47,6 +47,13 @@ namespace ValteMex.Orion.Discovery.Contract.Tests
         }
 
         [Fact]
+        public void RangeEndingAtTheHighestAddressStopsThere()
+        {
+            var range = new IpRangeTarget("255.255.255.254", "255.255.255.255");
+            Assert.Equal(new[] { "255.255.255.254", "255.255.255.255" }, range.Take(3).Select(ip => ip.ToString()));
+        }
+
+        [Fact]
         public void DuplicateTestsKeepTheirReason()
         {
             var detector = new FuncDuplicateDetector((target, source) => target.IPAddress.Equals(source.IPAddress) ? true : (bool?)null, 5);
