@@ -86,6 +86,19 @@ namespace ValteMex.Orion.Core.DiscoveryPlugin.Tests
             Assert.Throws<FileNotFoundException>(() => plugin.ImportResults(discoveryResult, (message, progress) => { }));
         }
 
+        [Fact]
+        public void CredentialsStayInTheConfigurationWhenTheyCannotBeStored()
+        {
+            var configuration = new DiscoveryConfigurationBase { ProfileId = 4 };
+            var coreConfiguration = new CoreDiscoveryPluginConfiguration();
+            coreConfiguration.Credentials.Add(new SnmpCredentialsV2 { Community = "public" });
+            configuration.AddDiscoveryPluginConfiguration(coreConfiguration);
+
+            Assert.Empty(new CoreDiscoveryPlugin().StoreDiscoveryConfiguration(configuration));
+
+            Assert.Equal("public", coreConfiguration.Credentials.OfType<SnmpCredentialsV2>().Single().Community);
+        }
+
         private class IgnoreInfo : IgnoreListFilter.IIgnoreInfoLoader
         {
             public List<IgnoreListFilter.NodeIgnoreInfo> Nodes { get; } = new List<IgnoreListFilter.NodeIgnoreInfo>();
