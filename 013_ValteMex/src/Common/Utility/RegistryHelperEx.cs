@@ -901,7 +901,7 @@ namespace ValteMex.Common.Utility
                     }
                 }
 
-                if (IsOS64bit() && Environment.OSVersion.Version.Major >= 5 && Environment.OSVersion.Version.Minor >= 2)
+                if (IsOS64bit() && Environment.OSVersion.Version >= new Version(5, 2))
                 {
                     // The empty subkey name deletes the opened key itself. RegDeleteKeyEx carries
                     // the view flag, so the delete happens in the same view that was opened.
