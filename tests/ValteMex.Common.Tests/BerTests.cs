@@ -50,6 +50,15 @@ namespace ValteMex.Common.Tests
             Assert.Equal(decimal.Parse(value), Decode(hex).NumberValue);
         }
 
+        [Theory]
+        [InlineData("0", "420100")]
+        [InlineData("4294967295", "420500FFFFFFFF")]
+        public void GaugesAreMinimalUnsignedIntegers(string value, string hex)
+        {
+            Assert.Equal(hex, Encode(value, SNMPValueType.OID_TYPE_GAUGE32));
+            Assert.Equal(decimal.Parse(value), Decode(hex).NumberValue);
+        }
+
         [Fact]
         public void OidsPackTheFirstTwoArcsAndUseBase128()
         {

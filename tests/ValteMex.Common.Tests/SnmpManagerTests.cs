@@ -61,6 +61,14 @@ namespace ValteMex.Common.Tests
         }
 
         [Fact]
+        public void V2cGetAcceptsAnOidWithALeadingDot()
+        {
+            SNMPResponse response = manager.Query(SnmpdFixture.Request(2, "public", SNMPQueryType.Get, "." + SnmpdFixture.SysName));
+
+            Assert.Equal(new[] { "ValteMexTestAgent" }, Values(response));
+        }
+
+        [Fact]
         public void V1GetOfAMissingOidReportsNoSuchName()
         {
             SNMPResponse response = manager.Query(SnmpdFixture.Request(1, "public", SNMPQueryType.Get, "1.3.6.1.2.1.1.99.0"));
