@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Reflection;
 using System.Xml.Linq;
+using ValteMex.ConfigurationWizard.Common.DAL;
 using ValteMex.ConfigurationWizard.Common.DataSeed;
 using ValteMex.Orion.Core.Common;
 using Xunit;
@@ -123,6 +124,36 @@ namespace ValteMex.ConfigurationWizard.Common.Tests
             var update = Assert.Single(database.Rows("UPDATE [dbo].[MenuItems]"));
             Assert.Equal(1, update["@MenuItemId"]);
             Assert.Equal("/Orion/SummaryView.aspx", update["@Link"]);
+        }
+
+        [Fact]
+        public void UpdateMenuItem_WithoutGuid_WritesNull()
+        {
+            var database = new FakeDatabase();
+
+            new MenuItemsDAL(database).UpdateMenuItem(new[] { new MenuItem { MenuItemId = 1, Title = "Home", Link = "/Orion/SummaryView.aspx", System = "Y", NewWindow = "N" } });
+
+            var update = Assert.Single(database.Rows("UPDATE [dbo].[MenuItems]"));
+            Assert.Equal(DBNull.Value, update["@Guid"]);
+            Assert.Equal(DBNull.Value, update["@Description"]);
+        }
+
+        [Fact]
+        public void Seed_OnAnExistingAdmin_KeepsItsVolumeDetailsView()
+        {
+            var database = new FakeDatabase();
+            var accounts = new DataTable();
+            for (int i = 0; i < 43; i++)
+                accounts.Columns.Add("Column" + i, i == 12 ? typeof(int) : typeof(string));
+            var admin = accounts.NewRow();
+            admin[0] = "Admin";
+            admin[12] = 9;
+            accounts.Rows.Add(admin);
+            database.Tables["Accounts"] = accounts;
+
+            Seeder(database, false).Seed(XDocument.Parse(Defaults));
+
+            Assert.Equal("9", Assert.Single(database.Rows("UPDATE [dbo].[Accounts]"))["@VolumeDetailsViewId"]);
         }
     }
 }
