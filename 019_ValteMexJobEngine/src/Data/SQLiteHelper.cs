@@ -118,6 +118,8 @@ namespace ValteMex.JobEngine.Data
 		{
 			if (command == null) throw new ArgumentNullException("command");
 
+			lock (classLock)
+			{
 			using (command)
 			{
 				command.Connection = OpenNewDatabaseConnection();
@@ -131,6 +133,7 @@ namespace ValteMex.JobEngine.Data
 					return dataSet;
 				}
 			}
+			}
 		}
 
 		public static int ExecuteNonQuery(SQLiteCommand command)
@@ -142,6 +145,8 @@ namespace ValteMex.JobEngine.Data
 		{
 			if (command == null) throw new ArgumentNullException("command");
 
+			lock (classLock)
+			{
 			if( connection == null )
 				connection = OpenNewDatabaseConnection();
 
@@ -154,6 +159,7 @@ namespace ValteMex.JobEngine.Data
 				int result = command.ExecuteNonQuery();
 				LogLongRunningQuery(stopwatch, command);
 				return result;
+			}
 			}
 		}
 
