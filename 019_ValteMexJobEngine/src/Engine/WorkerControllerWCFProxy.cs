@@ -80,8 +80,16 @@ namespace ValteMex.JobEngine.Engine
 
 			// Order matters: the worker must be running and signaled ready before its endpoint is
 			// opened.
-			LaunchWorkerProcess();
-			Connect();
+			try
+			{
+				LaunchWorkerProcess();
+				Connect();
+			}
+			catch
+			{
+				Terminate();
+				throw;
+			}
 		}
         
         /// <summary>
