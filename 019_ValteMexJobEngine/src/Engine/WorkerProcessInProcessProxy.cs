@@ -181,6 +181,7 @@ namespace ValteMex.JobEngine.Engine
                 try
                 {
                     AppDomain.Unload(workerAppDomain);
+                    return;
                 }
                 catch (AppDomainUnloadedException)
                 {
