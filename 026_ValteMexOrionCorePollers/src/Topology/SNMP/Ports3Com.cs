@@ -74,21 +74,21 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
                         // ends up as untagged.
                         var networkResult = new Dictionary<int, bool>();
 
-                        foreach (int vlanId in GetPortIDs(table[1][i].HexValue))
+                        foreach (int vlanId in GetPortIDs(table[1][i]?.HexValue))
                         {
                             networkResult[vlanId] = true;
                         }
-                        foreach (int vlanId in GetPortIDs(table[2][i].HexValue))
+                        foreach (int vlanId in GetPortIDs(table[2][i]?.HexValue))
                         {
                             // The second column of each pair is read with an offset of 2048, so
                             // its VLAN IDs land above those from the first column.
                             networkResult[vlanId + 2048] = true;
                         }
-                        foreach (int vlanId in GetPortIDs(table[3][i].HexValue))
+                        foreach (int vlanId in GetPortIDs(table[3][i]?.HexValue))
                         {
                             networkResult[vlanId] = false;
                         }
-                        foreach (int vlanId in GetPortIDs(table[4][i].HexValue))
+                        foreach (int vlanId in GetPortIDs(table[4][i]?.HexValue))
                         {
                             networkResult[vlanId + 2048] = false;
                         }
