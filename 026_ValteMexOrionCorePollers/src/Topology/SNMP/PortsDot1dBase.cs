@@ -102,8 +102,13 @@ namespace ValteMex.Orion.Core.Pollers.Topology.SNMP
                 {
                     for (int i = 0; i < cResult[0].Length; i++)
                     {
+                        if (cResult[1][i] == null)
+                        {
+                            continue;
+                        }
+
                         decimal portNativeEncapsulation = cResult[1][i].NumberValue;
-                        decimal nativeValue = cResult[2][i].NumberValue;
+                        decimal nativeValue = cResult[2][i] != null ? cResult[2][i].NumberValue : 0;
 
                         // Encapsulation 1 or 5 is always trunk; 3 or 4 is trunk only when the
                         // second column equals 1. Every other value counts as hybrid.
