@@ -40,6 +40,15 @@ namespace ValteMex.Orion.Core.Models.Tests
         }
 
         [Fact]
+        public void SubnetEnteredWithHostBitsMatchesItsAddresses()
+        {
+            var subnet = new Subnet { SubnetCIDR = "192.168.1.77/24" };
+
+            Assert.True(subnet.AdressInSubnet(IPAddress.Parse("192.168.1.200")));
+            Assert.False(subnet.AdressInSubnet(IPAddress.Parse("192.168.2.77")));
+        }
+
+        [Fact]
         public void TimeWindowsFollowTheCronExpression()
         {
             var night = new TimePeriodSchedule
@@ -95,6 +104,21 @@ namespace ValteMex.Orion.Core.Models.Tests
             Assert.Equal(8, progress.TotalElementCount);
             Assert.Equal(4, progress.DiscoveredNetObjects["Nodes"]);
             Assert.Equal(3 * 6 + 8 * 3, progress.Primary);
+        }
+
+        [Fact]
+        public void ProgressOfTheLastHopReachesTheTotal()
+        {
+            var progress = new OrionDiscoveryJobProgressInfo
+            {
+                TotalHopCount = 1,
+                HopNumber = 1,
+                TotalElementCount = 5,
+                ProcessedElementCount = 5,
+                Status = new DiscoveryComplexStatus(DiscoveryStatus.InProgress, string.Empty, DiscoveryPhase.Processing)
+            };
+
+            Assert.Equal(progress.TotalPrimary, progress.Primary);
         }
 
         private static CoreDiscoveryPluginResult CreateResult()
