@@ -8,6 +8,7 @@ using ValteMex.Orion.Core.Pollers.Cpu;
 using ValteMex.Orion.Core.Pollers.Cpu.SNMP;
 using ValteMex.Orion.Core.Pollers.Memory;
 using ValteMex.Orion.Core.Pollers.Memory.SNMP;
+using ValteMex.Orion.Core.Pollers.Node.IPAddresses;
 using ValteMex.Orion.Core.Pollers.Node.IPAddresses.Settings;
 using ValteMex.Orion.Core.Pollers.Node.ResponseTime.Results;
 using ValteMex.Orion.Core.Pollers.Node.ResponseTime.Settings;
@@ -97,6 +98,32 @@ namespace ValteMex.Orion.Pollers.Tests
 
             Assert.Contains(snmp.NodeIPAddresses, a => a.IPAddress == "127.0.0.1" && a.SubnetMask == "255.0.0.0");
             Assert.Contains(wmi.NodeIPAddresses, a => a.IPAddress == "192.0.2.10" && a.SubnetMask == "255.255.255.0");
+        }
+
+        private class ResolvedAddresses : IPAddressesHelper
+        {
+            public IPAddress[] Addresses;
+
+            public override IPAddress[] GetAddresses(IPAddress address)
+            {
+                return Addresses;
+            }
+        }
+
+        [Fact]
+        public void AddressGoneFromTheNodeIsNotReportedByTheNextPoll()
+        {
+            var snmp = Collector.Snmp();
+            var resolved = new ResolvedAddresses { Addresses = new[] { IPAddress.Parse("192.0.2.55") } };
+            var poller = new SNMPIPAddressesPoller { Helper = resolved };
+            var settings = new IPAddressesPollerSettings { IpAddress = "127.0.0.1" };
+
+            var first = (IPAddressesResults)poller.DoPoll(snmp.Globals, snmp.Node, settings, snmp.Credential);
+            resolved.Addresses = new IPAddress[0];
+            var second = (IPAddressesResults)poller.DoPoll(snmp.Globals, snmp.Node, settings, snmp.Credential);
+
+            Assert.Contains(first.NodeIPAddresses, a => a.IPAddress == "192.0.2.55");
+            Assert.DoesNotContain(second.NodeIPAddresses, a => a.IPAddress == "192.0.2.55");
         }
 
         [Fact]
