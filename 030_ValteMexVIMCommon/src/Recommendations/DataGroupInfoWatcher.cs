@@ -138,7 +138,7 @@ namespace ValteMex.VIM.Common.Recommendations
                             foreach (var e in entities)
                             {
                                 // EntityType values 0 and 1 from the query are cast straight to
-                                // GroupType, so they must match GetIdFromGuid's VCenter and
+                                // GroupType, so they must match GetIdFromGuid's Cluster and
                                 // EsxHost.
                                 var guid = DataGroupGuidGenerator.GenerateGuid(e.Item1, (GroupType)e.Item2);
                                 cmd.Parameters["@DataGroupID"].Value = guid;
