@@ -121,6 +121,13 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
 								};
 							}
 
+							// A cancel requested during the wait ends the action before the power off.
+							if (CancelRequest)
+							{
+								result.IsCanceled = true;
+								return result;
+							}
+
 							//Guest shutdown not completed and we are able to trigger poweroff
 							taskMoRef = connection25.Service.PowerOffVM_Task(virtualMachineManagedObjectReference);
 						}
@@ -153,6 +160,14 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
 											JobSucceed = true,
 											FailureMessage = string.Empty
 										};
+									}
+
+									// A cancel requested during the guest shutdown ends the action before
+									// the power off.
+									if (CancelRequest)
+									{
+										result.IsCanceled = true;
+										return result;
 									}
 
 									taskMoRef = connection25.Service.PowerOffVM_Task(virtualMachineManagedObjectReference);
