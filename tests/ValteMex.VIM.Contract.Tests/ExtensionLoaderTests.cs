@@ -22,6 +22,12 @@ namespace ValteMex.VIM.Contract.Tests
         }
 
         [Fact]
+        public void AnAbstractProcessorBaseDoesNotKeepTheExtensionFromLoading()
+        {
+            Assert.Contains(ExtensionHelper.GetExtensionModules(), m => m.ModuleName == "SAMPLE");
+        }
+
+        [Fact]
         public void IgnoredModuleIsNotPolled()
         {
             var context = new VmwarePollingJobContext { NodeID = 42, IgnoredModules = new List<string> { "SAMPLE" } };

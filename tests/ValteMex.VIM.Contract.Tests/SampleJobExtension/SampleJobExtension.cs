@@ -6,6 +6,13 @@ using ValteMex.VIM.Contract;
 namespace SampleJobExtension
 {
     /// <summary>
+    /// A base for the module's result processors, as an extension may declare one; the loader passes over it.
+    /// </summary>
+    public abstract class SampleResultProcessorBase : VimVmwareResultProcessor
+    {
+    }
+
+    /// <summary>
     /// Polls nothing but the name of the application domain it runs in, and keeps the results handed to it.
     /// </summary>
     public class SampleJobExtension : MarshalByRefObject, IVimVmwarePollingExtension, IVimVmwareResultProcessor
