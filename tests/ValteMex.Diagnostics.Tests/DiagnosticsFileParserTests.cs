@@ -36,6 +36,24 @@ namespace ValteMex.Diagnostics.Tests
         }
 
         [Fact]
+        public void ASuiteWithoutNodesLeavesTheOtherResultsInTheReport()
+        {
+            string zipFile = Path.Combine(Path.GetTempPath(), "ValteMexDiagnosticsTests", "adresults-nonodes.zip");
+            Directory.CreateDirectory(Path.GetDirectoryName(zipFile));
+            using (var zip = new ZipOutputStream(File.Create(zipFile)))
+            {
+                AddResults(zip, "ADResults\\first.json", new DiagnosticNode { TextId = "Db", DisplayName = "Database", Advertise = true, FinishTime = DateTime.Now });
+                byte[] json = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new[] { new DiagnosticSuite { Name = "Empty", DisplayName = "Empty" } }));
+                zip.PutNextEntry(new ZipEntry("ADResults\\second.json"));
+                zip.Write(json, 0, json.Length);
+            }
+
+            DiagnosticsFileParser.Report report = DiagnosticsFileParser.AnalyzeDiagnosticsFile(zipFile, 5);
+
+            Assert.Equal(new[] { "Database" }, report.Issues.Select(i => i.Name));
+        }
+
+        [Fact]
         public void ReportIsNullForAFileThatIsNoZip()
         {
             string file = Path.GetTempFileName();
