@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Xml;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Win32;
 using Xunit;
@@ -66,6 +67,23 @@ namespace ValteMex.Diagnostics.Tests
             Assert.Contains("Xeon Test CPU", entries["sysinfo.csv"]);
             Assert.Contains("2,edge-switch,Juniper", entries["nodes.csv"]);
             Assert.Equal("{\"status\":\"up\"}", entries["status.json"]);
+        }
+
+        [Fact]
+        public void ServicesTxtKeepsAServiceWhoseProcessHasExited()
+        {
+            Environment.SetEnvironmentVariable("WMI_HOST_FILE", Path.Combine(JobFolder, "wmi-host.xml"));
+            var task = new XmlDocument();
+            task.LoadXml("<Services Description=\"Services\" OutputFile=\"services\" OutputFormats=\"txt\" />");
+            string zipFile = Path.Combine(Path.GetTempPath(), "ValteMexDiagnosticsTests", "services.zip");
+            Directory.CreateDirectory(Path.GetDirectoryName(zipFile));
+
+            using (var zip = new ZipOutputStream(File.Create(zipFile)))
+            {
+                new ServicesInfoTask(task.DocumentElement).Run(zip, new Dictionary<string, string>());
+            }
+
+            Assert.Contains("OrionAlertingService", ReadEntries(zipFile)["services.txt"]);
         }
 
         internal static Dictionary<string, string> ReadEntries(string zipFile)
