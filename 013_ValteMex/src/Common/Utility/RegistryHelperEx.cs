@@ -943,7 +943,6 @@ namespace ValteMex.Common.Utility
             KeyBoth = Key32 | Key64,
             Flush = 16,
             RegistryView64 = Key64,
-            MdacOdbc32Directory = Key32,
         } 
         #endregion
     }
