@@ -79,19 +79,19 @@ namespace ValteMex.JobEngine.Data
 
 			lock (classLock)
 			{
-			if( connection == null )
-				connection = OpenNewDatabaseConnection();
+				if( connection == null )
+					connection = OpenNewDatabaseConnection();
 
-			using (command)
-			{
-				command.Connection = connection;
-				if( transaction != null ) command.Transaction = transaction;
-				LogSql(command);
-				var stopwatch = Stopwatch.StartNew();
-				object result = command.ExecuteScalar();
-				LogLongRunningQuery(stopwatch, command);
-				return result;
-			}
+				using (command)
+				{
+					command.Connection = connection;
+					if( transaction != null ) command.Transaction = transaction;
+					LogSql(command);
+					var stopwatch = Stopwatch.StartNew();
+					object result = command.ExecuteScalar();
+					LogLongRunningQuery(stopwatch, command);
+					return result;
+				}
 			}
 		}
 
@@ -120,19 +120,19 @@ namespace ValteMex.JobEngine.Data
 
 			lock (classLock)
 			{
-			using (command)
-			{
-				command.Connection = OpenNewDatabaseConnection();
-				LogSql(command);
-				using (var dataAdapter = new SQLiteDataAdapter(command))
+				using (command)
 				{
-					var dataSet = new DataSet();
-					var stopwatch = Stopwatch.StartNew();
-					dataAdapter.Fill(dataSet);
-					LogLongRunningQuery(stopwatch, command);
-					return dataSet;
+					command.Connection = OpenNewDatabaseConnection();
+					LogSql(command);
+					using (var dataAdapter = new SQLiteDataAdapter(command))
+					{
+						var dataSet = new DataSet();
+						var stopwatch = Stopwatch.StartNew();
+						dataAdapter.Fill(dataSet);
+						LogLongRunningQuery(stopwatch, command);
+						return dataSet;
+					}
 				}
-			}
 			}
 		}
 
@@ -147,19 +147,19 @@ namespace ValteMex.JobEngine.Data
 
 			lock (classLock)
 			{
-			if( connection == null )
-				connection = OpenNewDatabaseConnection();
+				if( connection == null )
+					connection = OpenNewDatabaseConnection();
 
-			using (command)
-			{
-				command.Connection = connection;
-				if (transaction != null) command.Transaction = transaction;
-				LogSql(command);
-				var stopwatch = Stopwatch.StartNew();
-				int result = command.ExecuteNonQuery();
-				LogLongRunningQuery(stopwatch, command);
-				return result;
-			}
+				using (command)
+				{
+					command.Connection = connection;
+					if (transaction != null) command.Transaction = transaction;
+					LogSql(command);
+					var stopwatch = Stopwatch.StartNew();
+					int result = command.ExecuteNonQuery();
+					LogLongRunningQuery(stopwatch, command);
+					return result;
+				}
 			}
 		}
 
