@@ -126,8 +126,7 @@ namespace ValteMex.Orion.Core.Models.Schedules
             var _obj = obj as TimePeriodSchedule;
             if (_obj != null)
             {
-                // GetHashCode throws NullReferenceException when DisplayName is
-                // null.
+                // GetHashCode throws NullReferenceException when DisplayName is null.
                 return _obj.FrequencyId.GetHashCode()
                        ^ (_obj.CronExpression != null ? _obj.CronExpression.GetHashCode() : 0)
                        ^ _obj.StartTime.GetHashCode()
