@@ -68,12 +68,12 @@ namespace ValteMex.Orion.Topology.Calculation.FeatureProviders
 						{
 							// Creates the device feature on first use so the later GetFeature has a
 							// value.
-							if (!node.HasFeature(341))
+							if (!node.HasFeature(NtmKnownTopologyFeatures.VirtualizationDevice))
 							{
 								node.SetFeature(new VirtualizationDevice());
 							}
 
-							var virtualizationFeature = node.GetFeature<VirtualizationDevice>(341);
+							var virtualizationFeature = node.GetFeature<VirtualizationDevice>(NtmKnownTopologyFeatures.VirtualizationDevice);
 
 							// The role is added only if no equal role is listed, so a repeated call
 							// does not duplicate it.

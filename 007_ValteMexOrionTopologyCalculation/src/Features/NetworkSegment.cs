@@ -25,9 +25,9 @@ namespace ValteMex.Orion.Topology.Calculation.Features
 		public IpAddressRange Range { get; private set; }
 
 		/// <summary>
-		/// Must match the id 342 used for lookups in Merge.
+		/// The same id is used for lookups in Merge.
 		/// </summary>
-		public int FeatureID { get => 342; }
+		public int FeatureID { get => NtmKnownTopologyFeatures.NetworkSegment; }
 
 		/// <summary>
 		/// Returns true only when the existing node's segment was set or changed; a duplicate
@@ -35,8 +35,8 @@ namespace ValteMex.Orion.Topology.Calculation.Features
 		/// </summary>
 		public bool Merge(INode existingNode, INode duplicate)
 		{
-			var ownSegment = existingNode.GetFeature<NetworkSegment>(342);
-			var duplSegment = duplicate.GetFeature<NetworkSegment>(342);
+			var ownSegment = existingNode.GetFeature<NetworkSegment>(NtmKnownTopologyFeatures.NetworkSegment);
+			var duplSegment = duplicate.GetFeature<NetworkSegment>(NtmKnownTopologyFeatures.NetworkSegment);
 
 			if (duplSegment.IsNone)
 			{

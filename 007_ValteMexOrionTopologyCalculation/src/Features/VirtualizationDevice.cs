@@ -21,7 +21,7 @@ namespace ValteMex.Orion.Topology.Calculation.Features
 
 		public int FeatureID
 		{
-			get { return 341; }
+			get { return NtmKnownTopologyFeatures.VirtualizationDevice; }
 		}
 
 		/// <summary>
