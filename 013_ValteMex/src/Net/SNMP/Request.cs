@@ -840,6 +840,7 @@ namespace ValteMex.Net.SNMP
                 if(SNMPLog.IsLogEnabled("Error"))
                     SNMPLog.LogMessage("Error", 
                         "DecodeV3 Error: Encoded len is greater than actual data size");
+                error = 31020;
                 return false;
             }
 			
