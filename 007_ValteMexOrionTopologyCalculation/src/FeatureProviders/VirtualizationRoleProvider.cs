@@ -49,22 +49,11 @@ namespace ValteMex.Orion.Topology.Calculation.FeatureProviders
 
 				if (nodeIpFeature.HasValue)
 				{
-					KeyValuePair<IpAddress, VirtualizationRole> addressToGuest = new KeyValuePair<IpAddress, VirtualizationRole>(null, null);
-
 					// Every pair that matches any node address is used, so all roles for that node
 					// are added in this call.
 					foreach (var item in map.EnumeratePairs())
 					{
-						if (nodeIpFeature.Value.Any(ip => ip.Equals(item.Key)))
-						{
-							addressToGuest = item;
-						}
-						else
-						{
-							continue;
-						}
-
-						if (addressToGuest.Value != null)
+						if (item.Value != null && nodeIpFeature.Value.Any(ip => ip.Equals(item.Key)))
 						{
 							// Creates the device feature on first use so the later GetFeature has a
 							// value.
@@ -77,9 +66,9 @@ namespace ValteMex.Orion.Topology.Calculation.FeatureProviders
 
 							// The role is added only if no equal role is listed, so a repeated call
 							// does not duplicate it.
-							if(virtualizationFeature.Value.Roles.All(r => !r.Equals(addressToGuest.Value)))
+							if(virtualizationFeature.Value.Roles.All(r => !r.Equals(item.Value)))
 							{
-								virtualizationFeature.Value.Roles.Add(addressToGuest.Value);
+								virtualizationFeature.Value.Roles.Add(item.Value);
 							}
 
 							// Returns true when a role matched, even if it was already listed.
