@@ -465,14 +465,19 @@ FROM pragma_table_info('ScheduledJob')";
 			session.Log("Begin SaveEncrptyKey");
 			try
 			{
-				// The IV is 16 bytes and the key is 32 bytes, stored Base64-encoded as the default
-				// credentials.
-				string defaultValue = Convert.ToBase64String(new byte[16]);
+				// The IV is 16 bytes and the key is 32 bytes, both random, stored Base64-encoded as the
+				// default credentials.
+				RandomNumberGenerator random = RandomNumberGenerator.Create();
+				byte[] randomBytes = new byte[16];
+				random.GetBytes(randomBytes);
+				string defaultValue = Convert.ToBase64String(randomBytes);
 				var defaultIVCredential = new ManagedCredential("DefaultInitialVector", "DefaultInitialVector", defaultValue.ToString(), null);
 				defaultIVCredential.Save(); 
 				session.Log("Saved DefaultInitialVector");
 
-				defaultValue = Convert.ToBase64String(new byte[32]);
+				randomBytes = new byte[32];
+				random.GetBytes(randomBytes);
+				defaultValue = Convert.ToBase64String(randomBytes);
 				var defaultKeyCredential = new ManagedCredential("DefaultKey", "DefaultKey", defaultValue.ToString(), null);
 				defaultKeyCredential.Save();
 				session.Log("Saved DefaultKey");

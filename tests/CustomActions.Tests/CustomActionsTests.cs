@@ -135,7 +135,9 @@ namespace CustomActions.Tests
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ValteMex\Network Topology Mapper\Credentials\DefaultKey"))
             {
                 byte[] secret = ProtectedData.Unprotect((byte[])key.GetValue("Password"), null, DataProtectionScope.LocalMachine);
-                Assert.Equal(Convert.ToBase64String(new byte[32]), Encoding.UTF8.GetString(secret));
+                byte[] defaultKey = Convert.FromBase64String(Encoding.UTF8.GetString(secret));
+                Assert.Equal(32, defaultKey.Length);
+                Assert.Contains(defaultKey, b => b != 0);
             }
         }
 
