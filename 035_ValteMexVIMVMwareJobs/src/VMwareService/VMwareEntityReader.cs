@@ -133,30 +133,37 @@ namespace ValteMex.VIM.VMware.Jobs.VMwareService
                 return null;
             }
 
-            // One property read covers both types. The provider is then filtered by class name for
-            // each entity list.
-            Func<IEnumerable<VMwareObject>> provider = ReadPropertiesForObjects(connection, new Type[]
-                                                         {
-                                                             typeof(VMwHostSystem), typeof(VMwVirtualMachine)
-                                                         });
-
-            // The reader always returns a delegate, so this branch guards only against a future
-            // change.
-            if (provider == null)
+            try
             {
-                log.ErrorFormat("Cannot get provider for VMware objects.");
-                return null;
+                // One property read covers both types. The provider is then filtered by class name for
+                // each entity list.
+                Func<IEnumerable<VMwareObject>> provider = ReadPropertiesForObjects(connection, new Type[]
+                                                             {
+                                                                 typeof(VMwHostSystem), typeof(VMwVirtualMachine)
+                                                             });
+
+                // The reader always returns a delegate, so this branch guards only against a future
+                // change.
+                if (provider == null)
+                {
+                    log.ErrorFormat("Cannot get provider for VMware objects.");
+                    return null;
+                }
+
+                VMwareLoadEntityInfo<VMwHostSystem> hostInfo = new VMwareLoadEntityInfo<VMwHostSystem>("HostSystem", provider);
+                List<VMwHostSystem> hostSystems = hostInfo.GetEntities();
+                log.DebugFormat("Loaded {0} of ESX hosts.", hostSystems.Count);
+
+                VMwareLoadEntityInfo<VMwVirtualMachine> virtualMachineInfo = new VMwareLoadEntityInfo<VMwVirtualMachine>("VirtualMachine", provider);
+                List<VMwVirtualMachine> virtualMachines = virtualMachineInfo.GetEntities();
+                log.DebugFormat("Loaded {0} of virtual machines.", virtualMachines.Count);
+
+                return SWTuple.Create(hostSystems, virtualMachines);
             }
-
-            VMwareLoadEntityInfo<VMwHostSystem> hostInfo = new VMwareLoadEntityInfo<VMwHostSystem>("HostSystem", provider);
-            List<VMwHostSystem> hostSystems = hostInfo.GetEntities();
-            log.DebugFormat("Loaded {0} of ESX hosts.", hostSystems.Count);
-
-            VMwareLoadEntityInfo<VMwVirtualMachine> virtualMachineInfo = new VMwareLoadEntityInfo<VMwVirtualMachine>("VirtualMachine", provider);
-            List<VMwVirtualMachine> virtualMachines = virtualMachineInfo.GetEntities();
-            log.DebugFormat("Loaded {0} of virtual machines.", virtualMachines.Count);
-
-            return SWTuple.Create(hostSystems, virtualMachines);
+            finally
+            {
+                connection.Disconnect();
+            }
         }
 
         /// <summary>
