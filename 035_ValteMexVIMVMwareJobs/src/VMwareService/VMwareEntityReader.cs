@@ -189,22 +189,29 @@ namespace ValteMex.VIM.VMware.Jobs.VMwareService
                 return null;
             }
 
-            Func<IEnumerable<VMwareObject>> provider = ReadPropertiesForObjects(connection, new Type[]
-                                                         {
-                                                             typeof(VMwHostSystem)
-                                                         });
-
-            if (provider == null)
+            try
             {
-                log.ErrorFormat("Cannot get provider for VMware objects.");
-                return null;
+                Func<IEnumerable<VMwareObject>> provider = ReadPropertiesForObjects(connection, new Type[]
+                                                             {
+                                                                 typeof(VMwHostSystem)
+                                                             });
+
+                if (provider == null)
+                {
+                    log.ErrorFormat("Cannot get provider for VMware objects.");
+                    return null;
+                }
+
+                VMwareLoadEntityInfo<VMwHostSystem> hostInfo = new VMwareLoadEntityInfo<VMwHostSystem>("HostSystem", provider);
+                List<VMwHostSystem> hostSystems = hostInfo.GetEntities();
+                log.DebugFormat("Loaded {0} of ESX hosts.", hostSystems.Count);
+
+                return hostSystems;
             }
-
-            VMwareLoadEntityInfo<VMwHostSystem> hostInfo = new VMwareLoadEntityInfo<VMwHostSystem>("HostSystem", provider);
-            List<VMwHostSystem> hostSystems = hostInfo.GetEntities();
-            log.DebugFormat("Loaded {0} of ESX hosts.", hostSystems.Count);
-
-            return hostSystems;
+            finally
+            {
+                connection.Disconnect();
+            }
         }
 
         #endregion Public Methods
