@@ -427,6 +427,10 @@ namespace ValteMex.VIM.VMware.Jobs.VMwareService
             {
                 log.Error("Unable to load VCenter info.", e);
             }
+            finally
+            {
+                connection.Disconnect();
+            }
 
             return new VMwareVCenterInfo
                        {
