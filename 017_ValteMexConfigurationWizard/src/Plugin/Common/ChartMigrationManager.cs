@@ -62,14 +62,14 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
                 DataTable resources = GetResourcesBasedOnResourceFileAndChartName(chart.oldResourceFile, chart.oldChartName);
                 if (resources != null && resources.Rows != null)
                 {
-                    // Resource file is switched before properties are rewritten; if the property
-                    // rewrite fails, the resource already points at the new file with old
-                    // properties.
+                    // Properties are rewritten before the resource file is switched; if the
+                    // property rewrite fails, the resource still points at the old file, so a rerun
+                    // finds it again.
                     foreach (DataRow row in resources.Rows)
                     {
                         int resourceId = Convert.ToInt32(row["ResourceID"].ToString());
-                        SetResourceFile(resourceId, chart.newResourceFile);
                         ConvertOldResourcePropertiesToNew(resourceId, chart.newChartName, chart.copyProperties);
+                        SetResourceFile(resourceId, chart.newResourceFile);
                     }
                 }
             }
