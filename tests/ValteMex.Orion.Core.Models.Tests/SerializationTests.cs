@@ -8,6 +8,7 @@ using ValteMex.Orion.Core.Models.Credentials;
 using ValteMex.Orion.Core.Models.DiscoveredObjects;
 using ValteMex.Orion.Core.Models.Discovery;
 using ValteMex.Orion.Core.Models.Interfaces;
+using ValteMex.Orion.Core.Models.MacroParsing;
 using ValteMex.Orion.Core.SharedCredentials.Credentials;
 using Xunit;
 
@@ -94,6 +95,26 @@ namespace ValteMex.Orion.Core.Models.Tests
             Assert.Same(readGroup, readVolume.Parent);
             Assert.Equal("D:", Assert.IsType<DiscoveredVolume>(Assert.Single(readTree.UnassignableObjects)).VolumeDescription);
             Assert.Equal("All volumes", Assert.Single(readTree.SelectionTypes).DisplayName);
+        }
+
+        [Fact]
+        public void MacroContextWithOutputAndNestedContextsSurvivesRoundTrip()
+        {
+            var context = new MacroContext();
+            context.Add(new OutputConfigurationContext { ContentType = OutputContentType.PlainText });
+            var collection = new ContextCollection { EntityType = "Orion.Nodes" };
+            collection.Contexts.Add(new ContextCollection { EntityType = "Orion.Volumes" });
+            context.Add(collection);
+
+            var serializer = new DataContractSerializer(typeof(MacroContext));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, context);
+            stream.Position = 0;
+            var read = (MacroContext)serializer.ReadObject(stream);
+
+            Assert.Equal(OutputContentType.PlainText, read.GetData<OutputConfigurationContext>().ContentType);
+            var nested = Assert.IsType<ContextCollection>(Assert.Single(read.GetData<ContextCollection>().Contexts));
+            Assert.Equal("Orion.Volumes", nested.EntityType);
         }
     }
 }

@@ -10,6 +10,8 @@ namespace ValteMex.Orion.Core.Models.MacroParsing
     [KnownType(typeof(AlertingContext))]
     [KnownType(typeof(GenericContext))]
     [KnownType(typeof(SwisEntityContext))]
+    [KnownType(typeof(OutputConfigurationContext))]
+    [KnownType(typeof(ContextCollection))]
 	public abstract class ContextBase
 	{}
 }
