@@ -214,6 +214,25 @@ namespace ValteMex.Orion.Pollers.Tests
             Assert.Contains(volumes.Volumes, v => v.VolumeIndex == 1 && v.VolumeType == VolumeType.RAM && v.VolumeDescription == "Physical memory");
         }
 
+        private static T RoundTrip<T>(T result, Type declared)
+        {
+            var serializer = new System.Runtime.Serialization.DataContractSerializer(declared);
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, result);
+            stream.Position = 0;
+            return (T)serializer.ReadObject(stream);
+        }
+
+        [Fact]
+        public void F5CpuResultsTravelAsTheCpuResultBase()
+        {
+            var host = RoundTrip(new F5HostCountersCpuResult { SysGlobalHostCpuIdle = 900 }, typeof(CpuPollerResultBase));
+            var tmm = RoundTrip(new F5TmmCountersCpuResult { TmTotalCycles = 1000 }, typeof(CpuPollerResultBase));
+
+            Assert.Equal(900ul, host.SysGlobalHostCpuIdle);
+            Assert.Equal(1000ul, tmm.TmTotalCycles);
+        }
+
         [Fact]
         public void SilentAgentGivesTheFailedOutcome()
         {

@@ -10,6 +10,8 @@ namespace ValteMex.Orion.Core.Pollers.Cpu
 	[System.Runtime.Serialization.DataContract(Name = "CpuPollerResultBase", Namespace = "http://schemas.valtemex.com/2008/Orion")]
 	[System.Runtime.Serialization.KnownType(typeof(MultiCoreCpuLoadResult))]
     [System.Runtime.Serialization.KnownType(typeof(RawCountersCpuResult))]
+    [System.Runtime.Serialization.KnownType(typeof(F5HostCountersCpuResult))]
+    [System.Runtime.Serialization.KnownType(typeof(F5TmmCountersCpuResult))]
 	public class CpuPollerResultBase : PollerResultBase
 	{
 	}
