@@ -234,6 +234,15 @@ namespace ValteMex.Orion.Pollers.Tests
         }
 
         [Fact]
+        public void CiscoStackMemoryResultTravelsAsTheMemoryResultBase()
+        {
+            var result = RoundTrip(new CiscoMultiMemoryResult { TotalMemory = 2048, StackMemberMemory = new System.Collections.Generic.List<CiscoMemoryStackMemberResult>() }, typeof(MemoryPollerResultBase));
+
+            Assert.Equal(2048d, result.TotalMemory);
+            Assert.Empty(result.StackMemberMemory);
+        }
+
+        [Fact]
         public void SilentAgentGivesTheFailedOutcome()
         {
             var result = Collector.Snmp(16199).Poll<NodeDetailsResult>("N.Details.SNMP.Generic", new NodeDetailsPollerSettings(false));

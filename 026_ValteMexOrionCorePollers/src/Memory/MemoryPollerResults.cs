@@ -14,6 +14,7 @@ namespace ValteMex.Orion.Core.Pollers.Memory
     [KnownType(typeof(BasicMemoryResult))]
     [KnownType(typeof(CiscoMemoryResult))]
     [KnownType(typeof(ComputedMemoryResult))]
+    [KnownType(typeof(CiscoMultiMemoryResult))]
     [Serializable]
     public class MemoryPollerResultBase : PollerResultBase
     {
