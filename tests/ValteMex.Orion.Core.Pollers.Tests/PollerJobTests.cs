@@ -234,6 +234,15 @@ namespace ValteMex.Orion.Pollers.Tests
         }
 
         [Fact]
+        public void WindowsRawCounterCpuResultTravelsAsTheCpuResultBase()
+        {
+            var result = new MultiCpuWinRawCountersResult();
+            result.CpuLoad.Add(new WinRawCountersResult { PercentProcessorTime = 42 });
+
+            Assert.Equal(42ul, Assert.Single(RoundTrip(result, typeof(CpuPollerResultBase)).CpuLoad).PercentProcessorTime);
+        }
+
+        [Fact]
         public void CiscoStackMemoryResultTravelsAsTheMemoryResultBase()
         {
             var result = RoundTrip(new CiscoMultiMemoryResult { TotalMemory = 2048, StackMemberMemory = new System.Collections.Generic.List<CiscoMemoryStackMemberResult>() }, typeof(MemoryPollerResultBase));

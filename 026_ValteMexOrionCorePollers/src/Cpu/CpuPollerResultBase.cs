@@ -12,6 +12,7 @@ namespace ValteMex.Orion.Core.Pollers.Cpu
     [System.Runtime.Serialization.KnownType(typeof(RawCountersCpuResult))]
     [System.Runtime.Serialization.KnownType(typeof(F5HostCountersCpuResult))]
     [System.Runtime.Serialization.KnownType(typeof(F5TmmCountersCpuResult))]
+    [System.Runtime.Serialization.KnownType(typeof(MultiCpuWinRawCountersResult))]
 	public class CpuPollerResultBase : PollerResultBase
 	{
 	}
