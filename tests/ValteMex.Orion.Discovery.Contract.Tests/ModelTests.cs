@@ -103,6 +103,22 @@ namespace ValteMex.Orion.Discovery.Contract.Tests
             Assert.Throws<KeyNotFoundException>(() => section.Get("Retries"));
         }
 
+        private class PortElement : DiscoveryConfigurationElement
+        {
+            protected override Dictionary<string, DiscoveryConfigurationProperty> Properties
+            {
+                get { return new Dictionary<string, DiscoveryConfigurationProperty>(); }
+            }
+        }
+
+        [Fact]
+        public void CollectionPropertyValueIsTheList()
+        {
+            var property = new DiscoveryConfigurationPropertyCollectionOfT<PortElement>("ports", "port");
+
+            Assert.Same(property.ValueAsList, property.Value);
+        }
+
         [Fact]
         public void PluginFilesAreFoundInTheDiscoveryPluginDirectoryOnly()
         {

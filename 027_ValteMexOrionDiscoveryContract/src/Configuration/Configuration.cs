@@ -292,11 +292,9 @@ namespace ValteMex.Orion.Discovery.Contract.Configuration
         /// Gets the value.
         /// </summary>
         /// <value>The value.</value>
-        public new T Value
+        public new List<T> Value
         {
-            // The cast to T assumes T matches the stored list, but the stored value is a List<T>.
-            // For most T this cast throws.
-            get { return (T)base.Value; }
+            get { return (List<T>)base.Value; }
             set { throw new InvalidOperationException("cannot set a collection"); }
         }
     }
