@@ -66,6 +66,19 @@ namespace ValteMex.Orion.Pollers.Tests
             Assert.Equal(IPAddress.Any, AddressResolutionHelper.LookupAddress(string.Empty, IPAddress.Any, 4));
         }
 
+        [Fact]
+        public void FailedSnmpRequestPassesItsErrorOn()
+        {
+            var request = new System.Threading.Tasks.TaskCompletionSource<ValteMex.Net.SNMP.SNMPResponse>();
+            request.SetException(new TimeoutException("no reply"));
+            var continueSnmp = typeof(SnmpHelper).Assembly.GetType("ValteMex.Orion.Pollers.Framework.SNMP.SnmpTaskExtension").GetMethod("ContinueSnmp").MakeGenericMethod(typeof(int));
+            Func<ValteMex.Net.SNMP.SNMPResponse, int> callback = response => 1;
+
+            var polled = (System.Threading.Tasks.Task<int>)continueSnmp.Invoke(null, new object[] { request.Task, callback });
+
+            Assert.IsType<TimeoutException>(Assert.Throws<AggregateException>(() => polled.Wait()).InnerException);
+        }
+
         private sealed class Recorder : IObserver<int>
         {
             public readonly List<int> Values = new List<int>();

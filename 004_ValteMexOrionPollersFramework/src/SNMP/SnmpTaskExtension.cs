@@ -9,12 +9,12 @@ namespace ValteMex.Orion.Pollers.Framework.SNMP
 	internal static class SnmpTaskExtension
 	{
 		/// <summary>
-		/// The callback runs only when the task finishes successfully; on fault or cancel the
-		/// returned task is cancelled instead.
+		/// The callback runs only when the task finishes successfully; on fault the returned task
+		/// faults with the request's exception, on cancel it is cancelled.
 		/// </summary>
 		public static Task<T> ContinueSnmp<T>(this Task<SNMPResponse> response, Func<SNMPResponse, T> callback)
 		{
-			return response.ContinueWith((Task<SNMPResponse> parent) => callback(parent.Result), TaskContinuationOptions.OnlyOnRanToCompletion);
+			return response.ContinueWith((Task<SNMPResponse> parent) => callback(parent.GetAwaiter().GetResult()), TaskContinuationOptions.NotOnCanceled);
 		}
 	}
 }
