@@ -224,7 +224,7 @@ namespace ValteMex.Orion.Pollers.Tests
         }
 
         [Fact]
-        public void F5CpuResultsTravelAsTheCpuResultBase()
+        public void HostAndTmmCounterCpuResultsTravelAsTheCpuResultBase()
         {
             var host = RoundTrip(new F5HostCountersCpuResult { SysGlobalHostCpuIdle = 900 }, typeof(CpuPollerResultBase));
             var tmm = RoundTrip(new F5TmmCountersCpuResult { TmTotalCycles = 1000 }, typeof(CpuPollerResultBase));
@@ -234,7 +234,7 @@ namespace ValteMex.Orion.Pollers.Tests
         }
 
         [Fact]
-        public void WindowsRawCounterCpuResultTravelsAsTheCpuResultBase()
+        public void PerCoreRawCounterCpuResultTravelsAsTheCpuResultBase()
         {
             var result = new MultiCpuWinRawCountersResult();
             result.CpuLoad.Add(new WinRawCountersResult { PercentProcessorTime = 42 });
@@ -243,7 +243,7 @@ namespace ValteMex.Orion.Pollers.Tests
         }
 
         [Fact]
-        public void CiscoStackMemoryResultTravelsAsTheMemoryResultBase()
+        public void StackMemoryResultTravelsAsTheMemoryResultBase()
         {
             var result = RoundTrip(new CiscoMultiMemoryResult { TotalMemory = 2048, StackMemberMemory = new System.Collections.Generic.List<CiscoMemoryStackMemberResult>() }, typeof(MemoryPollerResultBase));
 
