@@ -1,7 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading;
 using System.Threading.Tasks;
+using ValteMex.AgentManagement.Messaging.Contract;
 using ValteMex.JobEngine.AgentSupport;
+using ValteMex.JobEngine.AgentSupport.MethodParameters;
+using ValteMex.JobEngine.Routing;
 using ValteMex.JobEngine.Scheduling;
 using Xunit;
 
@@ -30,6 +36,31 @@ namespace ValteMex.JobEngine.Tests
             }
         }
 
+        /// <summary>
+        /// Answers every call on an interface through one function; the interfaces here are too wide to write out.
+        /// </summary>
+        private class Fake<T> : RealProxy
+        {
+            private readonly Func<IMethodCallMessage, object> answer;
+
+            public Fake(Func<IMethodCallMessage, object> answer) : base(typeof(T)) => this.answer = answer;
+
+            public T Object => (T)GetTransparentProxy();
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                try
+                {
+                    return new ReturnMessage(answer(call), null, 0, call.LogicalCallContext, call);
+                }
+                catch (Exception ex)
+                {
+                    return new ReturnMessage(ex, call);
+                }
+            }
+        }
+
         [Fact]
         public void ABatchWithAJobWhoseOriginCouldNotBeReadIsKeptWithItsOrigins()
         {
@@ -45,6 +76,40 @@ namespace ValteMex.JobEngine.Tests
             // Kept results are offered again, and the job's origin is still there to send them to.
             Assert.False(processed);
             Assert.Equal("agent-1", dal.Origins[unread.ScheduledJobId]);
+        }
+
+        [Fact]
+        public void AFinishedJobThatFailedToBeTakenIsTakenWhenTheAgentSendsItAgain()
+        {
+            int taken = 0;
+            bool busy = true;
+            var scheduler = new Fake<IJobSchedulerInternal>(call =>
+            {
+                if (call.MethodName == "AddRemoteResult" && busy)
+                {
+                    busy = false;
+                    throw new TimeoutException("database is locked");
+                }
+                taken += call.MethodName == "AddRemoteResult" ? 1 : 0;
+                return null;
+            });
+            var router = new Fake<IJobRouterEngine>(call => scheduler.Object);
+            var subscriber = new JobEngineMessageSubscriber(router.Object, new Fake<IMessagingServiceProxy>(call => null).Object, 1,
+                new Fake<IRouterTrackingStoreCache>(call => null).Object, new AgentSupportSettings());
+            var processed = new AutoResetEvent(false);
+            subscriber.MessageProcessed += (sender, e) => processed.Set();
+            var finished = new FinishedJobInfo(Guid.NewGuid(), DateTime.UtcNow, null, new JobResult(Guid.NewGuid(), JobState.Complete));
+            string data = MessageHelper.ToMessageDataLegacy(new ProcessFinishedJobsParameters(new Uri("net.tcp://127.0.0.1:1/poller"), new[] { new FinishedJobWithResultsTTL(finished, TimeSpan.FromMinutes(5)) }));
+
+            // The first delivery gets the Error response; the agent then sends the same results again.
+            for (int i = 0; i < 2; i++)
+            {
+                subscriber.ReceiveMessage(new Message("JobEngine", "poller", "JobEngine", "ProcessFinishedJobs", data) { SourceEndpointId = "agent-1" });
+                Assert.True(processed.WaitOne(10000));
+            }
+            subscriber.Dispose();
+
+            Assert.Equal(1, taken);
         }
     }
 }

@@ -138,7 +138,8 @@ namespace ValteMex.JobEngine.AgentSupport
             {
                 // Duplicates are dropped before any tracking or scheduler call. If a later job in
                 // the same batch throws, jobs already handed to the scheduler stay handed on; the
-                // error response covers the whole batch.
+                // error response covers the whole batch, and the job that threw is forgotten so
+                // that the resent batch delivers it.
                 if (deduplicator.AddAndCheckForDuplicate(finishedJobWithTtl.FinishedJob.Result.JobId))
                 {
                     if (log.IsDebugEnabled)
@@ -148,17 +149,25 @@ namespace ValteMex.JobEngine.AgentSupport
                     continue;
                 }
 
-                // Streamed results get their originating router registered first, so the results
-                // can be located by job ID once the scheduler takes the result.
-                if (finishedJobWithTtl.FinishedJob.Result.IsResultStreamed)
+                try
                 {
-                    jobTrackingStore.RegisterRemoteResults(finishedJobWithTtl.FinishedJob.Result.JobId, originatingUri);
-                }
+                    // Streamed results get their originating router registered first, so the results
+                    // can be located by job ID once the scheduler takes the result.
+                    if (finishedJobWithTtl.FinishedJob.Result.IsResultStreamed)
+                    {
+                        jobTrackingStore.RegisterRemoteResults(finishedJobWithTtl.FinishedJob.Result.JobId, originatingUri);
+                    }
 
-                // Add remote job to the tracking store
-                jobTrackingStore.TrackRemoteJobInMemoryOnly(finishedJobWithTtl.FinishedJob.ScheduledJobId, originatingUri);
-                // Handle remote job result
-                scheduler.AddRemoteResult(parameters.NotificationUri, finishedJobWithTtl.FinishedJob, finishedJobWithTtl.ResultTTL);
+                    // Add remote job to the tracking store
+                    jobTrackingStore.TrackRemoteJobInMemoryOnly(finishedJobWithTtl.FinishedJob.ScheduledJobId, originatingUri);
+                    // Handle remote job result
+                    scheduler.AddRemoteResult(parameters.NotificationUri, finishedJobWithTtl.FinishedJob, finishedJobWithTtl.ResultTTL);
+                }
+                catch
+                {
+                    deduplicator.Remove(finishedJobWithTtl.FinishedJob.Result.JobId);
+                    throw;
+                }
             }
 
             // Always true on completion; failures surface as exceptions, which

@@ -87,6 +87,17 @@ namespace ValteMex.JobEngine.AgentSupport
             }
         }
 
+        /// <summary>
+        /// Forgets a result that could not be handled, so that its next delivery is not a duplicate.
+        /// </summary>
+        public void Remove(Guid resultId)
+        {
+            lock (_syncRoot)
+            {
+                _seenResults.Remove(resultId);
+            }
+        }
+
         public void Reset()
         {
             lock (_syncRoot)
