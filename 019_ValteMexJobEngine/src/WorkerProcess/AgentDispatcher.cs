@@ -326,6 +326,7 @@ namespace ValteMex.JobEngine.WorkerProcess
                 throw new InvalidCastException("AsyncJobState");
             }
 
+            bool failed = false;
             try
             {
                 ((IInternalAsyncJob)state.Job.Job).EndExecute(result);
@@ -339,8 +340,9 @@ namespace ValteMex.JobEngine.WorkerProcess
                     throw;
                 }
 
-                // The job fails here, and the finally block then calls JobCompleted as well, so
-                // JobExecuted can be raised twice.
+                // The job fails here, and the finally block then leaves out JobCompleted, so
+                // JobExecuted is raised once.
+                failed = true;
                 HandleExecutionError(state.Job, ex);
             }
             finally
@@ -348,7 +350,10 @@ namespace ValteMex.JobEngine.WorkerProcess
                 // Clears the job before completion so Cancel stops reaching it; the state is
                 // disposed last, after JobCompleted has used it.
                 state.Job.Job = null;
-                this.JobCompleted(state.Job);
+                if (!failed)
+                {
+                    this.JobCompleted(state.Job);
+                }
                 state.Dispose();
             }
         }
