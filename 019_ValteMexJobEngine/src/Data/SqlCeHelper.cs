@@ -11,7 +11,7 @@ namespace ValteMex.JobEngine.Data
 {
     /// <summary>
     /// Static helpers that run SQL Server Compact commands over one shared connection for the whole
-    /// process.
+    /// process; scalar, non-query and data set commands run under the connection lock.
     /// </summary>
     public static class SqlCeHelper
     {
@@ -77,20 +77,23 @@ namespace ValteMex.JobEngine.Data
                                            SqlCeTransaction transaction)
         {
             if (command == null) throw new ArgumentNullException("command");
-            if (connection == null) connection = OpenNewDatabaseConnection();
-
-            using (command)
+            lock (classLock)
             {
-                command.Connection = connection;
-                if (transaction != null) command.Transaction = transaction;
+                if (connection == null) connection = OpenNewDatabaseConnection();
 
-                LogSql(command);
+                using (command)
+                {
+                    command.Connection = connection;
+                    if (transaction != null) command.Transaction = transaction;
 
-                DateTime start = DateTime.Now;
-                object retVal = command.ExecuteScalar();
-                LogLongRunningQuery(start, command);
+                    LogSql(command);
 
-                return retVal;
+                    DateTime start = DateTime.Now;
+                    object retVal = command.ExecuteScalar();
+                    LogLongRunningQuery(start, command);
+
+                    return retVal;
+                }
             }
         }
 
@@ -121,21 +124,24 @@ namespace ValteMex.JobEngine.Data
         {
             if (command == null) throw new ArgumentNullException("command");
 
-            using (command)
+            lock (classLock)
             {
-                command.Connection = OpenNewDatabaseConnection();
-
-                LogSql(command);
-
-                using (SqlCeDataAdapter ad = new SqlCeDataAdapter(command))
+                using (command)
                 {
-                    DataSet ds = new DataSet();
+                    command.Connection = OpenNewDatabaseConnection();
 
-                    DateTime start = DateTime.Now;
-                    ad.Fill(ds);
-                    LogLongRunningQuery(start, command);
+                    LogSql(command);
 
-                    return ds;
+                    using (SqlCeDataAdapter ad = new SqlCeDataAdapter(command))
+                    {
+                        DataSet ds = new DataSet();
+
+                        DateTime start = DateTime.Now;
+                        ad.Fill(ds);
+                        LogLongRunningQuery(start, command);
+
+                        return ds;
+                    }
                 }
             }
         }
@@ -153,20 +159,23 @@ namespace ValteMex.JobEngine.Data
                                           SqlCeTransaction transaction)
         {
             if (command == null) throw new ArgumentNullException("command");
-            if (connection == null) connection = OpenNewDatabaseConnection();
-
-            using (command)
+            lock (classLock)
             {
-                command.Connection = connection;
-                if (transaction != null) command.Transaction = transaction;
+                if (connection == null) connection = OpenNewDatabaseConnection();
 
-                LogSql(command);
+                using (command)
+                {
+                    command.Connection = connection;
+                    if (transaction != null) command.Transaction = transaction;
 
-                DateTime start = DateTime.Now;
-                int retVal = command.ExecuteNonQuery();
-                LogLongRunningQuery(start, command);
+                    LogSql(command);
 
-                return retVal;
+                    DateTime start = DateTime.Now;
+                    int retVal = command.ExecuteNonQuery();
+                    LogLongRunningQuery(start, command);
+
+                    return retVal;
+                }
             }
         }
 
@@ -226,8 +235,8 @@ namespace ValteMex.JobEngine.Data
 
         /// <summary>
         /// Hands out the single shared connection and reopens it if it has been closed. The lock
-        /// serialises only the open and the creation, not how callers use the connection
-        /// afterwards.
+        /// serialises the open and the creation; the scalar, non-query and data set helpers also
+        /// run their commands under it, the reader and result set helpers do not.
         /// </summary>
         public static SqlCeConnection OpenNewDatabaseConnection()
         {
