@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Newtonsoft.Json;
 
 namespace ValteMex.JobEngine
 {
@@ -12,6 +13,7 @@ namespace ValteMex.JobEngine
     {
         public static readonly JobResult Unknown = new JobResult(Guid.Empty, JobState.Unknown);
 
+        [JsonConstructor]
         public JobResult(Guid jobId, JobState state)
         {
             JobId = jobId;

@@ -99,7 +99,7 @@ namespace ValteMex.JobEngine.Tests
             var processed = new AutoResetEvent(false);
             subscriber.MessageProcessed += (sender, e) => processed.Set();
             var finished = new FinishedJobInfo(Guid.NewGuid(), DateTime.UtcNow, null, new JobResult(Guid.NewGuid(), JobState.Complete));
-            string data = MessageHelper.ToMessageDataLegacy(new ProcessFinishedJobsParameters(new Uri("net.tcp://127.0.0.1:1/poller"), new[] { new FinishedJobWithResultsTTL(finished, TimeSpan.FromMinutes(5)) }));
+            string data = MessageHelper.ToMessageData(new ProcessFinishedJobsParameters(new Uri("net.tcp://127.0.0.1:1/poller"), new[] { new FinishedJobWithResultsTTL(finished, TimeSpan.FromMinutes(5)) }));
 
             // The first delivery gets the Error response; the agent then sends the same results again.
             for (int i = 0; i < 2; i++)
