@@ -26,8 +26,8 @@ namespace ValteMex.NTM.JobSchedulingService.Contract
         }
 
         /// <summary>
-        /// Deserialization constructor for the ISerializable path; it reads the same keys
-        /// GetObjectData writes, so renaming a key breaks reading older streams.
+        /// Reads the same keys GetObjectData writes, so renaming a key breaks reading older
+        /// streams.
         /// </summary>
         public JobFailedResult(SerializationInfo info, StreamingContext context)
         {
