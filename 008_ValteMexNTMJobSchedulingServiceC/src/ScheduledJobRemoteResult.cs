@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.Serialization;
 using System.ServiceModel;
+using System.Xml;
 
 namespace ValteMex.NTM.JobSchedulingService.Contract
 {
@@ -32,17 +33,25 @@ namespace ValteMex.NTM.JobSchedulingService.Contract
         /// ChannelFactory is costly.
         /// </summary>
         private static readonly Lazy<ChannelFactory<IStreamedDataService>> Factory = new Lazy<ChannelFactory<IStreamedDataService>>(() => 
-            new ChannelFactory<IStreamedDataService>(new NetTcpBinding()));
+            new ChannelFactory<IStreamedDataService>(new NetTcpBinding { TransferMode = TransferMode.Streamed, MaxReceivedMessageSize = long.MaxValue, ReaderQuotas = XmlDictionaryReaderQuotas.Max }));
 
 		public override Stream GetJobResults()
 		{
 
-            // The channel is never closed or aborted here; it stays open while the returned stream
-            // is read.
+            // A failed call aborts the channel. Otherwise it stays open while the returned stream
+            // is read; streamed transfer holds no session, and the connection is freed with the stream.
             var client = Factory.Value.CreateChannel(Endpoint);
 		    if (client != null)
 		    {
-                return client.GetStreamedData(JobId, FilePath);
+                try
+                {
+                    return client.GetStreamedData(JobId, FilePath);
+                }
+                catch
+                {
+                    ((IClientChannel)client).Abort();
+                    throw;
+                }
 		    }
 
             throw new CommunicationException("proxy is null");

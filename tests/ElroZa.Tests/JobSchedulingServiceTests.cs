@@ -33,7 +33,7 @@ namespace ElroZa.Tests
         {
             Guid direct = client.ScheduleJob(Job("<TestJob><Progress>nodes 1-10</Progress><Output>map-direct</Output></TestJob>", "Direct"));
             Guid local = client.ScheduleJob(Job("<TestJob><Output>map-local</Output></TestJob>", "Local"));
-            Guid remote = client.ScheduleJob(Job("<TestJob><Output>map-remote</Output></TestJob>", "Remote"));
+            Guid remote = client.ScheduleJob(Job("<TestJob><Output Repeat=\"20000\">map-remote</Output></TestJob>", "Remote"));
             Guid streamed = client.ScheduleJob(Job("<TestJob><Output Repeat=\"20000\">map-big</Output></TestJob>", null));
 
             Assert.Equal(JobStatus.Completed, WaitForEnd(direct));
@@ -47,7 +47,7 @@ namespace ElroZa.Tests
             Assert.Equal(JobStatus.Completed, WaitForEnd(remote));
             var remoteResult = Assert.IsType<ScheduledJobRemoteResult>(client.GetJobResult(remote, false));
             Assert.Equal("net.tcp://127.0.0.1:17811/NTM/StreamedDataService", remoteResult.Endpoint.Uri.ToString());
-            Assert.Equal("map-remote", Read(remoteResult));
+            Assert.Equal(20000 * "map-remote".Length, Read(remoteResult).Length);
 
             Assert.Equal(JobStatus.Completed, WaitForEnd(streamed));
             Assert.Equal(20000 * "map-big".Length, Read(client.GetJobResult(streamed, false)).Length);
@@ -138,7 +138,7 @@ namespace ElroZa.Tests
             Guid jobId = client.ScheduleJob(Job("<TestJob><Output>map</Output></TestJob>", "Remote"));
             Assert.Equal(JobStatus.Completed, WaitForEnd(jobId));
             var result = (ScheduledJobRemoteResult)client.GetJobResult(jobId, false);
-            IStreamedDataService streamedData = new ChannelFactory<IStreamedDataService>(new NetTcpBinding()).CreateChannel(result.Endpoint);
+            IStreamedDataService streamedData = new ChannelFactory<IStreamedDataService>(new NetTcpBinding { TransferMode = TransferMode.Streamed }).CreateChannel(result.Endpoint);
 
             Assert.Throws<FaultException>(() => streamedData.GetStreamedData(Guid.NewGuid(), result.FilePath));
         }
