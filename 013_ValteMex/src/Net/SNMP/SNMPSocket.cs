@@ -320,7 +320,7 @@ namespace ValteMex.Net.SNMP
             {
                 try
                 {
-                    socket.sock.Shutdown(SocketShutdown.Both);
+                    try { socket.sock.Shutdown(SocketShutdown.Both); } catch (SocketException) { } // a datagram socket that never connected has nothing to shut down
                     socket.sock.Close();
                     socket.sock = null;
                 }
@@ -462,7 +462,7 @@ namespace ValteMex.Net.SNMP
             {
                 try
                 {
-                    socket.sockV6.Shutdown(SocketShutdown.Both);
+                    try { socket.sockV6.Shutdown(SocketShutdown.Both); } catch (SocketException) { } // a datagram socket that never connected has nothing to shut down
                     socket.sockV6.Close();
                     socket.sockV6 = null;
                 }
