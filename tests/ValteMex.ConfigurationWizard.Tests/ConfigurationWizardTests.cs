@@ -111,6 +111,20 @@ namespace ValteMex.ConfigurationWizard.Tests
             Assert.Equal("v2", settings["Charts"]);
         }
 
+        [Fact]
+        public void ConfigurePrecompiledWebsite_AnArchiveThatCannotBeUnpackedLeavesTheRegularDeploymentToRun()
+        {
+            using (RegistryKey core = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ValteMex\Orion\Core"))
+            {
+                core.SetValue("Configuration", "UNIFIEDMANAGER");
+            }
+            string websites = Path.Combine(host.ApplicationPath, "WebSites");
+            Directory.CreateDirectory(websites);
+            File.WriteAllBytes(Path.Combine(websites, "uim.website.zip"), new byte[1000]);
+
+            Assert.False(ModuleHelper.ConfigurePrecompiledWebsite(host, NoProgress, NoLog));
+        }
+
         private class Host : IOrionConfigHost, IHostInfo
         {
             public Host(string applicationPath) { ApplicationPath = applicationPath; }

@@ -224,8 +224,8 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
                 targetModule.Add("uim");
 
             // A precompiled website is deployed only when exactly one target product is detected,
-            // currently only "uim". Otherwise false is returned and the regular deployment is
-            // expected.
+            // currently only "uim". Otherwise, or when unpacking fails, false is returned and the
+            // regular deployment is expected.
             if (targetModule.Count != 1)
             {
                 log.TraceFormat("Skipping deploying precompiled website, because there's multiple products installed");
@@ -269,9 +269,9 @@ namespace ValteMex.ConfigurationWizard.Plugin.Common
             if(!WebFilesystemHelper.UnPackWebSitePattern(websitePath, host.Info.ApplicationPath, moduleFile, out error))
             {
                 log.ErrorFormat("Error during unpacking web site. {0}", error);
+                return false;
             }
             progress(string.Format(Strings.Resources.CWLIBCODE_TM0_92, module), index++, progressSteps);
-            // True is returned even if unpacking failed. The error is only logged.
             return true;
         }
 
