@@ -177,7 +177,8 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
 
         /// <summary>
         /// Maps an action to the RequestedState value for Hyper-V; Resume uses the same code as
-        /// PowerOn, and -1 marks an unmapped action.
+        /// PowerOn, ShutdownGuest (after a graceful shutdown that failed) the same as PowerOff, and
+        /// -1 marks an unmapped action.
         /// </summary>
         protected override int TranslateNewStateRequestCode(ManagementEnums.ActionName actionName)
         {
@@ -193,7 +194,7 @@ namespace ValteMex.VIM.VMware.Jobs.ActionsManagement
                 case ManagementEnums.ActionName.Reset:
                     return 11;
                 case ManagementEnums.ActionName.ShutdownGuest:
-                    return 11;
+                    return 3;
                 default:
                     return -1;
             }
