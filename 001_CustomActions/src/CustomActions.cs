@@ -727,12 +727,10 @@ FROM pragma_table_info('ScheduledJob')";
 		{
 			var desktopShortcutPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory), "Network Topology Mapper.lnk");
 			var startMenuShortcutPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonStartMenu), "Programs", "ValteMex Network Topology Mapper", "Network Topology Mapper.lnk");
-			var installerShortcutPath = @"C:\Program Files (x86)\ValteMex\Network Topology Mapper\ValteMex.NTM.Client.exe";
 			string[] shortcutPaths = new string[]
 				{
 					desktopShortcutPath,
-					startMenuShortcutPath,
-					installerShortcutPath
+					startMenuShortcutPath
 				};
 
 			foreach (var shortcutPath in shortcutPaths)
